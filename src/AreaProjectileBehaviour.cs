@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class AreaProjectileBehaviour : AreaDamageBehaviour {
+	
+	public SpecialProjectileBehaviour projectile;
+	
+    /// <summary>
+    /// Players are skipped unless useAgainstPlayer is set; anything else that is destructible is
+    /// handed to the special projectile.
+    /// </summary>
+    void OnTriggerEnter(Collider other) {
+
+		if(!useAgainstPlayer && other.CompareTag("Player")) {
+			return;
+		}
+		
+		if(other.CompareTag("Player")) {
+			CharacterLivingBehaviour pc = other.GetComponent<CharacterLivingBehaviour>();
+			if(pc) {
+				pc.ApplyDamage(damage);
+			}
+		} else {
+			DestructibleBehaviour obj = other.GetComponent<DestructibleBehaviour>();
+			if(obj) {
+				projectile.ApplyDamage(obj);
+			}
+		}
+	}
+
+}

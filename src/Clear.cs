@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class Clear : MonoBehaviour {
+	
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+	/// <summary>
+	/// Runs when a touch on this object ends and erases every PlayerPrefs key.
+	/// </summary>
+	void OnTouchExit() {
+		
+		PlayerPrefs.DeleteAll();
+		
+	}
+}

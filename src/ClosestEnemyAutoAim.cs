@@ -1,0 +1,42 @@
+using UnityEngine;
+
+public class ClosestEnemyAutoAim : ClosestAutoAim
+{
+    public float maxHeight = 3;
+    protected override void Start()
+    {
+        objectsTag = "Enemy";
+        base.Start();
+    }
+
+    protected override UnityEngine.GameObject FindClosestObject()
+    {
+        UnityEngine.GameObject[] gos = UnityEngine.GameObject.FindGameObjectsWithTag(objectsTag);
+        UnityEngine.GameObject closest = null;
+        // Squared distances avoid square roots; shrinking the radius to each hit keeps only nearer
+        // matches.
+        float sqrRadius = autoAimRange * autoAimRange;
+        UnityEngine.Vector3 position = transform.position;
+        foreach (UnityEngine.GameObject go in gos)
+        {
+            UnityEngine.Vector3 diff = go.transform.position - position;
+            float curDistance = diff.sqrMagnitude;
+            if (curDistance < sqrRadius)
+            {
+                var enemyScript = go.GetComponent<EnemyBase>();
+                // Only states ordered before Stanned count as targetable; objects without
+                // EnemyBase are skipped.
+                if (enemyScript && enemyScript.currentState < EnemyState.Stanned)
+                {
+                    // Targets more than maxHeight above or below are ignored.
+                    if ((UnityEngine.Mathf.Abs(go.transform.position.y - position.y) < maxHeight))
+                    {
+                        closest = go;
+                        sqrRadius = curDistance;
+                    }
+                }
+            }
+        }
+        return closest;
+    }
+}

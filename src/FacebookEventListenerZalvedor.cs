@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class FacebookEventListenerZalvedor : MonoBehaviour
+{
+	void Start()
+	{
+		DontDestroyOnLoad(gameObject);
+	}
+}

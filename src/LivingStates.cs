@@ -1,0 +1,12 @@
+public enum LivingStates
+{
+	/// <summary>
+	/// Movement and life stages of a living entity.
+	/// </summary>
+	IDLE,
+	WALKING,
+	RUNNING,
+	JUMPING,
+	DYING,
+	DEAD
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class StoreKitEventListenerShop : MonoBehaviour
+{
+	void Start()
+	{
+		DontDestroyOnLoad( gameObject );
+	}
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Play mode for the session.
+/// </summary>
+public enum gameMode
+{
+	story,
+	survival
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Ranked from lowest to highest.
+/// </summary>
+public enum priorityEffect
+{
+	minimum,
+	medium,
+	maximum
+}

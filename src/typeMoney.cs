@@ -1,0 +1,8 @@
+/// <summary>
+/// The two in-game currencies.
+/// </summary>
+public enum typeMoney
+{
+	money,
+	gold
+}
