@@ -1,0 +1,13 @@
+// Stand-in of the Unity engine for running the scripts here: MonoBehaviour, the base of the game's
+// scripts; the host calls their messages (Awake, Start, Update...) by name.
+namespace UnityEngine {
+
+public class MonoBehaviour : Behaviour {
+    internal bool awoken, started;
+
+    internal void ResetLifecycle() { awoken = false; started = false; }
+
+    public static void print(object message) { Debug.Log(message); }
+}
+
+}
