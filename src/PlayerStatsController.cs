@@ -230,23 +230,23 @@ public class PlayerStatsController
 	}
 	
 	/// <summary>
-	/// A level's gift can be taken from the time saved as "GiftTime" + level (DateTime ticks); with
+	/// A level's gift can be taken from the time saved as "GiftTime_" + level (DateTime ticks); with
 	/// no time saved the level has no gift.
 	/// </summary>
 	public static bool CanGetGift(string level)
 	{
-		string time = PlayerPrefsSecure.GetString("GiftTime" + level);
+		string time = PlayerPrefsSecure.GetString("GiftTime_" + level);
 		if (time == string.Empty) return false;
 		return DateTime.Now.Ticks >= long.Parse(time, CultureInfo.InvariantCulture);
 	}
 	
 	/// <summary>
-	/// Whose domain a level is, saved as "Domain" + level with the DomainLevel name; EMPTY when
+	/// Whose domain a level is, saved as "Domain_" + level with the DomainLevel name; EMPTY when
 	/// none is saved.
 	/// </summary>
 	public static DomainLevel GetDomain(string level)
 	{
-		string domain = PlayerPrefsSecure.GetString("Domain" + level);
+		string domain = PlayerPrefsSecure.GetString("Domain_" + level);
 		if (domain == string.Empty) return DomainLevel.EMPTY;
 		return (DomainLevel)Enum.Parse(typeof(DomainLevel), domain);
 	}
