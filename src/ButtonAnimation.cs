@@ -1,0 +1,123 @@
+using UnityEngine;
+
+/// <summary>
+/// Shows and hides a panel: the object's own renderer and collider and its children, which are
+/// switched inactive while hidden, so whatever they were showing is kept for the next show. The
+/// panel is hidden after its first frame unless it was shown by then, so everything in it starts
+/// as the scene built it. Its AnimatedElements play their enter tweens when it is shown and their
+/// leave tweens when it is hidden; its own collider goes off at once, so a leaving panel takes no
+/// touch on itself, and the rest once the longest leave track is over.
+/// </summary>
+public class ButtonAnimation : MonoBehaviour {
+	
+	private AnimatedElement[] elements;
+	private Vector3[] restPositions;
+	private Quaternion[] restRotations;
+	private Vector3[] restScales;
+	private Color[] restColors;
+	
+	private bool isShown = false;
+	private bool isHiding = false;
+	private float hideTime;
+	// Becomes true at the first Update. Before it the elements play their enter tweens at their own
+	// Start, so a show then adds none.
+	private bool started = false;
+	
+	void Awake () {
+		// The placement at Awake is where each element rests, before its enter tweens move it.
+		elements = GetComponentsInChildren<AnimatedElement>();
+		restPositions = new Vector3[elements.Length];
+		restRotations = new Quaternion[elements.Length];
+		restScales = new Vector3[elements.Length];
+		restColors = new Color[elements.Length];
+		for (int i = 0; i < elements.Length; i++) {
+			restPositions[i] = elements[i].transform.position;
+			restRotations[i] = elements[i].transform.rotation;
+			restScales[i] = elements[i].transform.localScale;
+			if (elements[i].renderer)
+				restColors[i] = elements[i].renderer.material.color;
+		}
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if (!started) {
+			started = true;
+			if (!isShown)
+				SetVisible(false);
+		}
+		if (isHiding && Time.time >= hideTime) {
+			isHiding = false;
+			SetVisible(false);
+		}
+	}
+	
+	public void ShowButton () {
+		if (isShown)
+			return;
+		isShown = true;
+		isHiding = false;
+		SetVisible(true);
+		
+		if (started) {
+			// Back to the resting placement, so the enter tweens run as they did the first time.
+			for (int i = 0; i < elements.Length; i++) {
+				iTween.Stop(elements[i].gameObject);
+				elements[i].transform.position = restPositions[i];
+				elements[i].transform.rotation = restRotations[i];
+				elements[i].transform.localScale = restScales[i];
+				if (elements[i].renderer)
+					elements[i].renderer.material.color = restColors[i];
+				elements[i].EnterAnimation();
+			}
+		}
+	}
+	
+	public void HideButton () {
+		if (!isShown)
+			return;
+		isShown = false;
+		if (this.collider)
+			this.collider.enabled = false;
+		
+		float leaveTime = 0.0f;
+		for (int i = 0; i < elements.Length; i++) {
+			iTween.Stop(elements[i].gameObject);
+			elements[i].LeaveAnimation();
+			leaveTime = Mathf.Max(leaveTime, LeaveLength(elements[i]));
+		}
+		
+		if (leaveTime > 0.0f) {
+			isHiding = true;
+			hideTime = Time.time + leaveTime;
+		} else {
+			SetVisible(false);
+		}
+	}
+	
+	/// <summary>
+	/// Delay plus duration of the longest enabled leave track.
+	/// </summary>
+	private float LeaveLength (AnimatedElement element) {
+		float length = 0.0f;
+		if (element.leaveAnimateMoveEnabled)
+			length = Mathf.Max(length, element.leaveMoveStartTime + element.leaveMoveEndTime);
+		if (element.leaveAnimateRotateEnabled)
+			length = Mathf.Max(length, element.leaveRotateStartTime + element.leaveRotateEndTime);
+		if (element.leaveAnimateScaleEnabled)
+			length = Mathf.Max(length, element.leaveScaleStartTime + element.leaveScaleEndTime);
+		if (element.leaveAnimateFadeEnabled)
+			length = Mathf.Max(length, element.leaveFadeStartTime + element.leaveFadeEndTime);
+		return length;
+	}
+	
+	private void SetVisible (bool visible) {
+		if (this.renderer)
+			this.renderer.enabled = visible;
+		if (this.collider)
+			this.collider.enabled = visible;
+		for (int i = 0; i < transform.GetChildCount(); i++) {
+			transform.GetChild(i).gameObject.SetActive(visible);
+		}
+	}
+}
