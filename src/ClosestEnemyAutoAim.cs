@@ -26,7 +26,7 @@ public class ClosestEnemyAutoAim : ClosestAutoAim
                 var enemyScript = go.GetComponent<EnemyBase>();
                 // Only states ordered before Stanned count as targetable; objects without
                 // EnemyBase are skipped.
-                if (enemyScript && enemyScript.currentState < EnemyState.Stanned)
+                if (enemyScript && enemyScript.currentState < EnemyStates.PANIC)
                 {
                     // Targets more than maxHeight above or below are ignored.
                     if ((UnityEngine.Mathf.Abs(go.transform.position.y - position.y) < maxHeight))

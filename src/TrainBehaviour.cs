@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class TrainBehaviour : MonoBehaviour {
 
-    public DestructibleObjectsBehaviour[] cars;
+    public DestructibleBehaviour[] cars;
     public float speedTrain = 10.0f;
     private float currentTime;
 
@@ -117,7 +117,7 @@ public class TrainBehaviour : MonoBehaviour {
         bool isDestroyed = true;
         for (int i = 0; i < cars.Length; i++)
         {
-            if (cars[i].destroyed)
+            if (cars[i].getAbsoluteLife() <= 0)
             {
                 // Detached destroyed cars stop moving with the train.
                 cars[i].transform.parent = null;
