@@ -2,12 +2,8 @@
 // scripts; the host calls their messages (Awake, Start, Update...) by name.
 namespace UnityEngine {
 
-public class MonoBehaviour : Behaviour {
-    internal bool awoken, started;
-
-    internal void ResetLifecycle() { awoken = false; started = false; }
-
-    public static void print(object message) { Debug.Log(message); }
-}
+	public class MonoBehaviour : Behaviour {
+		internal bool started;
+	}
 
 }
