@@ -6,7 +6,7 @@ using UnityEngine;
 /// panel is hidden after its first frame unless it was shown by then, so everything in it starts
 /// as the scene built it. Its AnimatedElements play their enter tweens when it is shown and their
 /// leave tweens when it is hidden; its own collider goes off at once, so a leaving panel takes no
-/// touch on itself, and the rest once the longest leave track is over.
+/// touch on itself, and the rest once the leave tweens are over.
 /// </summary>
 public class ButtonAnimation : MonoBehaviour {
 	
@@ -18,7 +18,6 @@ public class ButtonAnimation : MonoBehaviour {
 	
 	private bool isShown = false;
 	private bool isHiding = false;
-	private float hideTime;
 	// Becomes true at the first Update. Before it the elements play their enter tweens at their own
 	// Start, so a show then adds none.
 	private bool started = false;
@@ -46,7 +45,11 @@ public class ButtonAnimation : MonoBehaviour {
 			if (!isShown)
 				SetVisible(false);
 		}
-		if (isHiding && Time.time >= hideTime) {
+	}
+	
+	// After every Update, so a leave tween that ends this frame has been put on its end.
+	void LateUpdate () {
+		if (isHiding && !IsLeaving()) {
 			isHiding = false;
 			SetVisible(false);
 		}
@@ -80,35 +83,28 @@ public class ButtonAnimation : MonoBehaviour {
 		if (this.collider)
 			this.collider.enabled = false;
 		
-		float leaveTime = 0.0f;
 		for (int i = 0; i < elements.Length; i++) {
 			iTween.Stop(elements[i].gameObject);
 			elements[i].LeaveAnimation();
-			leaveTime = Mathf.Max(leaveTime, LeaveLength(elements[i]));
 		}
 		
-		if (leaveTime > 0.0f) {
+		if (elements.Length > 0)
 			isHiding = true;
-			hideTime = Time.time + leaveTime;
-		} else {
+		else
 			SetVisible(false);
-		}
 	}
 	
 	/// <summary>
-	/// Delay plus duration of the longest enabled leave track.
+	/// True while an element still has a tween running.
 	/// </summary>
-	private float LeaveLength (AnimatedElement element) {
-		float length = 0.0f;
-		if (element.leaveAnimateMoveEnabled)
-			length = Mathf.Max(length, element.leaveMoveStartTime + element.leaveMoveEndTime);
-		if (element.leaveAnimateRotateEnabled)
-			length = Mathf.Max(length, element.leaveRotateStartTime + element.leaveRotateEndTime);
-		if (element.leaveAnimateScaleEnabled)
-			length = Mathf.Max(length, element.leaveScaleStartTime + element.leaveScaleEndTime);
-		if (element.leaveAnimateFadeEnabled)
-			length = Mathf.Max(length, element.leaveFadeStartTime + element.leaveFadeEndTime);
-		return length;
+	private bool IsLeaving () {
+		for (int i = 0; i < elements.Length; i++) {
+			foreach (iTween tween in elements[i].GetComponents<iTween>()) {
+				if (tween.enabled)
+					return true;
+			}
+		}
+		return false;
 	}
 	
 	private void SetVisible (bool visible) {

@@ -2,14 +2,14 @@
 using UnityEngine;
 
 /// <summary>
-/// Counts the frames of each updateInterval of real time; fps is the rate of the last full interval
-/// (0 until the first one is over).
+/// Counts the frames of each half second of real time (Time.realtimeSinceStartup); fps is the
+/// rate of the last full interval (0 until the first one is over).
 /// </summary>
 public class HUDFPS : MonoBehaviour
 {
-	public float updateInterval = 0.5f;
 	public float fps = 0.0f;
 	
+	private float updateInterval = 0.5f;
 	private int frames = 0;
 	private float intervalStart;
 	
@@ -18,14 +18,16 @@ public class HUDFPS : MonoBehaviour
 		intervalStart = Time.realtimeSinceStartup;
 	}
 	
+	// The check comes before the count, so an interval holds the frames from its start up to, not
+	// including, the frame that ends it: 15 frames of 1/30 s give 30.
 	void Update()
 	{
-		frames++;
 		float elapsed = Time.realtimeSinceStartup - intervalStart;
 		if (elapsed >= updateInterval) {
 			fps = frames / elapsed;
 			frames = 0;
 			intervalStart = Time.realtimeSinceStartup;
 		}
+		frames++;
 	}
 }

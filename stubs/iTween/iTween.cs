@@ -3,8 +3,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// One tween is one iTween component on its target, run over frames by Update and removed when
-/// it is over. A tween waits its "delay", then runs for its "time" along its "easetype" and ends
+/// One tween is one iTween component on its target, run over frames by Update, disabled and
+/// removed when it is over or stopped. A tween waits its "delay", then runs for its "time" along its "easetype" and ends
 /// exactly on its target value. "From" tweens jump to the given value at once and tween back to
 /// the value the target had. A new tween of the same kind on the same object replaces the
 /// running one. Paths are a Catmull-Rom curve through their points.
@@ -260,8 +260,7 @@ public class iTween : MonoBehaviour
 		float t = time > 0.0f ? (elapsed - delay) / time : 1.0f;
 		if (t >= 1.0f) {
 			Apply(endVector, toValue);
-			stopped = true;
-			Destroy(this);
+			Halt();
 			return;
 		}
 		float e = Ease(easeType, t);
