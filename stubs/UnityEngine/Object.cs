@@ -121,8 +121,8 @@ namespace UnityEngine {
 			if (t.IsArray) t = t.GetElementType();
 			else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) t = t.GetGenericArguments()[0];
 			return t.IsPrimitive || t.IsEnum || t.IsValueType || t == typeof(string)
-				|| typeof(Object).IsAssignableFrom(t) || (t.IsClass && !t.IsAbstract && !t.IsGenericType && t.IsSerializable
-					&& !typeof(Delegate).IsAssignableFrom(t) && t.Assembly != typeof(object).Assembly);
+				|| typeof(Object).IsAssignableFrom(t) || t.Namespace == "UnityEngine" || (t.IsClass && !t.IsAbstract && !t.IsGenericType
+					&& t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t) && t.Assembly != typeof(object).Assembly);
 		}
 
 		static object CopySerialised(object value, Type type, Dictionary<object, object> map) {
@@ -142,6 +142,7 @@ namespace UnityEngine {
 				return to;
 			}
 			Type vt = value.GetType();
+			if (vt.Namespace == "UnityEngine") return CopyWhole(value, map); // AnimationCurve and the like
 			object copy = vt.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
 				? Activator.CreateInstance(vt, true) : RuntimeHelpers.GetUninitializedObject(vt);
 			for (Type t = vt; t != null && t != typeof(object); t = t.BaseType)

@@ -92,12 +92,12 @@ namespace UnityEngine {
 					}
 				go.transform.SetParentRaw(null);
 				foreach (GameObject g in tree) {
-					g.destroyed = true;
 					objects.Remove(g);
-					foreach (Component c in g.components) {
-						c.destroyed = true;
-						if (c is MonoBehaviour) behaviours.Remove((MonoBehaviour)c);
-					}
+					foreach (Component c in g.components) if (c is MonoBehaviour) behaviours.Remove((MonoBehaviour)c);
+				}
+				foreach (GameObject g in tree) {
+					g.destroyed = true;
+					foreach (Component c in g.components) c.destroyed = true;
 				}
 				return;
 			}
