@@ -93,12 +93,6 @@ namespace UnityEngine {
 		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask) {
 			return Raycast(new Ray(origin, direction), distance, layerMask);
 		}
-		public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers) {
-			return Raycast(new Ray(start, end - start), (end - start).magnitude, layerMask);
-		}
-		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers) {
-			return Raycast(new Ray(start, end - start), out hitInfo, (end - start).magnitude, layerMask);
-		}
 
 		public static Collider[] OverlapSphere(Vector3 position, float radius) { return OverlapSphere(position, radius, AllLayers); }
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask) {

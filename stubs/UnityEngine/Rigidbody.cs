@@ -22,8 +22,6 @@ namespace UnityEngine {
 
 		public Vector3 velocity { get { return v; } set { v = value; sleeping = false; } }
 		public Vector3 angularVelocity { get { return w; } set { w = value; sleeping = false; } }
-		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z), ForceMode.Force); }
@@ -51,11 +49,7 @@ namespace UnityEngine {
 			if (dir == Vector3.zero) dir = Vector3.up;
 			AddForce(dir * (force * falloff), mode);
 		}
-		public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) {
-			w += mode == ForceMode.Impulse || mode == ForceMode.VelocityChange ? torque : torque * Time.fixedDeltaTime;
-		}
 		public void MovePosition(Vector3 position) { transform.position = position; }
-		public void MoveRotation(Quaternion rotation) { transform.rotation = rotation; }
 
 		public void Sleep() { sleeping = true; v = w = Vector3.zero; }
 		public void WakeUp() { sleeping = false; }
