@@ -15,6 +15,7 @@ public class ButtonAnimation : MonoBehaviour {
 	private Quaternion[] restRotations;
 	private Vector3[] restScales;
 	private Color[] restColors;
+	private float[] restVolumes;
 	
 	private bool isShown = false;
 	private bool isHiding = false;
@@ -29,12 +30,16 @@ public class ButtonAnimation : MonoBehaviour {
 		restRotations = new Quaternion[elements.Length];
 		restScales = new Vector3[elements.Length];
 		restColors = new Color[elements.Length];
+		restVolumes = new float[elements.Length];
 		for (int i = 0; i < elements.Length; i++) {
 			restPositions[i] = elements[i].transform.position;
 			restRotations[i] = elements[i].transform.rotation;
 			restScales[i] = elements[i].transform.localScale;
 			if (elements[i].renderer)
 				restColors[i] = elements[i].renderer.material.color;
+			// The leave fades the element's sound out.
+			if (elements[i].audio)
+				restVolumes[i] = elements[i].audio.volume;
 		}
 	}
 	
@@ -71,6 +76,8 @@ public class ButtonAnimation : MonoBehaviour {
 				elements[i].transform.localScale = restScales[i];
 				if (elements[i].renderer)
 					elements[i].renderer.material.color = restColors[i];
+				if (elements[i].audio)
+					elements[i].audio.volume = restVolumes[i];
 				elements[i].EnterAnimation();
 			}
 		}
