@@ -4,10 +4,11 @@ using System.Collections;
 
 /// <summary>
 /// One tween is one iTween component on its target, run over frames by Update, disabled and
-/// removed when it is over or stopped. A tween waits its "delay", then runs for its "time" along its "easetype" and ends
-/// exactly on its target value. "From" tweens jump to the given value at once and tween back to
-/// the value the target had. A new tween of the same kind on the same object replaces the
-/// running one. Paths are a Catmull-Rom curve through their points.
+/// removed when it is over or stopped. A tween waits its "delay", then runs for its "time"
+/// (1 s when not given) along its "easetype" (linear when not given) and ends exactly on its
+/// target value. "From" tweens jump to the given value at once and tween back to the value the
+/// target had. A new tween of the same kind on the same object replaces the running one. Paths
+/// are a Catmull-Rom curve through their points.
 /// </summary>
 public class iTween : MonoBehaviour
 {
