@@ -34,7 +34,6 @@ namespace UnityEngine {
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
 			return Clone(original, position, rotation);
 		}
-		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, null); }
 
 		static Object Clone(Object original, Vector3? position, Quaternion? rotation) {
 			if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
@@ -152,13 +151,14 @@ namespace UnityEngine {
 		}
 
 		static object CopyWhole(object value, Dictionary<object, object> map) {
-			if (value == null || value is string || value is Delegate || value is Type || value.GetType().IsPrimitive || value.GetType().IsEnum)
-				return value;
+			if (value == null) return null;
 			object done;
 			if (map.TryGetValue(value, out done)) return done;
-			if (value is Object) return value;
+			// Only arrays, lists, dictionaries and the engine's own helper objects are copied; assets
+			// and anything else stay shared.
 			Type type = value.GetType();
-			if (type.IsValueType) return value;
+			if (value is Object || type.IsValueType || !(value is Array || value is IList || value is IDictionary || type.Namespace == "UnityEngine"))
+				return value;
 			if (value is Array) {
 				var from = (Array)value;
 				var to = (Array)from.Clone();
@@ -182,12 +182,11 @@ namespace UnityEngine {
 			return copy;
 		}
 
-		// Destroy takes effect at the end of the frame (or after the delay); DestroyImmediate at once.
+		// Destroy takes effect at the end of the frame (or after the delay).
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) {
 			if (!IsNull(obj)) World.destroyQueue.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
 		}
-		public static void DestroyImmediate(Object obj) { World.DestroyNow(obj); }
 
 		public static void DontDestroyOnLoad(Object target) {
 			GameObject go = target as GameObject ?? (target is Component ? ((Component)target).gameObject : null);
