@@ -99,7 +99,7 @@ namespace UnityEngine {
 		const BindingFlags InstanceFields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
 		// MonoBehaviours get their serialised fields as Unity copies them; built-in components were
-		// copied whole and get their own collections and plain objects. References into the original
+		// copied whole and get their own collections and engine helper objects. References into the original
 		// hierarchy are remapped to the clone.
 		static void CopyFields(Component original, Component c, Dictionary<object, object> map) {
 			bool script = c is MonoBehaviour;
