@@ -1,6 +1,6 @@
 // The start: plays the engine's part and no more. It says how the "Loader" and "MainMenu" levels are
 // built (scenes are not written), loads the first one, steps frames, turns the button names given on
-// the command line into taps at those buttons, then prints the log.
+// the command line into taps at those buttons, the log printed as it goes.
 // Usage: dotnet run --project example -- [Music] [SFX] [Play] [Shop]
 // PlayerPrefs are kept in the file named by UNITY_PLAYERPREFS_FILE, else in example.playerprefs.
 using System;
@@ -29,15 +29,16 @@ public static class Program
 			}
 			Debug.Log("Tap " + name);
 			Host.Tap(Camera.main.WorldToScreenPoint(button.transform.position));
+			TextMesh label = button.GetComponentInChildren<TextMesh>();
+			if (label != null && label.text != null)
+			{
+				Debug.Log(name + " shows \"" + label.text + "\"");
+			}
 			Host.Run(2f);
 		}
 		// Unity writes PlayerPrefs when the application quits.
 		PlayerPrefs.Save();
-		Console.WriteLine("--- log ---");
-		foreach (string line in Host.Log)
-		{
-			Console.WriteLine(line);
-		}
+		Debug.Log("Level " + Application.loadedLevelName + "; GameMode saved: " + PlayerPrefs.GetString("GameMode", "(none)"));
 		return 0;
 	}
 
