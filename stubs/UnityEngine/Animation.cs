@@ -71,7 +71,6 @@ namespace UnityEngine {
 
 		public AnimationClip clip;
 		public bool playAutomatically = true;
-		public bool animatePhysics;
 
 		public Animation() { }
 

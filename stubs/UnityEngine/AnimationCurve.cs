@@ -16,8 +16,6 @@ namespace UnityEngine {
 	public class AnimationCurve {
 		List<Keyframe> list = new List<Keyframe>();
 
-		public WrapMode preWrapMode = WrapMode.ClampForever, postWrapMode = WrapMode.ClampForever;
-
 		public AnimationCurve() { }
 		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 
@@ -26,7 +24,6 @@ namespace UnityEngine {
 			set { list = new List<Keyframe>(value); list.Sort((a, b) => a.time.CompareTo(b.time)); }
 		}
 		public int length { get { return list.Count; } }
-		public Keyframe this[int index] { get { return list[index]; } }
 
 		public int AddKey(float time, float value) { return AddKey(new Keyframe(time, value)); }
 		public int AddKey(Keyframe key) {
@@ -36,7 +33,6 @@ namespace UnityEngine {
 			list.Insert(i, key);
 			return i;
 		}
-		public void RemoveKey(int index) { list.RemoveAt(index); }
 
 		public float Evaluate(float time) {
 			if (list.Count == 0) return 0f;
@@ -51,14 +47,6 @@ namespace UnityEngine {
 			float t = (time - a.time) / dt, t2 = t * t, t3 = t2 * t;
 			return (2f * t3 - 3f * t2 + 1f) * a.value + (t3 - 2f * t2 + t) * dt * a.outTangent
 				+ (-2f * t3 + 3f * t2) * b.value + (t3 - t2) * dt * b.inTangent;
-		}
-
-		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd) {
-			float s = timeEnd != timeStart ? (valueEnd - valueStart) / (timeEnd - timeStart) : 0f;
-			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, s), new Keyframe(timeEnd, valueEnd, s, 0f));
-		}
-		public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd) {
-			return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
 		}
 	}
 }

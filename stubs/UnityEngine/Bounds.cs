@@ -16,8 +16,6 @@ namespace UnityEngine {
 		public void SetMinMax(Vector3 min, Vector3 max) { e = (max - min) * 0.5f; c = min + e; }
 		public void Encapsulate(Vector3 p) { SetMinMax(Vector3.Min(min, p), Vector3.Max(max, p)); }
 		public void Encapsulate(Bounds b) { Encapsulate(b.min); Encapsulate(b.max); }
-		public void Expand(float amount) { e += Vector3.one * (amount * 0.5f); }
-		public void Expand(Vector3 amount) { e += amount * 0.5f; }
 
 		public bool Contains(Vector3 p) {
 			Vector3 a = min, b = max;

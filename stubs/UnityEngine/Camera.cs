@@ -14,7 +14,6 @@ namespace UnityEngine {
 		public float near { get { return nearClipPlane; } set { nearClipPlane = value; } } // the old name
 		public float depth;
 		public int cullingMask = -1;
-		public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
 		float fixedAspect = -1f;
 
@@ -25,7 +24,6 @@ namespace UnityEngine {
 			get { return fixedAspect > 0f ? fixedAspect : pixelHeight > 0f ? pixelWidth / pixelHeight : 1f; }
 			set { fixedAspect = value; }
 		}
-		public void ResetAspect() { fixedAspect = -1f; }
 		public Rect pixelRect {
 			get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); }
 			set { rect = new Rect(value.x / Screen.width, value.y / Screen.height, value.width / Screen.width, value.height / Screen.height); }
@@ -44,7 +42,6 @@ namespace UnityEngine {
 			}
 		}
 		public static Camera mainCamera { get { return main; } }
-		public static Camera current { get { return main; } }
 		// The enabled cameras of active objects.
 		public static Camera[] allCameras {
 			get {
@@ -54,7 +51,6 @@ namespace UnityEngine {
 				return list.ToArray();
 			}
 		}
-		public static int allCamerasCount { get { return allCameras.Length; } }
 
 		// Half the view's height at distance z.
 		float HalfHeight(float z) { return orthographic ? orthographicSize : MathF.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * z; }

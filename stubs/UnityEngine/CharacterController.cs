@@ -11,9 +11,7 @@ namespace UnityEngine {
 		public Vector3 center = Vector3.zero;
 		public float radius = 0.5f;
 		public float height = 2f;
-		public float slopeLimit = 45f;
 		public float stepOffset = 0.3f;
-		public bool detectCollisions = true;
 
 		public bool isGrounded { get; private set; }
 		public Vector3 velocity { get; private set; }

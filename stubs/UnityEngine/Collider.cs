@@ -24,8 +24,6 @@ namespace UnityEngine {
 			}
 		}
 
-		public Vector3 ClosestPointOnBounds(Vector3 position) { return bounds.ClosestPoint(position); }
-
 		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) {
 			hitInfo = new RaycastHit();
 			return enabled && Physics.Cast(this, ray, maxDistance, out hitInfo);
@@ -69,6 +67,5 @@ namespace UnityEngine {
 
 	// The mesh is not known here: a unit box.
 	public class MeshCollider : Collider {
-		public bool convex;
 	}
 }

@@ -15,21 +15,17 @@ namespace UnityEngine {
 		readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 		readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
 		readonly Dictionary<string, Vector2> scales = new Dictionary<string, Vector2>();
-		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 
 		public Shader shader;
-		public int renderQueue = 2000;
 
 		public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : "Material"; colors["_Color"] = Color.white; }
 		public Material(Material source) {
 			shader = source.shader;
 			name = source.name;
-			renderQueue = source.renderQueue;
 			colors = new Dictionary<string, Color>(source.colors);
 			textures = new Dictionary<string, Texture>(source.textures);
 			offsets = new Dictionary<string, Vector2>(source.offsets);
 			scales = new Dictionary<string, Vector2>(source.scales);
-			floats = new Dictionary<string, float>(source.floats);
 		}
 
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
@@ -45,10 +41,5 @@ namespace UnityEngine {
 		public Vector2 GetTextureOffset(string property) { Vector2 v; return offsets.TryGetValue(property, out v) ? v : Vector2.zero; }
 		public void SetTextureScale(string property, Vector2 value) { scales[property] = value; }
 		public Vector2 GetTextureScale(string property) { Vector2 v; return scales.TryGetValue(property, out v) ? v : Vector2.one; }
-		public void SetFloat(string property, float value) { floats[property] = value; }
-		public float GetFloat(string property) { float f; return floats.TryGetValue(property, out f) ? f : 0f; }
-		public bool HasProperty(string property) {
-			return colors.ContainsKey(property) || textures.ContainsKey(property) || offsets.ContainsKey(property) || floats.ContainsKey(property);
-		}
 	}
 }

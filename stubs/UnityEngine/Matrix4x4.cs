@@ -49,10 +49,6 @@ namespace UnityEngine {
 			return m;
 		}
 		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s) { return Translate(pos) * Rotate(q) * Scale(s); }
-		public void SetTRS(Vector3 pos, Quaternion q, Vector3 s) { this = TRS(pos, q, s); }
-
-		public Vector4 GetColumn(int i) { return new Vector4(this[0, i], this[1, i], this[2, i], this[3, i]); }
-		public Vector4 GetRow(int i) { return new Vector4(this[i, 0], this[i, 1], this[i, 2], this[i, 3]); }
 
 		public Vector3 MultiplyPoint(Vector3 p) {
 			Vector3 r = MultiplyPoint3x4(p);
@@ -66,13 +62,6 @@ namespace UnityEngine {
 			return new Vector3(m00 * v.x + m01 * v.y + m02 * v.z, m10 * v.x + m11 * v.y + m12 * v.z, m20 * v.x + m21 * v.y + m22 * v.z);
 		}
 
-		public Matrix4x4 transpose {
-			get {
-				Matrix4x4 t = new Matrix4x4();
-				for (int r = 0; r < 4; r++) for (int c = 0; c < 4; c++) t[r, c] = this[c, r];
-				return t;
-			}
-		}
 		public Matrix4x4 inverse { get { return Inverse(this); } }
 		// Gauss-Jordan elimination with partial pivoting; the zero matrix when singular.
 		public static Matrix4x4 Inverse(Matrix4x4 m) {
@@ -102,11 +91,6 @@ namespace UnityEngine {
 				for (int c = 0; c < 4; c++)
 					o[r, c] = a[r, 0] * b[0, c] + a[r, 1] * b[1, c] + a[r, 2] * b[2, c] + a[r, 3] * b[3, c];
 			return o;
-		}
-		public static Vector4 operator *(Matrix4x4 m, Vector4 v) {
-			return new Vector4(
-				m.m00 * v.x + m.m01 * v.y + m.m02 * v.z + m.m03 * v.w, m.m10 * v.x + m.m11 * v.y + m.m12 * v.z + m.m13 * v.w,
-				m.m20 * v.x + m.m21 * v.y + m.m22 * v.z + m.m23 * v.w, m.m30 * v.x + m.m31 * v.y + m.m32 * v.z + m.m33 * v.w);
 		}
 		public override string ToString() {
 			System.Text.StringBuilder s = new System.Text.StringBuilder();

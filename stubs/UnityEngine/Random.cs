@@ -33,14 +33,5 @@ namespace UnityEngine {
 				}
 			}
 		}
-		public static Vector3 onUnitSphere {
-			get {
-				while (true) {
-					Vector3 v = insideUnitSphere;
-					if (v.sqrMagnitude > 1e-6f) return v.normalized;
-				}
-			}
-		}
-		public static Quaternion rotation { get { return Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f)); } }
 	}
 }

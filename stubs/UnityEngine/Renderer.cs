@@ -9,8 +9,6 @@ namespace UnityEngine {
 		int instancedBy; // the id of the renderer whose own copies the materials are (a clone makes new ones)
 
 		public bool enabled { get { return on; } set { on = value; } }
-		public bool castShadows = true;
-		public bool receiveShadows = true;
 
 		public Renderer() { }
 

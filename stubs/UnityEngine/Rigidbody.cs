@@ -12,11 +12,8 @@ namespace UnityEngine {
 
 		public float mass = 1f;
 		public float drag = 0f;
-		public float angularDrag = 0.05f;
 		public bool useGravity = true;
 		public bool isKinematic;
-		public bool freezeRotation;
-		public bool detectCollisions = true;
 
 		public Rigidbody() { }
 
@@ -24,7 +21,6 @@ namespace UnityEngine {
 		public Vector3 angularVelocity { get { return w; } set { w = value; sleeping = false; } }
 
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z), ForceMode.Force); }
 		public void AddForce(Vector3 force, ForceMode mode) {
 			sleeping = false;
 			switch (mode) {
@@ -37,18 +33,6 @@ namespace UnityEngine {
 		// The turning part is left out: the force moves the body as if applied at its centre.
 		public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForce(force, ForceMode.Force); }
 		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode) { AddForce(force, mode); }
-		public void AddExplosionForce(float force, Vector3 explosionPosition, float explosionRadius) {
-			AddExplosionForce(force, explosionPosition, explosionRadius, 0f, ForceMode.Force);
-		}
-		public void AddExplosionForce(float force, Vector3 explosionPosition, float explosionRadius, float upwardsModifier, ForceMode mode) {
-			Vector3 d = transform.position - explosionPosition;
-			float dist = d.magnitude;
-			if (explosionRadius > 0f && dist > explosionRadius) return;
-			float falloff = explosionRadius > 0f ? 1f - dist / explosionRadius : 1f;
-			Vector3 dir = (d + Vector3.up * upwardsModifier).normalized;
-			if (dir == Vector3.zero) dir = Vector3.up;
-			AddForce(dir * (force * falloff), mode);
-		}
 		public void MovePosition(Vector3 position) { transform.position = position; }
 
 		public void Sleep() { sleeping = true; v = w = Vector3.zero; }
@@ -62,7 +46,7 @@ namespace UnityEngine {
 			pendingAcceleration = Vector3.zero;
 			if (useGravity) v += Physics.gravity * dt;
 			v *= Mathf.Clamp01(1f - drag * dt);
-			w *= Mathf.Clamp01(1f - angularDrag * dt);
+			w *= Mathf.Clamp01(1f - 0.05f * dt);
 			Vector3 motion = v * dt;
 			Collider own = GetComponent<Collider>();
 			if (own != null && own.enabled && !own.isTrigger && motion.y < 0f) {
@@ -75,7 +59,7 @@ namespace UnityEngine {
 				}
 			}
 			transform.position += motion;
-			if (!freezeRotation && w.sqrMagnitude > 1e-12f)
+			if (w.sqrMagnitude > 1e-12f)
 				transform.rotation = Quaternion.AngleAxis(w.magnitude * dt * Mathf.Rad2Deg, w) * transform.rotation;
 			if (v.sqrMagnitude < 1e-4f && w.sqrMagnitude < 1e-4f) sleeping = true;
 		}
