@@ -157,22 +157,41 @@ public class PropsController : MonoBehaviour {
 		prop.SaveToDisk();
 	}
 
+	/// <summary>
+	/// Stores the item's state. An object made of a catalogue item (the cowboy's weapon, a pickup)
+	/// saves for that item, so the catalogue takes the same state.
+	/// </summary>
 	public static void SaveProp (PropsBehaviour prop) {
-		PlayerPrefsSecure.SetString(PropKey(prop), prop.Serialize());
+		string record = prop.Serialize();
+		PlayerPrefsSecure.SetString(PropKey(prop), record);
+
+		int index = GetPropIndex(prop.propName, prop.type);
+		if (index >= 0 && GetPropsOfType(prop.type)[index] != prop)
+			GetPropsOfType(prop.type)[index].Unserialize(record);
 	}
 
 	/* New objects of the catalogue's prefabs */
 
 	public static WeaponBase InstantiateNormalWeapon (int index) {
-		return Instantiate(instance.normalWeapons[index].GetComponent<WeaponBase>()) as WeaponBase;
+		return MakeObject(instance.normalWeapons[index].GetComponent<WeaponBase>());
 	}
 
 	public static WeaponBase InstantiateSpecialWeapon (int index) {
-		return Instantiate(instance.specialWeapons[index].GetComponent<WeaponBase>()) as WeaponBase;
+		return MakeObject(instance.specialWeapons[index].GetComponent<WeaponBase>());
 	}
 
 	public static WeaponBase InstantiateConsumableWeapon (int index) {
-		return Instantiate(instance.consumableWeapons[index].GetComponent<WeaponBase>()) as WeaponBase;
+		return MakeObject(instance.consumableWeapons[index].GetComponent<WeaponBase>());
+	}
+
+	/// <summary>
+	/// A new object of the item's prefab with the item's state (owned, quantity, level...): the
+	/// state is not in the prefab's serialised fields, so Instantiate alone leaves the defaults.
+	/// </summary>
+	private static T MakeObject<T> (T item) where T : Component {
+		T newObject = Instantiate(item) as T;
+		newObject.GetComponent<PropsBehaviour>().Unserialize(item.GetComponent<PropsBehaviour>().Serialize());
+		return newObject;
 	}
 
 	/* Loadout. With live false the catalogue's own item is returned (the shop compares it with
@@ -252,7 +271,7 @@ public class PropsController : MonoBehaviour {
 	/// </summary>
 	private static T LiveObject<T> (ref T liveObject, T item) where T : Component {
 		if (liveObject == null || liveObject.GetComponent<PropsBehaviour>().propName != item.GetComponent<PropsBehaviour>().propName)
-			liveObject = Instantiate(item) as T;
+			liveObject = MakeObject(item);
 		return liveObject;
 	}
 }
