@@ -72,8 +72,8 @@ public class ReusableObjectManager
 			obj.SetActive(true);
 			// A reused object starts over as a new one would: the scripts reset their state in
 			// Awake and Start (and count on Start running again, e.g. DestructibleBehaviour).
-			obj.SendMessage("Awake", SendMessageOptions.DontRequireReceiver);
-			obj.SendMessage("Start", SendMessageOptions.DontRequireReceiver);
+			obj.BroadcastMessage("Awake", SendMessageOptions.DontRequireReceiver);
+			obj.BroadcastMessage("Start", SendMessageOptions.DontRequireReceiver);
 		}
 		else {
 			obj = Object.Instantiate(original, position, rotation) as GameObject;
