@@ -83,7 +83,8 @@ public class CowboyInGameControl : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Ends the level once, however often it is called.
+	/// Ends the level once, however often it is called: what the level earned is saved and the
+	/// level left.
 	/// </summary>
 	public void CallEndLevel () {
 		if (levelEnded) return;
@@ -94,6 +95,7 @@ public class CowboyInGameControl : MonoBehaviour {
 		} else {
 			CowboyGameController.ChangeState(GameStates.ENDLEVEL);
 		}
+		PlayerStatsController.Save();
 		FadeManager.FadeToLevelWithAds("Shop");
 	}
 }
