@@ -19,6 +19,8 @@ public static class Program
 
 		Application.LoadLevel("Loader");
 		Host.Run(3f);
+		ShowLabel("Music");
+		ShowLabel("SFX");
 		foreach (string name in args)
 		{
 			GameObject button = GameObject.Find(name);
@@ -29,17 +31,23 @@ public static class Program
 			}
 			Debug.Log("Tap " + name);
 			Host.Tap(Camera.main.WorldToScreenPoint(button.transform.position));
-			TextMesh label = button.GetComponentInChildren<TextMesh>();
-			if (label != null && label.text != null)
-			{
-				Debug.Log(name + " shows \"" + label.text + "\"");
-			}
+			ShowLabel(name);
 			Host.Run(2f);
 		}
 		// Unity writes PlayerPrefs when the application quits.
 		PlayerPrefs.Save();
 		Debug.Log("Level " + Application.loadedLevelName + "; GameMode saved: " + PlayerPrefs.GetString("GameMode", "(none)"));
 		return 0;
+	}
+
+	static void ShowLabel(string name)
+	{
+		GameObject button = GameObject.Find(name);
+		TextMesh label = button == null ? null : button.GetComponentInChildren<TextMesh>();
+		if (label != null && !string.IsNullOrEmpty(label.text))
+		{
+			Debug.Log(name + " shows \"" + label.text + "\"");
+		}
 	}
 
 	static GameObject Make(string name, params Type[] components)
