@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class TrainBehaviour : MonoBehaviour {
 
-    public DestructibleBehaviour[] cars;
+    public DestructibleObjectsBehaviour[] cars;
     public float speedTrain = 10.0f;
     private float currentTime;
 
@@ -117,7 +117,7 @@ public class TrainBehaviour : MonoBehaviour {
         bool isDestroyed = true;
         for (int i = 0; i < cars.Length; i++)
         {
-            if (cars[i].getAbsoluteLife() <= 0)
+            if (cars[i].destroyed)
             {
                 // Detached destroyed cars stop moving with the train.
                 cars[i].transform.parent = null;
