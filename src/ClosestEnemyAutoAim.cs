@@ -24,7 +24,7 @@ public class ClosestEnemyAutoAim : ClosestAutoAim
             if (curDistance < sqrRadius)
             {
                 var enemyScript = go.GetComponent<EnemyBase>();
-                // Only states ordered before Stanned count as targetable; objects without
+                // Only states ordered before PANIC count as targetable; objects without
                 // EnemyBase are skipped.
                 if (enemyScript && enemyScript.currentState < EnemyStates.PANIC)
                 {
