@@ -483,6 +483,11 @@ public class PlayerDataTests
 		Assert.False(bgs.isPlaying);
 		AudioManager.UnmuteBGS();
 		Assert.True(bgs.isPlaying && bgs.clip == other);
+		// The song goes on across a level load.
+		Application.LoadLevel("Map");
+		Host.Step();
+		Assert.Equal("Map", Application.loadedLevelName);
+		Assert.True(bgs.isPlaying && bgs.time > 0f);
 
 		Fresh();
 		PlayerPrefsSecure.SetInt("MuteMusic", 1);
