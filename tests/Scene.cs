@@ -2,6 +2,7 @@
 // objects the way Unity loads a scene (inactive, fields set, then active).
 using System;
 using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -14,12 +15,14 @@ public static class Scene
 	public static void Restart()
 	{
 		Host.Reset();
-		ResetStatics(typeof(Button).Assembly);
-		foreach (Type type in typeof(Host).Assembly.GetTypes())
+		foreach (Assembly assembly in new[] { typeof(Button).Assembly, typeof(Host).Assembly })
 		{
-			if (type.Namespace == null || !type.Namespace.StartsWith("UnityEngine"))
+			foreach (Type type in assembly.GetTypes())
 			{
-				ResetStatics(type);
+				if (!type.IsGenericTypeDefinition && !type.Name.StartsWith("<") && (type.Namespace == null || !type.Namespace.StartsWith("UnityEngine")))
+				{
+					ResetStatics(type);
+				}
 			}
 		}
 	}
@@ -32,30 +35,24 @@ public static class Scene
 		PlayerPrefs.DeleteAll();
 	}
 
-	static void ResetStatics(Assembly assembly)
-	{
-		foreach (Type type in assembly.GetTypes())
-		{
-			ResetStatics(type);
-		}
-	}
-
+	// Statics back to their defaults, then the type's initializer run again (reflection's Invoke does not
+	// run an initializer twice, so it is called through a small dynamic method).
 	static void ResetStatics(Type type)
 	{
-		if (type.IsGenericTypeDefinition)
-		{
-			return;
-		}
 		foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 		{
-			if (!field.IsLiteral)
+			if (!field.IsLiteral && !field.IsInitOnly)
 			{
 				field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
 			}
 		}
 		if (type.TypeInitializer != null)
 		{
-			type.TypeInitializer.Invoke(null, null);
+			DynamicMethod init = new DynamicMethod("init", null, Type.EmptyTypes, type.Module, true);
+			ILGenerator il = init.GetILGenerator();
+			il.Emit(OpCodes.Call, type.TypeInitializer);
+			il.Emit(OpCodes.Ret);
+			init.Invoke(null, null);
 		}
 	}
 
