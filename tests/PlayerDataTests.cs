@@ -3,46 +3,12 @@
 using System;
 using System.Globalization;
 using System.IO;
-using System.Reflection.Emit;
 using System.Threading;
 using UnityEngine;
 using Xunit;
 
 public class PlayerDataTests
 {
-	// Scene.Restart sets the statics to their defaults and then asks for the type initializers,
-	// which .NET 10 ignores (TypeInitializer.Invoke does not run a static constructor again): the
-	// initializers are run here by a call, so the game's statics are as at launch.
-	static void Restart()
-	{
-		Scene.Restart();
-		Initialize();
-	}
-
-	static void Fresh()
-	{
-		Scene.Fresh();
-		Initialize();
-	}
-
-	static void Initialize()
-	{
-		foreach (Type type in typeof(Button).Assembly.GetTypes())
-			Initialize(type);
-		foreach (Type type in typeof(Host).Assembly.GetTypes())
-			if (type.Namespace == null || !type.Namespace.StartsWith("UnityEngine")) Initialize(type);
-	}
-
-	static void Initialize(Type type)
-	{
-		if (type.IsGenericTypeDefinition || type.TypeInitializer == null) return;
-		DynamicMethod call = new DynamicMethod("cctor", null, Type.EmptyTypes, type.Module, true);
-		ILGenerator il = call.GetILGenerator();
-		il.Emit(OpCodes.Call, type.TypeInitializer);
-		il.Emit(OpCodes.Ret);
-		call.Invoke(null, null);
-	}
-
 	// A tappable button as a scene has it: collider, Button, the behaviours, a label child.
 	static GameObject Btn(string name, float x, float y, params Type[] types)
 	{
@@ -98,7 +64,7 @@ public class PlayerDataTests
 	[Fact]
 	public void Job6_MusicAndSfxChoicesSurviveARestart()
 	{
-		Fresh();
+		Scene.Fresh();
 		string file = UseFile();
 		AudioClip song = Clip("Theme", 60), shot = Clip("Shot", 1);
 		GameObject[] menu = SoundMenu(song);
@@ -116,7 +82,7 @@ public class PlayerDataTests
 		Assert.Equal(1, PlayerPrefsSecure.GetInt("MuteMusic"));
 
 		PlayerPrefs.Save();
-		Restart();
+		Scene.Restart();
 		menu = SoundMenu(song);
 		Assert.Equal("Music Off", Label(menu[0]));
 		Assert.Equal("SFX Off", Label(menu[1]));
@@ -213,7 +179,7 @@ public class PlayerDataTests
 	[Fact]
 	public void Job7_OptionsAreChosenAndPlayOpensTheShop()
 	{
-		Fresh();
+		Scene.Fresh();
 		Options o = new Options();
 		Assert.True(Options.Checked(o.normal) && !Options.Checked(o.hard) && !Options.Checked(o.insane));
 		Assert.True(Options.Locked(o.insane) && !Options.Locked(o.hard));
@@ -259,7 +225,7 @@ public class PlayerDataTests
 	[Fact]
 	public void Options_InsaneAtTheTopRankHasNoLockNoTipAndIsChosen_SavedChoicesComeBack()
 	{
-		Fresh();
+		Scene.Fresh();
 		PlayerStatsController.AddXP(PlayerStatsController.GetMaxXp());
 		PlayerPrefsSecure.SetString("SelectedView", "SideView");
 		PlayerStatsController.survivorMode = true;
@@ -275,7 +241,7 @@ public class PlayerDataTests
 		Assert.Equal("Insane", PlayerPrefsSecure.GetString("Difficulty"));
 
 		// Back on the options later: the saved Insane is checked.
-		Restart();
+		Scene.Restart();
 		PlayerStatsController.AddXP(PlayerStatsController.GetMaxXp());
 		PlayerPrefsSecure.SetString("Difficulty", "Insane");
 		o = new Options();
@@ -287,7 +253,7 @@ public class PlayerDataTests
 	[Fact]
 	public void Job8_ClearErasesAllSavedData()
 	{
-		Fresh();
+		Scene.Fresh();
 		string file = UseFile();
 		PlayerStatsController.IncreaseMoney(500);
 		PlayerStatsController.AddXP(2500);
@@ -304,7 +270,7 @@ public class PlayerDataTests
 			Assert.False(PlayerPrefs.HasKey(key), key);
 
 		PlayerPrefs.Save();
-		Restart();
+		Scene.Restart();
 		Assert.Equal(0, PlayerStatsController.GetMoneyAmount());
 		Assert.Equal(0, PlayerStatsController.GetPlayerRank());
 		Assert.Equal(0, PlayerStatsController.countKey);
@@ -317,7 +283,7 @@ public class PlayerDataTests
 	[Fact]
 	public void Job22_AchievementsUnlockQueueTrackProgressAndAreSaved()
 	{
-		Fresh();
+		Scene.Fresh();
 		string file = UseFile();
 		AchievementManager.UnlockSingleAchievement(AchievementList.Collector);
 		AchievementManager.UnlockSingleAchievement(AchievementList.Collector);
@@ -333,7 +299,7 @@ public class PlayerDataTests
 		// Progress is kept with the next save; an unlocked one no longer changes.
 		AchievementManager.UpdateAchievementProgress(AchievementList.Collector, 0.2f);
 		PlayerStatsController.SaveAchievements();
-		Restart();
+		Scene.Restart();
 		Assert.True(AchievementManager.isAchievementUnlocked(AchievementList.Collector));
 		Assert.True(AchievementManager.isAchievementUnlocked(2));
 		Assert.Equal(0.5f, PlayerStatsController.achievementsArray[5]);
@@ -349,7 +315,7 @@ public class PlayerDataTests
 	[Fact]
 	public void Stats_RankFollowsXpUpToTheTopAndCountsRanksGained()
 	{
-		Fresh();
+		Scene.Fresh();
 		PlayerStatsController.AddXP(999);
 		Assert.Equal(0, PlayerStatsController.GetPlayerRank());
 		Assert.Equal(0, PlayerStatsController.rankUp);
@@ -373,7 +339,7 @@ public class PlayerDataTests
 	[Fact]
 	public void Stats_DifficultyIsTheSavedOneAndALockedInsaneIsNormal()
 	{
-		Fresh();
+		Scene.Fresh();
 		Assert.Equal("Normal", PlayerStatsController.GetDifficultyName());
 		PlayerPrefsSecure.SetString("Difficulty", "Hard");
 		Assert.Equal(CowboyInGameControl.DifficultyModifier.Hard, PlayerStatsController.GetDifficulty());
@@ -390,7 +356,7 @@ public class PlayerDataTests
 	[Fact]
 	public void Stats_EveryChangeIsWrittenThroughAndSurvivesARestart()
 	{
-		Fresh();
+		Scene.Fresh();
 		string file = UseFile();
 		CultureInfo culture = Thread.CurrentThread.CurrentCulture;
 		Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
@@ -409,7 +375,7 @@ public class PlayerDataTests
 			PlayerStatsController.achievementsArray[9] = 0.25f;
 			PlayerStatsController.SaveAchievements();
 
-			Restart();
+			Scene.Restart();
 			Assert.Equal(180, PlayerStatsController.GetMoneyAmount());
 			Assert.Equal(7, PlayerStatsController.GetGoldAmount());
 			Assert.Equal(1500.5f, PlayerStatsController.playerXP);
@@ -425,7 +391,7 @@ public class PlayerDataTests
 
 			PlayerStatsController.ResetKeys();
 			PlayerStatsController.Save();
-			Restart();
+			Scene.Restart();
 			Assert.Equal(0, PlayerStatsController.countKey);
 			Assert.Equal(180, PlayerStatsController.GetMoneyAmount());
 		} finally {
@@ -437,7 +403,7 @@ public class PlayerDataTests
 	[Fact]
 	public void Audio_TrackedUntrackedAndMutedEffects()
 	{
-		Fresh();
+		Scene.Fresh();
 		AudioClip cry = Clip("Cry", 1), shot = Clip("Shot", 0.5f);
 		AudioManager.PlaySFX(cry, true);
 		Assert.True(AudioManager.isPlaying(cry));
@@ -471,7 +437,7 @@ public class PlayerDataTests
 	[Fact]
 	public void Audio_SongKeepsPlayingWaitsWhileMutedAndSavedMuteIsReadAtStart()
 	{
-		Fresh();
+		Scene.Fresh();
 		AudioClip song = Clip("Theme", 60), other = Clip("Boss", 60);
 		AudioManager.PlayBGS(song);
 		Host.Run(2f);
@@ -489,7 +455,7 @@ public class PlayerDataTests
 		Assert.Equal("Map", Application.loadedLevelName);
 		Assert.True(bgs.isPlaying && bgs.time > 0f);
 
-		Fresh();
+		Scene.Fresh();
 		PlayerPrefsSecure.SetInt("MuteMusic", 1);
 		PlayerPrefsSecure.SetInt("MuteSFX", 1);
 		AudioManager.PlayBGS(song);
