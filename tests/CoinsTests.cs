@@ -360,7 +360,7 @@ public class CoinsTests
 	}
 
 	[Fact]
-	public void Ads_NoAdsOrNoAdGoesStraight_GoldOnlyOnVideoEndAndOnce()
+	public void Ads_CloseWithoutHeldLevelOrNoAds_GoldOnlyOnVideoEndAndOnce()
 	{
 		Fresh();
 		InterstitialAd ad = BuildAdMob();
