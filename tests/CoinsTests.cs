@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
-using System.Reflection.Emit;
 using GoogleMobileAds.Api;
 using UnityEngine;
 using Xunit;
@@ -11,24 +10,6 @@ using S = StoreItens;
 
 public class CoinsTests
 {
-	// Scene.Restart zeroes the statics, but on this runtime TypeInitializer.Invoke does not run an
-	// initializer twice, so their launch values were lost: these run them again by a direct call.
-	static void Fresh() { Scene.Fresh(); RunInitializers(); }
-	static void Restart() { Scene.Restart(); RunInitializers(); }
-
-	static void RunInitializers()
-	{
-		List<Type> types = new List<Type>(typeof(Button).Assembly.GetTypes());
-		types.AddRange(Array.FindAll(typeof(Host).Assembly.GetTypes(), t => t.Namespace == null || !t.Namespace.StartsWith("UnityEngine")));
-		foreach (Type type in types) {
-			if (type.IsGenericTypeDefinition || type.Name.StartsWith("<") || type.TypeInitializer == null) continue;
-			DynamicMethod call = new DynamicMethod("cctor", null, Type.EmptyTypes, typeof(CoinsTests).Module, true);
-			call.GetILGenerator().Emit(OpCodes.Call, type.TypeInitializer);
-			call.GetILGenerator().Emit(OpCodes.Ret);
-			call.Invoke(null, null);
-		}
-	}
-
 	// A tappable object (inactive) with behaviour T.
 	static T Btn<T>(string name, float x, float y, Transform parent) where T : Component
 	{
@@ -108,7 +89,7 @@ public class CoinsTests
 	[Fact]
 	public void Job17_CoinShop()
 	{
-		Fresh();
+		Scene.Fresh();
 		CoinShop s = BuildCoinShop(S.INAPP_COINPKG1, S.INAPP_COINPKG5, S.INAPP_COINPKG6);
 		Host.Step();
 		// Start shows the first pack and asks for the products; the panel hides.
@@ -141,7 +122,7 @@ public class CoinsTests
 	[Fact]
 	public void CoinShop_PackLayouts_RetryStopsOnceListed_AdsFreePackHidesOnceOwned()
 	{
-		Fresh();
+		Scene.Fresh();
 		Listener<IABAndroidEventListener>();
 		CoinShop s = BuildCoinShop(S.INAPP_COINPKG3, S.INAPP_ADS_FREE, S.INAPP_COINPKG6);
 		s.panel.ShowButton();
@@ -164,7 +145,7 @@ public class CoinsTests
 		Saw("Shop not available");
 		Assert.False(Scene.Logged("StoreKit: purchasing") || Ach(AchievementList.Collector));
 
-		Fresh();
+		Scene.Fresh();
 		PlayerStatsController.SetNoAds();
 		s = BuildCoinShop(S.INAPP_COINPKG1, S.INAPP_ADS_FREE);
 		s.panel.ShowButton();
@@ -176,7 +157,7 @@ public class CoinsTests
 	[Fact]
 	public void Job18_PurchaseCredit()
 	{
-		Fresh();
+		Scene.Fresh();
 		Iab();
 		Assert.False(CowboyGameController.isProductOkLoaded());
 		Listed(S.INAPP_COINPKG5);
@@ -196,14 +177,14 @@ public class CoinsTests
 		int[] money = { 1500, 4000, 0, 0, 5000, 9000, 0, 0 }, gold = { 0, 0, 50, 150, 100, 300, 0, 0 };
 		for (int i = 0; i < money.Length; i++) {
 			string id = i < 7 ? Id((S)i) : "com.other.product";
-			Fresh();
+			Scene.Fresh();
 			Iab();
 			Consumed(id);
 			Assert.Equal((id, money[i], gold[i], true), (id, Money(), Gold(), NoAds()));
 		}
 		Saw("No Product Avaliable: com.other.product");
 
-		Fresh();
+		Scene.Fresh();
 		PlatformManager.category = Category.Debug;
 		Iab();
 		Consumed(Id(S.INAPP_COINPKG6));
@@ -213,7 +194,7 @@ public class CoinsTests
 	[Fact]
 	public void Purchase_NothingPaidWithoutConsume_PaidOnceAcrossDisableAndLoad()
 	{
-		Fresh();
+		Scene.Fresh();
 		GameObject listener = Iab();
 		GoogleIABManager.FirePurchaseFailed("cancelled", 1);
 		GoogleIABManager.FireConsumePurchaseFailed("error");
@@ -252,7 +233,7 @@ public class CoinsTests
 	[Fact]
 	public void Job19_FreeMoney()
 	{
-		Fresh();
+		Scene.Fresh();
 		GameObject[] b = BuildFreeMoney();
 		Scene.Tap(b[0]);
 		Saw("Etcetera: asking for review Please Rate ;)");
@@ -281,7 +262,7 @@ public class CoinsTests
 	public void FreeMoney_PaidOnlyAfterAsking_OnceEvenAfterRestart()
 	{
 		string file = Path.GetTempFileName();
-		Fresh();
+		Scene.Fresh();
 		Host.PlayerPrefsFile = file;
 		GameObject[] b = BuildFreeMoney();
 		// An answer nobody asked for pays nothing.
@@ -301,7 +282,7 @@ public class CoinsTests
 		Assert.True(Ach(44));
 
 		PlayerPrefs.Save();
-		Restart();
+		Scene.Restart();
 		b = BuildFreeMoney();
 		Assert.True(Of<ButtonRateOnStoreBehaviour>(b[0]).OKSign.enabled && Of<ButtonFacebookPostBehaviour>(b[2]).OKSign.enabled);
 		Scene.Tap(b[0]);
@@ -334,7 +315,7 @@ public class CoinsTests
 	[Fact]
 	public void Job20_AdRewards()
 	{
-		Fresh();
+		Scene.Fresh();
 		InterstitialAd ad = BuildAdMob();
 		BuildAdColony(10);
 		Assert.False(VideoGift().activeSelf);
@@ -362,7 +343,7 @@ public class CoinsTests
 	[Fact]
 	public void Ads_CloseWithoutHeldLevelOrNoAds_GoldOnlyOnVideoEndAndOnce()
 	{
-		Fresh();
+		Scene.Fresh();
 		InterstitialAd ad = BuildAdMob();
 		// A close with no level held loads nothing.
 		ad.FireAdClosed();
@@ -370,7 +351,7 @@ public class CoinsTests
 		Assert.False(Scene.Logged("Fading to level"));
 
 		// Ads removed: a loaded ad is not shown.
-		Fresh();
+		Scene.Fresh();
 		PlayerStatsController.SetNoAds();
 		ad = BuildAdMob();
 		ad.FireAdLoaded();
@@ -380,7 +361,7 @@ public class CoinsTests
 		Assert.True(ad.IsLoaded());
 
 		// Video gone before the tap: the gift stays; gold only when a video ends, once.
-		Fresh();
+		Scene.Fresh();
 		Scene.MainCamera();
 		GameObject listener = BuildAdColony(25).gameObject;
 		AdColony.FireAdAvailabilityChange(true, "zone1");
@@ -452,7 +433,7 @@ public class CoinsTests
 	public void Job21_Gifts()
 	{
 		string file = Path.GetTempFileName();
-		Fresh();
+		Scene.Fresh();
 		Host.PlayerPrefsFile = file;
 		Gifts g = BuildGifts("Free stuff!", "Hat2");
 		Host.Step();
@@ -468,7 +449,7 @@ public class CoinsTests
 		Scene.Tap(g.slots[0]);
 		Assert.True(g.hats[2].isMine() && !g.hats[2].isLocked() && gift.OKSign.enabled);
 		// Saved: after a restart the catalogue reads the gift back.
-		Restart();
+		Scene.Restart();
 		PropsBehaviour[] hats = Catalogue();
 		Assert.True(hats[2].isMine() && !hats[2].isLocked());
 		Assert.False(hats[1].isMine());
@@ -479,7 +460,7 @@ public class CoinsTests
 	[Fact]
 	public void Gifts_SlotsFollowTheGiftCount_OwnedShowsClaimed_NoDataRemovesAll()
 	{
-		Fresh();
+		Scene.Fresh();
 		Gifts g = BuildGifts(null, "Hat0", "Hat1");
 		Host.Step();
 		Assert.Equal("Gifts", g.ctl.windowTitle.text);
@@ -493,14 +474,14 @@ public class CoinsTests
 		Assert.Equal(1f / 3f, g.slots[0].transform.GetChild(0).renderer.material.color.r, 4);
 
 		// Owned before the window opens: shown as claimed.
-		Fresh();
+		Scene.Fresh();
 		g = BuildGifts(null, "Hat0", "Hat1", "Hat2");
 		g.hats[1].HaveIt_Force();
 		Host.Step();
 		Assert.True(Of<GiftBehaviour>(g.slots[1]).OKSign.enabled && !Of<GiftBehaviour>(g.slots[0]).OKSign.enabled);
 
 		// The server sent nothing: every slot removed.
-		Fresh();
+		Scene.Fresh();
 		g = BuildGifts(null);
 		ZalvedorServer.SetData(null);
 		Host.Step();
