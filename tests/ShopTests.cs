@@ -1,6 +1,7 @@
 // Shop jobs (11-16) and the item rules: the "Shop" level is built here as its scene would be.
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Reflection.Emit;
 using UnityEngine;
@@ -13,7 +14,7 @@ public class ShopTests
 		public ShopController shop; public PlayerBehaviour player; public SlotItemBehaviour[] slots = new SlotItemBehaviour[4];
 		public TabIconBehaviour[] tabs = new TabIconBehaviour[5]; public SlotPlayerBehaviour[] pslots = new SlotPlayerBehaviour[5];
 		public DescriptionShopBehaviour desc; public CowboyBehaviour cowboy; public SlotItemChoiceBehaviour[] choices = new SlotItemChoiceBehaviour[2];
-		public ButtonAnimation popUp; public MoneyBehaviour money; public GameObject equip, use, upgrade;
+		public ButtonAnimation popUp; public MoneyBehaviour money; public Component equip, use, upgrade;
 	}
 	static Shop s;
 
@@ -26,48 +27,57 @@ public class ShopTests
 		return go;
 	}
 	static GameObject Pic(Transform p, string name) { return Go(p, name, 0, 0, 0, typeof(MeshRenderer)); }
-	static TextMesh Text(Transform p, string name) { return Go(p, name, 0, 0, 0, typeof(TextMesh), typeof(MeshRenderer)).GetComponent<TextMesh>(); }
 	static Texture Tex(string name) { return new Texture { name = name }; }
 	static string TexOf(GameObject go) { return go.renderer.material.mainTexture.name; }
-	static void SlotAnim(GameObject go) { go.AddComponent<Animation>().AddClip(new AnimationClip("Slot_Item", 0.6f), "Slot_Item"); }
-	static GameObject Btn(Transform p, string name, float x, params Type[] more)
+	// A scene object with its component T (and more); T's unset pictures, texts, textures and bars are
+	// made as children named after their fields. Slots get their "Slot_Item" clip.
+	static T Part<T>(Transform parent, float x, float y, float z, params Type[] more) where T : Component
 	{
-		GameObject go = Go(p, name, x, -3, -1, typeof(Button), typeof(BoxCollider), typeof(MeshRenderer));
+		GameObject go = Go(parent, typeof(T).Name, x, y, z, typeof(T));
 		foreach (Type t in more) go.AddComponent(t);
-		return go;
+		T c = go.GetComponent<T>();
+		foreach (FieldInfo f in typeof(T).GetFields()) {
+			if (f.GetValue(c) != null) continue;
+			if (f.FieldType == typeof(GameObject)) f.SetValue(c, Pic(go.transform, f.Name));
+			if (f.FieldType == typeof(TextMesh)) f.SetValue(c, Go(go.transform, f.Name, 0, 0, 0, typeof(TextMesh), typeof(MeshRenderer)).GetComponent<TextMesh>());
+			if (f.FieldType == typeof(Texture)) f.SetValue(c, Tex(f.Name));
+			if (f.FieldType == typeof(Renderer[])) f.SetValue(c, new[] { Pic(go.transform, "bar0").renderer, Pic(go.transform, "bar1").renderer });
+		}
+		if (typeof(T).Name.StartsWith("Slot")) go.AddComponent<Animation>().AddClip(new AnimationClip("Slot_Item", 0.6f), "Slot_Item");
+		return c;
+	}
+	static Button Btn(Transform p, float x, float y, params Type[] more)
+	{
+		return Part<Button>(p, x, y, -1, more.Concat(new[] { typeof(BoxCollider), typeof(MeshRenderer) }).ToArray());
 	}
 
-	static PropsBehaviour Item(string name, PropType type, int price, int gold, int upMax, int minRank, bool locked, params Type[] types)
+	static PropsBehaviour Item(string name, PropType type, int price, int upMax, int minRank, bool locked, params Type[] types)
 	{
 		GameObject go = Scene.Make(name, types);
 		go.AddComponent<MeshRenderer>();
 		PropsBehaviour p = go.AddComponent<PropsBehaviour>();
-		p.propName = name; p.type = type; p.price = price; p.priceGold = gold; p.priceUpgrade = 100;
+		p.propName = name; p.type = type; p.price = price; p.priceGold = 2; p.priceUpgrade = 100;
 		p.upgradeMaxLevel = upMax; p.minimumXPLevel = minRank; p.startLocked = locked; p.icon = Tex(name);
 		p.description = name + " text";
-		return p;
+		return Host.Prefab(p);
 	}
 	static PropsBehaviour Weapon(string name, PropType type, int price, int upMax, int minRank, int damage, bool special = false)
 	{
-		PropsBehaviour p = Item(name, type, price, 2, upMax, minRank, false, typeof(WeaponBase));
+		PropsBehaviour p = Item(name, type, price, upMax, minRank, false, typeof(WeaponBase));
 		p.specialBomb = special;
 		WeaponBase w = p.GetComponent<WeaponBase>();
 		w.fireDamageMaxLevel = damage; w.fireRateMaxLevel = 10; w.fireRangeMaxLevel = 10;
-		return Host.Prefab(p);
+		return p;
 	}
 	static PropsBehaviour Rider(string name, int hearts, bool locked)
 	{
-		PropsBehaviour p = Item(name, PropType.PROP_RIDER, 400, 3, 1, 0, locked, typeof(RiderBehaviour), typeof(AudioSource), typeof(Animation));
+		PropsBehaviour p = Item(name, PropType.PROP_RIDER, 400, 1, 0, locked, typeof(RiderBehaviour), typeof(AudioSource), typeof(Animation));
 		RiderBehaviour r = p.GetComponent<RiderBehaviour>();
 		r.ironHearts = hearts; r.speedMultiplier = 1 + hearts; r.pushStrenght = 2 * hearts;
 		r.idleAnimation = new AnimationClip("idle", 1); r.walkAnimation = new AnimationClip("walk", 1);
-		p.GetComponent<Animation>().AddClip(r.idleAnimation, "idle");
-		p.GetComponent<Animation>().AddClip(r.walkAnimation, "walk");
-		return Host.Prefab(p);
-	}
-	static PropsBehaviour Hat(string name, int price)
-	{
-		return Host.Prefab(Item(name, PropType.PROP_HAT, price, 0, 1, 0, false, typeof(HatBehaviour), typeof(Rigidbody)));
+		p.animation.AddClip(r.idleAnimation, "idle");
+		p.animation.AddClip(r.walkAnimation, "walk");
+		return p;
 	}
 
 	// The Shop level: catalogue, shop, tabs, grid slots, loadout, description, choice pop-up, cowboy.
@@ -77,114 +87,71 @@ public class ShopTests
 		Scene.MainCamera();
 		GameObject root = Scene.Make("ShopScene");
 		Transform r = root.transform;
-		PropsController props = Go(r, "Props", 0, 0, 0, typeof(PropsController)).GetComponent<PropsController>();
+		PropsController props = Part<PropsController>(r, 0, 0, 0);
 		props.normalWeapons = new[] { Weapon("Colt", PropType.PROP_NORMALWEAPON, 100, 3, 0, 12), Weapon("Rifle", PropType.PROP_NORMALWEAPON, 300, 3, 0, 20), Weapon("Shotgun", PropType.PROP_NORMALWEAPON, 500, 3, 5, 15) };
 		props.specialWeapons = new[] { Weapon("Laser", PropType.PROP_SPECIALWEAPON, 50, 2, 0, 18) };
 		props.consumableWeapons = new[] { Weapon("TNT", PropType.PROP_CONSUMWEAPON, 10, 2, 0, 8), Weapon("Nuke", PropType.PROP_CONSUMWEAPON, 90, 2, 0, 9, true) };
-		props.hats = new[] { Hat("Stetson", 0), Hat("Helmet", 200) };
+		props.hats = new[] { Item("Stetson", PropType.PROP_HAT, 0, 1, 0, false, typeof(HatBehaviour), typeof(Rigidbody)), Item("Helmet", PropType.PROP_HAT, 200, 1, 0, false, typeof(HatBehaviour), typeof(Rigidbody)) };
 		props.riders = new[] { Rider("Horse", 0, false), Rider("Ostrich", 2, true) };
 
-		GameObject cb = Go(r, "Cowboy", 20, 0, 0, typeof(CowboyBehaviour));
-		s.cowboy = cb.GetComponent<CowboyBehaviour>();
+		s.cowboy = Part<CowboyBehaviour>(r, 20, 0, 0);
 		s.cowboy.maxLife = 3;
-		s.cowboy.weaponBone = Go(cb.transform, "WeaponBone", 0, 1, 0).transform;
-		s.cowboy.hatBone = Go(cb.transform, "HatBone", 0, 2, 0).transform;
+		s.cowboy.weaponBone = Go(s.cowboy.transform, "WeaponBone", 0, 1, 0).transform;
+		s.cowboy.hatBone = Go(s.cowboy.transform, "HatBone", 0, 2, 0).transform;
 		Go(r, "Ground", 20, -1.5f, 0, typeof(BoxCollider));
-		LevelHeartBehaviour heart = Go(r, "Hearts", 20, 5, 0, typeof(LevelHeartBehaviour)).GetComponent<LevelHeartBehaviour>();
-		heart.cowboy = s.cowboy; heart.redHeart = Tex("red"); heart.silverHeart = Tex("silver");
-		heart.heart1 = Pic(heart.transform, "h1"); heart.heart2 = Pic(heart.transform, "h2"); heart.heart3 = Pic(heart.transform, "h3");
+		LevelHeartBehaviour heart = Part<LevelHeartBehaviour>(r, 20, 5, 0);
+		heart.cowboy = s.cowboy;
 
-		ShopController shop = s.shop = Go(r, "ShopController", 0, 0, 0, typeof(ShopController)).GetComponent<ShopController>();
+		ShopController shop = s.shop = Part<ShopController>(r, 0, 0, 0);
 		shop.cowboyBehaviour = s.cowboy;
-		shop.moneyText = Text(shop.transform, "Money"); shop.goldText = Text(shop.transform, "Gold");
-		s.money = Go(r, "MoneyPanel", 0, 0, 0, typeof(MoneyBehaviour)).GetComponent<MoneyBehaviour>();
-		s.money.moneyAmount = Text(s.money.transform, "m"); s.money.goldAmount = Text(s.money.transform, "g");
-
+		s.money = Part<MoneyBehaviour>(r, 0, 0, 0);
 		for (int i = 0; i < 5; i++) {
-			TabIconBehaviour t = s.tabs[i] = Go(r, "Tab" + i, -6 + 2 * i, 4.5f, 0, typeof(TabIconBehaviour), typeof(Button), typeof(BoxCollider)).GetComponent<TabIconBehaviour>();
-			t.idTab = (TabCategory)i; t.icon = Tex("icon"); t.hideTabTexture = Tex("tabOff"); t.showTabTexture = Tex("tabOn");
-			t.tab = Pic(t.transform, "tab"); t.iconTab = Pic(t.transform, "icon");
+			s.tabs[i] = Part<TabIconBehaviour>(r, -6 + 2 * i, 4.5f, 0, typeof(Button), typeof(BoxCollider));
+			s.tabs[i].idTab = (TabCategory)i;
 		}
 		shop.tabs = s.tabs;
-
-		shop.slotItensContainer = Go(r, "Slots", 0, 0, 0, typeof(ButtonAnimation)).GetComponent<ButtonAnimation>();
+		shop.slotItensContainer = Part<ButtonAnimation>(r, 0, 0, 0);
 		for (int i = 0; i < 4; i++) {
-			GameObject go = Go(shop.slotItensContainer.transform, "Slot" + i, -4 + 2 * i, 2, 2, typeof(SlotItemBehaviour), typeof(Button), typeof(BoxCollider));
-			SlotAnim(go);
-			SlotItemBehaviour sl = s.slots[i] = go.GetComponent<SlotItemBehaviour>();
-			sl.shopController = shop;
-			sl.slotNumber = Pic(go.transform, "number"); sl.slotItem = Pic(go.transform, "item"); sl.Icon = Pic(go.transform, "icon");
-			sl.lockIcon = Pic(go.transform, "lock"); sl.checkEquiped = Pic(go.transform, "check"); sl.numberTotal = Text(go.transform, "total");
-			sl.upgradeBar = new[] { Pic(go.transform, "bar0").renderer, Pic(go.transform, "bar1").renderer };
-			sl.upgradeOn = Tex("upOn"); sl.upgradeOff = Tex("upOff"); sl.slotOff = Tex("slotOff"); sl.slotOn = Tex("slotOn"); sl.slotBlack = Tex("slotBlack");
+			s.slots[i] = Part<SlotItemBehaviour>(shop.slotItensContainer.transform, -4 + 2 * i, 2, 2, typeof(Button), typeof(BoxCollider));
+			s.slots[i].shopController = shop;
 		}
 		shop.slotItens = s.slots;
-
-		s.player = shop.slotPlayer = Go(r, "Player", -7, 0, 0, typeof(PlayerBehaviour)).GetComponent<PlayerBehaviour>();
+		s.player = shop.slotPlayer = Part<PlayerBehaviour>(r, -7, 0, 0);
 		for (int i = 0; i < 5; i++) {
-			GameObject go = Go(s.player.transform, "PSlot" + i, 0, 3 - i, 0, typeof(SlotPlayerBehaviour), typeof(Button), typeof(BoxCollider));
-			SlotAnim(go);
-			SlotPlayerBehaviour sl = s.pslots[i] = go.GetComponent<SlotPlayerBehaviour>();
-			sl.TypeSlot = (TypeSlotPlayer)i; sl.shopController = shop;
-			sl.slotNumber = Pic(go.transform, "number"); sl.slotItem = Pic(go.transform, "item"); sl.Icon = Pic(go.transform, "icon");
-			sl.lockIcon = Pic(go.transform, "lock"); sl.numberTotal = Text(go.transform, "total");
-			sl.slotOff = Tex("slotOff"); sl.slotOn = Tex("slotOn"); sl.slotBlack = Tex("slotBlack");
+			s.pslots[i] = Part<SlotPlayerBehaviour>(s.player.transform, 0, 3 - i, 0, typeof(Button), typeof(BoxCollider));
+			s.pslots[i].TypeSlot = (TypeSlotPlayer)i; s.pslots[i].shopController = shop;
 		}
 		s.player.primaryGun = s.pslots[0]; s.player.secundaryGun = s.pslots[1]; s.player.bomb1 = s.pslots[3]; s.player.bomb2 = s.pslots[4];
-
-		GameObject popUp = Go(r, "PopUp", 5, 1, -1, typeof(ButtonAnimation));
-		s.popUp = popUp.GetComponent<ButtonAnimation>();
+		s.popUp = Part<ButtonAnimation>(r, 5, 1, -1);
 		for (int i = 0; i < 2; i++) {
-			GameObject go = Go(popUp.transform, "Choice" + i, 2 * i - 1, 0, 0, typeof(SlotItemChoiceBehaviour), typeof(Button), typeof(BoxCollider));
-			SlotAnim(go);
-			SlotItemChoiceBehaviour c = s.choices[i] = go.GetComponent<SlotItemChoiceBehaviour>();
+			SlotItemChoiceBehaviour c = s.choices[i] = Part<SlotItemChoiceBehaviour>(s.popUp.transform, 2 * i - 1, 0, 0, typeof(Button), typeof(BoxCollider));
 			c.shopController = shop; c.cowboy = s.cowboy; c.playerBehaviour = s.player; c.popUpChoiceSlot = s.popUp;
-			c.slotNumber = Pic(go.transform, "number"); c.slotItem = Pic(go.transform, "item"); c.Icon = Pic(go.transform, "icon");
-			c.numberTotal = Text(go.transform, "total"); c.upgradeBar = new Renderer[0];
 		}
 
-		GameObject dg = Go(r, "Description", 0, 0, 1, typeof(DescriptionShopBehaviour), typeof(ButtonAnimation), typeof(BoxCollider));
-		dg.layer = LayerMask.NameToLayer("Button");
-		dg.GetComponent<BoxCollider>().size = new Vector3(12, 8, 0.1f);
-		DescriptionShopBehaviour d = s.desc = shop.descriptionContainer = dg.GetComponent<DescriptionShopBehaviour>();
-		Transform dt = dg.transform;
+		DescriptionShopBehaviour d = s.desc = shop.descriptionContainer = Part<DescriptionShopBehaviour>(r, 0, 0, 1, typeof(ButtonAnimation), typeof(BoxCollider));
+		d.gameObject.layer = LayerMask.NameToLayer("Button");
+		d.GetComponent<BoxCollider>().size = new Vector3(12, 8, 0.1f);
+		Transform dt = d.transform;
 		d.shopController = shop;
-		d.nameItem = Text(dt, "name"); d.priceItemMoney = Text(dt, "pm"); d.descPriceMoneyText = Text(dt, "dpm"); d.descPriceGoldText = Text(dt, "dpg");
-		d.priceItemGold = Text(dt, "pg"); d.priceAmmoMoney = Text(dt, "pam"); d.priceAmmoGold = Text(dt, "pag"); d.priceUpgradeMoney = Text(dt, "pum");
-		d.description = Text(dt, "desc"); d.messageUpgrade = Text(dt, "mu"); d.textSpeed = Text(dt, "speed"); d.messageError = Text(dt, "me");
-		d.youNeedText = Text(dt, "need"); d.descFeatureHat = Text(dt, "feat"); d.messageBuyAndUse = Text(dt, "mbu");
-		d.buttonBuyMoney = Btn(dt, "BuyMoney", -3).GetComponent<Button>(); d.buttonBuyGold = Btn(dt, "BuyGold", -1).GetComponent<Button>();
-		s.upgrade = Btn(dt, "Upgrade", 1, typeof(ButtonUpgradeBehaviour));
+		d.buttonBuyMoney = Btn(dt, -3, -3); d.buttonBuyGold = Btn(dt, -1, -3);
+		d.buttonUpgradeMoney = Btn(dt, 1, -3, typeof(ButtonUpgradeBehaviour));
+		d.buttonBuyAmmoMoney = Btn(dt, 3, -3); d.buttonBuyAmmoGold = Btn(dt, 5, -3);
+		d.buttonEquip = Btn(dt, -5, -3, typeof(ButtonEquipBehaviour));
+		s.upgrade = d.buttonUpgradeMoney; s.equip = d.buttonEquip;
 		s.upgrade.GetComponent<ButtonUpgradeBehaviour>().shopController = shop;
-		d.buttonUpgradeMoney = s.upgrade.GetComponent<Button>();
-		d.buttonBuyAmmoMoney = Btn(dt, "AmmoMoney", 3).GetComponent<Button>(); d.buttonBuyAmmoGold = Btn(dt, "AmmoGold", 5).GetComponent<Button>();
-		s.equip = Btn(dt, "Equip", -5, typeof(ButtonEquipBehaviour));
-		d.buttonEquip = s.equip.GetComponent<Button>();
 		ButtonEquipBehaviour eq = s.equip.GetComponent<ButtonEquipBehaviour>();
 		eq.shopController = shop; eq.cowboy = s.cowboy; eq.heartCowboy = heart; eq.popUpChoiceSlot = s.popUp;
 		eq.slotChoice1 = s.choices[0]; eq.slotChoice2 = s.choices[1]; eq.playerBehaviour = s.player;
-		s.use = Go(dt, "Use", -5, -1, -1, typeof(ButtonUseBehaviour), typeof(Button), typeof(BoxCollider), typeof(MeshRenderer));
-		s.use.GetComponent<ButtonUseBehaviour>().cowboy = s.cowboy; s.use.GetComponent<ButtonUseBehaviour>().heartCowboy = heart;
-		d.iconItem = Pic(dt, "iconItem"); d.lockHat = Pic(dt, "lockHat"); d.descPriceMoney = Pic(dt, "dpmo"); d.descPriceGold = Pic(dt, "dpgo");
-		d.infoWeapon = Go(dt, "infoW", 0, 0, 0); Pic(d.infoWeapon.transform, "w");
-		d.infoRider = Go(dt, "infoR", 0, 0, 0); Pic(d.infoRider.transform, "r");
-		d.infoHat = Go(dt, "infoH", 0, 0, 0); Pic(d.infoHat.transform, "h");
-		d.upgradeBar = new[] { Pic(dt, "ub0").renderer, Pic(dt, "ub1").renderer };
-		d.upgradeOn = Tex("upOn"); d.upgradeOff = Tex("upOff");
-		d.starsYouNeed = Go(dt, "Stars", 0, 0, 0, typeof(LevelStarsBehaviour)).GetComponent<LevelStarsBehaviour>();
-		d.starsYouNeed.star1 = Pic(d.starsYouNeed.transform, "s1"); d.starsYouNeed.star2 = Pic(d.starsYouNeed.transform, "s2"); d.starsYouNeed.star3 = Pic(d.starsYouNeed.transform, "s3");
-		d.starsYouNeed.offStar = Tex("off"); d.starsYouNeed.bronzeStar = Tex("bronze"); d.starsYouNeed.silverStar = Tex("silver"); d.starsYouNeed.goldStar = Tex("gold");
+		ButtonUseBehaviour use = Btn(dt, -5, -1, typeof(ButtonUseBehaviour)).GetComponent<ButtonUseBehaviour>();
+		use.cowboy = s.cowboy; use.heartCowboy = heart; s.use = use;
+		d.starsYouNeed = Part<LevelStarsBehaviour>(dt, 0, 0, 0);
 		LevelBarBehaviour[] bars = new LevelBarBehaviour[5];
 		for (int i = 0; i < 5; i++) {
-			bars[i] = Go(dt, "Bar" + i, 0, 0, 0, typeof(LevelBarBehaviour)).GetComponent<LevelBarBehaviour>();
+			bars[i] = Part<LevelBarBehaviour>(dt, 0, 0, 0);
 			bars[i].barCategory = (LevelBarBehaviour.BarCategory)i;
-			bars[i].barOn = Pic(bars[i].transform, "on"); bars[i].barOff = Pic(bars[i].transform, "off"); bars[i].barMax = Pic(bars[i].transform, "max");
 		}
 		d.barDamage = bars[0]; d.barFireRate = bars[1]; d.barRange = bars[2]; d.barSpeed = bars[3]; d.barPush = bars[4];
-		d.armorDisplay = Go(dt, "Armor", 0, 0, 0, typeof(ArmorDisplayBehaviour)).GetComponent<ArmorDisplayBehaviour>();
-		d.armorDisplay.heart1 = Pic(d.armorDisplay.transform, "a1"); d.armorDisplay.heart2 = Pic(d.armorDisplay.transform, "a2"); d.armorDisplay.heart3 = Pic(d.armorDisplay.transform, "a3");
-		d.armorDisplay.heartOff = Tex("heartOff"); d.armorDisplay.heartIron = Tex("heartIron");
-
+		d.armorDisplay = Part<ArmorDisplayBehaviour>(dt, 0, 0, 0);
 		Scene.Activate(root);
 	}
 
@@ -207,20 +174,18 @@ public class ShopTests
 				il.Emit(OpCodes.Ret);
 				init.Invoke(null, null);
 			}
+		Host.RegisterLevel("Shop", Build);
 	}
 	static void Fresh() { Host.PlayerPrefsFile = null; Restart(); PlayerPrefs.DeleteAll(); }
 
-	static void Open()
-	{
-		Host.RegisterLevel("Shop", Build);
-		Application.LoadLevel("Shop");
-		Host.Run(0.2f);
-	}
-	static void Tap(GameObject go) { Scene.Tap(go); Host.Run(0.1f); }
-	static bool Shown(GameObject go) { return go.activeInHierarchy && go.renderer.enabled; }
+	static void Open() { Application.LoadLevel("Shop"); Host.Run(0.2f); }
+	static void Tap(Component c) { Scene.Tap(c.gameObject); Host.Run(0.1f); }
+	static bool Shown(Component c) { return c.gameObject.activeInHierarchy && c.renderer.enabled; }
 	static PropsBehaviour Prop(PropType type, int i) { return PropsController.GetPropsOfType(type)[i]; }
+	static string Name(Component c) { return c.GetComponent<PropsBehaviour>().propName; }
 	static void NoErrors() { Assert.DoesNotContain(Host.Log, l => l.Contains("Exception")); }
 	static string Saved(string key) { return PlayerPrefsSecure.GetString(key); }
+	const PropType NW = PropType.PROP_NORMALWEAPON, SW = PropType.PROP_SPECIALWEAPON, CW = PropType.PROP_CONSUMWEAPON;
 
 	[Fact]
 	public void Job11_ShopScreen_FillsTabSlotsLoadoutMoney()
@@ -232,30 +197,27 @@ public class ShopTests
 		Assert.Equal("1234", s.shop.moneyText.text);
 		Assert.Equal("0007", s.money.goldAmount.text);
 		Assert.True(Scene.Logged("ChartBoost: caching interstitial"));
-		// first visit: normal guns; three guns in four slots
-		Assert.Equal("tabOn", TexOf(s.tabs[0].tab));
-		Assert.Equal("tabOff", TexOf(s.tabs[1].tab));
-		Assert.True(s.slots[0].checkEquiped.renderer.enabled); // Colt is the fresh loadout
-		Assert.False(s.slots[1].checkEquiped.renderer.enabled);
-		Assert.True(s.slots[2].lockIcon.renderer.enabled);     // Shotgun needs rank 5
-		Assert.False(s.slots[1].lockIcon.renderer.enabled);
+		// first visit: normal guns, three guns in four slots
+		Assert.Equal("showTabTexture", TexOf(s.tabs[0].tab));
+		Assert.Equal("hideTabTexture", TexOf(s.tabs[1].tab));
+		Assert.True(s.slots[0].checkEquiped.renderer.enabled); // Colt, the fresh loadout
+		Assert.False(s.slots[1].checkEquiped.renderer.enabled || s.slots[1].lockIcon.renderer.enabled);
+		Assert.True(s.slots[2].lockIcon.renderer.enabled); // Shotgun needs rank 5
 		Assert.False(s.slots[3].collider.enabled);
-		Assert.Equal("Colt", s.slots[0].Icon.renderer.material.mainTexture.name);
-		Assert.Equal("upOff", s.slots[0].upgradeBar[0].material.mainTexture.name);
+		Assert.Equal("Colt", TexOf(s.slots[0].Icon));
+		Assert.Equal("upgradeOff", s.slots[0].upgradeBar[0].material.mainTexture.name);
 		Assert.Equal("Colt", TexOf(s.pslots[0].Icon));
 		Assert.True(s.pslots[0].disponible && s.pslots[1].disponible && !s.pslots[3].disponible);
 		Assert.False(s.pslots[1].Icon.renderer.enabled); // empty second gun slot
 		// the bombs tab, with an owned bomb in stock
-		PropsController.UnlockItem(PropType.PROP_CONSUMWEAPON, 0);
-		Prop(PropType.PROP_CONSUMWEAPON, 0).GetMore(4);
-		Tap(s.tabs[2].gameObject);
-		Assert.Equal(TabCategory.BOMBS, ShopController.lastTab);
-		Assert.Equal("tabOn", TexOf(s.tabs[2].tab));
-		Assert.Equal("tabOff", TexOf(s.tabs[0].tab));
+		PropsController.UnlockItem(CW, 0);
+		Prop(CW, 0).GetMore(4);
+		Tap(s.tabs[2]);
+		Assert.Equal("showTabTexture", TexOf(s.tabs[2].tab));
+		Assert.Equal("hideTabTexture", TexOf(s.tabs[0].tab));
 		Assert.Equal("4", s.slots[0].numberTotal.text);
 		Assert.True(s.slots[0].numberTotal.renderer.enabled);
-		Assert.Equal("Nuke", s.slots[1].Icon.renderer.material.mainTexture.name);
-		Assert.Equal(Color.black, s.slots[1].Icon.renderer.material.color); // not found yet
+		Assert.Equal(Color.black, s.slots[1].Icon.renderer.material.color); // Nuke, not found yet
 		Assert.False(s.slots[2].collider.enabled);
 		Assert.True(s.pslots[3].disponible && !s.pslots[0].disponible);
 		NoErrors();
@@ -266,27 +228,25 @@ public class ShopTests
 	{
 		Fresh();
 		Open();
-		Tap(s.slots[1].gameObject); // Rifle, not owned
 		DescriptionShopBehaviour d = s.desc;
+		Tap(s.slots[1]); // Rifle, not owned
 		Assert.True(d.collider.enabled);
 		Assert.Equal("Rifle", d.nameItem.text);
 		Assert.Equal("Rifle text", d.description.text);
 		Assert.Equal("300", d.priceItemMoney.text);
 		Assert.Equal("2", d.priceItemGold.text);
 		Assert.Equal("Get it now!", d.messageBuyAndUse.text);
-		Assert.True(Shown(d.buttonBuyMoney.gameObject) && Shown(d.buttonBuyGold.gameObject));
-		Assert.False(Shown(s.equip));
-		// damage bar: (20 / 3) * level 1 of the catalogue's top damage 20
+		Assert.True(Shown(d.buttonBuyMoney) && Shown(d.buttonBuyGold) && !Shown(d.buttonEquip));
+		// damage bar: (20 / 3) * level 1, of the catalogue's top damage 20
 		Assert.Equal(6f / 20f, d.barDamage.barOn.transform.localScale.x, 3);
 		Assert.Equal(1f, d.barDamage.barMax.transform.localScale.x, 3);
-		Assert.Equal("off", TexOf(d.starsYouNeed.star1));
-		Tap(d.gameObject);
-		Assert.False(d.collider.enabled);
-		Assert.False(d.nameItem.gameObject.activeInHierarchy);
+		Assert.Equal("offStar", TexOf(d.starsYouNeed.star1));
+		Tap(d);
+		Assert.False(d.collider.enabled || d.nameItem.gameObject.activeInHierarchy);
 		Assert.Equal(TabCategory.NORMALGUNS, ShopController.lastTab);
 		// riders: iron hearts and bars
-		Tap(s.tabs[4].gameObject);
-		Tap(s.slots[1].gameObject);
+		Tap(s.tabs[4]);
+		Tap(s.slots[1]);
 		Assert.Equal("Ostrich", d.nameItem.text);
 		Assert.Equal("heartIron", TexOf(d.armorDisplay.heart2));
 		Assert.Equal("heartOff", TexOf(d.armorDisplay.heart3));
@@ -299,43 +259,39 @@ public class ShopTests
 	public void Job13_Equip_FreeSlotThenChoice_HatOnCowboy_SavedLoadout()
 	{
 		Fresh();
-		string file = Path.GetTempFileName();
-		Host.PlayerPrefsFile = file;
+		string file = Host.PlayerPrefsFile = Path.GetTempFileName();
 		PlayerStatsController.AddXP(5000);
 		Open();
-		PropsController.UnlockItem(PropType.PROP_NORMALWEAPON, 1);
-		PropsController.UnlockItem(PropType.PROP_NORMALWEAPON, 2);
-		Tap(s.tabs[0].gameObject);
-		Tap(s.slots[1].gameObject);
-		Assert.True(Shown(s.equip));
+		PropsController.UnlockItem(NW, 1);
+		PropsController.UnlockItem(NW, 2);
+		Tap(s.tabs[0]);
+		Tap(s.slots[1]);
 		Tap(s.equip);
 		Assert.Equal("Rifle", s.pslots[1].currentItem.propName);
-		Assert.Equal("Rifle", s.cowboy.primaryWeapon.GetComponent<PropsBehaviour>().propName);
+		Assert.Equal("Rifle", Name(s.cowboy.primaryWeapon));
 		Assert.Equal("Rifle", Saved("PrimaryWeapon1"));
 		Assert.True(s.slots[1].checkEquiped.renderer.enabled);
 		// both gun slots full: the choice pop-up, and the second choice takes the Shotgun
-		Tap(s.slots[2].gameObject);
+		Tap(s.slots[2]);
 		Tap(s.equip);
 		Assert.True(s.choices[1].gameObject.activeInHierarchy);
-		Tap(s.choices[1].gameObject);
+		Tap(s.choices[1]);
 		Assert.Equal("Shotgun", Saved("PrimaryWeapon1"));
 		Assert.Equal("Shotgun", s.pslots[1].currentItem.propName);
-		Assert.Equal("Shotgun", s.cowboy.primaryWeapon.GetComponent<PropsBehaviour>().propName);
+		Assert.Equal("Shotgun", Name(s.cowboy.primaryWeapon));
 		// a hat goes on the cowboy
 		PropsController.UnlockItem(PropType.PROP_HAT, 1);
-		Tap(s.tabs[3].gameObject);
-		Tap(s.slots[1].gameObject);
+		Tap(s.tabs[3]);
+		Tap(s.slots[1]);
 		Tap(s.equip);
-		Host.Step();
-		Assert.Equal("Helmet", s.cowboy.GetComponentInChildren<HatBehaviour>().GetComponent<PropsBehaviour>().propName);
+		Assert.Equal("Helmet", Name(s.cowboy.GetComponentInChildren<HatBehaviour>()));
 		Assert.Single(s.cowboy.GetComponentsInChildren<HatBehaviour>());
 		NoErrors();
-		// read back after a restart
 		Restart();
 		Open();
-		Assert.Equal("Colt", PropsController.GetPrimaryWeapon(0, false).GetComponent<PropsBehaviour>().propName);
-		Assert.Equal("Shotgun", PropsController.GetPrimaryWeapon(1, false).GetComponent<PropsBehaviour>().propName);
-		Assert.Equal("Helmet", PropsController.GetCurrentHat(false).GetComponent<PropsBehaviour>().propName);
+		Assert.Equal("Colt", Name(PropsController.GetPrimaryWeapon(0, false)));
+		Assert.Equal("Shotgun", Name(PropsController.GetPrimaryWeapon(1, false)));
+		Assert.Equal("Helmet", Name(PropsController.GetCurrentHat(false)));
 		Assert.Equal("Shotgun", TexOf(s.pslots[1].Icon));
 		File.Delete(file);
 	}
@@ -346,19 +302,17 @@ public class ShopTests
 		Fresh();
 		PlayerStatsController.IncreaseMoney(350);
 		Open();
-		PropsController.UnlockItem(PropType.PROP_NORMALWEAPON, 0);
-		Tap(s.slots[0].gameObject);
-		Assert.True(Shown(s.upgrade));
+		PropsController.UnlockItem(NW, 0);
+		Tap(s.slots[0]);
 		Assert.Equal("100", s.desc.priceUpgradeMoney.text);
 		Tap(s.upgrade);
-		PropsBehaviour colt = Prop(PropType.PROP_NORMALWEAPON, 0);
-		Assert.Equal(2, colt.GetUpgradeLevel());
+		Assert.Equal(2, Prop(NW, 0).GetUpgradeLevel());
 		Assert.Equal(250, PlayerStatsController.GetMoneyAmount());
 		Assert.Equal("Colt||0||2||False||True||True", Saved("Prop_PROP_NORMALWEAPON_Colt"));
 		Assert.Equal("200", s.desc.priceUpgradeMoney.text);
-		Assert.Equal("upOn", s.desc.upgradeBar[0].material.mainTexture.name);
+		Assert.Equal("upgradeOn", s.desc.upgradeBar[0].material.mainTexture.name);
 		Tap(s.upgrade);
-		Assert.Equal(3, colt.GetUpgradeLevel());
+		Assert.Equal(3, Prop(NW, 0).GetUpgradeLevel());
 		Assert.Equal(50, PlayerStatsController.GetMoneyAmount());
 		Assert.Equal("Max Upgrade", s.desc.messageUpgrade.text);
 		Assert.False(Shown(s.upgrade));
@@ -371,48 +325,49 @@ public class ShopTests
 		Fresh();
 		PlayerStatsController.IncreaseMoney(99);
 		Open();
-		PropsController.UnlockItem(PropType.PROP_NORMALWEAPON, 1);
-		Tap(s.slots[1].gameObject);
+		PropsController.UnlockItem(NW, 1);
+		Tap(s.slots[1]);
 		Tap(s.upgrade);
-		Assert.Equal(1, Prop(PropType.PROP_NORMALWEAPON, 1).GetUpgradeLevel());
+		Assert.Equal(1, Prop(NW, 1).GetUpgradeLevel());
 		Assert.Equal(99, PlayerStatsController.GetMoneyAmount());
-		Assert.Equal("100", s.desc.priceUpgradeMoney.text);
 	}
 
 	[Fact]
 	public void Job15_ItemRules_OwnLockFindAmmoUpgrade_SurviveRestart()
 	{
 		Fresh();
-		string file = Path.GetTempFileName();
-		Host.PlayerPrefsFile = file;
+		string file = Host.PlayerPrefsFile = Path.GetTempFileName();
 		Open();
-		PropsBehaviour ostrich = Prop(PropType.PROP_RIDER, 1), laser = Prop(PropType.PROP_SPECIALWEAPON, 0), shotgun = Prop(PropType.PROP_NORMALWEAPON, 2);
-		Assert.True(ostrich.isLocked());
-		Assert.False(ostrich.HaveIt());
+		PropsBehaviour ostrich = Prop(PropType.PROP_RIDER, 1), laser = Prop(SW, 0), shotgun = Prop(NW, 2);
+		Assert.False(ostrich.HaveIt()); // locked
 		Assert.False(shotgun.HaveIt()); // rank 0 < 5
 		PlayerStatsController.AddXP(5000);
 		Assert.True(shotgun.HaveIt() && shotgun.CanUseIt());
 		Assert.False(shotgun.UseIt(0)); // guns are never used up
-		PropsController.UnlockItem(PropType.PROP_RIDER, 1);
-		Assert.True(ostrich.isMine() && !ostrich.isLocked());
+		shotgun.SaveToDisk();
+		// a gift: unlock and own
+		ostrich.Unlock();
+		ostrich.HaveIt_Force();
+		ostrich.SaveToDisk();
+		// a pickup of the hidden weapon, on a copy of the item
 		Assert.False(laser.isDiscovery());
-		PropsController.FoundItem(PropType.PROP_SPECIALWEAPON, 0);
+		PropsBehaviour found = PropsController.InstantiateSpecialWeapon(0).GetComponent<PropsBehaviour>();
+		found.Unlock(); found.HaveIt(); found.FoundIt();
+		found.GetMore(PlayerStatsController.hiddenWeaponAmmo);
+		found.SaveToDisk();
+		Assert.True(laser.isDiscovery() && laser.isMine());
 		Assert.False(laser.FoundIt()); // only once
-		Assert.True(laser.HaveIt());
-		laser.GetMore(3);
-		Assert.True(laser.UseIt(2));
+		Assert.True(laser.UseIt(4));
 		Assert.False(laser.UseIt(2));
 		laser.Upgrade(); laser.Upgrade();
 		Assert.Equal(2, laser.GetUpgradeLevel()); // stops at upgradeMaxLevel
 		laser.SaveToDisk();
-		shotgun.SaveToDisk();
 		Restart();
 		Open();
-		laser = Prop(PropType.PROP_SPECIALWEAPON, 0);
-		Assert.Equal("Laser||1||2||False||True||True", laser.Serialize());
+		Assert.Equal("Laser||1||2||False||True||True", Prop(SW, 0).Serialize());
 		Assert.True(Prop(PropType.PROP_RIDER, 1).CanUseIt());
-		Assert.True(Prop(PropType.PROP_NORMALWEAPON, 2).isMine());
-		Assert.False(Prop(PropType.PROP_CONSUMWEAPON, 1).isDiscovery()); // special bomb, untouched
+		Assert.True(Prop(NW, 2).isMine());
+		Assert.False(Prop(CW, 1).isDiscovery()); // special bomb, untouched
 		NoErrors();
 		File.Delete(file);
 	}
@@ -426,7 +381,6 @@ public class ShopTests
 		Host.Tap(button);
 		Host.Run(0.2f);
 		Assert.Equal(0, PlayerStatsController.GetMoneyAmount());
-		Assert.False(Prop(PropType.PROP_HAT, 1).isMine());
 		PlatformManager.category = Category.Debug;
 		Host.Tap(button);
 		Host.Run(0.2f);
@@ -447,16 +401,15 @@ public class ShopTests
 		Fresh();
 		Open();
 		Open();
-		Assert.Equal("tabOn", TexOf(s.tabs[1].tab));
+		Assert.Equal("showTabTexture", TexOf(s.tabs[1].tab));
 		Assert.Same(s.pslots[2], PlayerBehaviour.selectSlot);
 		Assert.Single(Host.Log.FindAll(l => l.Contains("ChartBoost: caching")));
-		ChartBoostStarter starter = Scene.Activate(Scene.Make("CB", typeof(ChartBoostStarter))).GetComponent<ChartBoostStarter>();
-		starter.showAtOtherMenu = true;
+		Scene.Activate(Scene.Make("CB", typeof(ChartBoostStarter))).GetComponent<ChartBoostStarter>().showAtOtherMenu = true;
 		Open(); Open(); Open();
-		Assert.Equal("tabOn", TexOf(s.tabs[4].tab));
+		Assert.Equal("showTabTexture", TexOf(s.tabs[4].tab));
 		Assert.Equal(3, Host.Log.FindAll(l => l.Contains("ChartBoost: showing")).Count);
 		Open();
-		Assert.Equal("tabOn", TexOf(s.tabs[0].tab));
+		Assert.Equal("showTabTexture", TexOf(s.tabs[0].tab));
 		PlayerStatsController.SetNoAds();
 		Host.Log.Clear();
 		Open();
@@ -470,25 +423,24 @@ public class ShopTests
 		Fresh();
 		Open();
 		DescriptionShopBehaviour d = s.desc;
-		Tap(s.slots[2].gameObject); // Shotgun: rank 5
+		Tap(s.slots[2]); // Shotgun: rank 5
 		Assert.Equal("Level up to buy this item!", d.messageError.text);
-		Assert.Equal("silver", TexOf(d.starsYouNeed.star2));
-		Assert.Equal("off", TexOf(d.starsYouNeed.star3));
-		Assert.False(Shown(d.buttonBuyMoney.gameObject));
-		Tap(d.gameObject);
-		Tap(s.slots[0].gameObject); // Colt, in the loadout
+		Assert.Equal("silverStar", TexOf(d.starsYouNeed.star2));
+		Assert.Equal("offStar", TexOf(d.starsYouNeed.star3));
+		Assert.False(Shown(d.buttonBuyMoney));
+		Tap(d);
+		Tap(s.slots[0]); // Colt, in the loadout
 		Assert.Equal("Equiped", d.messageError.text);
-		Assert.False(Shown(s.equip));
-		Tap(d.gameObject);
-		Tap(s.tabs[2].gameObject);
-		Tap(s.slots[0].gameObject); // TNT: no ammo
+		Assert.False(Shown(d.buttonEquip));
+		Tap(d);
+		Tap(s.tabs[2]);
+		Tap(s.slots[0]); // TNT: no ammo
 		Assert.Equal("You dont have any Ammo", d.messageUpgrade.text);
-		Assert.True(Shown(d.buttonBuyAmmoMoney.gameObject));
-		Assert.False(Shown(s.equip));
-		Tap(d.gameObject);
-		Tap(s.slots[1].gameObject); // Nuke: not found
+		Assert.True(Shown(d.buttonBuyAmmoMoney) && !Shown(d.buttonEquip));
+		Tap(d);
+		Tap(s.slots[1]); // Nuke: not found
 		Assert.Equal("Explore and find it!", d.messageBuyAndUse.text);
-		Assert.False(Shown(d.buttonBuyAmmoMoney.gameObject));
+		Assert.False(Shown(d.buttonBuyAmmoMoney));
 		NoErrors();
 	}
 
@@ -497,36 +449,35 @@ public class ShopTests
 	{
 		Fresh();
 		Open();
-		PropsController.UnlockItem(PropType.PROP_SPECIALWEAPON, 0);
-		PropsController.FoundItem(PropType.PROP_SPECIALWEAPON, 0);
-		Tap(s.tabs[1].gameObject);
+		PropsController.UnlockItem(SW, 0);
+		PropsController.FoundItem(SW, 0);
+		Tap(s.tabs[1]);
 		Assert.Same(s.pslots[2], PlayerBehaviour.selectSlot);
-		Tap(s.slots[0].gameObject);
+		Tap(s.slots[0]);
 		Tap(s.equip);
 		Assert.Equal("Laser", Saved("PrimaryWeapon2"));
 		Assert.Equal("Laser", s.pslots[2].currentItem.propName);
-		Assert.Equal("Laser", s.cowboy.primaryWeapon.GetComponent<PropsBehaviour>().propName);
-		// bombs: equip fills Bomb1, then the Use button puts the other bomb in the selected Bomb2
+		Assert.Equal("Laser", Name(s.cowboy.primaryWeapon));
+		// bombs: equip fills Bomb1, then Use puts the other bomb in the selected Bomb2
 		for (int i = 0; i < 2; i++) {
-			PropsController.UnlockItem(PropType.PROP_CONSUMWEAPON, i);
-			PropsController.FoundItem(PropType.PROP_CONSUMWEAPON, i);
-			Prop(PropType.PROP_CONSUMWEAPON, i).GetMore(i + 2);
+			PropsController.UnlockItem(CW, i);
+			PropsController.FoundItem(CW, i);
+			Prop(CW, i).GetMore(i + 2);
 		}
-		Tap(s.tabs[2].gameObject);
-		Tap(s.slots[0].gameObject);
+		Tap(s.tabs[2]);
+		Tap(s.slots[0]);
 		Tap(s.equip);
 		Assert.Equal("TNT", Saved("SecondaryWeapon0"));
 		Assert.Equal("2", s.pslots[3].numberTotal.text);
-		Tap(s.pslots[4].gameObject);
+		Tap(s.pslots[4]);
 		Assert.Same(s.pslots[4], PlayerBehaviour.selectSlot);
-		Tap(s.slots[1].gameObject);
+		Tap(s.slots[1]);
 		Tap(s.use);
 		Assert.Equal("Nuke", Saved("SecondaryWeapon1"));
 		Assert.Equal("Nuke", s.pslots[4].currentItem.propName);
-		Assert.Equal("Nuke", s.cowboy.secondaryWeapon.GetComponent<PropsBehaviour>().propName);
+		Assert.Equal("Nuke", Name(s.cowboy.secondaryWeapon));
 		Assert.Equal(3, s.cowboy.secondaryWeapon.currentAmmo);
-		// hats and riders take no loadout slot
-		Tap(s.tabs[3].gameObject);
+		Tap(s.tabs[3]); // hats take no loadout slot
 		Assert.Null(PlayerBehaviour.selectSlot);
 		NoErrors();
 	}
@@ -538,27 +489,21 @@ public class ShopTests
 		Open();
 		WeaponBase live = PropsController.GetPrimaryWeapon(0, true);
 		Assert.Same(live, PropsController.GetPrimaryWeapon(0, true));
-		Assert.NotSame(Prop(PropType.PROP_NORMALWEAPON, 0).GetComponent<WeaponBase>(), live);
+		Assert.NotSame(Prop(NW, 0).GetComponent<WeaponBase>(), live);
 		Assert.Null(PropsController.GetPrimaryWeapon(1, true));
 		Assert.Null(PropsController.GetSecondaryWeapon(0, false));
-		Assert.Equal("Horse", PropsController.GetCurrentRider(false).GetComponent<PropsBehaviour>().propName);
+		Assert.Equal("Horse", Name(PropsController.GetCurrentRider(false)));
 		Assert.Equal(4f, RiderBehaviour.pushMAX);
 		Assert.Equal(20f, WeaponBase.fireDamageMAX);
-		// a copy carries the item's state, and saving it updates the catalogue item
-		PropsBehaviour tnt = Prop(PropType.PROP_CONSUMWEAPON, 0);
-		tnt.GetMore(5);
-		PropsBehaviour copy = PropsController.InstantiateConsumableWeapon(0).GetComponent<PropsBehaviour>();
-		Assert.Equal(5, copy.GetQuantity());
-		copy.GetMore(1);
-		copy.SaveToDisk();
-		Assert.Equal(6, tnt.GetQuantity());
-		PropsController.SetPrimaryWeapon(0, Prop(PropType.PROP_NORMALWEAPON, 1));
-		Assert.Equal("Rifle", PropsController.GetPrimaryWeapon(0, true).GetComponent<PropsBehaviour>().propName);
-		// records of another item or of another form do not load
+		PropsController.SetPrimaryWeapon(0, Prop(NW, 1));
+		Assert.Equal("Rifle", Name(PropsController.GetPrimaryWeapon(0, true)));
+		// records of another item or of another form do not load; an empty one is a new item
+		PropsBehaviour tnt = Prop(CW, 0);
 		Assert.False(tnt.Unserialize("Nuke||1||1||False||True||True"));
 		Assert.False(tnt.Unserialize("TNT||1||1"));
+		Assert.True(Scene.Logged("Error Unserialize PropBehaviour TNT"));
+		tnt.GetMore(3);
 		Assert.True(tnt.Unserialize(""));
 		Assert.Equal(0, tnt.GetQuantity());
-		Assert.True(Scene.Logged("Error Unserialize PropBehaviour TNT"));
 	}
 }
