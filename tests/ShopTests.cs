@@ -213,6 +213,8 @@ public class ShopTests
 		PropsController.UnlockItem(CW, 0);
 		Prop(CW, 0).GetMore(4);
 		Tap(s.tabs[2]);
+		Assert.Equal("slotOff", TexOf(s.slots[0].slotItem)); // owned
+		Assert.Equal("slotBlack", TexOf(s.slots[1].slotItem));
 		Assert.Equal("showTabTexture", TexOf(s.tabs[2].tab));
 		Assert.Equal("hideTabTexture", TexOf(s.tabs[0].tab));
 		Assert.Equal("4", s.slots[0].numberTotal.text);
@@ -286,6 +288,14 @@ public class ShopTests
 		Tap(s.equip);
 		Assert.Equal("Helmet", Name(s.cowboy.GetComponentInChildren<HatBehaviour>()));
 		Assert.Single(s.cowboy.GetComponentsInChildren<HatBehaviour>());
+		// and a rider, with its iron hearts and speed
+		PropsController.UnlockItem(PropType.PROP_RIDER, 1);
+		Tap(s.tabs[4]);
+		Tap(s.slots[1]);
+		Tap(s.equip);
+		Assert.Equal("Ostrich", Name(s.cowboy.GetComponentsInChildren<RiderBehaviour>().Single()));
+		Assert.Equal(9f, s.cowboy.movement.maxForwardSpeed);
+		Assert.Equal("silverHeart", TexOf(s.equip.GetComponent<ButtonEquipBehaviour>().heartCowboy.heart2));
 		NoErrors();
 		Restart();
 		Open();
@@ -300,36 +310,29 @@ public class ShopTests
 	public void Job14_Upgrade_PaysDoublingPriceWhenMoneyAllows()
 	{
 		Fresh();
-		PlayerStatsController.IncreaseMoney(350);
+		PlayerStatsController.IncreaseMoney(250);
 		Open();
 		PropsController.UnlockItem(NW, 0);
 		Tap(s.slots[0]);
 		Assert.Equal("100", s.desc.priceUpgradeMoney.text);
 		Tap(s.upgrade);
 		Assert.Equal(2, Prop(NW, 0).GetUpgradeLevel());
-		Assert.Equal(250, PlayerStatsController.GetMoneyAmount());
+		Assert.Equal(150, PlayerStatsController.GetMoneyAmount());
 		Assert.Equal("Colt||0||2||False||True||True", Saved("Prop_PROP_NORMALWEAPON_Colt"));
 		Assert.Equal("200", s.desc.priceUpgradeMoney.text);
 		Assert.Equal("upgradeOn", s.desc.upgradeBar[0].material.mainTexture.name);
+		Tap(s.upgrade); // 150 < 200
+		Assert.Equal(2, Prop(NW, 0).GetUpgradeLevel());
+		Assert.Equal(150, PlayerStatsController.GetMoneyAmount());
+		PlayerStatsController.IncreaseMoney(50);
 		Tap(s.upgrade);
 		Assert.Equal(3, Prop(NW, 0).GetUpgradeLevel());
-		Assert.Equal(50, PlayerStatsController.GetMoneyAmount());
+		Assert.Equal(0, PlayerStatsController.GetMoneyAmount());
 		Assert.Equal("Max Upgrade", s.desc.messageUpgrade.text);
 		Assert.False(Shown(s.upgrade));
+		Tap(s.desc);
+		Assert.Equal("upgradeOn", s.slots[0].upgradeBar[1].material.mainTexture.name);
 		NoErrors();
-	}
-
-	[Fact]
-	public void Upgrade_WithoutEnoughMoney_ChangesNothing()
-	{
-		Fresh();
-		PlayerStatsController.IncreaseMoney(99);
-		Open();
-		PropsController.UnlockItem(NW, 1);
-		Tap(s.slots[1]);
-		Tap(s.upgrade);
-		Assert.Equal(1, Prop(NW, 1).GetUpgradeLevel());
-		Assert.Equal(99, PlayerStatsController.GetMoneyAmount());
 	}
 
 	[Fact]
