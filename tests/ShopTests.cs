@@ -6,17 +6,15 @@ using System.Reflection;
 using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
+using PC = PropsController;
+using Stats = PlayerStatsController;
 
 public class ShopTests
 {
-	class Shop
-	{
-		public ShopController shop; public PlayerBehaviour player; public SlotItemBehaviour[] slots = new SlotItemBehaviour[4];
-		public TabIconBehaviour[] tabs = new TabIconBehaviour[5]; public SlotPlayerBehaviour[] pslots = new SlotPlayerBehaviour[5];
-		public DescriptionShopBehaviour desc; public CowboyBehaviour cowboy; public SlotItemChoiceBehaviour[] choices = new SlotItemChoiceBehaviour[2];
-		public ButtonAnimation popUp; public MoneyBehaviour money; public Component equip, use, upgrade;
-	}
-	static Shop s;
+	static ShopController shop; static PlayerBehaviour player; static SlotItemBehaviour[] slots = new SlotItemBehaviour[4];
+	static TabIconBehaviour[] tabs = new TabIconBehaviour[5]; static SlotPlayerBehaviour[] pslots = new SlotPlayerBehaviour[5];
+	static DescriptionShopBehaviour desc; static CowboyBehaviour cowboy; static SlotItemChoiceBehaviour[] choices = new SlotItemChoiceBehaviour[2];
+	static ButtonAnimation popUp; static MoneyBehaviour money; static LevelHeartBehaviour heart; static Component equip, use, upgrade;
 
 	static GameObject Go(Transform parent, string name, float x, float y, float z, params Type[] types)
 	{
@@ -30,21 +28,23 @@ public class ShopTests
 	static Texture Tex(string name) { return new Texture { name = name }; }
 	static string TexOf(GameObject go) { return go.renderer.material.mainTexture.name; }
 	// A scene object with its component T (and more); T's unset pictures, texts, textures and bars are
-	// made as children named after their fields. Slots get their "Slot_Item" clip.
+	// made as children named after their fields, its shop, cowboy and loadout fields linked. Slots get their clip.
 	static T Part<T>(Transform parent, float x, float y, float z, params Type[] more) where T : Component
 	{
 		GameObject go = Go(parent, typeof(T).Name, x, y, z, typeof(T));
 		foreach (Type t in more) go.AddComponent(t);
-		T c = go.GetComponent<T>();
-		foreach (FieldInfo f in typeof(T).GetFields()) {
+		foreach (MonoBehaviour c in go.GetComponents<MonoBehaviour>())
+		foreach (FieldInfo f in c.GetType().GetFields()) {
 			if (f.GetValue(c) != null) continue;
 			if (f.FieldType == typeof(GameObject)) f.SetValue(c, Pic(go.transform, f.Name));
 			if (f.FieldType == typeof(TextMesh)) f.SetValue(c, Go(go.transform, f.Name, 0, 0, 0, typeof(TextMesh), typeof(MeshRenderer)).GetComponent<TextMesh>());
 			if (f.FieldType == typeof(Texture)) f.SetValue(c, Tex(f.Name));
+			foreach (Component k in new Component[] { shop, cowboy, player, heart })
+				if (k != null && f.FieldType == k.GetType()) f.SetValue(c, k);
 			if (f.FieldType == typeof(Renderer[])) f.SetValue(c, new[] { Pic(go.transform, "bar0").renderer, Pic(go.transform, "bar1").renderer });
 		}
 		if (typeof(T).Name.StartsWith("Slot")) go.AddComponent<Animation>().AddClip(new AnimationClip("Slot_Item", 0.6f), "Slot_Item");
-		return c;
+		return go.GetComponent<T>();
 	}
 	static Button Btn(Transform p, float x, float y, params Type[] more)
 	{
@@ -83,67 +83,61 @@ public class ShopTests
 	// The Shop level: catalogue, shop, tabs, grid slots, loadout, description, choice pop-up, cowboy.
 	static void Build()
 	{
-		s = new Shop();
+		shop = null; cowboy = null; player = null; heart = null;
 		Scene.MainCamera();
 		GameObject root = Scene.Make("ShopScene");
 		Transform r = root.transform;
 		PropsController props = Part<PropsController>(r, 0, 0, 0);
-		props.normalWeapons = new[] { Weapon("Colt", PropType.PROP_NORMALWEAPON, 100, 3, 0, 12), Weapon("Rifle", PropType.PROP_NORMALWEAPON, 300, 3, 0, 20), Weapon("Shotgun", PropType.PROP_NORMALWEAPON, 500, 3, 5, 15) };
-		props.specialWeapons = new[] { Weapon("Laser", PropType.PROP_SPECIALWEAPON, 50, 2, 0, 18) };
-		props.consumableWeapons = new[] { Weapon("TNT", PropType.PROP_CONSUMWEAPON, 10, 2, 0, 8), Weapon("Nuke", PropType.PROP_CONSUMWEAPON, 90, 2, 0, 9, true) };
-		props.hats = new[] { Item("Stetson", PropType.PROP_HAT, 0, 1, 0, false, typeof(HatBehaviour), typeof(Rigidbody)), Item("Helmet", PropType.PROP_HAT, 200, 1, 0, false, typeof(HatBehaviour), typeof(Rigidbody)) };
+		props.normalWeapons = new[] { Weapon("Colt", NW, 100, 3, 0, 12), Weapon("Rifle", NW, 300, 3, 0, 20), Weapon("Shotgun", NW, 500, 3, 5, 15) };
+		props.specialWeapons = new[] { Weapon("Laser", SW, 50, 2, 0, 18) };
+		props.consumableWeapons = new[] { Weapon("TNT", CW, 10, 2, 0, 8), Weapon("Nuke", CW, 90, 2, 0, 9, true) };
+		Type[] hat = { typeof(HatBehaviour), typeof(Rigidbody) };
+		props.hats = new[] { Item("Stetson", PropType.PROP_HAT, 0, 1, 0, false, hat), Item("Helmet", PropType.PROP_HAT, 200, 1, 0, false, hat) };
 		props.riders = new[] { Rider("Horse", 0, false), Rider("Ostrich", 2, true) };
 
-		s.cowboy = Part<CowboyBehaviour>(r, 20, 0, 0);
-		s.cowboy.maxLife = 3;
-		s.cowboy.weaponBone = Go(s.cowboy.transform, "WeaponBone", 0, 1, 0).transform;
-		s.cowboy.hatBone = Go(s.cowboy.transform, "HatBone", 0, 2, 0).transform;
+		cowboy = Part<CowboyBehaviour>(r, 20, 0, 0);
+		cowboy.maxLife = 3;
+		cowboy.weaponBone = Go(cowboy.transform, "WeaponBone", 0, 1, 0).transform;
+		cowboy.hatBone = Go(cowboy.transform, "HatBone", 0, 2, 0).transform;
 		Go(r, "Ground", 20, -1.5f, 0, typeof(BoxCollider));
-		LevelHeartBehaviour heart = Part<LevelHeartBehaviour>(r, 20, 5, 0);
-		heart.cowboy = s.cowboy;
+		heart = Part<LevelHeartBehaviour>(r, 20, 5, 0);
 
-		ShopController shop = s.shop = Part<ShopController>(r, 0, 0, 0);
-		shop.cowboyBehaviour = s.cowboy;
-		s.money = Part<MoneyBehaviour>(r, 0, 0, 0);
+		shop = Part<ShopController>(r, 0, 0, 0);
+		money = Part<MoneyBehaviour>(r, 0, 0, 0);
 		for (int i = 0; i < 5; i++) {
-			s.tabs[i] = Part<TabIconBehaviour>(r, -6 + 2 * i, 4.5f, 0, typeof(Button), typeof(BoxCollider));
-			s.tabs[i].idTab = (TabCategory)i;
+			tabs[i] = Part<TabIconBehaviour>(r, -6 + 2 * i, 4.5f, 0, typeof(Button), typeof(BoxCollider));
+			tabs[i].idTab = (TabCategory)i;
 		}
-		shop.tabs = s.tabs;
+		shop.tabs = tabs;
 		shop.slotItensContainer = Part<ButtonAnimation>(r, 0, 0, 0);
 		for (int i = 0; i < 4; i++) {
-			s.slots[i] = Part<SlotItemBehaviour>(shop.slotItensContainer.transform, -4 + 2 * i, 2, 2, typeof(Button), typeof(BoxCollider));
-			s.slots[i].shopController = shop;
+			slots[i] = Part<SlotItemBehaviour>(shop.slotItensContainer.transform, -4 + 2 * i, 2, 2, typeof(Button), typeof(BoxCollider));
 		}
-		shop.slotItens = s.slots;
-		s.player = shop.slotPlayer = Part<PlayerBehaviour>(r, -7, 0, 0);
+		shop.slotItens = slots;
+		player = shop.slotPlayer = Part<PlayerBehaviour>(r, -7, 0, 0);
 		for (int i = 0; i < 5; i++) {
-			s.pslots[i] = Part<SlotPlayerBehaviour>(s.player.transform, 0, 3 - i, 0, typeof(Button), typeof(BoxCollider));
-			s.pslots[i].TypeSlot = (TypeSlotPlayer)i; s.pslots[i].shopController = shop;
+			pslots[i] = Part<SlotPlayerBehaviour>(player.transform, 0, 3 - i, 0, typeof(Button), typeof(BoxCollider));
+			pslots[i].TypeSlot = (TypeSlotPlayer)i;
 		}
-		s.player.primaryGun = s.pslots[0]; s.player.secundaryGun = s.pslots[1]; s.player.bomb1 = s.pslots[3]; s.player.bomb2 = s.pslots[4];
-		s.popUp = Part<ButtonAnimation>(r, 5, 1, -1);
+		player.primaryGun = pslots[0]; player.secundaryGun = pslots[1]; player.bomb1 = pslots[3]; player.bomb2 = pslots[4];
+		popUp = Part<ButtonAnimation>(r, 5, 1, -1);
 		for (int i = 0; i < 2; i++) {
-			SlotItemChoiceBehaviour c = s.choices[i] = Part<SlotItemChoiceBehaviour>(s.popUp.transform, 2 * i - 1, 0, 0, typeof(Button), typeof(BoxCollider));
-			c.shopController = shop; c.cowboy = s.cowboy; c.playerBehaviour = s.player; c.popUpChoiceSlot = s.popUp;
+			choices[i] = Part<SlotItemChoiceBehaviour>(popUp.transform, 2 * i - 1, 0, 0, typeof(Button), typeof(BoxCollider));
+			choices[i].popUpChoiceSlot = popUp;
 		}
 
-		DescriptionShopBehaviour d = s.desc = shop.descriptionContainer = Part<DescriptionShopBehaviour>(r, 0, 0, 1, typeof(ButtonAnimation), typeof(BoxCollider));
+		DescriptionShopBehaviour d = desc = shop.descriptionContainer = Part<DescriptionShopBehaviour>(r, 0, 0, 1, typeof(ButtonAnimation), typeof(BoxCollider));
 		d.gameObject.layer = LayerMask.NameToLayer("Button");
 		d.GetComponent<BoxCollider>().size = new Vector3(12, 8, 0.1f);
 		Transform dt = d.transform;
-		d.shopController = shop;
 		d.buttonBuyMoney = Btn(dt, -3, -3); d.buttonBuyGold = Btn(dt, -1, -3);
 		d.buttonUpgradeMoney = Btn(dt, 1, -3, typeof(ButtonUpgradeBehaviour));
 		d.buttonBuyAmmoMoney = Btn(dt, 3, -3); d.buttonBuyAmmoGold = Btn(dt, 5, -3);
 		d.buttonEquip = Btn(dt, -5, -3, typeof(ButtonEquipBehaviour));
-		s.upgrade = d.buttonUpgradeMoney; s.equip = d.buttonEquip;
-		s.upgrade.GetComponent<ButtonUpgradeBehaviour>().shopController = shop;
-		ButtonEquipBehaviour eq = s.equip.GetComponent<ButtonEquipBehaviour>();
-		eq.shopController = shop; eq.cowboy = s.cowboy; eq.heartCowboy = heart; eq.popUpChoiceSlot = s.popUp;
-		eq.slotChoice1 = s.choices[0]; eq.slotChoice2 = s.choices[1]; eq.playerBehaviour = s.player;
-		ButtonUseBehaviour use = Btn(dt, -5, -1, typeof(ButtonUseBehaviour)).GetComponent<ButtonUseBehaviour>();
-		use.cowboy = s.cowboy; use.heartCowboy = heart; s.use = use;
+		upgrade = d.buttonUpgradeMoney; equip = d.buttonEquip;
+		ButtonEquipBehaviour eq = equip.GetComponent<ButtonEquipBehaviour>();
+		eq.popUpChoiceSlot = popUp; eq.slotChoice1 = choices[0]; eq.slotChoice2 = choices[1];
+		use = Btn(dt, -5, -1, typeof(ButtonUseBehaviour));
 		d.starsYouNeed = Part<LevelStarsBehaviour>(dt, 0, 0, 0);
 		LevelBarBehaviour[] bars = new LevelBarBehaviour[5];
 		for (int i = 0; i < 5; i++) {
@@ -155,10 +149,8 @@ public class ShopTests
 		Scene.Activate(root);
 	}
 
-	// Scene.Fresh/Restart as in Scene.cs, mended: on .NET 10 Scene's reset throws on the compiler's initonly
-	// statics ("<PrivateImplementationDetails>") and TypeInitializer.Invoke does not run an initialised
-	// type's initializer again, so statics stayed at zero (ShopController.lastTabOpened NORMALGUNS,
-	// PlatformManager.category Debug). Here initonly fields are left alone and the initializer is called.
+	// Scene.Restart/Fresh, mended: on .NET 10 Scene's reset throws on initonly statics and its
+	// TypeInitializer.Invoke does not run the initializer again (statics stayed zero).
 	static void Restart()
 	{
 		Host.Reset();
@@ -191,37 +183,37 @@ public class ShopTests
 	public void Job11_ShopScreen_FillsTabSlotsLoadoutMoney()
 	{
 		Fresh();
-		PlayerStatsController.IncreaseMoney(1234);
-		PlayerStatsController.IncreaseGold(7);
+		Stats.IncreaseMoney(1234);
+		Stats.IncreaseGold(7);
 		Open();
-		Assert.Equal("1234", s.shop.moneyText.text);
-		Assert.Equal("0007", s.money.goldAmount.text);
+		Assert.Equal("1234", shop.moneyText.text);
+		Assert.Equal("0007", money.goldAmount.text);
 		Assert.True(Scene.Logged("ChartBoost: caching interstitial"));
 		// first visit: normal guns, three guns in four slots
-		Assert.Equal("showTabTexture", TexOf(s.tabs[0].tab));
-		Assert.Equal("hideTabTexture", TexOf(s.tabs[1].tab));
-		Assert.True(s.slots[0].checkEquiped.renderer.enabled); // Colt, the fresh loadout
-		Assert.False(s.slots[1].checkEquiped.renderer.enabled || s.slots[1].lockIcon.renderer.enabled);
-		Assert.True(s.slots[2].lockIcon.renderer.enabled); // Shotgun needs rank 5
-		Assert.False(s.slots[3].collider.enabled);
-		Assert.Equal("Colt", TexOf(s.slots[0].Icon));
-		Assert.Equal("upgradeOff", s.slots[0].upgradeBar[0].material.mainTexture.name);
-		Assert.Equal("Colt", TexOf(s.pslots[0].Icon));
-		Assert.True(s.pslots[0].disponible && s.pslots[1].disponible && !s.pslots[3].disponible);
-		Assert.False(s.pslots[1].Icon.renderer.enabled); // empty second gun slot
+		Assert.Equal("showTabTexture", TexOf(tabs[0].tab));
+		Assert.Equal("hideTabTexture", TexOf(tabs[1].tab));
+		Assert.True(slots[0].checkEquiped.renderer.enabled); // Colt, the fresh loadout
+		Assert.False(slots[1].checkEquiped.renderer.enabled || slots[1].lockIcon.renderer.enabled);
+		Assert.True(slots[2].lockIcon.renderer.enabled); // Shotgun needs rank 5
+		Assert.False(slots[3].collider.enabled);
+		Assert.Equal("Colt", TexOf(slots[0].Icon));
+		Assert.Equal("upgradeOff", slots[0].upgradeBar[0].material.mainTexture.name);
+		Assert.Equal("Colt", TexOf(pslots[0].Icon));
+		Assert.True(pslots[0].disponible && pslots[1].disponible && !pslots[3].disponible);
+		Assert.False(pslots[1].Icon.renderer.enabled); // empty second gun slot
 		// the bombs tab, with an owned bomb in stock
-		PropsController.UnlockItem(CW, 0);
+		PC.UnlockItem(CW, 0);
 		Prop(CW, 0).GetMore(4);
-		Tap(s.tabs[2]);
-		Assert.Equal("slotOff", TexOf(s.slots[0].slotItem)); // owned
-		Assert.Equal("slotBlack", TexOf(s.slots[1].slotItem));
-		Assert.Equal("showTabTexture", TexOf(s.tabs[2].tab));
-		Assert.Equal("hideTabTexture", TexOf(s.tabs[0].tab));
-		Assert.Equal("4", s.slots[0].numberTotal.text);
-		Assert.True(s.slots[0].numberTotal.renderer.enabled);
-		Assert.Equal(Color.black, s.slots[1].Icon.renderer.material.color); // Nuke, not found yet
-		Assert.False(s.slots[2].collider.enabled);
-		Assert.True(s.pslots[3].disponible && !s.pslots[0].disponible);
+		Tap(tabs[2]);
+		Assert.Equal("slotOff", TexOf(slots[0].slotItem)); // owned
+		Assert.Equal("slotBlack", TexOf(slots[1].slotItem));
+		Assert.Equal("showTabTexture", TexOf(tabs[2].tab));
+		Assert.Equal("hideTabTexture", TexOf(tabs[0].tab));
+		Assert.Equal("4", slots[0].numberTotal.text);
+		Assert.True(slots[0].numberTotal.renderer.enabled);
+		Assert.Equal(Color.black, slots[1].Icon.renderer.material.color); // Nuke, not found yet
+		Assert.False(slots[2].collider.enabled);
+		Assert.True(pslots[3].disponible && !pslots[0].disponible);
 		NoErrors();
 	}
 
@@ -230,8 +222,8 @@ public class ShopTests
 	{
 		Fresh();
 		Open();
-		DescriptionShopBehaviour d = s.desc;
-		Tap(s.slots[1]); // Rifle, not owned
+		DescriptionShopBehaviour d = desc;
+		Tap(slots[1]); // Rifle, not owned
 		Assert.True(d.collider.enabled);
 		Assert.Equal("Rifle", d.nameItem.text);
 		Assert.Equal("Rifle text", d.description.text);
@@ -247,8 +239,8 @@ public class ShopTests
 		Assert.False(d.collider.enabled || d.nameItem.gameObject.activeInHierarchy);
 		Assert.Equal(TabCategory.NORMALGUNS, ShopController.lastTab);
 		// riders: iron hearts and bars
-		Tap(s.tabs[4]);
-		Tap(s.slots[1]);
+		Tap(tabs[4]);
+		Tap(slots[1]);
 		Assert.Equal("Ostrich", d.nameItem.text);
 		Assert.Equal("heartIron", TexOf(d.armorDisplay.heart2));
 		Assert.Equal("heartOff", TexOf(d.armorDisplay.heart3));
@@ -262,47 +254,47 @@ public class ShopTests
 	{
 		Fresh();
 		string file = Host.PlayerPrefsFile = Path.GetTempFileName();
-		PlayerStatsController.AddXP(5000);
+		Stats.AddXP(5000);
 		Open();
-		PropsController.UnlockItem(NW, 1);
-		PropsController.UnlockItem(NW, 2);
-		Tap(s.tabs[0]);
-		Tap(s.slots[1]);
-		Tap(s.equip);
-		Assert.Equal("Rifle", s.pslots[1].currentItem.propName);
-		Assert.Equal("Rifle", Name(s.cowboy.primaryWeapon));
+		PC.UnlockItem(NW, 1);
+		PC.UnlockItem(NW, 2);
+		Tap(tabs[0]);
+		Tap(slots[1]);
+		Tap(equip);
+		Assert.Equal("Rifle", pslots[1].currentItem.propName);
+		Assert.Equal("Rifle", Name(cowboy.primaryWeapon));
 		Assert.Equal("Rifle", Saved("PrimaryWeapon1"));
-		Assert.True(s.slots[1].checkEquiped.renderer.enabled);
+		Assert.True(slots[1].checkEquiped.renderer.enabled);
 		// both gun slots full: the choice pop-up, and the second choice takes the Shotgun
-		Tap(s.slots[2]);
-		Tap(s.equip);
-		Assert.True(s.choices[1].gameObject.activeInHierarchy);
-		Tap(s.choices[1]);
+		Tap(slots[2]);
+		Tap(equip);
+		Assert.True(choices[1].gameObject.activeInHierarchy);
+		Tap(choices[1]);
 		Assert.Equal("Shotgun", Saved("PrimaryWeapon1"));
-		Assert.Equal("Shotgun", s.pslots[1].currentItem.propName);
-		Assert.Equal("Shotgun", Name(s.cowboy.primaryWeapon));
+		Assert.Equal("Shotgun", pslots[1].currentItem.propName);
+		Assert.Equal("Shotgun", Name(cowboy.primaryWeapon));
 		// a hat goes on the cowboy
-		PropsController.UnlockItem(PropType.PROP_HAT, 1);
-		Tap(s.tabs[3]);
-		Tap(s.slots[1]);
-		Tap(s.equip);
-		Assert.Equal("Helmet", Name(s.cowboy.GetComponentInChildren<HatBehaviour>()));
-		Assert.Single(s.cowboy.GetComponentsInChildren<HatBehaviour>());
+		PC.UnlockItem(PropType.PROP_HAT, 1);
+		Tap(tabs[3]);
+		Tap(slots[1]);
+		Tap(equip);
+		Assert.Equal("Helmet", Name(cowboy.GetComponentInChildren<HatBehaviour>()));
+		Assert.Single(cowboy.GetComponentsInChildren<HatBehaviour>());
 		// and a rider, with its iron hearts and speed
-		PropsController.UnlockItem(PropType.PROP_RIDER, 1);
-		Tap(s.tabs[4]);
-		Tap(s.slots[1]);
-		Tap(s.equip);
-		Assert.Equal("Ostrich", Name(s.cowboy.GetComponentsInChildren<RiderBehaviour>().Single()));
-		Assert.Equal(9f, s.cowboy.movement.maxForwardSpeed);
-		Assert.Equal("silverHeart", TexOf(s.equip.GetComponent<ButtonEquipBehaviour>().heartCowboy.heart2));
+		PC.UnlockItem(PropType.PROP_RIDER, 1);
+		Tap(tabs[4]);
+		Tap(slots[1]);
+		Tap(equip);
+		Assert.Equal("Ostrich", Name(cowboy.GetComponentsInChildren<RiderBehaviour>().Single()));
+		Assert.Equal(9f, cowboy.movement.maxForwardSpeed);
+		Assert.Equal("silverHeart", TexOf(heart.heart2));
 		NoErrors();
 		Restart();
 		Open();
-		Assert.Equal("Colt", Name(PropsController.GetPrimaryWeapon(0, false)));
-		Assert.Equal("Shotgun", Name(PropsController.GetPrimaryWeapon(1, false)));
-		Assert.Equal("Helmet", Name(PropsController.GetCurrentHat(false)));
-		Assert.Equal("Shotgun", TexOf(s.pslots[1].Icon));
+		Assert.Equal("Colt", Name(PC.GetPrimaryWeapon(0, false)));
+		Assert.Equal("Shotgun", Name(PC.GetPrimaryWeapon(1, false)));
+		Assert.Equal("Helmet", Name(PC.GetCurrentHat(false)));
+		Assert.Equal("Shotgun", TexOf(pslots[1].Icon));
 		File.Delete(file);
 	}
 
@@ -310,28 +302,28 @@ public class ShopTests
 	public void Job14_Upgrade_PaysDoublingPriceWhenMoneyAllows()
 	{
 		Fresh();
-		PlayerStatsController.IncreaseMoney(250);
+		Stats.IncreaseMoney(250);
 		Open();
-		PropsController.UnlockItem(NW, 0);
-		Tap(s.slots[0]);
-		Assert.Equal("100", s.desc.priceUpgradeMoney.text);
-		Tap(s.upgrade);
+		PC.UnlockItem(NW, 0);
+		Tap(slots[0]);
+		Assert.Equal("100", desc.priceUpgradeMoney.text);
+		Tap(upgrade);
 		Assert.Equal(2, Prop(NW, 0).GetUpgradeLevel());
-		Assert.Equal(150, PlayerStatsController.GetMoneyAmount());
+		Assert.Equal(150, Stats.GetMoneyAmount());
 		Assert.Equal("Colt||0||2||False||True||True", Saved("Prop_PROP_NORMALWEAPON_Colt"));
-		Assert.Equal("200", s.desc.priceUpgradeMoney.text);
-		Assert.Equal("upgradeOn", s.desc.upgradeBar[0].material.mainTexture.name);
-		Tap(s.upgrade); // 150 < 200
+		Assert.Equal("200", desc.priceUpgradeMoney.text);
+		Assert.Equal("upgradeOn", desc.upgradeBar[0].material.mainTexture.name);
+		Tap(upgrade); // 150 < 200
 		Assert.Equal(2, Prop(NW, 0).GetUpgradeLevel());
-		Assert.Equal(150, PlayerStatsController.GetMoneyAmount());
-		PlayerStatsController.IncreaseMoney(50);
-		Tap(s.upgrade);
+		Assert.Equal(150, Stats.GetMoneyAmount());
+		Stats.IncreaseMoney(50);
+		Tap(upgrade);
 		Assert.Equal(3, Prop(NW, 0).GetUpgradeLevel());
-		Assert.Equal(0, PlayerStatsController.GetMoneyAmount());
-		Assert.Equal("Max Upgrade", s.desc.messageUpgrade.text);
-		Assert.False(Shown(s.upgrade));
-		Tap(s.desc);
-		Assert.Equal("upgradeOn", s.slots[0].upgradeBar[1].material.mainTexture.name);
+		Assert.Equal(0, Stats.GetMoneyAmount());
+		Assert.Equal("Max Upgrade", desc.messageUpgrade.text);
+		Assert.False(Shown(upgrade));
+		Tap(desc);
+		Assert.Equal("upgradeOn", slots[0].upgradeBar[1].material.mainTexture.name);
 		NoErrors();
 	}
 
@@ -344,7 +336,7 @@ public class ShopTests
 		PropsBehaviour ostrich = Prop(PropType.PROP_RIDER, 1), laser = Prop(SW, 0), shotgun = Prop(NW, 2);
 		Assert.False(ostrich.HaveIt()); // locked
 		Assert.False(shotgun.HaveIt()); // rank 0 < 5
-		PlayerStatsController.AddXP(5000);
+		Stats.AddXP(5000);
 		Assert.True(shotgun.HaveIt() && shotgun.CanUseIt());
 		Assert.False(shotgun.UseIt(0)); // guns are never used up
 		shotgun.SaveToDisk();
@@ -354,9 +346,9 @@ public class ShopTests
 		ostrich.SaveToDisk();
 		// a pickup of the hidden weapon, on a copy of the item
 		Assert.False(laser.isDiscovery());
-		PropsBehaviour found = PropsController.InstantiateSpecialWeapon(0).GetComponent<PropsBehaviour>();
+		PropsBehaviour found = PC.InstantiateSpecialWeapon(0).GetComponent<PropsBehaviour>();
 		found.Unlock(); found.HaveIt(); found.FoundIt();
-		found.GetMore(PlayerStatsController.hiddenWeaponAmmo);
+		found.GetMore(Stats.hiddenWeaponAmmo);
 		found.SaveToDisk();
 		Assert.True(laser.isDiscovery() && laser.isMine());
 		Assert.False(laser.FoundIt()); // only once
@@ -383,18 +375,18 @@ public class ShopTests
 		Vector2 button = new Vector2(60, Screen.height - 30);
 		Host.Tap(button);
 		Host.Run(0.2f);
-		Assert.Equal(0, PlayerStatsController.GetMoneyAmount());
+		Assert.Equal(0, Stats.GetMoneyAmount());
 		PlatformManager.category = Category.Debug;
 		Host.Tap(button);
 		Host.Run(0.2f);
-		Assert.Equal(10000, PlayerStatsController.GetMoneyAmount());
-		Assert.Equal(50, PlayerStatsController.GetGoldAmount());
-		Assert.Equal(9, PlayerStatsController.GetPlayerRank());
+		Assert.Equal(10000, Stats.GetMoneyAmount());
+		Assert.Equal(50, Stats.GetGoldAmount());
+		Assert.Equal(9, Stats.GetPlayerRank());
 		Assert.True(Scene.Logged("Fading to level Shop"));
 		foreach (PropType type in Enum.GetValues(typeof(PropType)))
-			foreach (PropsBehaviour p in PropsController.GetPropsOfType(type))
+			foreach (PropsBehaviour p in PC.GetPropsOfType(type))
 				Assert.True(p.isMine() && !p.isLocked() && p.isDiscovery(), p.propName);
-		Assert.Equal("10000", s.shop.moneyText.text); // the reloaded shop
+		Assert.Equal("10000", shop.moneyText.text); // the reloaded shop
 		NoErrors();
 	}
 
@@ -404,16 +396,16 @@ public class ShopTests
 		Fresh();
 		Open();
 		Open();
-		Assert.Equal("showTabTexture", TexOf(s.tabs[1].tab));
-		Assert.Same(s.pslots[2], PlayerBehaviour.selectSlot);
+		Assert.Equal("showTabTexture", TexOf(tabs[1].tab));
+		Assert.Same(pslots[2], PlayerBehaviour.selectSlot);
 		Assert.Single(Host.Log.FindAll(l => l.Contains("ChartBoost: caching")));
 		Scene.Activate(Scene.Make("CB", typeof(ChartBoostStarter))).GetComponent<ChartBoostStarter>().showAtOtherMenu = true;
 		Open(); Open(); Open();
-		Assert.Equal("showTabTexture", TexOf(s.tabs[4].tab));
+		Assert.Equal("showTabTexture", TexOf(tabs[4].tab));
 		Assert.Equal(3, Host.Log.FindAll(l => l.Contains("ChartBoost: showing")).Count);
 		Open();
-		Assert.Equal("showTabTexture", TexOf(s.tabs[0].tab));
-		PlayerStatsController.SetNoAds();
+		Assert.Equal("showTabTexture", TexOf(tabs[0].tab));
+		Stats.SetNoAds();
 		Host.Log.Clear();
 		Open();
 		Assert.False(Scene.Logged("ChartBoost"));
@@ -425,23 +417,23 @@ public class ShopTests
 	{
 		Fresh();
 		Open();
-		DescriptionShopBehaviour d = s.desc;
-		Tap(s.slots[2]); // Shotgun: rank 5
+		DescriptionShopBehaviour d = desc;
+		Tap(slots[2]); // Shotgun: rank 5
 		Assert.Equal("Level up to buy this item!", d.messageError.text);
 		Assert.Equal("silverStar", TexOf(d.starsYouNeed.star2));
 		Assert.Equal("offStar", TexOf(d.starsYouNeed.star3));
 		Assert.False(Shown(d.buttonBuyMoney));
 		Tap(d);
-		Tap(s.slots[0]); // Colt, in the loadout
+		Tap(slots[0]); // Colt, in the loadout
 		Assert.Equal("Equiped", d.messageError.text);
 		Assert.False(Shown(d.buttonEquip));
 		Tap(d);
-		Tap(s.tabs[2]);
-		Tap(s.slots[0]); // TNT: no ammo
+		Tap(tabs[2]);
+		Tap(slots[0]); // TNT: no ammo
 		Assert.Equal("You dont have any Ammo", d.messageUpgrade.text);
 		Assert.True(Shown(d.buttonBuyAmmoMoney) && !Shown(d.buttonEquip));
 		Tap(d);
-		Tap(s.slots[1]); // Nuke: not found
+		Tap(slots[1]); // Nuke: not found
 		Assert.Equal("Explore and find it!", d.messageBuyAndUse.text);
 		Assert.False(Shown(d.buttonBuyAmmoMoney));
 		NoErrors();
@@ -452,35 +444,35 @@ public class ShopTests
 	{
 		Fresh();
 		Open();
-		PropsController.UnlockItem(SW, 0);
-		PropsController.FoundItem(SW, 0);
-		Tap(s.tabs[1]);
-		Assert.Same(s.pslots[2], PlayerBehaviour.selectSlot);
-		Tap(s.slots[0]);
-		Tap(s.equip);
+		PC.UnlockItem(SW, 0);
+		PC.FoundItem(SW, 0);
+		Tap(tabs[1]);
+		Assert.Same(pslots[2], PlayerBehaviour.selectSlot);
+		Tap(slots[0]);
+		Tap(equip);
 		Assert.Equal("Laser", Saved("PrimaryWeapon2"));
-		Assert.Equal("Laser", s.pslots[2].currentItem.propName);
-		Assert.Equal("Laser", Name(s.cowboy.primaryWeapon));
+		Assert.Equal("Laser", pslots[2].currentItem.propName);
+		Assert.Equal("Laser", Name(cowboy.primaryWeapon));
 		// bombs: equip fills Bomb1, then Use puts the other bomb in the selected Bomb2
 		for (int i = 0; i < 2; i++) {
-			PropsController.UnlockItem(CW, i);
-			PropsController.FoundItem(CW, i);
+			PC.UnlockItem(CW, i);
+			PC.FoundItem(CW, i);
 			Prop(CW, i).GetMore(i + 2);
 		}
-		Tap(s.tabs[2]);
-		Tap(s.slots[0]);
-		Tap(s.equip);
+		Tap(tabs[2]);
+		Tap(slots[0]);
+		Tap(equip);
 		Assert.Equal("TNT", Saved("SecondaryWeapon0"));
-		Assert.Equal("2", s.pslots[3].numberTotal.text);
-		Tap(s.pslots[4]);
-		Assert.Same(s.pslots[4], PlayerBehaviour.selectSlot);
-		Tap(s.slots[1]);
-		Tap(s.use);
+		Assert.Equal("2", pslots[3].numberTotal.text);
+		Tap(pslots[4]);
+		Assert.Same(pslots[4], PlayerBehaviour.selectSlot);
+		Tap(slots[1]);
+		Tap(use);
 		Assert.Equal("Nuke", Saved("SecondaryWeapon1"));
-		Assert.Equal("Nuke", s.pslots[4].currentItem.propName);
-		Assert.Equal("Nuke", Name(s.cowboy.secondaryWeapon));
-		Assert.Equal(3, s.cowboy.secondaryWeapon.currentAmmo);
-		Tap(s.tabs[3]); // hats take no loadout slot
+		Assert.Equal("Nuke", pslots[4].currentItem.propName);
+		Assert.Equal("Nuke", Name(cowboy.secondaryWeapon));
+		Assert.Equal(3, cowboy.secondaryWeapon.currentAmmo);
+		Tap(tabs[3]); // hats take no loadout slot
 		Assert.Null(PlayerBehaviour.selectSlot);
 		NoErrors();
 	}
@@ -490,16 +482,16 @@ public class ShopTests
 	{
 		Fresh();
 		Open();
-		WeaponBase live = PropsController.GetPrimaryWeapon(0, true);
-		Assert.Same(live, PropsController.GetPrimaryWeapon(0, true));
+		WeaponBase live = PC.GetPrimaryWeapon(0, true);
+		Assert.Same(live, PC.GetPrimaryWeapon(0, true));
 		Assert.NotSame(Prop(NW, 0).GetComponent<WeaponBase>(), live);
-		Assert.Null(PropsController.GetPrimaryWeapon(1, true));
-		Assert.Null(PropsController.GetSecondaryWeapon(0, false));
-		Assert.Equal("Horse", Name(PropsController.GetCurrentRider(false)));
+		Assert.Null(PC.GetPrimaryWeapon(1, true));
+		Assert.Null(PC.GetSecondaryWeapon(0, false));
+		Assert.Equal("Horse", Name(PC.GetCurrentRider(false)));
 		Assert.Equal(4f, RiderBehaviour.pushMAX);
 		Assert.Equal(20f, WeaponBase.fireDamageMAX);
-		PropsController.SetPrimaryWeapon(0, Prop(NW, 1));
-		Assert.Equal("Rifle", Name(PropsController.GetPrimaryWeapon(0, true)));
+		PC.SetPrimaryWeapon(0, Prop(NW, 1));
+		Assert.Equal("Rifle", Name(PC.GetPrimaryWeapon(0, true)));
 		// records of another item or of another form do not load; an empty one is a new item
 		PropsBehaviour tnt = Prop(CW, 0);
 		Assert.False(tnt.Unserialize("Nuke||1||1||False||True||True"));
