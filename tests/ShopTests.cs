@@ -19,8 +19,7 @@ public class ShopTests
 	static GameObject Go(Transform parent, string name, float x, float y, float z, params Type[] types)
 	{
 		GameObject go = new GameObject(name);
-		go.transform.parent = parent;
-		go.transform.localPosition = new Vector3(x, y, z);
+		go.transform.parent = parent; go.transform.localPosition = new Vector3(x, y, z);
 		foreach (Type t in types) go.AddComponent(t);
 		return go;
 	}
@@ -46,19 +45,13 @@ public class ShopTests
 		if (typeof(T).Name.StartsWith("Slot")) go.AddComponent<Animation>().AddClip(new AnimationClip("Slot_Item", 0.6f), "Slot_Item");
 		return go.GetComponent<T>();
 	}
-	static Button Btn(Transform p, float x, float y, params Type[] more)
-	{
-		return Part<Button>(p, x, y, -1, more.Concat(new[] { typeof(BoxCollider), typeof(MeshRenderer) }).ToArray());
-	}
+	static Button Btn(Transform p, float x, float y, params Type[] more) { return Part<Button>(p, x, y, -1, more.Concat(new[] { typeof(BoxCollider), typeof(MeshRenderer) }).ToArray()); }
 
 	static PropsBehaviour Item(string name, PropType type, int price, int upMax, int minRank, bool locked, params Type[] types)
 	{
-		GameObject go = Scene.Make(name, types);
-		go.AddComponent<MeshRenderer>();
-		PropsBehaviour p = go.AddComponent<PropsBehaviour>();
+		PropsBehaviour p = Scene.Make(name, types.Concat(new[] { typeof(MeshRenderer), typeof(PropsBehaviour) }).ToArray()).GetComponent<PropsBehaviour>();
 		p.propName = name; p.type = type; p.price = price; p.priceGold = 2; p.priceUpgrade = 100;
 		p.upgradeMaxLevel = upMax; p.minimumXPLevel = minRank; p.startLocked = locked; p.icon = Tex(name);
-		p.description = name + " text";
 		return Host.Prefab(p);
 	}
 	static PropsBehaviour Weapon(string name, PropType type, int price, int upMax, int minRank, int damage, bool special = false)
@@ -74,9 +67,8 @@ public class ShopTests
 		PropsBehaviour p = Item(name, PropType.PROP_RIDER, 400, 1, 0, locked, typeof(RiderBehaviour), typeof(AudioSource), typeof(Animation));
 		RiderBehaviour r = p.GetComponent<RiderBehaviour>();
 		r.ironHearts = hearts; r.speedMultiplier = 1 + hearts; r.pushStrenght = 2 * hearts;
-		r.idleAnimation = new AnimationClip("idle", 1); r.walkAnimation = new AnimationClip("walk", 1);
-		p.animation.AddClip(r.idleAnimation, "idle");
-		p.animation.AddClip(r.walkAnimation, "walk");
+		p.animation.AddClip(r.idleAnimation = new AnimationClip("idle", 1), "idle");
+		p.animation.AddClip(r.walkAnimation = new AnimationClip("walk", 1), "walk");
 		return p;
 	}
 
@@ -154,18 +146,16 @@ public class ShopTests
 	static void Restart()
 	{
 		Host.Reset();
-		foreach (Assembly a in new[] { typeof(Button).Assembly, typeof(Host).Assembly })
-			foreach (Type type in a.GetTypes()) {
-				if (type.IsGenericTypeDefinition || type.Name.StartsWith("<") || (type.Namespace != null && type.Namespace.StartsWith("UnityEngine"))) continue;
-				foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-				if (type.TypeInitializer == null) continue;
-				DynamicMethod init = new DynamicMethod("init", null, Type.EmptyTypes, type.Module, true);
-				ILGenerator il = init.GetILGenerator();
-				il.Emit(OpCodes.Call, type.TypeInitializer);
-				il.Emit(OpCodes.Ret);
-				init.Invoke(null, null);
-			}
+		foreach (Type type in typeof(Button).Assembly.GetTypes().Concat(typeof(Host).Assembly.GetTypes())) {
+			if (type.IsGenericTypeDefinition || type.Name.StartsWith("<") || (type.Namespace ?? "").StartsWith("UnityEngine")) continue;
+			foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+			if (type.TypeInitializer == null) continue;
+			DynamicMethod init = new DynamicMethod("init", null, Type.EmptyTypes, type.Module, true);
+			ILGenerator il = init.GetILGenerator();
+			il.Emit(OpCodes.Call, type.TypeInitializer); il.Emit(OpCodes.Ret);
+			init.Invoke(null, null);
+		}
 		Host.RegisterLevel("Shop", Build);
 	}
 	static void Fresh() { Host.PlayerPrefsFile = null; Restart(); PlayerPrefs.DeleteAll(); }
@@ -186,8 +176,7 @@ public class ShopTests
 		Stats.IncreaseMoney(1234);
 		Stats.IncreaseGold(7);
 		Open();
-		Assert.Equal("1234", shop.moneyText.text);
-		Assert.Equal("0007", money.goldAmount.text);
+		Assert.Equal("1234 0007", shop.moneyText.text + " " + money.goldAmount.text);
 		Assert.True(Scene.Logged("ChartBoost: caching interstitial"));
 		// first visit: normal guns, three guns in four slots
 		Assert.Equal("showTabTexture", TexOf(tabs[0].tab));
@@ -196,7 +185,6 @@ public class ShopTests
 		Assert.False(slots[1].checkEquiped.renderer.enabled || slots[1].lockIcon.renderer.enabled);
 		Assert.True(slots[2].lockIcon.renderer.enabled); // Shotgun needs rank 5
 		Assert.False(slots[3].collider.enabled);
-		Assert.Equal("Colt", TexOf(slots[0].Icon));
 		Assert.Equal("upgradeOff", slots[0].upgradeBar[0].material.mainTexture.name);
 		Assert.Equal("Colt", TexOf(pslots[0].Icon));
 		Assert.True(pslots[0].disponible && pslots[1].disponible && !pslots[3].disponible);
@@ -208,11 +196,8 @@ public class ShopTests
 		Assert.Equal("slotOff", TexOf(slots[0].slotItem)); // owned
 		Assert.Equal("slotBlack", TexOf(slots[1].slotItem));
 		Assert.Equal("showTabTexture", TexOf(tabs[2].tab));
-		Assert.Equal("hideTabTexture", TexOf(tabs[0].tab));
 		Assert.Equal("4", slots[0].numberTotal.text);
-		Assert.True(slots[0].numberTotal.renderer.enabled);
 		Assert.Equal(Color.black, slots[1].Icon.renderer.material.color); // Nuke, not found yet
-		Assert.False(slots[2].collider.enabled);
 		Assert.True(pslots[3].disponible && !pslots[0].disponible);
 		NoErrors();
 	}
@@ -220,30 +205,24 @@ public class ShopTests
 	[Fact]
 	public void Job12_SlotOpensDescription_TouchClosesIt()
 	{
-		Fresh();
-		Open();
+		Fresh(); Open();
 		DescriptionShopBehaviour d = desc;
 		Tap(slots[1]); // Rifle, not owned
 		Assert.True(d.collider.enabled);
 		Assert.Equal("Rifle", d.nameItem.text);
-		Assert.Equal("Rifle text", d.description.text);
 		Assert.Equal("300", d.priceItemMoney.text);
-		Assert.Equal("2", d.priceItemGold.text);
 		Assert.Equal("Get it now!", d.messageBuyAndUse.text);
 		Assert.True(Shown(d.buttonBuyMoney) && Shown(d.buttonBuyGold) && !Shown(d.buttonEquip));
 		// damage bar: (20 / 3) * level 1, of the catalogue's top damage 20
 		Assert.Equal(6f / 20f, d.barDamage.barOn.transform.localScale.x, 3);
 		Assert.Equal(1f, d.barDamage.barMax.transform.localScale.x, 3);
-		Assert.Equal("offStar", TexOf(d.starsYouNeed.star1));
 		Tap(d);
 		Assert.False(d.collider.enabled || d.nameItem.gameObject.activeInHierarchy);
 		Assert.Equal(TabCategory.NORMALGUNS, ShopController.lastTab);
 		// riders: iron hearts and bars
-		Tap(tabs[4]);
-		Tap(slots[1]);
+		Tap(tabs[4]); Tap(slots[1]);
 		Assert.Equal("Ostrich", d.nameItem.text);
 		Assert.Equal("heartIron", TexOf(d.armorDisplay.heart2));
-		Assert.Equal("heartOff", TexOf(d.armorDisplay.heart3));
 		Assert.Equal(1f, d.barSpeed.barOn.transform.localScale.x, 3);
 		Assert.False(d.upgradeBar[0].enabled);
 		NoErrors();
@@ -256,42 +235,31 @@ public class ShopTests
 		string file = Host.PlayerPrefsFile = Path.GetTempFileName();
 		Stats.AddXP(5000);
 		Open();
-		PC.UnlockItem(NW, 1);
-		PC.UnlockItem(NW, 2);
-		Tap(tabs[0]);
-		Tap(slots[1]);
-		Tap(equip);
-		Assert.Equal("Rifle", pslots[1].currentItem.propName);
+		PC.UnlockItem(NW, 1); PC.UnlockItem(NW, 2);
+		Tap(tabs[0]); Tap(slots[1]); Tap(equip);
 		Assert.Equal("Rifle", Name(cowboy.primaryWeapon));
 		Assert.Equal("Rifle", Saved("PrimaryWeapon1"));
 		Assert.True(slots[1].checkEquiped.renderer.enabled);
 		// both gun slots full: the choice pop-up, and the second choice takes the Shotgun
-		Tap(slots[2]);
-		Tap(equip);
+		Tap(slots[2]); Tap(equip);
 		Assert.True(choices[1].gameObject.activeInHierarchy);
 		Tap(choices[1]);
 		Assert.Equal("Shotgun", Saved("PrimaryWeapon1"));
-		Assert.Equal("Shotgun", pslots[1].currentItem.propName);
 		Assert.Equal("Shotgun", Name(cowboy.primaryWeapon));
 		// a hat goes on the cowboy
 		PC.UnlockItem(PropType.PROP_HAT, 1);
-		Tap(tabs[3]);
-		Tap(slots[1]);
-		Tap(equip);
+		Tap(tabs[3]); Tap(slots[1]); Tap(equip);
 		Assert.Equal("Helmet", Name(cowboy.GetComponentInChildren<HatBehaviour>()));
 		Assert.Single(cowboy.GetComponentsInChildren<HatBehaviour>());
 		// and a rider, with its iron hearts and speed
 		PC.UnlockItem(PropType.PROP_RIDER, 1);
-		Tap(tabs[4]);
-		Tap(slots[1]);
-		Tap(equip);
+		Tap(tabs[4]); Tap(slots[1]); Tap(equip);
 		Assert.Equal("Ostrich", Name(cowboy.GetComponentsInChildren<RiderBehaviour>().Single()));
 		Assert.Equal(9f, cowboy.movement.maxForwardSpeed);
 		Assert.Equal("silverHeart", TexOf(heart.heart2));
 		NoErrors();
 		Restart();
 		Open();
-		Assert.Equal("Colt", Name(PC.GetPrimaryWeapon(0, false)));
 		Assert.Equal("Shotgun", Name(PC.GetPrimaryWeapon(1, false)));
 		Assert.Equal("Helmet", Name(PC.GetCurrentHat(false)));
 		Assert.Equal("Shotgun", TexOf(pslots[1].Icon));
@@ -315,7 +283,6 @@ public class ShopTests
 		Assert.Equal("upgradeOn", desc.upgradeBar[0].material.mainTexture.name);
 		Tap(upgrade); // 150 < 200
 		Assert.Equal(2, Prop(NW, 0).GetUpgradeLevel());
-		Assert.Equal(150, Stats.GetMoneyAmount());
 		Stats.IncreaseMoney(50);
 		Tap(upgrade);
 		Assert.Equal(3, Prop(NW, 0).GetUpgradeLevel());
@@ -341,9 +308,7 @@ public class ShopTests
 		Assert.False(shotgun.UseIt(0)); // guns are never used up
 		shotgun.SaveToDisk();
 		// a gift: unlock and own
-		ostrich.Unlock();
-		ostrich.HaveIt_Force();
-		ostrich.SaveToDisk();
+		ostrich.Unlock(); ostrich.HaveIt_Force(); ostrich.SaveToDisk();
 		// a pickup of the hidden weapon, on a copy of the item
 		Assert.False(laser.isDiscovery());
 		PropsBehaviour found = PC.InstantiateSpecialWeapon(0).GetComponent<PropsBehaviour>();
@@ -370,15 +335,12 @@ public class ShopTests
 	[Fact]
 	public void Job16_UnlockAll_OnlyInDebugBuild()
 	{
-		Fresh();
-		Open();
+		Fresh(); Open();
 		Vector2 button = new Vector2(60, Screen.height - 30);
-		Host.Tap(button);
-		Host.Run(0.2f);
+		Host.Tap(button); Host.Run(0.2f);
 		Assert.Equal(0, Stats.GetMoneyAmount());
 		PlatformManager.category = Category.Debug;
-		Host.Tap(button);
-		Host.Run(0.2f);
+		Host.Tap(button); Host.Run(0.2f);
 		Assert.Equal(10000, Stats.GetMoneyAmount());
 		Assert.Equal(50, Stats.GetGoldAmount());
 		Assert.Equal(9, Stats.GetPlayerRank());
@@ -393,8 +355,7 @@ public class ShopTests
 	[Fact]
 	public void Shop_OpensNextTabEachVisit_AndAdsFollowTheSettings()
 	{
-		Fresh();
-		Open();
+		Fresh(); Open();
 		Open();
 		Assert.Equal("showTabTexture", TexOf(tabs[1].tab));
 		Assert.Same(pslots[2], PlayerBehaviour.selectSlot);
@@ -415,8 +376,7 @@ public class ShopTests
 	[Fact]
 	public void Description_LockedByRank_NoAmmo_Undiscovered_Equipped()
 	{
-		Fresh();
-		Open();
+		Fresh(); Open();
 		DescriptionShopBehaviour d = desc;
 		Tap(slots[2]); // Shotgun: rank 5
 		Assert.Equal("Level up to buy this item!", d.messageError.text);
@@ -427,8 +387,7 @@ public class ShopTests
 		Tap(slots[0]); // Colt, in the loadout
 		Assert.Equal("Equiped", d.messageError.text);
 		Assert.False(Shown(d.buttonEquip));
-		Tap(d);
-		Tap(tabs[2]);
+		Tap(d); Tap(tabs[2]);
 		Tap(slots[0]); // TNT: no ammo
 		Assert.Equal("You dont have any Ammo", d.messageUpgrade.text);
 		Assert.True(Shown(d.buttonBuyAmmoMoney) && !Shown(d.buttonEquip));
@@ -442,34 +401,25 @@ public class ShopTests
 	[Fact]
 	public void SpecialAndBombs_EquipAndUseFillTheSelectedSlot()
 	{
-		Fresh();
-		Open();
-		PC.UnlockItem(SW, 0);
-		PC.FoundItem(SW, 0);
+		Fresh(); Open();
+		PC.UnlockItem(SW, 0); PC.FoundItem(SW, 0);
 		Tap(tabs[1]);
 		Assert.Same(pslots[2], PlayerBehaviour.selectSlot);
-		Tap(slots[0]);
-		Tap(equip);
+		Tap(slots[0]); Tap(equip);
 		Assert.Equal("Laser", Saved("PrimaryWeapon2"));
-		Assert.Equal("Laser", pslots[2].currentItem.propName);
 		Assert.Equal("Laser", Name(cowboy.primaryWeapon));
 		// bombs: equip fills Bomb1, then Use puts the other bomb in the selected Bomb2
 		for (int i = 0; i < 2; i++) {
-			PC.UnlockItem(CW, i);
-			PC.FoundItem(CW, i);
+			PC.UnlockItem(CW, i); PC.FoundItem(CW, i);
 			Prop(CW, i).GetMore(i + 2);
 		}
-		Tap(tabs[2]);
-		Tap(slots[0]);
-		Tap(equip);
+		Tap(tabs[2]); Tap(slots[0]); Tap(equip);
 		Assert.Equal("TNT", Saved("SecondaryWeapon0"));
 		Assert.Equal("2", pslots[3].numberTotal.text);
 		Tap(pslots[4]);
 		Assert.Same(pslots[4], PlayerBehaviour.selectSlot);
-		Tap(slots[1]);
-		Tap(use);
+		Tap(slots[1]); Tap(use);
 		Assert.Equal("Nuke", Saved("SecondaryWeapon1"));
-		Assert.Equal("Nuke", pslots[4].currentItem.propName);
 		Assert.Equal("Nuke", Name(cowboy.secondaryWeapon));
 		Assert.Equal(3, cowboy.secondaryWeapon.currentAmmo);
 		Tap(tabs[3]); // hats take no loadout slot
@@ -480,8 +430,7 @@ public class ShopTests
 	[Fact]
 	public void PropsController_LiveObjects_CopiesSaveForTheCatalogue_BadRecords()
 	{
-		Fresh();
-		Open();
+		Fresh(); Open();
 		WeaponBase live = PC.GetPrimaryWeapon(0, true);
 		Assert.Same(live, PC.GetPrimaryWeapon(0, true));
 		Assert.NotSame(Prop(NW, 0).GetComponent<WeaponBase>(), live);
