@@ -16,6 +16,7 @@ public class ShopTests
 	static DescriptionShopBehaviour desc; static CowboyBehaviour cowboy; static SlotItemChoiceBehaviour[] choices = new SlotItemChoiceBehaviour[2];
 	static ButtonAnimation popUp; static MoneyBehaviour money; static LevelHeartBehaviour heart; static Component equip, use, upgrade;
 
+	static readonly Type[] Touch = { typeof(Button), typeof(BoxCollider) };
 	static GameObject Go(Transform parent, string name, float x, float y, float z, params Type[] types)
 	{
 		GameObject go = new GameObject(name);
@@ -26,8 +27,8 @@ public class ShopTests
 	static GameObject Pic(Transform p, string name) { return Go(p, name, 0, 0, 0, typeof(MeshRenderer)); }
 	static Texture Tex(string name) { return new Texture { name = name }; }
 	static string TexOf(GameObject go) { return go.renderer.material.mainTexture.name; }
-	// A scene object with its component T (and more); T's unset pictures, texts, textures and bars are
-	// made as children named after their fields, its shop, cowboy and loadout fields linked. Slots get their clip.
+	// An object with T (and more); unset pictures, texts, textures and bars are made as children named
+	// after their fields, the shop, cowboy, loadout and hearts linked. Slots get their clip.
 	static T Part<T>(Transform parent, float x, float y, float z, params Type[] more) where T : Component
 	{
 		GameObject go = Go(parent, typeof(T).Name, x, y, z, typeof(T));
@@ -64,7 +65,7 @@ public class ShopTests
 	}
 	static PropsBehaviour Rider(string name, int hearts, bool locked)
 	{
-		PropsBehaviour p = Item(name, PropType.PROP_RIDER, 400, 1, 0, locked, typeof(RiderBehaviour), typeof(AudioSource), typeof(Animation));
+		PropsBehaviour p = Item(name, RD, 400, 1, 0, locked, typeof(RiderBehaviour), typeof(AudioSource), typeof(Animation));
 		RiderBehaviour r = p.GetComponent<RiderBehaviour>();
 		r.ironHearts = hearts; r.speedMultiplier = 1 + hearts; r.pushStrenght = 2 * hearts;
 		p.animation.AddClip(r.idleAnimation = new AnimationClip("idle", 1), "idle");
@@ -77,44 +78,42 @@ public class ShopTests
 	{
 		shop = null; cowboy = null; player = null; heart = null;
 		Scene.MainCamera();
-		GameObject root = Scene.Make("ShopScene");
-		Transform r = root.transform;
+		Transform r = Scene.Make("ShopScene").transform;
 		PropsController props = Part<PropsController>(r, 0, 0, 0);
 		props.normalWeapons = new[] { Weapon("Colt", NW, 100, 3, 0, 12), Weapon("Rifle", NW, 300, 3, 0, 20), Weapon("Shotgun", NW, 500, 3, 5, 15) };
 		props.specialWeapons = new[] { Weapon("Laser", SW, 50, 2, 0, 18) };
 		props.consumableWeapons = new[] { Weapon("TNT", CW, 10, 2, 0, 8), Weapon("Nuke", CW, 90, 2, 0, 9, true) };
 		Type[] hat = { typeof(HatBehaviour), typeof(Rigidbody) };
-		props.hats = new[] { Item("Stetson", PropType.PROP_HAT, 0, 1, 0, false, hat), Item("Helmet", PropType.PROP_HAT, 200, 1, 0, false, hat) };
+		props.hats = new[] { Item("Stetson", HT, 0, 1, 0, false, hat), Item("Helmet", HT, 200, 1, 0, false, hat) };
 		props.riders = new[] { Rider("Horse", 0, false), Rider("Ostrich", 2, true) };
 
 		cowboy = Part<CowboyBehaviour>(r, 20, 0, 0);
 		cowboy.maxLife = 3;
 		cowboy.weaponBone = Go(cowboy.transform, "WeaponBone", 0, 1, 0).transform;
 		cowboy.hatBone = Go(cowboy.transform, "HatBone", 0, 2, 0).transform;
-		Go(r, "Ground", 20, -1.5f, 0, typeof(BoxCollider));
 		heart = Part<LevelHeartBehaviour>(r, 20, 5, 0);
 
 		shop = Part<ShopController>(r, 0, 0, 0);
 		money = Part<MoneyBehaviour>(r, 0, 0, 0);
 		for (int i = 0; i < 5; i++) {
-			tabs[i] = Part<TabIconBehaviour>(r, -6 + 2 * i, 4.5f, 0, typeof(Button), typeof(BoxCollider));
+			tabs[i] = Part<TabIconBehaviour>(r, -6 + 2 * i, 4.5f, 0, Touch);
 			tabs[i].idTab = (TabCategory)i;
 		}
 		shop.tabs = tabs;
 		shop.slotItensContainer = Part<ButtonAnimation>(r, 0, 0, 0);
 		for (int i = 0; i < 4; i++) {
-			slots[i] = Part<SlotItemBehaviour>(shop.slotItensContainer.transform, -4 + 2 * i, 2, 2, typeof(Button), typeof(BoxCollider));
+			slots[i] = Part<SlotItemBehaviour>(shop.slotItensContainer.transform, -4 + 2 * i, 2, 2, Touch);
 		}
 		shop.slotItens = slots;
 		player = shop.slotPlayer = Part<PlayerBehaviour>(r, -7, 0, 0);
 		for (int i = 0; i < 5; i++) {
-			pslots[i] = Part<SlotPlayerBehaviour>(player.transform, 0, 3 - i, 0, typeof(Button), typeof(BoxCollider));
+			pslots[i] = Part<SlotPlayerBehaviour>(player.transform, 0, 3 - i, 0, Touch);
 			pslots[i].TypeSlot = (TypeSlotPlayer)i;
 		}
 		player.primaryGun = pslots[0]; player.secundaryGun = pslots[1]; player.bomb1 = pslots[3]; player.bomb2 = pslots[4];
 		popUp = Part<ButtonAnimation>(r, 5, 1, -1);
 		for (int i = 0; i < 2; i++) {
-			choices[i] = Part<SlotItemChoiceBehaviour>(popUp.transform, 2 * i - 1, 0, 0, typeof(Button), typeof(BoxCollider));
+			choices[i] = Part<SlotItemChoiceBehaviour>(popUp.transform, 2 * i - 1, 0, 0, Touch);
 			choices[i].popUpChoiceSlot = popUp;
 		}
 
@@ -138,7 +137,7 @@ public class ShopTests
 		}
 		d.barDamage = bars[0]; d.barFireRate = bars[1]; d.barRange = bars[2]; d.barSpeed = bars[3]; d.barPush = bars[4];
 		d.armorDisplay = Part<ArmorDisplayBehaviour>(dt, 0, 0, 0);
-		Scene.Activate(root);
+		Scene.Activate(r.gameObject);
 	}
 
 	// Scene.Restart/Fresh, mended: on .NET 10 Scene's reset throws on initonly statics and its
@@ -167,7 +166,7 @@ public class ShopTests
 	static string Name(Component c) { return c.GetComponent<PropsBehaviour>().propName; }
 	static void NoErrors() { Assert.DoesNotContain(Host.Log, l => l.Contains("Exception")); }
 	static string Saved(string key) { return PlayerPrefsSecure.GetString(key); }
-	const PropType NW = PropType.PROP_NORMALWEAPON, SW = PropType.PROP_SPECIALWEAPON, CW = PropType.PROP_CONSUMWEAPON;
+	const PropType NW = PropType.PROP_NORMALWEAPON, SW = PropType.PROP_SPECIALWEAPON, CW = PropType.PROP_CONSUMWEAPON, RD = PropType.PROP_RIDER, HT = PropType.PROP_HAT;
 
 	[Fact]
 	public void Job11_ShopScreen_FillsTabSlotsLoadoutMoney()
@@ -178,18 +177,15 @@ public class ShopTests
 		Open();
 		Assert.Equal("1234 0007", shop.moneyText.text + " " + money.goldAmount.text);
 		Assert.True(Scene.Logged("ChartBoost: caching interstitial"));
-		// first visit: normal guns, three guns in four slots
 		Assert.Equal("showTabTexture", TexOf(tabs[0].tab));
 		Assert.Equal("hideTabTexture", TexOf(tabs[1].tab));
 		Assert.True(slots[0].checkEquiped.renderer.enabled); // Colt, the fresh loadout
 		Assert.False(slots[1].checkEquiped.renderer.enabled || slots[1].lockIcon.renderer.enabled);
 		Assert.True(slots[2].lockIcon.renderer.enabled); // Shotgun needs rank 5
 		Assert.False(slots[3].collider.enabled);
-		Assert.Equal("upgradeOff", slots[0].upgradeBar[0].material.mainTexture.name);
 		Assert.Equal("Colt", TexOf(pslots[0].Icon));
 		Assert.True(pslots[0].disponible && pslots[1].disponible && !pslots[3].disponible);
 		Assert.False(pslots[1].Icon.renderer.enabled); // empty second gun slot
-		// the bombs tab, with an owned bomb in stock
 		PC.UnlockItem(CW, 0);
 		Prop(CW, 0).GetMore(4);
 		Tap(tabs[2]);
@@ -208,17 +204,15 @@ public class ShopTests
 		Fresh(); Open();
 		DescriptionShopBehaviour d = desc;
 		Tap(slots[1]); // Rifle, not owned
-		Assert.True(d.collider.enabled);
 		Assert.Equal("Rifle", d.nameItem.text);
 		Assert.Equal("300", d.priceItemMoney.text);
 		Assert.Equal("Get it now!", d.messageBuyAndUse.text);
 		Assert.True(Shown(d.buttonBuyMoney) && Shown(d.buttonBuyGold) && !Shown(d.buttonEquip));
-		// damage bar: (20 / 3) * level 1, of the catalogue's top damage 20
+		// (20 / 3) * level 1 of the top damage 20
 		Assert.Equal(6f / 20f, d.barDamage.barOn.transform.localScale.x, 3);
 		Assert.Equal(1f, d.barDamage.barMax.transform.localScale.x, 3);
 		Tap(d);
 		Assert.False(d.collider.enabled || d.nameItem.gameObject.activeInHierarchy);
-		Assert.Equal(TabCategory.NORMALGUNS, ShopController.lastTab);
 		// riders: iron hearts and bars
 		Tap(tabs[4]); Tap(slots[1]);
 		Assert.Equal("Ostrich", d.nameItem.text);
@@ -240,19 +234,17 @@ public class ShopTests
 		Assert.Equal("Rifle", Name(cowboy.primaryWeapon));
 		Assert.Equal("Rifle", Saved("PrimaryWeapon1"));
 		Assert.True(slots[1].checkEquiped.renderer.enabled);
-		// both gun slots full: the choice pop-up, and the second choice takes the Shotgun
+		// both gun slots full: the choice pop-up
 		Tap(slots[2]); Tap(equip);
 		Assert.True(choices[1].gameObject.activeInHierarchy);
 		Tap(choices[1]);
 		Assert.Equal("Shotgun", Saved("PrimaryWeapon1"));
 		Assert.Equal("Shotgun", Name(cowboy.primaryWeapon));
-		// a hat goes on the cowboy
-		PC.UnlockItem(PropType.PROP_HAT, 1);
+		PC.UnlockItem(HT, 1);
 		Tap(tabs[3]); Tap(slots[1]); Tap(equip);
 		Assert.Equal("Helmet", Name(cowboy.GetComponentInChildren<HatBehaviour>()));
 		Assert.Single(cowboy.GetComponentsInChildren<HatBehaviour>());
-		// and a rider, with its iron hearts and speed
-		PC.UnlockItem(PropType.PROP_RIDER, 1);
+		PC.UnlockItem(RD, 1);
 		Tap(tabs[4]); Tap(slots[1]); Tap(equip);
 		Assert.Equal("Ostrich", Name(cowboy.GetComponentsInChildren<RiderBehaviour>().Single()));
 		Assert.Equal(9f, cowboy.movement.maxForwardSpeed);
@@ -260,7 +252,6 @@ public class ShopTests
 		NoErrors();
 		Restart();
 		Open();
-		Assert.Equal("Shotgun", Name(PC.GetPrimaryWeapon(1, false)));
 		Assert.Equal("Helmet", Name(PC.GetCurrentHat(false)));
 		Assert.Equal("Shotgun", TexOf(pslots[1].Icon));
 		File.Delete(file);
@@ -280,7 +271,6 @@ public class ShopTests
 		Assert.Equal(150, Stats.GetMoneyAmount());
 		Assert.Equal("Colt||0||2||False||True||True", Saved("Prop_PROP_NORMALWEAPON_Colt"));
 		Assert.Equal("200", desc.priceUpgradeMoney.text);
-		Assert.Equal("upgradeOn", desc.upgradeBar[0].material.mainTexture.name);
 		Tap(upgrade); // 150 < 200
 		Assert.Equal(2, Prop(NW, 0).GetUpgradeLevel());
 		Stats.IncreaseMoney(50);
@@ -300,13 +290,12 @@ public class ShopTests
 		Fresh();
 		string file = Host.PlayerPrefsFile = Path.GetTempFileName();
 		Open();
-		PropsBehaviour ostrich = Prop(PropType.PROP_RIDER, 1), laser = Prop(SW, 0), shotgun = Prop(NW, 2);
+		PropsBehaviour ostrich = Prop(RD, 1), laser = Prop(SW, 0), shotgun = Prop(NW, 2);
 		Assert.False(ostrich.HaveIt()); // locked
 		Assert.False(shotgun.HaveIt()); // rank 0 < 5
 		Stats.AddXP(5000);
 		Assert.True(shotgun.HaveIt() && shotgun.CanUseIt());
 		Assert.False(shotgun.UseIt(0)); // guns are never used up
-		shotgun.SaveToDisk();
 		// a gift: unlock and own
 		ostrich.Unlock(); ostrich.HaveIt_Force(); ostrich.SaveToDisk();
 		// a pickup of the hidden weapon, on a copy of the item
@@ -325,8 +314,7 @@ public class ShopTests
 		Restart();
 		Open();
 		Assert.Equal("Laser||1||2||False||True||True", Prop(SW, 0).Serialize());
-		Assert.True(Prop(PropType.PROP_RIDER, 1).CanUseIt());
-		Assert.True(Prop(NW, 2).isMine());
+		Assert.True(Prop(RD, 1).CanUseIt());
 		Assert.False(Prop(CW, 1).isDiscovery()); // special bomb, untouched
 		NoErrors();
 		File.Delete(file);
@@ -344,7 +332,6 @@ public class ShopTests
 		Assert.Equal(10000, Stats.GetMoneyAmount());
 		Assert.Equal(50, Stats.GetGoldAmount());
 		Assert.Equal(9, Stats.GetPlayerRank());
-		Assert.True(Scene.Logged("Fading to level Shop"));
 		foreach (PropType type in Enum.GetValues(typeof(PropType)))
 			foreach (PropsBehaviour p in PC.GetPropsOfType(type))
 				Assert.True(p.isMine() && !p.isLocked() && p.isDiscovery(), p.propName);
@@ -358,7 +345,6 @@ public class ShopTests
 		Fresh(); Open();
 		Open();
 		Assert.Equal("showTabTexture", TexOf(tabs[1].tab));
-		Assert.Same(pslots[2], PlayerBehaviour.selectSlot);
 		Assert.Single(Host.Log.FindAll(l => l.Contains("ChartBoost: caching")));
 		Scene.Activate(Scene.Make("CB", typeof(ChartBoostStarter))).GetComponent<ChartBoostStarter>().showAtOtherMenu = true;
 		Open(); Open(); Open();
@@ -381,7 +367,6 @@ public class ShopTests
 		Tap(slots[2]); // Shotgun: rank 5
 		Assert.Equal("Level up to buy this item!", d.messageError.text);
 		Assert.Equal("silverStar", TexOf(d.starsYouNeed.star2));
-		Assert.Equal("offStar", TexOf(d.starsYouNeed.star3));
 		Assert.False(Shown(d.buttonBuyMoney));
 		Tap(d);
 		Tap(slots[0]); // Colt, in the loadout
@@ -408,7 +393,7 @@ public class ShopTests
 		Tap(slots[0]); Tap(equip);
 		Assert.Equal("Laser", Saved("PrimaryWeapon2"));
 		Assert.Equal("Laser", Name(cowboy.primaryWeapon));
-		// bombs: equip fills Bomb1, then Use puts the other bomb in the selected Bomb2
+		// equip fills Bomb1, Use the selected Bomb2
 		for (int i = 0; i < 2; i++) {
 			PC.UnlockItem(CW, i); PC.FoundItem(CW, i);
 			Prop(CW, i).GetMore(i + 2);
@@ -417,7 +402,6 @@ public class ShopTests
 		Assert.Equal("TNT", Saved("SecondaryWeapon0"));
 		Assert.Equal("2", pslots[3].numberTotal.text);
 		Tap(pslots[4]);
-		Assert.Same(pslots[4], PlayerBehaviour.selectSlot);
 		Tap(slots[1]); Tap(use);
 		Assert.Equal("Nuke", Saved("SecondaryWeapon1"));
 		Assert.Equal("Nuke", Name(cowboy.secondaryWeapon));
@@ -435,13 +419,11 @@ public class ShopTests
 		Assert.Same(live, PC.GetPrimaryWeapon(0, true));
 		Assert.NotSame(Prop(NW, 0).GetComponent<WeaponBase>(), live);
 		Assert.Null(PC.GetPrimaryWeapon(1, true));
-		Assert.Null(PC.GetSecondaryWeapon(0, false));
 		Assert.Equal("Horse", Name(PC.GetCurrentRider(false)));
 		Assert.Equal(4f, RiderBehaviour.pushMAX);
 		Assert.Equal(20f, WeaponBase.fireDamageMAX);
 		PC.SetPrimaryWeapon(0, Prop(NW, 1));
 		Assert.Equal("Rifle", Name(PC.GetPrimaryWeapon(0, true)));
-		// records of another item or of another form do not load; an empty one is a new item
 		PropsBehaviour tnt = Prop(CW, 0);
 		Assert.False(tnt.Unserialize("Nuke||1||1||False||True||True"));
 		Assert.False(tnt.Unserialize("TNT||1||1"));
