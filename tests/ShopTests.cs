@@ -140,24 +140,8 @@ public class ShopTests
 		Scene.Activate(r.gameObject);
 	}
 
-	// Scene.Restart/Fresh, mended: on .NET 10 Scene's reset throws on initonly statics and its
-	// TypeInitializer.Invoke does not run the initializer again (statics stayed zero).
-	static void Restart()
-	{
-		Host.Reset();
-		foreach (Type type in typeof(Button).Assembly.GetTypes().Concat(typeof(Host).Assembly.GetTypes())) {
-			if (type.IsGenericTypeDefinition || type.Name.StartsWith("<") || (type.Namespace ?? "").StartsWith("UnityEngine")) continue;
-			foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-			if (type.TypeInitializer == null) continue;
-			DynamicMethod init = new DynamicMethod("init", null, Type.EmptyTypes, type.Module, true);
-			ILGenerator il = init.GetILGenerator();
-			il.Emit(OpCodes.Call, type.TypeInitializer); il.Emit(OpCodes.Ret);
-			init.Invoke(null, null);
-		}
-		Host.RegisterLevel("Shop", Build);
-	}
-	static void Fresh() { Host.PlayerPrefsFile = null; Restart(); PlayerPrefs.DeleteAll(); }
+	static void Restart() { Scene.Restart(); Host.RegisterLevel("Shop", Build); }
+	static void Fresh() { Scene.Fresh(); Host.RegisterLevel("Shop", Build); }
 
 	static void Open() { Application.LoadLevel("Shop"); Host.Run(0.2f); }
 	static void Tap(Component c) { Scene.Tap(c.gameObject); Host.Run(0.1f); }
