@@ -40,13 +40,9 @@ public class LevelSelectTests
 		return go;
 	}
 
-	static GameObject Button(string name, Vector3 position, params Type[] components)
+	static Renderer Shown(GameObject parent, string name)
 	{
-		GameObject go = Scene.Make(name, typeof(BoxCollider), typeof(Button));
-		foreach (Type type in components)
-			go.AddComponent(type);
-		go.transform.position = position;
-		return go;
+		return Child(parent, name, typeof(MeshRenderer)).renderer;
 	}
 
 	static void RegisterFade()
@@ -64,7 +60,7 @@ public class LevelSelectTests
 	{
 		GameObject go = Scene.Make("TipLoader", typeof(TutorialLoaderController));
 		TutorialLoaderController loader = go.GetComponent<TutorialLoaderController>();
-		loader.tip = Child(go, "Tip", typeof(MeshRenderer)).renderer;
+		loader.tip = Shown(go, "Tip");
 		loader.texturesTip = new Texture[] { new Texture2D { name = "Tip1" }, new Texture2D { name = "Tip2" } };
 		loader.timeLoading = 1f;
 		Scene.Activate(go);
@@ -86,14 +82,11 @@ public class LevelSelectTests
 			go = Scene.Make("Bonus", typeof(BoxCollider), typeof(BonusLevelBehaviour), typeof(TipDisplayOnTouch));
 			go.transform.position = new Vector3(2, 1, 0);
 			bonus = go.GetComponent<BonusLevelBehaviour>();
-			GameObject all = Child(go, "AllKeys", typeof(MeshRenderer));
-			bonus.allKeys = all;
-			bonus.keys = new Renderer[3];
-			for (int i = 0; i < 3; i++)
-				bonus.keys[i] = Child(all, "Key" + i, typeof(MeshRenderer)).renderer;
-			bonus.lockIcon = Child(go, "Lock", typeof(MeshRenderer)).renderer;
-			bonus.glow = Child(go, "Glow", typeof(MeshRenderer)).renderer;
-			bonus.getTheTrain = Child(go, "GetTheTrain", typeof(MeshRenderer)).renderer;
+			bonus.allKeys = Child(go, "AllKeys", typeof(MeshRenderer));
+			bonus.keys = new[] { Shown(bonus.allKeys, "Key1"), Shown(bonus.allKeys, "Key2"), Shown(bonus.allKeys, "Key3") };
+			bonus.lockIcon = Shown(go, "Lock");
+			bonus.glow = Shown(go, "Glow");
+			bonus.getTheTrain = Shown(go, "GetTheTrain");
 			TipDisplayOnTouch display = go.GetComponent<TipDisplayOnTouch>();
 			display.tipToShow = "Find three keys";
 			display.active = false;
@@ -110,15 +103,14 @@ public class LevelSelectTests
 		Scene.MainCamera();
 		GameObject map = Scene.Make("Map", typeof(SelectLevelController));
 		SelectLevelController select = map.GetComponent<SelectLevelController>();
-		select.selectedMarks = new[] { Child(map, "Mark1", typeof(MeshRenderer)).renderer, Child(map, "Mark2", typeof(MeshRenderer)).renderer };
+		select.selectedMarks = new[] { Shown(map, "Mark1"), Shown(map, "Mark2") };
 		GameObject display = Scene.Make("LevelDisplay", typeof(MeshRenderer), typeof(ButtonAnimation));
 		GameObject levelName = Child(display, "LevelName", typeof(TextMesh));
-		GameObject back = Button("Back", new Vector3(3, 2, 0), typeof(ButtonBack));
+		GameObject back = Scene.Make("Back", typeof(BoxCollider), typeof(Button), typeof(ButtonBack));
 		back.GetComponent<ButtonBack>().displaySelectedLevel = display.GetComponent<ButtonAnimation>();
 		back.GetComponent<ButtonBack>().selectLevelController = select;
-		Scene.Activate(map);
-		Scene.Activate(display);
-		Scene.Activate(back);
+		foreach (GameObject go in new[] { map, display, back })
+			Scene.Activate(go);
 		Host.Step();
 		Assert.False(levelName.activeInHierarchy);
 
@@ -157,8 +149,7 @@ public class LevelSelectTests
 			Gate gate = new Gate();
 			Assert.All(gate.bonus.keys, key => Assert.False(key.enabled));
 			Assert.False(gate.bonus.lockIcon.enabled);
-			Assert.True(gate.bonus.glow.enabled);
-			Assert.True(gate.bonus.getTheTrain.enabled);
+			Assert.True(gate.bonus.glow.enabled && gate.bonus.getTheTrain.enabled);
 
 			Scene.Tap(gate.go);
 			Assert.False(gate.go.GetComponent<TipDisplayOnTouch>().active);
@@ -193,12 +184,9 @@ public class LevelSelectTests
 		PlayerStatsController.AddBonusKey();
 		PlayerStatsController.AddBonusKey();
 		Gate gate = new Gate();
-		Assert.True(gate.bonus.keys[0].enabled);
-		Assert.True(gate.bonus.keys[1].enabled);
-		Assert.False(gate.bonus.keys[2].enabled);
+		Assert.Equal(new[] { true, true, false }, Array.ConvertAll(gate.bonus.keys, key => key.enabled));
 		Assert.True(gate.bonus.lockIcon.enabled);
-		Assert.False(gate.bonus.glow.enabled);
-		Assert.False(gate.bonus.getTheTrain.enabled);
+		Assert.False(gate.bonus.glow.enabled || gate.bonus.getTheTrain.enabled);
 		Assert.False(gate.tip.transform.GetChild(0).gameObject.activeInHierarchy);
 
 		Scene.Tap(gate.go);
@@ -237,9 +225,7 @@ public class LevelSelectTests
 		Restart();
 		GameObject balloon;
 		TimerGetReawrdBehaviour timer = GiftTimer("Level1", "COWBOY", TimeSpan.FromSeconds(3), out balloon);
-		Assert.False(balloon.renderer.enabled);
-		Assert.False(balloon.transform.GetChild(0).renderer.enabled);
-		Assert.False(balloon.collider.enabled);
+		Assert.False(balloon.renderer.enabled || balloon.transform.GetChild(0).renderer.enabled || balloon.collider.enabled);
 
 		var shown = new List<string> { timer.timeText.text };
 		for (int i = 0; i < 150 && !balloon.renderer.enabled; i++)
@@ -249,11 +235,8 @@ public class LevelSelectTests
 				shown.Add(timer.timeText.text);
 		}
 		Assert.Equal(new[] { "00:00:02", "00:00:01", "00:00:00" }, shown.GetRange(0, 3));
-		Assert.True(balloon.renderer.enabled);
-		Assert.True(balloon.transform.GetChild(0).renderer.enabled);
-		Assert.True(balloon.collider.enabled);
-		Assert.False(timer.renderer.enabled);
-		Assert.False(timer.timeText.renderer.enabled);
+		Assert.True(balloon.renderer.enabled && balloon.transform.GetChild(0).renderer.enabled && balloon.collider.enabled);
+		Assert.False(timer.renderer.enabled || timer.timeText.renderer.enabled);
 		NoErrors();
 	}
 
@@ -290,7 +273,7 @@ public class LevelSelectTests
 		Host.RegisterLevel("Level1", () => Scene.Activate(Scene.Make("Level1Ground")));
 		GameObject go = Scene.Make("Tutorial", typeof(TutorialController));
 		TutorialController tutorial = go.GetComponent<TutorialController>();
-		tutorial.Screens = new[] { Child(go, "Screen1", typeof(MeshRenderer)).renderer, Child(go, "Screen2", typeof(MeshRenderer)).renderer };
+		tutorial.Screens = new[] { Shown(go, "Screen1"), Shown(go, "Screen2") };
 		tutorial.timeToNextScreen = 1f;
 		tutorial.nameLevelToGo = "Level1";
 		Scene.Activate(go);
@@ -298,14 +281,13 @@ public class LevelSelectTests
 		Assert.All(tutorial.Screens, screen => Assert.False(screen.enabled));
 
 		Host.Run(1f);
-		Assert.True(tutorial.Screens[0].enabled);
-		Assert.False(tutorial.Screens[1].enabled);
+		Assert.True(tutorial.Screens[0].enabled && !tutorial.Screens[1].enabled);
 		Assert.Equal(0.5f, tutorial.Screens[0].material.color.r);
 		Host.Run(1f);
-		Assert.True(tutorial.Screens[1].enabled);
+		// The new screen in its colour, the one before darkened behind it.
+		Assert.True(tutorial.Screens[0].enabled && tutorial.Screens[1].enabled);
 		Assert.Equal(0.5f, tutorial.Screens[1].material.color.r);
 		Assert.Equal(0.2f, tutorial.Screens[0].material.color.r);
-		Assert.True(tutorial.Screens[0].enabled);
 
 		Host.Run(2.2f);
 		Assert.True(Scene.Logged("Fading to level Level1"));

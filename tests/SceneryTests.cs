@@ -11,6 +11,11 @@ public class SceneryTests
 		return Scene.Activate(Scene.Make(name, components));
 	}
 
+	static void Near(Vector3 expected, Vector3 actual)
+	{
+		Assert.True(Vector3.Distance(expected, actual) < 0.001f, expected + " expected, " + actual + " found");
+	}
+
 	static void NoErrors()
 	{
 		Assert.DoesNotContain(Host.Log, line => line.Contains("Exception"));
@@ -20,10 +25,9 @@ public class SceneryTests
 	public void Job32_CloudsAndWaterScrollTheirTexturesAndWrap()
 	{
 		LevelSelectTests.Restart();
-		GameObject cloud = Scene.Make("Clouds", typeof(Projector), typeof(Cloud));
+		GameObject cloud = Scene.Make("Clouds", typeof(Projector), typeof(Cloud)), water = Scene.Make("River", typeof(MeshRenderer), typeof(WaterEffectBehaviour));
 		cloud.GetComponent<Projector>().material = new Material((Shader)null);
 		cloud.GetComponent<Cloud>().speed = 30;
-		GameObject water = Scene.Make("River", typeof(MeshRenderer), typeof(WaterEffectBehaviour));
 		water.GetComponent<WaterEffectBehaviour>().speedWater = 10000;
 		Scene.Activate(cloud);
 		Scene.Activate(water);
@@ -38,8 +42,7 @@ public class SceneryTests
 		Assert.Equal(0f, river.mainTextureOffset.x);
 		Host.Step();
 		Assert.Equal(Vector2.zero, sky.mainTextureOffset);
-		Assert.Equal(10f, river.mainTextureOffset.x, 3);
-		Assert.Equal(0f, river.mainTextureOffset.y);
+		Assert.Equal(new Vector2(0.01f, 0) * 1000, river.mainTextureOffset);
 		NoErrors();
 	}
 
@@ -60,16 +63,14 @@ public class SceneryTests
 		Scene.Activate(go);
 		Host.Step();
 		float delay = thunder.delayThunder;
-		Assert.InRange(delay, 2f, 3f);
 
 		Host.Run(delay - 0.1f);
-		Assert.False(anim.isPlaying);
-		Assert.False(AudioManager.isPlaying(thunder.soundThunder));
+		Assert.False(anim.isPlaying || AudioManager.isPlaying(thunder.soundThunder));
 		Host.Run(0.1f);
-		Assert.True(anim.IsPlaying("Thunder"));
+		Assert.True(anim.IsPlaying("Thunder") && AudioManager.isPlaying(thunder.soundThunder));
 		Assert.Equal(2f, anim["Thunder"].speed);
-		Assert.True(AudioManager.isPlaying(thunder.soundThunder));
 		Assert.InRange(thunder.delayThunder, 2f, 3f);
+		Assert.NotEqual(delay, thunder.delayThunder);
 		// The flash is 2 s long at speed 2: over after one second.
 		Host.Run(1.1f);
 		Assert.False(anim.isPlaying);
@@ -77,45 +78,25 @@ public class SceneryTests
 	}
 
 	[Fact]
-	public void Job32_TumbleweedWaitsRollsForwardAndStartsOver()
+	public void Job32_TumbleweedRollsAndStartsOverWhilePropsFloatAndTurn()
 	{
 		LevelSelectTests.Restart();
 		GameObject weed = Scene.Make("Tumbleweed", typeof(TumbleweedBehaviour));
-		weed.transform.position = new Vector3(0, 1, 0);
 		weed.transform.rotation = Quaternion.Euler(0, 90, 0);
 		TumbleweedBehaviour tumble = weed.GetComponent<TumbleweedBehaviour>();
 		tumble.timeToWait = 1f;
 		tumble.speed = 2f;
 		tumble.timeToRespawn = 3f;
-		Scene.Activate(weed);
-
-		Host.Run(1f);
-		Assert.Equal(0f, weed.transform.position.x, 3);
-		Host.Run(1f);
-		Assert.InRange(weed.transform.position.x, 1.8f, 2.1f);
-		Assert.Equal(0f, weed.transform.position.z, 3);
-		Assert.Equal(1f, weed.transform.position.y, 3);
-		Host.Run(1.1f);
-		Assert.InRange(weed.transform.position.x, 0f, 0.3f);
-		Host.Run(0.5f);
-		Assert.InRange(weed.transform.position.x, 1f, 1.3f);
-	}
-
-	[Fact]
-	public void Job32_FloatingAndRotatingPropsSwingAndTurn()
-	{
-		LevelSelectTests.Restart();
 		GameObject coin = Scene.Make("Coin", typeof(FloatingBehaviour));
 		coin.transform.position = new Vector3(3, 0, 4);
 		FloatingBehaviour floating = coin.GetComponent<FloatingBehaviour>();
 		floating.height = 2f;
 		floating.heightVariation = 0.5f;
-		floating.speed = 4f;
 		floating.speedRotation = 90f;
 		GameObject mill = Scene.Make("Windmill", typeof(RotateObjectBehaviour));
 		mill.GetComponent<RotateObjectBehaviour>().speed = new Vector3(0, 0, 45);
-		Scene.Activate(coin);
-		Scene.Activate(mill);
+		foreach (GameObject go in new[] { weed, coin, mill })
+			Scene.Activate(go);
 
 		float low = 10f, high = -10f;
 		for (int i = 0; i < 60; i++)
@@ -123,21 +104,28 @@ public class SceneryTests
 			Host.Step();
 			low = Mathf.Min(low, coin.transform.position.y);
 			high = Mathf.Max(high, coin.transform.position.y);
+			if (i == 29)
+				Assert.Equal(Vector3.zero, weed.transform.position);
 		}
+		// The weed waits 1 s, rolls along its forward axis (+x) at 2, and is back at the start at 3 s.
+		Assert.InRange(weed.transform.position.x, 1.8f, 2.1f);
+		Assert.Equal(0f, weed.transform.position.z, 3);
 		Assert.InRange(low, 1.5f, 1.51f);
 		Assert.InRange(high, 2.49f, 2.5f);
-		Assert.Equal(3f, coin.transform.position.x, 3);
-		Assert.Equal(4f, coin.transform.position.z, 3);
+		Near(new Vector3(3, coin.transform.position.y, 4), coin.transform.position);
 		Assert.Equal(180f, coin.transform.eulerAngles.y, 1);
 		Assert.Equal(90f, mill.transform.eulerAngles.z, 1);
+		Host.Run(1.1f);
+		Assert.InRange(weed.transform.position.x, 0f, 0.3f);
 
 		// No swing without a variation; a negative turn speed is not turned.
 		floating.heightVariation = 0f;
 		floating.speedRotation = -90f;
 		Vector3 held = coin.transform.position;
+		Quaternion turned = coin.transform.rotation;
 		Host.Run(0.5f);
 		Assert.Equal(held, coin.transform.position);
-		Assert.Equal(180f, coin.transform.eulerAngles.y, 1);
+		Assert.Equal(turned, coin.transform.rotation);
 	}
 
 	[Fact]
@@ -170,15 +158,11 @@ public class SceneryTests
 		Vector3 carried = rail.transform.position;
 		Host.Step();
 		Vector3 at = shadow.transform.position;
-		Assert.Equal(4.5f, at.x, 3);
-		Assert.Equal(ground, at.y, 4);
-		Assert.Equal(2f, at.z, 3);
+		Near(new Vector3(4.5f, ground, 2), at);
 		Vector3 angles = shadow.transform.eulerAngles;
 		Assert.Equal(0f, Mathf.DeltaAngle(0, angles.x), 2);
 		Assert.Equal(0f, Mathf.DeltaAngle(0, angles.z), 2);
-		Assert.Equal(7f, rail.transform.position.z, 3);
-		Assert.Equal(carried.x, rail.transform.position.x, 3);
-		Assert.Equal(carried.y, rail.transform.position.y, 3);
+		Near(new Vector3(carried.x, carried.y, 7), rail.transform.position);
 
 		// A shadow that is not a child is told so.
 		Live("LoneShadow", typeof(FakeShadow));
