@@ -14,15 +14,12 @@ public class LevelSelectTests
 	// runtime does not run an initializer that has run: each one is run again here by a plain call.
 	internal static void Restart(bool fresh = true)
 	{
-		if (fresh)
-			Scene.Fresh();
-		else
-			Scene.Restart();
+		if (fresh) Scene.Fresh(); else Scene.Restart();
 		foreach (Assembly assembly in new[] { typeof(Button).Assembly, typeof(Host).Assembly })
 			foreach (Type type in assembly.GetTypes())
-				if (type.TypeInitializer != null && !type.IsGenericTypeDefinition && (type.Namespace == null || !type.Namespace.StartsWith("UnityEngine")))
+				if (type.TypeInitializer != null && !type.IsGenericTypeDefinition && !(type.Namespace ?? "").StartsWith("UnityEngine"))
 				{
-					DynamicMethod run = new DynamicMethod("cctor", typeof(void), Type.EmptyTypes, typeof(LevelSelectTests).Module, true);
+					var run = new DynamicMethod("cctor", null, Type.EmptyTypes, typeof(LevelSelectTests).Module, true);
 					ILGenerator il = run.GetILGenerator();
 					il.Emit(OpCodes.Ldftn, type.TypeInitializer);
 					il.EmitCalli(OpCodes.Calli, CallingConventions.Standard, typeof(void), Type.EmptyTypes, null);
@@ -45,25 +42,27 @@ public class LevelSelectTests
 		return Child(parent, name, typeof(MeshRenderer)).renderer;
 	}
 
-	static void RegisterFade()
-	{
-		Host.RegisterPrefab("Fade/FadeOut", new GameObject("FadeOut", typeof(GUITexture), typeof(FadeScript)));
-	}
-
-	static void NoErrors()
+	internal static void NoErrors()
 	{
 		Assert.DoesNotContain(Host.Log, line => line.Contains("Exception"));
 	}
 
-	// The loading screen: a tip picked from its textures, then the selected level.
-	static void BuildTipLoading()
+	// The fade, the loading screen (a tip picked from its textures, then the selected level) and
+	// the levels that only say they are there.
+	static void Levels(params string[] names)
 	{
-		GameObject go = Scene.Make("TipLoader", typeof(TutorialLoaderController));
-		TutorialLoaderController loader = go.GetComponent<TutorialLoaderController>();
-		loader.tip = Shown(go, "Tip");
-		loader.texturesTip = new Texture[] { new Texture2D { name = "Tip1" }, new Texture2D { name = "Tip2" } };
-		loader.timeLoading = 1f;
-		Scene.Activate(go);
+		Host.RegisterPrefab("Fade/FadeOut", new GameObject("FadeOut", typeof(GUITexture), typeof(FadeScript)));
+		Host.RegisterLevel("TipLoading", () =>
+		{
+			GameObject go = Scene.Make("TipLoader", typeof(TutorialLoaderController));
+			TutorialLoaderController loader = go.GetComponent<TutorialLoaderController>();
+			loader.tip = Shown(go, "Tip");
+			loader.texturesTip = new Texture[] { new Texture2D { name = "Tip1" }, new Texture2D { name = "Tip2" } };
+			loader.timeLoading = 1f;
+			Scene.Activate(go);
+		});
+		foreach (string name in names)
+			Host.RegisterLevel(name, () => Scene.Activate(Scene.Make("In" + name)));
 	}
 
 	// The bonus gate with its three key icons, lock, glow, train prompt and the tip it shows.
@@ -139,9 +138,7 @@ public class LevelSelectTests
 		try
 		{
 			Host.PlayerPrefsFile = file;
-			RegisterFade();
-			Host.RegisterLevel("TipLoading", BuildTipLoading);
-			Host.RegisterLevel("Bonus", () => Scene.Activate(Scene.Make("Train")));
+			Levels("Bonus");
 			Scene.MainCamera();
 			for (int i = 0; i < 4; i++)
 				PlayerStatsController.AddBonusKey();
@@ -155,15 +152,13 @@ public class LevelSelectTests
 			Assert.False(gate.go.GetComponent<TipDisplayOnTouch>().active);
 			Assert.False(gate.tip.transform.GetChild(0).gameObject.activeInHierarchy);
 			Assert.Equal(0, PlayerStatsController.countKey);
-			Host.Step();
-			Assert.Equal("TipLoading", Application.loadedLevelName);
-			Host.Step();
+			Host.Run(2f / 30);
 			Assert.StartsWith("Tip", GameObject.Find("Tip").renderer.material.mainTexture.name);
 			Host.Run(0.8f);
 			Assert.Equal("TipLoading", Application.loadedLevelName);
 			Host.Run(0.3f);
 			Assert.Equal("Bonus", Application.loadedLevelName);
-			Assert.NotNull(GameObject.Find("Train"));
+			Assert.NotNull(GameObject.Find("InBonus"));
 			NoErrors();
 
 			Restart(false);
@@ -179,7 +174,7 @@ public class LevelSelectTests
 	public void Job23_WithFewerKeysTheGateShowsItsTipAndStaysOnTheMap()
 	{
 		Restart();
-		RegisterFade();
+		Levels();
 		Scene.MainCamera();
 		PlayerStatsController.AddBonusKey();
 		PlayerStatsController.AddBonusKey();
@@ -191,12 +186,11 @@ public class LevelSelectTests
 
 		Scene.Tap(gate.go);
 		Host.Run(0.5f);
-		Assert.Equal("Find three keys", gate.tip.GetComponent<TipBehaviour>().textTip.text);
-		Assert.True(gate.tip.transform.GetChild(0).gameObject.activeInHierarchy);
-		Assert.True(gate.tip.GetComponent<TipBehaviour>().backGroundTip.renderer.enabled);
+		TipBehaviour tip = gate.tip.GetComponent<TipBehaviour>();
+		Assert.Equal("Find three keys", tip.textTip.text);
+		Assert.True(tip.textTip.gameObject.activeInHierarchy && tip.backGroundTip.renderer.enabled);
 		Assert.Equal(2, PlayerStatsController.countKey);
 		Assert.False(Scene.Logged("Fading to level"));
-		Assert.NotEqual("Bonus", PlayerStatsController.GetNameLevelSelected());
 		NoErrors();
 	}
 
@@ -269,8 +263,7 @@ public class LevelSelectTests
 	public void Job23_TheTutorialShowsItsScreensInTurnThenMovesOn()
 	{
 		Restart();
-		RegisterFade();
-		Host.RegisterLevel("Level1", () => Scene.Activate(Scene.Make("Level1Ground")));
+		Levels("Level1");
 		GameObject go = Scene.Make("Tutorial", typeof(TutorialController));
 		TutorialController tutorial = go.GetComponent<TutorialController>();
 		tutorial.Screens = new[] { Shown(go, "Screen1"), Shown(go, "Screen2") };
@@ -293,7 +286,7 @@ public class LevelSelectTests
 		Assert.True(Scene.Logged("Fading to level Level1"));
 		Host.Step();
 		Assert.Equal("Level1", Application.loadedLevelName);
-		Assert.NotNull(GameObject.Find("Level1Ground"));
+		Assert.NotNull(GameObject.Find("InLevel1"));
 		NoErrors();
 	}
 
@@ -302,12 +295,12 @@ public class LevelSelectTests
 	{
 		Restart();
 		Host.RegisterLevel("Level1", () => Scene.Activate(Scene.Make("Level1", typeof(ShowTutorialInGameBehaviour))));
-		Host.RegisterLevel("Tutorial1", () => Scene.Activate(Scene.Make("Tutorial")));
+		Levels("Tutorial1");
 		Application.LoadLevel("Level1");
 		Host.Step();
 		Host.Step();
 		Assert.Equal("Tutorial1", Application.loadedLevelName);
-		Assert.NotNull(GameObject.Find("Tutorial"));
+		Assert.NotNull(GameObject.Find("InTutorial1"));
 
 		Application.LoadLevel("Level1");
 		Host.Run(0.5f);

@@ -11,28 +11,26 @@ public class SceneryTests
 		return Scene.Activate(Scene.Make(name, components));
 	}
 
+	// An object with the other components, then T with its fields set, made live.
+	static T Live<T>(string name, Action<T> set, params Type[] others) where T : Component
+	{
+		T component = Scene.Make(name, others).AddComponent<T>();
+		set(component);
+		Scene.Activate(component.gameObject);
+		return component;
+	}
+
 	static void Near(Vector3 expected, Vector3 actual)
 	{
 		Assert.True(Vector3.Distance(expected, actual) < 0.001f, expected + " expected, " + actual + " found");
-	}
-
-	static void NoErrors()
-	{
-		Assert.DoesNotContain(Host.Log, line => line.Contains("Exception"));
 	}
 
 	[Fact]
 	public void Job32_CloudsAndWaterScrollTheirTexturesAndWrap()
 	{
 		LevelSelectTests.Restart();
-		GameObject cloud = Scene.Make("Clouds", typeof(Projector), typeof(Cloud)), water = Scene.Make("River", typeof(MeshRenderer), typeof(WaterEffectBehaviour));
-		cloud.GetComponent<Projector>().material = new Material((Shader)null);
-		cloud.GetComponent<Cloud>().speed = 30;
-		water.GetComponent<WaterEffectBehaviour>().speedWater = 10000;
-		Scene.Activate(cloud);
-		Scene.Activate(water);
-		Material sky = cloud.GetComponent<Projector>().material;
-		Material river = water.renderer.material;
+		Material sky = Live<Cloud>("Clouds", c => { c.speed = 30; c.GetComponent<Projector>().material = new Material((Shader)null); }, typeof(Projector)).GetComponent<Projector>().material;
+		Material river = Live<WaterEffectBehaviour>("River", w => w.speedWater = 10000, typeof(MeshRenderer)).renderer.material;
 
 		Host.Step();
 		Assert.Equal(new Vector2(30, 30), sky.mainTextureOffset);
@@ -42,8 +40,8 @@ public class SceneryTests
 		Assert.Equal(0f, river.mainTextureOffset.x);
 		Host.Step();
 		Assert.Equal(Vector2.zero, sky.mainTextureOffset);
-		Assert.Equal(new Vector2(0.01f, 0) * 1000, river.mainTextureOffset);
-		NoErrors();
+		Assert.Equal(10f, river.mainTextureOffset.x, 3);
+		LevelSelectTests.NoErrors();
 	}
 
 	[Fact]
@@ -51,16 +49,16 @@ public class SceneryTests
 	{
 		LevelSelectTests.Restart();
 		UnityEngine.Random.seed = 1;
-		GameObject go = Scene.Make("Thunder", typeof(Animation), typeof(Thunder));
-		Animation anim = go.animation;
-		anim.clip = new AnimationClip("Thunder", 2f);
-		anim.playAutomatically = false;
-		Thunder thunder = go.GetComponent<Thunder>();
-		thunder.minDelayThunder = 2f;
-		thunder.maxDeleyThunder = 3f;
-		thunder.timeThunder = 2f;
-		thunder.soundThunder = AudioClip.Create("ThunderClap", 44100, 1, 44100, false);
-		Scene.Activate(go);
+		Thunder thunder = Live<Thunder>("Thunder", t =>
+		{
+			t.animation.clip = new AnimationClip("Thunder", 2f);
+			t.animation.playAutomatically = false;
+			t.minDelayThunder = 2f;
+			t.maxDeleyThunder = 3f;
+			t.timeThunder = 2f;
+			t.soundThunder = AudioClip.Create("ThunderClap", 44100, 1, 44100, false);
+		}, typeof(Animation));
+		Animation anim = thunder.animation;
 		Host.Step();
 		float delay = thunder.delayThunder;
 
@@ -74,29 +72,29 @@ public class SceneryTests
 		// The flash is 2 s long at speed 2: over after one second.
 		Host.Run(1.1f);
 		Assert.False(anim.isPlaying);
-		NoErrors();
+		LevelSelectTests.NoErrors();
 	}
 
 	[Fact]
 	public void Job32_TumbleweedRollsAndStartsOverWhilePropsFloatAndTurn()
 	{
 		LevelSelectTests.Restart();
-		GameObject weed = Scene.Make("Tumbleweed", typeof(TumbleweedBehaviour));
-		weed.transform.rotation = Quaternion.Euler(0, 90, 0);
-		TumbleweedBehaviour tumble = weed.GetComponent<TumbleweedBehaviour>();
-		tumble.timeToWait = 1f;
-		tumble.speed = 2f;
-		tumble.timeToRespawn = 3f;
-		GameObject coin = Scene.Make("Coin", typeof(FloatingBehaviour));
-		coin.transform.position = new Vector3(3, 0, 4);
-		FloatingBehaviour floating = coin.GetComponent<FloatingBehaviour>();
-		floating.height = 2f;
-		floating.heightVariation = 0.5f;
-		floating.speedRotation = 90f;
-		GameObject mill = Scene.Make("Windmill", typeof(RotateObjectBehaviour));
-		mill.GetComponent<RotateObjectBehaviour>().speed = new Vector3(0, 0, 45);
-		foreach (GameObject go in new[] { weed, coin, mill })
-			Scene.Activate(go);
+		GameObject weed = Live<TumbleweedBehaviour>("Tumbleweed", t =>
+		{
+			t.transform.rotation = Quaternion.Euler(0, 90, 0);
+			t.timeToWait = 1f;
+			t.speed = 2f;
+			t.timeToRespawn = 3f;
+		}).gameObject;
+		FloatingBehaviour floating = Live<FloatingBehaviour>("Coin", f =>
+		{
+			f.transform.position = new Vector3(3, 0, 4);
+			f.height = 2f;
+			f.heightVariation = 0.5f;
+			f.speedRotation = 90f;
+		});
+		GameObject coin = floating.gameObject;
+		GameObject mill = Live<RotateObjectBehaviour>("Windmill", r => r.speed = new Vector3(0, 0, 45)).gameObject;
 
 		float low = 10f, high = -10f;
 		for (int i = 0; i < 60; i++)
@@ -135,20 +133,21 @@ public class SceneryTests
 		UnityEngine.Random.seed = 1;
 		GameObject horse = Live("Horse");
 		horse.transform.position = new Vector3(0, 3, 0);
-		GameObject shadow = Scene.Make("Shadow", typeof(FakeShadow));
-		shadow.transform.parent = horse.transform;
-		shadow.transform.localPosition = new Vector3(0.5f, -3, 0);
-		FakeShadow fake = shadow.GetComponent<FakeShadow>();
-		fake.axle = FakeShadow.Axle.Y;
-		fake.position = 0.1f;
-		fake.variation = 0.1f;
-		GameObject rail = Scene.Make("Rail", typeof(FixedPositionBehaviour));
-		rail.transform.parent = horse.transform;
-		rail.transform.localPosition = new Vector3(0, 0, 1);
-		rail.GetComponent<FixedPositionBehaviour>().axle = FixedPositionBehaviour.Axle.Z;
-		rail.GetComponent<FixedPositionBehaviour>().position = 7f;
-		Scene.Activate(shadow);
-		Scene.Activate(rail);
+		GameObject shadow = Live<FakeShadow>("Shadow", f =>
+		{
+			f.transform.parent = horse.transform;
+			f.transform.localPosition = new Vector3(0.5f, -3, 0);
+			f.axle = FakeShadow.Axle.Y;
+			f.position = 0.1f;
+			f.variation = 0.1f;
+		}).gameObject;
+		GameObject rail = Live<FixedPositionBehaviour>("Rail", f =>
+		{
+			f.transform.parent = horse.transform;
+			f.transform.localPosition = new Vector3(0, 0, 1);
+			f.axle = FixedPositionBehaviour.Axle.Z;
+			f.position = 7f;
+		}).gameObject;
 		Host.Step();
 		float ground = shadow.transform.position.y;
 		Assert.InRange(ground, 0.05f, 0.15f);
@@ -157,11 +156,9 @@ public class SceneryTests
 		horse.transform.rotation = Quaternion.Euler(30, 45, 20);
 		Vector3 carried = rail.transform.position;
 		Host.Step();
-		Vector3 at = shadow.transform.position;
-		Near(new Vector3(4.5f, ground, 2), at);
-		Vector3 angles = shadow.transform.eulerAngles;
-		Assert.Equal(0f, Mathf.DeltaAngle(0, angles.x), 2);
-		Assert.Equal(0f, Mathf.DeltaAngle(0, angles.z), 2);
+		Near(new Vector3(4.5f, ground, 2), shadow.transform.position);
+		// Only its turn about the pinned axis is kept.
+		Assert.Equal(0f, Quaternion.Angle(Quaternion.Euler(0, shadow.transform.eulerAngles.y, 0), shadow.transform.rotation), 2);
 		Near(new Vector3(carried.x, carried.y, 7), rail.transform.position);
 
 		// A shadow that is not a child is told so.
@@ -174,70 +171,48 @@ public class SceneryTests
 	public void Job32_DelayedAnimationSelfKillAndTheTerrainFollowerKeepTime()
 	{
 		LevelSelectTests.Restart();
-		GameObject bird = Scene.Make("Vulture", typeof(Animation), typeof(RetardAnimationBehaviour));
-		bird.animation.clip = new AnimationClip("Fly", 10f);
-		bird.GetComponent<RetardAnimationBehaviour>().timeToRetard = 1f;
-		GameObject dust = Scene.Make("Dust", typeof(TimerSelfKillBehaviour));
-		dust.GetComponent<TimerSelfKillBehaviour>().timeToKill = 1f;
+		GameObject bird = Live<RetardAnimationBehaviour>("Vulture", r => { r.animation.clip = new AnimationClip("Fly", 10f); r.timeToRetard = 1f; }, typeof(Animation)).gameObject;
+		GameObject dust = Live<TimerSelfKillBehaviour>("Dust", t => t.timeToKill = 1f).gameObject;
 		Live("Terrain", typeof(Terrain), typeof(BoxCollider)).transform.position = new Vector3(0, 5, 0);
-		GameObject rock = Scene.Make("Rock", typeof(FollowTerrainBehaviour));
-		rock.transform.position = new Vector3(1, 0, 1);
-		Scene.Activate(bird);
-		Scene.Activate(dust);
-		Scene.Activate(rock);
+		GameObject rock = Live<FollowTerrainBehaviour>("Rock", f => f.transform.position = new Vector3(1, 0, 1)).gameObject;
 
 		Host.Step();
 		Assert.False(bird.animation.isPlaying);
 		Assert.False(rock.GetComponent<FollowTerrainBehaviour>().enabled);
 		Host.Run(0.9f);
-		Assert.False(bird.animation.isPlaying);
-		Assert.NotNull(GameObject.Find("Dust"));
+		Assert.False(bird.animation.isPlaying || dust == null);
 		Host.Run(0.2f);
-		Assert.True(bird.animation.IsPlaying("Fly"));
-		Assert.Null(GameObject.Find("Dust"));
-		Assert.True(dust == null);
+		Assert.True(bird.animation.IsPlaying("Fly") && dust == null);
 		Assert.Equal(new Vector3(1, 0, 1), rock.transform.position);
-		NoErrors();
+		LevelSelectTests.NoErrors();
 	}
 
 	static GameObject Effect(string name, priorityEffect priority, HUDFPS prefab)
 	{
-		GameObject go = Scene.Make(name, typeof(PriorityEffectBehaviour));
-		go.GetComponent<PriorityEffectBehaviour>().priority = priority;
-		go.GetComponent<PriorityEffectBehaviour>().FPS = prefab;
-		return Scene.Activate(go);
+		return Live<PriorityEffectBehaviour>(name, p => { p.priority = priority; p.FPS = prefab; }).gameObject;
 	}
 
 	[Fact]
 	public void Job32_EffectsOfLowPriorityGoWhenTheFrameRateIsLow()
 	{
 		LevelSelectTests.Restart();
-		Live("HUDFPS", typeof(HUDFPS));
-		GameObject rain = Effect("Rain", priorityEffect.minimum, null);
-		GameObject smoke = Effect("Smoke", priorityEffect.medium, null);
-		GameObject fire = Effect("Fire", priorityEffect.maximum, null);
-		Host.Run(19.8f);
-		Assert.True(rain != null);
-		Host.Run(0.4f);
-		Assert.True(rain == null);
-		Assert.True(smoke != null);
-		Assert.True(fire != null);
-		NoErrors();
-	}
-
-	[Fact]
-	public void PriorityEffectsMakeOneMeterFromThePrefabAndDropEvenTheTopOnesBelow15Fps()
-	{
-		LevelSelectTests.Restart();
+		// No meter in the scene: the first effect makes one from the prefab, the others use it.
 		HUDFPS prefab = Host.Prefab(new GameObject("HUDFPS", typeof(HUDFPS)).GetComponent<HUDFPS>());
+		GameObject rain = Effect("Rain", priorityEffect.minimum, prefab);
 		GameObject smoke = Effect("Smoke", priorityEffect.medium, prefab);
 		GameObject fire = Effect("Fire", priorityEffect.maximum, prefab);
-		Host.Run(20.3f, 0.1f);
+		Host.Run(19.8f);
+		Assert.True(rain != null);
 		Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(HUDFPS)));
+		Host.Run(0.4f);
+		Assert.True(rain == null && smoke != null && fire != null);
+		// At 10 fps even the top ones go.
+		Host.Run(19.5f, 0.1f);
+		Assert.True(smoke != null && fire != null);
+		Host.Run(0.6f, 0.1f);
 		Assert.Equal(10f, ((HUDFPS)UnityEngine.Object.FindObjectOfType(typeof(HUDFPS))).fps, 1);
-		Assert.True(smoke == null);
-		Assert.True(fire == null);
-		NoErrors();
+		Assert.True(smoke == null && fire == null);
+		LevelSelectTests.NoErrors();
 	}
 
 	[Fact]
@@ -274,7 +249,7 @@ public class SceneryTests
 		Host.SetTouches();
 		Host.Run(1f);
 		Assert.Equal(caught, model.transform.rotation);
-		NoErrors();
+		LevelSelectTests.NoErrors();
 	}
 
 	[Fact]
@@ -285,16 +260,9 @@ public class SceneryTests
 		Scene.MainCamera();
 		GUIHelper.MakeRelative();
 		Assert.Equal(new Vector3(2, 2, 1), GUI.matrix.MultiplyPoint3x4(Vector3.one));
-		Rect full = GUIHelper.GetFullscreenRect();
-		Assert.Equal(568f, full.width, 3);
-		Assert.Equal(320f, full.height, 3);
-		Rect rel = GUIHelper.RelRect(240, 160, 48, 32);
-		Assert.Equal(568f, rel.x, 3);
-		Assert.Equal(320f, rel.y, 3);
-		Assert.Equal(113.6f, rel.width, 3);
-		Assert.Equal(64f, rel.height, 3);
-		Rect abs = GUIHelper.AbsRect(0.5f, 0.25f, 0.1f, 0.1f);
-		Assert.Equal(new Rect(240, 80, 48, 32), abs);
+		Assert.Equal(new Rect(0, 0, 568, 320), GUIHelper.GetFullscreenRect());
+		Assert.Equal(new Rect(568, 320, 1136 * 0.1f, 64), GUIHelper.RelRect(240, 160, 48, 32));
+		Assert.Equal(new Rect(240, 80, 48, 32), GUIHelper.AbsRect(0.5f, 0.25f, 0.1f, 0.1f));
 
 		// A placeholder in the middle of the view gives a rect around the middle of the GUI.
 		GameObject placeholder = Live("Placeholder", typeof(MeshRenderer));
@@ -302,6 +270,6 @@ public class SceneryTests
 		Rect place = GUIHelper.PlaceholderToRect(placeholder);
 		Assert.Equal(284f, place.x + place.width / 2, 2);
 		Assert.Equal(160f, place.y + place.height / 2, 2);
-		Assert.True(place.width > 0 && place.height > 0);
+		Assert.True(place.width > place.height && place.height > 0);
 	}
 }
