@@ -65,34 +65,36 @@ public class LevelSelectTests
 			Host.RegisterLevel(name, () => Scene.Activate(Scene.Make("In" + name)));
 	}
 
-	// The bonus gate with its three key icons, lock, glow, train prompt and the tip it shows.
-	class Gate
+	// An object with the other components, then T with its fields set, made live.
+	internal static T Live<T>(string name, Action<T> set, params Type[] others) where T : Component
 	{
-		public GameObject go, tip;
-		public BonusLevelBehaviour bonus;
-		public Gate()
+		T component = Scene.Make(name, others).AddComponent<T>();
+		set(component);
+		Scene.Activate(component.gameObject);
+		return component;
+	}
+
+	// The bonus gate with its key icons, lock, glow and train prompt, and the tip it shows.
+	static BonusLevelBehaviour Gate(out TipBehaviour tip)
+	{
+		tip = Live<TipBehaviour>("Tip", t =>
 		{
-			tip = Scene.Make("Tip", typeof(ButtonAnimation), typeof(TipBehaviour));
-			tip.transform.position = new Vector3(0, -3, 0);
-			TipBehaviour tb = tip.GetComponent<TipBehaviour>();
-			tb.textTip = Child(tip, "Text", typeof(TextMesh)).GetComponent<TextMesh>();
-			tb.backGroundTip = Child(tip, "Back", typeof(MeshRenderer));
-			tb.stars = Child(tip, "Stars", typeof(MeshRenderer));
-			go = Scene.Make("Bonus", typeof(BoxCollider), typeof(BonusLevelBehaviour), typeof(TipDisplayOnTouch));
-			go.transform.position = new Vector3(2, 1, 0);
-			bonus = go.GetComponent<BonusLevelBehaviour>();
-			bonus.allKeys = Child(go, "AllKeys", typeof(MeshRenderer));
-			bonus.keys = new[] { Shown(bonus.allKeys, "Key1"), Shown(bonus.allKeys, "Key2"), Shown(bonus.allKeys, "Key3") };
-			bonus.lockIcon = Shown(go, "Lock");
-			bonus.glow = Shown(go, "Glow");
-			bonus.getTheTrain = Shown(go, "GetTheTrain");
-			TipDisplayOnTouch display = go.GetComponent<TipDisplayOnTouch>();
-			display.tipToShow = "Find three keys";
-			display.active = false;
-			Scene.Activate(tip);
-			Scene.Activate(go);
-			Host.Step();
-		}
+			t.textTip = Child(t.gameObject, "Text", typeof(TextMesh)).GetComponent<TextMesh>();
+			t.backGroundTip = Child(t.gameObject, "Back", typeof(MeshRenderer));
+			t.stars = Child(t.gameObject, "Stars", typeof(MeshRenderer));
+		}, typeof(ButtonAnimation));
+		BonusLevelBehaviour gate = Live<BonusLevelBehaviour>("Bonus", b =>
+		{
+			b.allKeys = Child(b.gameObject, "AllKeys", typeof(MeshRenderer));
+			b.keys = new[] { Shown(b.allKeys, "Key1"), Shown(b.allKeys, "Key2"), Shown(b.allKeys, "Key3") };
+			b.lockIcon = Shown(b.gameObject, "Lock");
+			b.glow = Shown(b.gameObject, "Glow");
+			b.getTheTrain = Shown(b.gameObject, "GetTheTrain");
+			b.gameObject.AddComponent<TipDisplayOnTouch>().tipToShow = "Find three keys";
+			b.GetComponent<TipDisplayOnTouch>().active = false;
+		}, typeof(BoxCollider));
+		Host.Step();
+		return gate;
 	}
 
 	[Fact]
@@ -100,21 +102,15 @@ public class LevelSelectTests
 	{
 		Restart();
 		Scene.MainCamera();
-		GameObject map = Scene.Make("Map", typeof(SelectLevelController));
-		SelectLevelController select = map.GetComponent<SelectLevelController>();
-		select.selectedMarks = new[] { Shown(map, "Mark1"), Shown(map, "Mark2") };
-		GameObject display = Scene.Make("LevelDisplay", typeof(MeshRenderer), typeof(ButtonAnimation));
-		GameObject levelName = Child(display, "LevelName", typeof(TextMesh));
-		GameObject back = Scene.Make("Back", typeof(BoxCollider), typeof(Button), typeof(ButtonBack));
-		back.GetComponent<ButtonBack>().displaySelectedLevel = display.GetComponent<ButtonAnimation>();
-		back.GetComponent<ButtonBack>().selectLevelController = select;
-		foreach (GameObject go in new[] { map, display, back })
-			Scene.Activate(go);
+		SelectLevelController select = Live<SelectLevelController>("Map", m => m.selectedMarks = new[] { Shown(m.gameObject, "Mark1"), Shown(m.gameObject, "Mark2") });
+		GameObject levelName = null;
+		ButtonAnimation display = Live<ButtonAnimation>("LevelDisplay", d => levelName = Child(d.gameObject, "LevelName", typeof(TextMesh)), typeof(MeshRenderer));
+		GameObject back = Live<ButtonBack>("Back", b => { b.displaySelectedLevel = display; b.selectLevelController = select; }, typeof(BoxCollider), typeof(Button)).gameObject;
 		Host.Step();
 		Assert.False(levelName.activeInHierarchy);
 
 		// A level picked on the map: its display open, its mark on, the map no longer whole.
-		display.GetComponent<ButtonAnimation>().ShowButton();
+		display.ShowButton();
 		select.selectedMarks[1].enabled = true;
 		select.mapCompletVisible = false;
 		PlayerStatsController.SetNameLevelSelected("Level2");
@@ -143,14 +139,14 @@ public class LevelSelectTests
 			for (int i = 0; i < 4; i++)
 				PlayerStatsController.AddBonusKey();
 			PlayerPrefs.Save();
-			Gate gate = new Gate();
-			Assert.All(gate.bonus.keys, key => Assert.False(key.enabled));
-			Assert.False(gate.bonus.lockIcon.enabled);
-			Assert.True(gate.bonus.glow.enabled && gate.bonus.getTheTrain.enabled);
+			TipBehaviour tip;
+			BonusLevelBehaviour gate = Gate(out tip);
+			Assert.All(gate.keys, key => Assert.False(key.enabled));
+			Assert.False(gate.lockIcon.enabled);
+			Assert.True(gate.glow.enabled && gate.getTheTrain.enabled);
 
-			Scene.Tap(gate.go);
-			Assert.False(gate.go.GetComponent<TipDisplayOnTouch>().active);
-			Assert.False(gate.tip.transform.GetChild(0).gameObject.activeInHierarchy);
+			Scene.Tap(gate.gameObject);
+			Assert.False(gate.GetComponent<TipDisplayOnTouch>().active || tip.textTip.gameObject.activeInHierarchy);
 			Assert.Equal(0, PlayerStatsController.countKey);
 			Host.Run(2f / 30);
 			Assert.StartsWith("Tip", GameObject.Find("Tip").renderer.material.mainTexture.name);
@@ -178,15 +174,14 @@ public class LevelSelectTests
 		Scene.MainCamera();
 		PlayerStatsController.AddBonusKey();
 		PlayerStatsController.AddBonusKey();
-		Gate gate = new Gate();
-		Assert.Equal(new[] { true, true, false }, Array.ConvertAll(gate.bonus.keys, key => key.enabled));
-		Assert.True(gate.bonus.lockIcon.enabled);
-		Assert.False(gate.bonus.glow.enabled || gate.bonus.getTheTrain.enabled);
-		Assert.False(gate.tip.transform.GetChild(0).gameObject.activeInHierarchy);
+		TipBehaviour tip;
+		BonusLevelBehaviour gate = Gate(out tip);
+		Assert.Equal(new[] { true, true, false }, Array.ConvertAll(gate.keys, key => key.enabled));
+		Assert.True(gate.lockIcon.enabled);
+		Assert.False(gate.glow.enabled || gate.getTheTrain.enabled || tip.textTip.gameObject.activeInHierarchy);
 
-		Scene.Tap(gate.go);
+		Scene.Tap(gate.gameObject);
 		Host.Run(0.5f);
-		TipBehaviour tip = gate.tip.GetComponent<TipBehaviour>();
 		Assert.Equal("Find three keys", tip.textTip.text);
 		Assert.True(tip.textTip.gameObject.activeInHierarchy && tip.backGroundTip.renderer.enabled);
 		Assert.Equal(2, PlayerStatsController.countKey);

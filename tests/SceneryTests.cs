@@ -11,13 +11,9 @@ public class SceneryTests
 		return Scene.Activate(Scene.Make(name, components));
 	}
 
-	// An object with the other components, then T with its fields set, made live.
 	static T Live<T>(string name, Action<T> set, params Type[] others) where T : Component
 	{
-		T component = Scene.Make(name, others).AddComponent<T>();
-		set(component);
-		Scene.Activate(component.gameObject);
-		return component;
+		return LevelSelectTests.Live(name, set, others);
 	}
 
 	static void Near(Vector3 expected, Vector3 actual)
