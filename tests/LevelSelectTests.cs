@@ -118,8 +118,7 @@ public class LevelSelectTests
 		Assert.True(levelName.activeInHierarchy);
 
 		Scene.Tap(back);
-		Assert.False(levelName.activeInHierarchy);
-		Assert.False(display.renderer.enabled);
+		Assert.False(levelName.activeInHierarchy || display.renderer.enabled);
 		Assert.True(select.mapCompletVisible);
 		Assert.All(select.selectedMarks, mark => Assert.False(mark.enabled));
 		Assert.Equal("SelectLevel", PlayerStatsController.GetNameLevelSelected());
@@ -195,14 +194,13 @@ public class LevelSelectTests
 		PlayerPrefsSecure.SetString("Domain_" + level, domain);
 		PlayerPrefsSecure.SetString("GiftTime_" + level, DateTime.Now.AddHours(1).Ticks.ToString(CultureInfo.InvariantCulture));
 		PlayerStatsController.SetNameLevelSelected(level);
-		balloon = Scene.Make("Balloon", typeof(MeshRenderer), typeof(BoxCollider), typeof(BallonMoneyBehaviour));
-		Child(balloon, "Coins", typeof(MeshRenderer));
-		GameObject go = Scene.Make("GiftTimer", typeof(MeshRenderer), typeof(TimerGetReawrdBehaviour));
-		TimerGetReawrdBehaviour timer = go.GetComponent<TimerGetReawrdBehaviour>();
-		timer.timeText = Child(go, "Time", typeof(TextMesh), typeof(MeshRenderer)).GetComponent<TextMesh>();
-		timer.ballonMoney = balloon.GetComponent<BallonMoneyBehaviour>();
-		Scene.Activate(balloon);
-		Scene.Activate(go);
+		BallonMoneyBehaviour money = Live<BallonMoneyBehaviour>("Balloon", b => Shown(b.gameObject, "Coins"), typeof(MeshRenderer), typeof(BoxCollider));
+		balloon = money.gameObject;
+		TimerGetReawrdBehaviour timer = Live<TimerGetReawrdBehaviour>("GiftTimer", t =>
+		{
+			t.timeText = Child(t.gameObject, "Time", typeof(TextMesh), typeof(MeshRenderer)).GetComponent<TextMesh>();
+			t.ballonMoney = money;
+		}, typeof(MeshRenderer));
 		timer.SetTimeToRegressive(wait);
 		Host.Step();
 		return timer;
@@ -259,12 +257,12 @@ public class LevelSelectTests
 	{
 		Restart();
 		Levels("Level1");
-		GameObject go = Scene.Make("Tutorial", typeof(TutorialController));
-		TutorialController tutorial = go.GetComponent<TutorialController>();
-		tutorial.Screens = new[] { Shown(go, "Screen1"), Shown(go, "Screen2") };
-		tutorial.timeToNextScreen = 1f;
-		tutorial.nameLevelToGo = "Level1";
-		Scene.Activate(go);
+		TutorialController tutorial = Live<TutorialController>("Tutorial", t =>
+		{
+			t.Screens = new[] { Shown(t.gameObject, "Screen1"), Shown(t.gameObject, "Screen2") };
+			t.timeToNextScreen = 1f;
+			t.nameLevelToGo = "Level1";
+		});
 		Host.Step();
 		Assert.All(tutorial.Screens, screen => Assert.False(screen.enabled));
 
