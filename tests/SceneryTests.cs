@@ -3,19 +3,10 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static LevelSelectTests;
 
 public class SceneryTests
 {
-	static GameObject Live(string name, params Type[] components)
-	{
-		return Scene.Activate(Scene.Make(name, components));
-	}
-
-	static T Live<T>(string name, Action<T> set, params Type[] others) where T : Component
-	{
-		return LevelSelectTests.Live(name, set, others);
-	}
-
 	static void Near(Vector3 expected, Vector3 actual)
 	{
 		Assert.True(Vector3.Distance(expected, actual) < 0.001f, expected + " expected, " + actual + " found");
@@ -24,7 +15,7 @@ public class SceneryTests
 	[Fact]
 	public void Job32_CloudsAndWaterScrollTheirTexturesAndWrap()
 	{
-		LevelSelectTests.Restart();
+		Restart();
 		Material sky = Live<Cloud>("Clouds", c => { c.speed = 30; c.GetComponent<Projector>().material = new Material((Shader)null); }, typeof(Projector)).GetComponent<Projector>().material;
 		Material river = Live<WaterEffectBehaviour>("River", w => w.speedWater = 10000, typeof(MeshRenderer)).renderer.material;
 
@@ -37,13 +28,13 @@ public class SceneryTests
 		Host.Step();
 		Assert.Equal(Vector2.zero, sky.mainTextureOffset);
 		Assert.Equal(10f, river.mainTextureOffset.x, 3);
-		LevelSelectTests.NoErrors();
+		NoErrors();
 	}
 
 	[Fact]
 	public void Job32_ThunderFlashesWithItsSoundAfterItsDelay()
 	{
-		LevelSelectTests.Restart();
+		Restart();
 		UnityEngine.Random.seed = 1;
 		Thunder thunder = Live<Thunder>("Thunder", t =>
 		{
@@ -68,13 +59,13 @@ public class SceneryTests
 		// The flash is 2 s long at speed 2: over after one second.
 		Host.Run(1.1f);
 		Assert.False(anim.isPlaying);
-		LevelSelectTests.NoErrors();
+		NoErrors();
 	}
 
 	[Fact]
 	public void Job32_TumbleweedRollsAndStartsOverWhilePropsFloatAndTurn()
 	{
-		LevelSelectTests.Restart();
+		Restart();
 		GameObject weed = Live<TumbleweedBehaviour>("Tumbleweed", t =>
 		{
 			t.transform.rotation = Quaternion.Euler(0, 90, 0);
@@ -125,7 +116,7 @@ public class SceneryTests
 	[Fact]
 	public void Job32_ShadowAndFixedPositionKeepTheirAxisWhileFollowing()
 	{
-		LevelSelectTests.Restart();
+		Restart();
 		UnityEngine.Random.seed = 1;
 		GameObject horse = Live("Horse");
 		horse.transform.position = new Vector3(0, 3, 0);
@@ -166,7 +157,7 @@ public class SceneryTests
 	[Fact]
 	public void Job32_DelayedAnimationSelfKillAndTheTerrainFollowerKeepTime()
 	{
-		LevelSelectTests.Restart();
+		Restart();
 		GameObject bird = Live<RetardAnimationBehaviour>("Vulture", r => { r.animation.clip = new AnimationClip("Fly", 10f); r.timeToRetard = 1f; }, typeof(Animation)).gameObject;
 		GameObject dust = Live<TimerSelfKillBehaviour>("Dust", t => t.timeToKill = 1f).gameObject;
 		Live("Terrain", typeof(Terrain), typeof(BoxCollider)).transform.position = new Vector3(0, 5, 0);
@@ -180,7 +171,7 @@ public class SceneryTests
 		Host.Run(0.2f);
 		Assert.True(bird.animation.IsPlaying("Fly") && dust == null);
 		Assert.Equal(new Vector3(1, 0, 1), rock.transform.position);
-		LevelSelectTests.NoErrors();
+		NoErrors();
 	}
 
 	static GameObject Effect(string name, priorityEffect priority, HUDFPS prefab)
@@ -191,7 +182,7 @@ public class SceneryTests
 	[Fact]
 	public void Job32_EffectsOfLowPriorityGoWhenTheFrameRateIsLow()
 	{
-		LevelSelectTests.Restart();
+		Restart();
 		// No meter in the scene: the first effect makes one from the prefab, the others use it.
 		HUDFPS prefab = Host.Prefab(new GameObject("HUDFPS", typeof(HUDFPS)).GetComponent<HUDFPS>());
 		GameObject rain = Effect("Rain", priorityEffect.minimum, prefab);
@@ -208,13 +199,13 @@ public class SceneryTests
 		Host.Run(0.6f, 0.1f);
 		Assert.Equal(10f, ((HUDFPS)UnityEngine.Object.FindObjectOfType(typeof(HUDFPS))).fps, 1);
 		Assert.True(smoke == null && fire == null);
-		LevelSelectTests.NoErrors();
+		NoErrors();
 	}
 
 	[Fact]
 	public void Job32_AModelSpinsUnderASwipeSlowsDownAndIsCaughtByAHold()
 	{
-		LevelSelectTests.Restart();
+		Restart();
 		Scene.MainCamera();
 		GameObject model = Live("Model", typeof(BoxCollider), typeof(ExampleScene_ModelSpin));
 		Vector2 at = Camera.main.WorldToScreenPoint(model.transform.position);
@@ -245,13 +236,13 @@ public class SceneryTests
 		Host.SetTouches();
 		Host.Run(1f);
 		Assert.Equal(caught, model.transform.rotation);
-		LevelSelectTests.NoErrors();
+		NoErrors();
 	}
 
 	[Fact]
 	public void Job32_GUIHelperScalesTheReferenceScreenToTheDevice()
 	{
-		LevelSelectTests.Restart();
+		Restart();
 		Host.SetScreenSize(1136, 640);
 		Scene.MainCamera();
 		GUIHelper.MakeRelative();
