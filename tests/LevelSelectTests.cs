@@ -98,7 +98,6 @@ public class LevelSelectTests
 			b.gameObject.AddComponent<TipDisplayOnTouch>().tipToShow = "Find three keys";
 			b.GetComponent<TipDisplayOnTouch>().active = false;
 		}, typeof(BoxCollider));
-		Host.Step();
 		return gate;
 	}
 
@@ -131,65 +130,51 @@ public class LevelSelectTests
 	}
 
 	[Fact]
-	public void Job23_ThreeKeysOpenTheBonusLevelThroughTipLoadingAndAreSpent()
+	public void Job23_TheBonusGateShowsItsTipUntilThreeKeysOpenItThroughTipLoadingAndAreSpent()
 	{
 		Restart();
 		string file = Path.GetTempFileName();
-		try
-		{
-			Host.PlayerPrefsFile = file;
-			Levels("Bonus");
-			Scene.MainCamera();
-			for (int i = 0; i < 4; i++)
-				PlayerStatsController.AddBonusKey();
-			PlayerPrefs.Save();
-			TipBehaviour tip;
-			BonusLevelBehaviour gate = Gate(out tip);
-			Assert.All(gate.keys, key => Assert.False(key.enabled));
-			Assert.False(gate.lockIcon.enabled);
-			Assert.True(gate.glow.enabled && gate.getTheTrain.enabled);
-
-			Scene.Tap(gate.gameObject);
-			Assert.False(gate.GetComponent<TipDisplayOnTouch>().active || tip.textTip.gameObject.activeInHierarchy);
-			Assert.Equal(0, PlayerStatsController.countKey);
-			Host.Run(2f / 30);
-			Assert.StartsWith("Tip", GameObject.Find("Tip").renderer.material.mainTexture.name);
-			Host.Run(0.8f);
-			Assert.Equal("TipLoading", Application.loadedLevelName);
-			Host.Run(0.3f);
-			Assert.NotNull(GameObject.Find("InBonus"));
-			NoErrors();
-
-			Restart(false);
-			Assert.Equal(0, PlayerStatsController.countKey);
-		}
-		finally
-		{
-			File.Delete(file);
-		}
-	}
-
-	[Fact]
-	public void Job23_WithFewerKeysTheGateShowsItsTipAndStaysOnTheMap()
-	{
-		Restart();
-		Levels();
-		Scene.MainCamera();
+		Host.PlayerPrefsFile = file;
+		Levels("Bonus");
+		TipBehaviour tip = null;
+		BonusLevelBehaviour gate = null;
+		Host.RegisterLevel("SelectLevel", () => { Scene.MainCamera(); gate = Gate(out tip); });
 		PlayerStatsController.AddBonusKey();
 		PlayerStatsController.AddBonusKey();
-		TipBehaviour tip;
-		BonusLevelBehaviour gate = Gate(out tip);
+		Application.LoadLevel("SelectLevel");
+		Host.Run(2f / 30);
 		Assert.Equal(new[] { true, true, false }, Array.ConvertAll(gate.keys, key => key.enabled));
 		Assert.True(gate.lockIcon.enabled);
 		Assert.False(gate.glow.enabled || gate.getTheTrain.enabled || tip.textTip.gameObject.activeInHierarchy);
-
 		Scene.Tap(gate.gameObject);
 		Host.Run(0.5f);
 		Assert.Equal("Find three keys", tip.textTip.text);
 		Assert.True(tip.textTip.gameObject.activeInHierarchy && tip.backGroundTip.renderer.enabled);
 		Assert.Equal(2, PlayerStatsController.countKey);
 		Assert.False(Scene.Logged("Fading to level"));
+
+		// Two more keys (three at most), kept at a quit; back on the map the gate is open.
+		PlayerStatsController.AddBonusKey();
+		PlayerStatsController.AddBonusKey();
+		PlayerPrefs.Save();
+		Application.LoadLevel("SelectLevel");
+		Host.Run(2f / 30);
+		Assert.All(gate.keys, key => Assert.False(key.enabled));
+		Assert.False(gate.lockIcon.enabled);
+		Assert.True(gate.glow.enabled && gate.getTheTrain.enabled);
+		Scene.Tap(gate.gameObject);
+		Assert.False(gate.GetComponent<TipDisplayOnTouch>().active || tip.textTip.gameObject.activeInHierarchy);
+		Assert.Equal(0, PlayerStatsController.countKey);
+		Host.Run(2f / 30);
+		Assert.StartsWith("Tip", GameObject.Find("Tip").renderer.material.mainTexture.name);
+		Host.Run(0.8f);
+		Assert.Equal("TipLoading", Application.loadedLevelName);
+		Host.Run(0.3f);
+		Assert.NotNull(GameObject.Find("InBonus"));
 		NoErrors();
+		Restart(false);
+		File.Delete(file);
+		Assert.Equal(0, PlayerStatsController.countKey);
 	}
 
 	// A level of the cowboy's domain whose gift is still waiting, with its timer and balloon.
