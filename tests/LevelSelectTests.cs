@@ -52,15 +52,12 @@ public class LevelSelectTests
 	static void Levels(params string[] names)
 	{
 		Host.RegisterPrefab("Fade/FadeOut", new GameObject("FadeOut", typeof(GUITexture), typeof(FadeScript)));
-		Host.RegisterLevel("TipLoading", () =>
+		Host.RegisterLevel("TipLoading", () => Live<TutorialLoaderController>("TipLoader", t =>
 		{
-			GameObject go = Scene.Make("TipLoader", typeof(TutorialLoaderController));
-			TutorialLoaderController loader = go.GetComponent<TutorialLoaderController>();
-			loader.tip = Shown(go, "Tip");
-			loader.texturesTip = new Texture[] { new Texture2D { name = "Tip1" }, new Texture2D { name = "Tip2" } };
-			loader.timeLoading = 1f;
-			Scene.Activate(go);
-		});
+			t.tip = Shown(t.gameObject, "Tip");
+			t.texturesTip = new Texture[] { new Texture2D { name = "Tip1" }, new Texture2D { name = "Tip2" } };
+			t.timeLoading = 1f;
+		}));
 		foreach (string name in names)
 			Host.RegisterLevel(name, () => Live("In" + name));
 	}
