@@ -3,31 +3,11 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Reflection;
-using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
 public class LevelSelectTests
 {
-	// Scene.Restart nulls the game's statics, then calls TypeInitializer.Invoke, which on this
-	// runtime does not run an initializer that has run: each one is run again here by a plain call.
-	internal static void Restart(bool fresh = true)
-	{
-		if (fresh) Scene.Fresh(); else Scene.Restart();
-		foreach (Assembly assembly in new[] { typeof(Button).Assembly, typeof(Host).Assembly })
-			foreach (Type type in assembly.GetTypes())
-				if (type.TypeInitializer != null && !type.IsGenericTypeDefinition && !(type.Namespace ?? "").StartsWith("UnityEngine"))
-				{
-					var run = new DynamicMethod("cctor", null, Type.EmptyTypes, typeof(LevelSelectTests).Module, true);
-					ILGenerator il = run.GetILGenerator();
-					il.Emit(OpCodes.Ldftn, type.TypeInitializer);
-					il.EmitCalli(OpCodes.Calli, CallingConventions.Standard, typeof(void), Type.EmptyTypes, null);
-					il.Emit(OpCodes.Ret);
-					((Action)run.CreateDelegate(typeof(Action)))();
-				}
-	}
-
 	static GameObject Child(GameObject parent, string name, params Type[] components)
 	{
 		GameObject go = Scene.Make(name, components);
@@ -47,8 +27,7 @@ public class LevelSelectTests
 		Assert.DoesNotContain(Host.Log, line => line.Contains("Exception"));
 	}
 
-	// The fade, the loading screen (a tip picked from its textures, then the selected level) and
-	// the levels that only say they are there.
+	// The fade, the loading screen (a tip, then the selected level) and empty levels.
 	static void Levels(params string[] names)
 	{
 		Host.RegisterPrefab("Fade/FadeOut", new GameObject("FadeOut", typeof(GUITexture), typeof(FadeScript)));
@@ -101,7 +80,7 @@ public class LevelSelectTests
 	[Fact]
 	public void Job23_BackClosesTheLevelDisplayAndClearsTheSelection()
 	{
-		Restart();
+		Scene.Fresh();
 		Scene.MainCamera();
 		SelectLevelController select = Live<SelectLevelController>("Map", m => m.selectedMarks = new[] { Shown(m.gameObject, "Mark1"), Shown(m.gameObject, "Mark2") });
 		GameObject levelName = null;
@@ -129,7 +108,7 @@ public class LevelSelectTests
 	[Fact]
 	public void Job23_TheBonusGateShowsItsTipUntilThreeKeysOpenItThroughTipLoadingAndAreSpent()
 	{
-		Restart();
+		Scene.Fresh();
 		string file = Path.GetTempFileName();
 		Host.PlayerPrefsFile = file;
 		Levels("Bonus");
@@ -169,7 +148,7 @@ public class LevelSelectTests
 		Host.Run(0.3f);
 		Assert.NotNull(GameObject.Find("InBonus"));
 		NoErrors();
-		Restart(false);
+		Scene.Restart();
 		File.Delete(file);
 		Assert.Equal(0, PlayerStatsController.countKey);
 	}
@@ -195,7 +174,7 @@ public class LevelSelectTests
 	[Fact]
 	public void Job23_TheGiftTimerCountsDownAndShowsTheBalloon()
 	{
-		Restart();
+		Scene.Fresh();
 		GameObject balloon;
 		TimerGetReawrdBehaviour timer = GiftTimer("Level1", "COWBOY", TimeSpan.FromSeconds(3), out balloon);
 		Assert.False(balloon.renderer.enabled || balloon.transform.GetChild(0).renderer.enabled || balloon.collider.enabled);
@@ -216,7 +195,7 @@ public class LevelSelectTests
 	[Fact]
 	public void GiftTimerDropsDaysBorrowsMinutesAndShowsNoBalloonOutsideTheCowboyDomain()
 	{
-		Restart();
+		Scene.Fresh();
 		GameObject balloon;
 		// One day and 00:02:00: the day is dropped and the seconds borrow a minute.
 		TimerGetReawrdBehaviour timer = GiftTimer("Level4", "NINJA", new TimeSpan(1, 0, 2, 0), out balloon);
@@ -241,7 +220,7 @@ public class LevelSelectTests
 	[Fact]
 	public void Job23_TheTutorialShowsItsScreensInTurnThenMovesOn()
 	{
-		Restart();
+		Scene.Fresh();
 		Levels("Level1");
 		TutorialController tutorial = Live<TutorialController>("Tutorial", t =>
 		{
@@ -271,7 +250,7 @@ public class LevelSelectTests
 	[Fact]
 	public void Job23_AFirstRunGoesToTutorial1OnlyOnce()
 	{
-		Restart();
+		Scene.Fresh();
 		Host.RegisterLevel("Level1", () => Live("Level1", typeof(ShowTutorialInGameBehaviour)));
 		Levels("Tutorial1");
 		Application.LoadLevel("Level1");

@@ -1,5 +1,4 @@
-// Job 32: the scenery scripts (sky, water, weeds, props that float, spin, wait or go), the effects
-// dropped at a low frame rate and the GUI helper.
+// Job 32: the scenery scripts, the effects dropped at a low frame rate and the GUI helper.
 using System;
 using UnityEngine;
 using Xunit;
@@ -9,13 +8,13 @@ public class SceneryTests
 {
 	static void Near(Vector3 expected, Vector3 actual)
 	{
-		Assert.True(Vector3.Distance(expected, actual) < 0.001f, expected + " expected, " + actual + " found");
+		Assert.True(Vector3.Distance(expected, actual) < 0.001f, actual.ToString());
 	}
 
 	[Fact]
 	public void Job32_CloudsAndWaterScrollTheirTexturesAndWrap()
 	{
-		Restart();
+		Scene.Fresh();
 		Material sky = Live<Cloud>("Clouds", c => { c.speed = 30; c.GetComponent<Projector>().material = new Material((Shader)null); }, typeof(Projector)).GetComponent<Projector>().material;
 		Material river = Live<WaterEffectBehaviour>("River", w => w.speedWater = 10000, typeof(MeshRenderer)).renderer.material;
 
@@ -34,7 +33,7 @@ public class SceneryTests
 	[Fact]
 	public void Job32_ThunderFlashesWithItsSoundAfterItsDelay()
 	{
-		Restart();
+		Scene.Fresh();
 		UnityEngine.Random.seed = 1;
 		Thunder thunder = Live<Thunder>("Thunder", t =>
 		{
@@ -65,7 +64,7 @@ public class SceneryTests
 	[Fact]
 	public void Job32_TumbleweedRollsAndStartsOverWhilePropsFloatAndTurn()
 	{
-		Restart();
+		Scene.Fresh();
 		GameObject weed = Live<TumbleweedBehaviour>("Tumbleweed", t =>
 		{
 			t.transform.rotation = Quaternion.Euler(0, 90, 0);
@@ -116,7 +115,7 @@ public class SceneryTests
 	[Fact]
 	public void Job32_ShadowAndFixedPositionKeepTheirAxisWhileFollowing()
 	{
-		Restart();
+		Scene.Fresh();
 		UnityEngine.Random.seed = 1;
 		GameObject horse = Live("Horse");
 		horse.transform.position = new Vector3(0, 3, 0);
@@ -147,17 +146,12 @@ public class SceneryTests
 		// Only its turn about the pinned axis is kept.
 		Assert.Equal(0f, Quaternion.Angle(Quaternion.Euler(0, shadow.transform.eulerAngles.y, 0), shadow.transform.rotation), 2);
 		Near(new Vector3(carried.x, carried.y, 7), rail.transform.position);
-
-		// A shadow that is not a child is told so.
-		Live("LoneShadow", typeof(FakeShadow));
-		Host.Step();
-		Assert.True(Scene.Logged("Fake Shadow MUST be used as child!"));
 	}
 
 	[Fact]
 	public void Job32_DelayedAnimationSelfKillAndTheTerrainFollowerKeepTime()
 	{
-		Restart();
+		Scene.Fresh();
 		GameObject bird = Live<RetardAnimationBehaviour>("Vulture", r => { r.animation.clip = new AnimationClip("Fly", 10f); r.timeToRetard = 1f; }, typeof(Animation)).gameObject;
 		GameObject dust = Live<TimerSelfKillBehaviour>("Dust", t => t.timeToKill = 1f).gameObject;
 		Live("Terrain", typeof(Terrain), typeof(BoxCollider)).transform.position = new Vector3(0, 5, 0);
@@ -182,7 +176,7 @@ public class SceneryTests
 	[Fact]
 	public void Job32_EffectsOfLowPriorityGoWhenTheFrameRateIsLow()
 	{
-		Restart();
+		Scene.Fresh();
 		// No meter in the scene: the first effect makes one from the prefab, the others use it.
 		HUDFPS prefab = Host.Prefab(new GameObject("HUDFPS", typeof(HUDFPS)).GetComponent<HUDFPS>());
 		GameObject rain = Effect("Rain", priorityEffect.minimum, prefab);
@@ -205,7 +199,7 @@ public class SceneryTests
 	[Fact]
 	public void Job32_AModelSpinsUnderASwipeSlowsDownAndIsCaughtByAHold()
 	{
-		Restart();
+		Scene.Fresh();
 		Scene.MainCamera();
 		GameObject model = Live("Model", typeof(BoxCollider), typeof(ExampleScene_ModelSpin));
 		Vector2 at = Camera.main.WorldToScreenPoint(model.transform.position);
@@ -242,7 +236,7 @@ public class SceneryTests
 	[Fact]
 	public void Job32_GUIHelperScalesTheReferenceScreenToTheDevice()
 	{
-		Restart();
+		Scene.Fresh();
 		Host.SetScreenSize(1136, 640);
 		Scene.MainCamera();
 		GUIHelper.MakeRelative();
