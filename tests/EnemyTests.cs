@@ -1,0 +1,166 @@
+// Jobs 27 (enemies) and 31 (level end), EnemyBase's transitions and the spawn rule.
+using System;
+using System.Reflection;
+using System.Reflection.Emit;
+using UnityEngine;
+using Xunit;
+
+public class EnemyTests
+{
+	// Scene.Fresh, whose Restart nulls the game's statics and then calls TypeInitializer.Invoke,
+	// which on this runtime does not run an initializer that has run: the static initializers are
+	// run again here through a plain call of each one (ReusableObjectManager's pool, ...).
+	static void Fresh()
+	{
+		Scene.Fresh();
+		foreach (Assembly assembly in new[] { typeof(Button).Assembly, typeof(Host).Assembly })
+			foreach (Type type in assembly.GetTypes())
+				if (type.TypeInitializer != null && !type.IsGenericTypeDefinition && (type.Namespace == null || !type.Namespace.StartsWith("UnityEngine")))
+				{
+					DynamicMethod run = new DynamicMethod("cctor", typeof(void), Type.EmptyTypes, typeof(EnemyTests).Module, true);
+					ILGenerator il = run.GetILGenerator();
+					il.Emit(OpCodes.Ldftn, type.TypeInitializer);
+					il.EmitCalli(OpCodes.Calli, CallingConventions.Standard, typeof(void), Type.EmptyTypes, null);
+					il.Emit(OpCodes.Ret);
+					((Action)run.CreateDelegate(typeof(Action)))();
+				}
+	}
+
+	// A level: ground (a thin box, top at y 0), the cowboy at the origin, the props, the ad
+	// holder and the level controller.
+	static CowboyBehaviour Level()
+	{
+		Fresh();
+		UnityEngine.Random.seed = 1;
+		Scene.Activate(Scene.Make("AdMob", typeof(AdMobStarter)));
+		Scene.Activate(Scene.Make("Props", typeof(PropsController)));
+		GameObject ground = Scene.Make("Ground", typeof(BoxCollider));
+		ground.tag = "Terrain";
+		ground.transform.position = new Vector3(0, -0.5f, 0);
+		ground.GetComponent<BoxCollider>().size = new Vector3(400, 1, 400);
+		GameObject cb = Scene.Make("Cowboy", typeof(CowboyBehaviour), typeof(AudioChuckBehaviour));
+		cb.tag = "Player";
+		cb.GetComponent<CharacterController>().center = Vector3.up;
+		CowboyBehaviour cowboy = cb.GetComponent<CowboyBehaviour>();
+		cowboy.maxLife = 30;
+		cowboy.maxDamage = 10;
+		cowboy.soundDamage = new[] { new AudioClip { name = "hurt" } };
+		cowboy.audioChuck = cb.GetComponent<AudioChuckBehaviour>();
+		cb.GetComponent<AudioChuckBehaviour>().audioChuck = new AudioClip[0];
+		GameObject gc = Scene.Make("Game", typeof(CowboyInGameControl));
+		CowboyInGameControl game = gc.GetComponent<CowboyInGameControl>();
+		game.cowboy = cowboy;
+		game.terrain = ground.GetComponent<Collider>();
+		Scene.Activate(ground);
+		Scene.Activate(cb);
+		Scene.Activate(gc);
+		return cowboy;
+	}
+
+	static AnimationClip Clip(Animation anim, string name, float length)
+	{
+		AnimationClip clip = new AnimationClip(name, length);
+		anim.AddClip(clip, name);
+		return clip;
+	}
+
+	// An enemy prefab of that behaviour, with its clips (walk 1 s, angry, attack and pre-attack
+	// 0.5 s, dying 1 s), a life of 2 and a controller standing on its feet.
+	static T Enemy<T>(params Type[] more) where T : Component
+	{
+		GameObject go = Scene.Make(typeof(T).Name, typeof(CharacterController), typeof(Animation),
+			typeof(EnemyAnimationBehaviour), typeof(DestructibleBehaviour), typeof(SpawnObject), typeof(T));
+		foreach (Type type in more)
+			go.AddComponent(type);
+		go.GetComponent<CharacterController>().center = Vector3.up;
+		go.GetComponent<DestructibleBehaviour>().totalLife = 2;
+		Animation anim = go.GetComponent<Animation>();
+		EnemyAnimationBehaviour ea = go.GetComponent<EnemyAnimationBehaviour>();
+		ea.walkAnimation = Clip(anim, "walk", 1);
+		ea.angryAnimation = Clip(anim, "angry", 0.5f);
+		ea.attackAnimation = Clip(anim, "attack", 0.5f);
+		ea.preAttackAnimation = Clip(anim, "preattack", 0.5f);
+		ea.dyingAnimation = Clip(anim, "dying", 1);
+		return go.GetComponent<T>();
+	}
+
+	// The prefab is placed by a SpawnInFrontBehaviour, distance ahead of the cowboy.
+	static T SpawnInFront<T>(T prefab, float distance) where T : Component
+	{
+		Host.Prefab(prefab);
+		GameObject sp = Scene.Make("Spawner", typeof(SpawnInFrontBehaviour));
+		SpawnInFrontBehaviour spawner = sp.GetComponent<SpawnInFrontBehaviour>();
+		spawner.spawnObjects = new[] { prefab.GetComponent<SpawnObject>() };
+		spawner.spawnInterval = 1000;
+		spawner.distance = distance;
+		Scene.Activate(sp);
+		Host.Step();
+		return (T)UnityEngine.Object.FindObjectOfType(typeof(T));
+	}
+
+	static void RunUntil(Func<bool> done, float seconds = 10)
+	{
+		for (float t = 0; t < seconds && !done(); t += 1f / 30f)
+			Host.Step();
+		Assert.True(done());
+	}
+
+	static void NoErrors()
+	{
+		Assert.DoesNotContain(Host.Log, line => line.Contains("Exception") || line.Contains("no receiver"));
+	}
+
+	[Fact]
+	public void Job27_SpawnedEnemyWalksAttacksGetsHitPanicsIsPushedAndDies()
+	{
+		CowboyBehaviour cowboy = Level();
+		BasicEnemyBehaviour enemy = SpawnInFront(Enemy<BasicEnemyBehaviour>(), 10);
+		Animation anim = enemy.animation;
+		Assert.Equal(new Vector3(0, 0, 10), enemy.transform.position);
+
+		Host.Step();
+		Assert.Equal(EnemyStates.WALKING, enemy.currentState);
+		Assert.True(anim.IsPlaying("walk"));
+		RunUntil(() => enemy.currentState == EnemyStates.ATTACKING);
+		Assert.InRange(enemy.transform.position.z, 0.9f, 2.3f);
+		Assert.Equal(29, cowboy.currentLife);
+		Assert.True(anim.IsPlaying("attack"));
+		// the clip ends: the short wait after an attack, then it walks (and hits) again
+		RunUntil(() => enemy.currentState == EnemyStates.POSATTACK);
+		Assert.True(anim.IsPlaying("angry"));
+		RunUntil(() => cowboy.currentLife == 28);
+
+		// a shot hits it
+		enemy.GetComponent<DestructibleBehaviour>().ApplyDamage(1);
+		Assert.Equal(EnemyStates.GOTHIT, enemy.currentState);
+		Assert.True(anim.IsPlaying("angry"));
+		Host.Run(0.6f);
+		Assert.NotEqual(EnemyStates.GOTHIT, enemy.currentState);
+
+		// held by a special projectile, then let go
+		enemy.SendMessage("GoPanic", true);
+		Assert.Equal(EnemyStates.PANIC, enemy.currentState);
+		float life = cowboy.currentLife;
+		Host.Run(3);
+		Assert.Equal(EnemyStates.PANIC, enemy.currentState);
+		Assert.Equal(life, cowboy.currentLife);
+		enemy.SendMessage("GoIdle");
+		Host.Step();
+		Assert.Equal(EnemyStates.WALKING, enemy.currentState);
+
+		// pushed away by a blast
+		Vector3 before = enemy.transform.position;
+		enemy.PushAway(new Vector3(0, 0, 60), true);
+		Assert.Equal(before.z + 2, enemy.transform.position.z, 3);
+		Assert.Equal(EnemyStates.GOTHIT, enemy.currentState);
+
+		// the last of its life: it dies, plays its dying clip and goes back to the pool
+		enemy.GetComponent<DestructibleBehaviour>().ApplyDamage(1);
+		Assert.Equal(EnemyStates.DYING, enemy.currentState);
+		Assert.True(anim.IsPlaying("dying"));
+		Assert.False(anim.IsPlaying("walk"));
+		RunUntil(() => !enemy.gameObject.activeSelf, 2);
+		Assert.Equal(EnemyStates.DEAD, enemy.currentState);
+		NoErrors();
+	}
+}
