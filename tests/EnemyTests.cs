@@ -163,4 +163,114 @@ public class EnemyTests
 		Assert.Equal(EnemyStates.DEAD, enemy.currentState);
 		NoErrors();
 	}
+
+	static GameObject Child(string name, Transform parent, params Type[] types)
+	{
+		GameObject go = Scene.Make(name, types);
+		go.SetActive(true);
+		go.transform.parent = parent;
+		return go;
+	}
+
+	// The three stars of the end screen, each with its level-up clip.
+	static StarsEndLevelBehaviour Stars()
+	{
+		GameObject go = Scene.Make("Stars", typeof(StarsEndLevelBehaviour));
+		StarsEndLevelBehaviour stars = go.GetComponent<StarsEndLevelBehaviour>();
+		GameObject[] star = new GameObject[3];
+		for (int i = 0; i < 3; i++)
+		{
+			star[i] = Child("Star" + i, go.transform, typeof(MeshRenderer), typeof(Animation));
+			star[i].animation.clip = new AnimationClip("star_level_up_animation", 1);
+		}
+		stars.star1 = star[0];
+		stars.star2 = star[1];
+		stars.star3 = star[2];
+		stars.bronzeStar = new Texture2D(1, 1) { name = "bronze" };
+		stars.silverStar = new Texture2D(1, 1) { name = "silver" };
+		stars.goldStar = new Texture2D(1, 1) { name = "gold" };
+		return stars;
+	}
+
+	[Fact]
+	public void Job31_BonusTrainEndsTheLevelAndTheEndScreenShowsStarsAndCountsTheMoney()
+	{
+		CowboyBehaviour cowboy = Level();
+		StarsEndLevelBehaviour stars = null;
+		TextMesh money = null;
+		Host.RegisterLevel("Shop", () => {
+			stars = Stars();
+			GameObject m = Scene.Make("Money", typeof(TextMesh), typeof(IncreaseNumberBehaviour));
+			money = m.GetComponent<TextMesh>();
+			money.text = "0";
+			m.GetComponent<IncreaseNumberBehaviour>().maxValue = PlayerStatsController.GetMoneyAmount();
+			m.GetComponent<IncreaseNumberBehaviour>().valueToIncrease = 40;
+			Scene.Activate(stars.gameObject);
+			Scene.Activate(m);
+		});
+		FollowCameraControl follow = Scene.MainCamera().gameObject.AddComponent<FollowCameraControl>();
+		PlatformInputControl input = cowboy.gameObject.AddComponent<PlatformInputControl>();
+		input.moveJoystick = Scene.Activate(Scene.Make("Move", typeof(Joystick))).GetComponent<Joystick>();
+		input.dirJoystick = Scene.Activate(Scene.Make("Dir", typeof(Joystick))).GetComponent<Joystick>();
+
+		GameObject train = Scene.Make("Train", typeof(TrainBehaviour), typeof(AudioSource));
+		train.transform.position = new Vector3(-50, 0, 20);
+		train.transform.rotation = Quaternion.Euler(0, 90, 0);
+		TrainBehaviour tb = train.GetComponent<TrainBehaviour>();
+		tb.cars = new DestructibleObjectsBehaviour[2];
+		for (int i = 0; i < 2; i++)
+			tb.cars[i] = Child("Car" + i, train.transform, typeof(BoxCollider), typeof(DestructibleObjectsBehaviour)).GetComponent<DestructibleObjectsBehaviour>();
+		tb.lookTrain = Child("LookTrain", train.transform).transform;
+		tb.timerBonus = Scene.Activate(Scene.Make("Timer", typeof(TextMesh))).GetComponent<TextMesh>();
+		tb.piuiSound = train.GetComponent<AudioSource>();
+		tb.inGameControl = CowboyInGameControl.instance;
+		tb.cowboy = cowboy;
+		tb.cameraCowboy = follow;
+		tb.speedTrain = 0.1f;
+		tb.durationTransition = 1;
+		Scene.Activate(train);
+
+		// the camera shows the train, the cowboy cannot move; the train rolls on
+		Host.Run(1);
+		Assert.Same(tb.lookTrain, follow.target);
+		Assert.False(input.enabled);
+		Assert.Equal(-47, train.transform.position.x, 3);
+		// then the camera comes back to the cowboy, who moves again, and the clock runs
+		Host.Run(5);
+		Assert.True(Vector3.Distance(cowboy.transform.position, tb.lookTrain.position) < 0.01f);
+		Assert.Same(cowboy.transform, follow.target);
+		Assert.True(input.enabled);
+		Assert.Equal("02:27", tb.timerBonus.text);
+
+		// the cars are shot down: they stay behind, the level ends 5 s later with its earnings
+		PlayerStatsController.IncreaseMoney(120);
+		PlayerStatsController.AddXP(2500);
+		foreach (DestructibleObjectsBehaviour car in tb.cars)
+			car.ApplyDamage(1);
+		Host.Step();
+		Vector3 left = tb.cars[0].transform.position;
+		Assert.Null(tb.cars[0].transform.parent);
+		Host.Run(4.8f);
+		Assert.Equal(left, tb.cars[0].transform.position);
+		Assert.Null(stars);
+		Host.Run(0.3f);
+		Assert.False(cowboy.canControl);
+		Assert.Equal("Shop", Application.loadedLevelName);
+
+		// the end screen: two bronze stars, the new one hidden until its effect plays
+		Assert.Same(stars.bronzeStar, stars.star1.renderer.material.mainTexture);
+		Assert.Same(stars.bronzeStar, stars.star2.renderer.material.mainTexture);
+		Assert.True(stars.star1.renderer.enabled);
+		Assert.False(stars.star2.renderer.enabled);
+		Assert.False(stars.star3.renderer.enabled);
+		stars.PlayEffect(2);
+		Assert.True(stars.star2.renderer.enabled);
+		Assert.True(stars.star2.animation.IsPlaying("star_level_up_animation"));
+		// the money counts up by 40 every 0.3 s to what was earned
+		Host.Run(0.4f);
+		Assert.Equal("40", money.text);
+		Host.Run(1.2f);
+		Assert.Equal("120", money.text);
+		NoErrors();
+	}
 }
