@@ -85,13 +85,13 @@ public class EnemyTests
 	}
 
 	// The prefab is placed by a SpawnInFrontBehaviour, distance ahead of the cowboy.
-	static T SpawnInFront<T>(T prefab, float distance) where T : Component
+	static T SpawnInFront<T>(T prefab, float distance, float interval = 1000) where T : Component
 	{
 		Host.Prefab(prefab);
 		GameObject sp = Scene.Make("Spawner", typeof(SpawnInFrontBehaviour));
 		SpawnInFrontBehaviour spawner = sp.GetComponent<SpawnInFrontBehaviour>();
 		spawner.spawnObjects = new[] { prefab.GetComponent<SpawnObject>() };
-		spawner.spawnInterval = 1000;
+		spawner.spawnInterval = interval;
 		spawner.distance = distance;
 		Scene.Activate(sp);
 		Host.Step();
@@ -271,6 +271,186 @@ public class EnemyTests
 		Assert.Equal("40", money.text);
 		Host.Run(1.2f);
 		Assert.Equal("120", money.text);
+		NoErrors();
+	}
+
+	// The states an enemy passes through (each once a row) until done or seconds run out.
+	static System.Collections.Generic.List<EnemyStates> Track(EnemyBase enemy, Func<bool> done, float seconds = 15)
+	{
+		var states = new System.Collections.Generic.List<EnemyStates> { enemy.currentState };
+		for (float t = 0; t < seconds && !done(); t += 1f / 30f)
+		{
+			Host.Step();
+			if (states[states.Count - 1] != enemy.currentState)
+				states.Add(enemy.currentState);
+		}
+		Assert.True(done());
+		return states;
+	}
+
+	static ProjectileBehaviour Shot()
+	{
+		GameObject go = Scene.Make("Shot", typeof(BoxCollider), typeof(ProjectileBehaviour));
+		go.GetComponent<BoxCollider>().size = Vector3.one * 0.3f;
+		return Host.Prefab(go).GetComponent<ProjectileBehaviour>();
+	}
+
+	// A child of the enemy in front of its body, where it holds its shot or its gun.
+	static Transform Hand(Component enemy)
+	{
+		GameObject hand = Child("Hand", enemy.transform);
+		hand.transform.localPosition = new Vector3(0, 1, 1.2f);
+		return hand.transform;
+	}
+
+	[Fact]
+	public void EnemyBase_PanicDyingAndDeadAreNotInterruptedAndPushesHurtOnlyWhenAsked()
+	{
+		Level();
+		BasicEnemyBehaviour enemy = SpawnInFront(Enemy<BasicEnemyBehaviour>(), 10);
+		Host.Step();
+		DestructibleBehaviour life = enemy.GetComponent<DestructibleBehaviour>();
+		Vector3 at = enemy.transform.position;
+		enemy.PushAway(new Vector3(30, 0, 0), false);
+		Assert.Equal(at.x + 1, enemy.transform.position.x, 3);
+		Assert.Equal(EnemyStates.WALKING, enemy.currentState);
+
+		enemy.SendMessage("GoPanic", false);
+		life.ApplyDamage(0.5f);
+		enemy.PushAway(Vector3.zero, true);
+		Assert.Equal(EnemyStates.PANIC, enemy.currentState);
+		Host.Run(1);
+		Assert.Equal(EnemyStates.PANIC, enemy.currentState);
+
+		// a dying enemy is not hit, held nor woken
+		life.ApplyDamage(2);
+		Assert.Equal(EnemyStates.DYING, enemy.currentState);
+		life.ApplyDamage(1);
+		enemy.SendMessage("GoPanic", false);
+		enemy.SendMessage("GoIdle");
+		enemy.PushAway(Vector3.zero, true);
+		Assert.Equal(EnemyStates.DYING, enemy.currentState);
+		Host.Run(1.1f);
+		Assert.Equal(EnemyStates.DEAD, enemy.currentState);
+		Assert.False(enemy.gameObject.activeSelf);
+		NoErrors();
+	}
+
+	[Fact]
+	public void EnemyBase_SpeedScalesOnceOnNormalAndAReusedEnemyStartsOver()
+	{
+		Level();
+		CowboyInGameControl.instance.enemiesSpeedMultiply = new AnimationCurve(new Keyframe(0, 2));
+		BasicEnemyBehaviour prefab = Enemy<BasicEnemyBehaviour>();
+		prefab.walkSpeed = 1.5f;
+		BasicEnemyBehaviour enemy = SpawnInFront(prefab, 30, 3);
+		Host.Run(1);
+		Assert.Equal(3, enemy.walkSpeed);
+		Assert.InRange(enemy.transform.position.z, 26.8f, 27.2f);
+
+		enemy.GetComponent<DestructibleBehaviour>().ApplyDamage(2);
+		Host.Run(1.1f);
+		Assert.False(enemy.gameObject.activeSelf);
+		// the spawner's next group, 3 s after the first, takes it back from the pool: full life,
+		// walking from the start
+		RunUntil(() => enemy.gameObject.activeSelf, 1);
+		Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(BasicEnemyBehaviour)));
+		Assert.Equal(new Vector3(0, 0, 30), enemy.transform.position);
+		Assert.Equal(1, enemy.GetComponent<DestructibleBehaviour>().getRelativeLife());
+		Assert.Equal(3, enemy.walkSpeed);
+		Host.Step();
+		Assert.Equal(EnemyStates.WALKING, enemy.currentState);
+		Assert.True(enemy.animation.IsPlaying("walk"));
+
+		// on Hard the speed stays as set
+		Level();
+		PlayerPrefsSecure.SetString("Difficulty", "Hard");
+		CowboyInGameControl.instance.enemiesSpeedMultiply = new AnimationCurve(new Keyframe(0, 2));
+		enemy = SpawnInFront(Enemy<BasicEnemyBehaviour>(), 30);
+		Host.Step();
+		Assert.Equal(2, enemy.walkSpeed);
+		NoErrors();
+	}
+
+	[Fact]
+	public void SurroundAndHit_CirclesChargesHitsOnContactAndRetreats()
+	{
+		CowboyBehaviour cowboy = Level();
+		EnemySurroundAndHitBehaviour prefab = Enemy<EnemySurroundAndHitBehaviour>();
+		// no pre-attack clip: the charge lasts until contact
+		prefab.GetComponent<EnemyAnimationBehaviour>().preAttackAnimation = null;
+		prefab.attackRange = 4;
+		prefab.attackSpeed = 4;
+		prefab.surroundSpeed = 1;
+		prefab.moveAwaySpeed = 3;
+		prefab.attackAngle = 30;
+		prefab.minTime2WaitBeforeAttack = 0.5f;
+		prefab.maxTime2WaitBeforeAttack = 1;
+		EnemySurroundAndHitBehaviour enemy = SpawnInFront(prefab, 12);
+		Host.Step();
+		float distance = 0;
+		var states = Track(enemy, () => {
+			if (enemy.currentState == EnemyStates.ATTACKING && distance == 0)
+				distance = Vector3.Distance(enemy.transform.position, cowboy.transform.position);
+			return enemy.currentState == EnemyStates.IDLE;
+		});
+		Assert.Equal(new[] { EnemyStates.WALKING, EnemyStates.THREATENING, EnemyStates.PREATTACK,
+			EnemyStates.ATTACKING, EnemyStates.POSATTACK, EnemyStates.IDLE }, states);
+		Assert.InRange(distance, 0, 1);
+		Assert.Equal(29, cowboy.currentLife);
+		Assert.InRange(Vector3.Distance(enemy.transform.position, cowboy.transform.position), 6, 8.2f);
+		Host.Step();
+		Assert.Equal(EnemyStates.WALKING, enemy.currentState);
+		NoErrors();
+	}
+
+	[Fact]
+	public void ProjectilAttack_AimsWithAShotInHandFiresABurstRunsOffAndBacksAwayFiringWhenTooClose()
+	{
+		CowboyBehaviour cowboy = Level();
+		EnemyProjectilAttackBehaviour prefab = Enemy<EnemyProjectilAttackBehaviour>();
+		prefab.handBone = Hand(prefab);
+		prefab.projectile = Shot();
+		prefab.projectileSpeed = 10;
+		prefab.attackRange = 8;
+		prefab.attackRate = 2;
+		prefab.panicRange = 2;
+		prefab.fireBurstAmount = 2;
+		prefab.moveAwaySpeed = 4;
+		prefab.minTime2WaitBeforeAttack = 0.5f;
+		prefab.maxTime2WaitBeforeAttack = 1;
+		EnemyProjectilAttackBehaviour enemy = SpawnInFront(prefab, 12);
+
+		Track(enemy, () => enemy.currentState == EnemyStates.PREATTACK);
+		Assert.InRange(Vector3.Distance(enemy.transform.position, cowboy.transform.position), 4.5f, 7.6f);
+		ProjectileBehaviour shot = (ProjectileBehaviour)UnityEngine.Object.FindObjectOfType(typeof(ProjectileBehaviour));
+		Assert.Same(enemy.handBone, shot.transform.parent);
+		// the wait before the shot is the pre-attack clip, stretched to 0.5 .. 1 s
+		Assert.InRange(enemy.animation["preattack"].speed, 0.5f, 1);
+		Assert.True(enemy.animation.IsPlaying("preattack"));
+
+		var states = Track(enemy, () => enemy.currentState == EnemyStates.IDLE);
+		Assert.Equal(new[] { EnemyStates.PREATTACK, EnemyStates.ATTACKING, EnemyStates.RUNNINGAWAY, EnemyStates.IDLE }, states);
+		Assert.Null(shot.transform.parent);
+		Assert.Equal(28, cowboy.currentLife);
+		Assert.InRange(Vector3.Distance(enemy.transform.position, cowboy.transform.position), 6.4f, 10);
+
+		// one that comes out too close backs away, firing every 0.25 s, then walks in again
+		Level();
+		prefab = Enemy<EnemyProjectilAttackBehaviour>();
+		prefab.handBone = Hand(prefab);
+		prefab.projectile = Shot();
+		prefab.projectileSpeed = 10;
+		prefab.panicRange = 3;
+		prefab.attackRate = 2;
+		prefab.moveAwaySpeed = 2;
+		enemy = SpawnInFront(prefab, 2);
+		Host.Step();
+		Assert.Equal(EnemyStates.THREATENING, enemy.currentState);
+		states = Track(enemy, () => enemy.currentState == EnemyStates.WALKING);
+		Assert.Equal(new[] { EnemyStates.THREATENING, EnemyStates.WALKING }, states);
+		Assert.InRange(enemy.transform.position.z, 3, 4);
+		Assert.True(CowboyInGameControl.instance.cowboy.currentLife < 30);
 		NoErrors();
 	}
 }
