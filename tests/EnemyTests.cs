@@ -192,6 +192,33 @@ public class EnemyTests
 		return stars;
 	}
 
+	// A bonus train of that many cars (life 1) coming along x, 20 ahead; the camera follows, the
+	// cowboy has touch input.
+	static TrainBehaviour Train(CowboyBehaviour cowboy, int cars)
+	{
+		FollowCameraControl follow = Scene.MainCamera().gameObject.AddComponent<FollowCameraControl>();
+		PlatformInputControl input = cowboy.gameObject.AddComponent<PlatformInputControl>();
+		input.moveJoystick = Scene.Activate(Scene.Make("Move", typeof(Joystick))).GetComponent<Joystick>();
+		input.dirJoystick = Scene.Activate(Scene.Make("Dir", typeof(Joystick))).GetComponent<Joystick>();
+		GameObject train = Scene.Make("Train", typeof(TrainBehaviour), typeof(AudioSource));
+		train.transform.position = new Vector3(-50, 0, 20);
+		train.transform.rotation = Quaternion.Euler(0, 90, 0);
+		TrainBehaviour tb = train.GetComponent<TrainBehaviour>();
+		tb.cars = new DestructibleObjectsBehaviour[cars];
+		for (int i = 0; i < cars; i++)
+			tb.cars[i] = Child("Car" + i, train.transform, typeof(BoxCollider), typeof(DestructibleObjectsBehaviour)).GetComponent<DestructibleObjectsBehaviour>();
+		tb.lookTrain = Child("LookTrain", train.transform).transform;
+		tb.timerBonus = Scene.Activate(Scene.Make("Timer", typeof(TextMesh))).GetComponent<TextMesh>();
+		tb.piuiSound = train.GetComponent<AudioSource>();
+		tb.inGameControl = CowboyInGameControl.instance;
+		tb.cowboy = cowboy;
+		tb.cameraCowboy = follow;
+		tb.speedTrain = 0.1f;
+		tb.durationTransition = 1;
+		Scene.Activate(train);
+		return tb;
+	}
+
 	[Fact]
 	public void Job31_BonusTrainEndsTheLevelAndTheEndScreenShowsStarsAndCountsTheMoney()
 	{
@@ -208,27 +235,10 @@ public class EnemyTests
 			Scene.Activate(stars.gameObject);
 			Scene.Activate(m);
 		});
-		FollowCameraControl follow = Scene.MainCamera().gameObject.AddComponent<FollowCameraControl>();
-		PlatformInputControl input = cowboy.gameObject.AddComponent<PlatformInputControl>();
-		input.moveJoystick = Scene.Activate(Scene.Make("Move", typeof(Joystick))).GetComponent<Joystick>();
-		input.dirJoystick = Scene.Activate(Scene.Make("Dir", typeof(Joystick))).GetComponent<Joystick>();
-
-		GameObject train = Scene.Make("Train", typeof(TrainBehaviour), typeof(AudioSource));
-		train.transform.position = new Vector3(-50, 0, 20);
-		train.transform.rotation = Quaternion.Euler(0, 90, 0);
-		TrainBehaviour tb = train.GetComponent<TrainBehaviour>();
-		tb.cars = new DestructibleObjectsBehaviour[2];
-		for (int i = 0; i < 2; i++)
-			tb.cars[i] = Child("Car" + i, train.transform, typeof(BoxCollider), typeof(DestructibleObjectsBehaviour)).GetComponent<DestructibleObjectsBehaviour>();
-		tb.lookTrain = Child("LookTrain", train.transform).transform;
-		tb.timerBonus = Scene.Activate(Scene.Make("Timer", typeof(TextMesh))).GetComponent<TextMesh>();
-		tb.piuiSound = train.GetComponent<AudioSource>();
-		tb.inGameControl = CowboyInGameControl.instance;
-		tb.cowboy = cowboy;
-		tb.cameraCowboy = follow;
-		tb.speedTrain = 0.1f;
-		tb.durationTransition = 1;
-		Scene.Activate(train);
+		TrainBehaviour tb = Train(cowboy, 2);
+		GameObject train = tb.gameObject;
+		FollowCameraControl follow = tb.cameraCowboy;
+		PlatformInputControl input = cowboy.GetComponent<PlatformInputControl>();
 
 		// the camera shows the train, the cowboy cannot move; the train rolls on
 		Host.Run(1);
@@ -451,6 +461,195 @@ public class EnemyTests
 		Assert.Equal(new[] { EnemyStates.THREATENING, EnemyStates.WALKING }, states);
 		Assert.InRange(enemy.transform.position.z, 3, 4);
 		Assert.True(CowboyInGameControl.instance.cowboy.currentLife < 30);
+		NoErrors();
+	}
+
+	[Fact]
+	public void Train_TimeUpStopsTheTrainAndEndsTheLevelOnce()
+	{
+		CowboyBehaviour cowboy = Level();
+		int shops = 0;
+		Host.RegisterLevel("Shop", () => shops++);
+		TrainBehaviour tb = Train(cowboy, 1);
+		tb.timeLevelBonus = 8;
+		RunUntil(() => tb.timerBonus.text == "Time's UP", 9);
+		Assert.Equal(0, tb.speedTrain);
+		Host.Run(1);
+		Assert.Equal(1, shops);
+		Assert.Single(Host.Log.FindAll(line => line.Contains("Fading to level Shop")));
+		NoErrors();
+	}
+
+	static EnemyWithWeaponBehaviour.WeaponsChance Gun(string name, float range, float chance, float factor, ProjectileBehaviour shot)
+	{
+		GameObject go = Scene.Make(name, typeof(WeaponProjectileBehaviour));
+		WeaponProjectileBehaviour gun = go.GetComponent<WeaponProjectileBehaviour>();
+		gun.fireDamage = 4;
+		gun.fireRange = range;
+		gun.projectile = shot;
+		gun.gunMuzzle = go.transform;
+		return new EnemyWithWeaponBehaviour.WeaponsChance { weapon = Host.Prefab(gun), chance = chance, damageFactor = factor };
+	}
+
+	[Fact]
+	public void WithWeapon_PicksAWeaponByItsChanceScalesItsDamageAndShootsWithIt()
+	{
+		CowboyBehaviour cowboy = Level();
+		EnemyWithWeaponBehaviour prefab = Enemy<EnemyWithWeaponBehaviour>();
+		prefab.gunBone = Hand(prefab);
+		prefab.useWeaponRange = true;
+		prefab.fireBurstAmount = 1;
+		ProjectileBehaviour shot = Shot();
+		prefab.weapons = new[] { Gun("Pistol", 6, 1, 0.5f, shot), Gun("Rifle", 9, 3, 0.25f, shot) };
+		Host.Prefab(prefab);
+		GameObject sp = Scene.Make("Spawner", typeof(SpawnInFrontBehaviour));
+		SpawnInFrontBehaviour spawner = sp.GetComponent<SpawnInFrontBehaviour>();
+		spawner.spawnObjects = new[] { prefab.GetComponent<SpawnObject>() };
+		spawner.spawnInterval = 1000;
+		spawner.groupSize = 40;
+		spawner.distance = 12;
+		Scene.Activate(sp);
+		Host.Run(0.1f);
+		int rifles = 0;
+		foreach (EnemyWithWeaponBehaviour enemy in UnityEngine.Object.FindObjectsOfType(typeof(EnemyWithWeaponBehaviour)))
+		{
+			WeaponBase gun = enemy.gunBone.GetComponentInChildren<WeaponBase>();
+			bool rifle = gun.name.StartsWith("Rifle");
+			rifles += rifle ? 1 : 0;
+			Assert.Equal(rifle ? 1 : 2, gun.fireDamage);
+			Assert.Equal(rifle ? 9 : 6, enemy.attackRange);
+			Assert.True(gun.useAgainstPlayer);
+		}
+		Assert.InRange(rifles, 24, 36);
+		RunUntil(() => cowboy.currentLife < 30);
+		NoErrors();
+	}
+
+	[Fact]
+	public void Kamikaze_BlowsUpOnItsAttackAndGoesBackToThePool()
+	{
+		CowboyBehaviour cowboy = Level();
+		BasicEnemyBehaviour prefab = Enemy<BasicEnemyBehaviour>(typeof(EnemyKamikazeBehaviour));
+		prefab.GetComponent<EnemyKamikazeBehaviour>().explosionEFX = Host.Prefab(Scene.Make("Boom"));
+		BasicEnemyBehaviour enemy = SpawnInFront(prefab, 6);
+		RunUntil(() => !enemy.gameObject.activeSelf);
+		Assert.Equal(29, cowboy.currentLife);
+		GameObject boom = GameObject.Find("Boom(Clone)");
+		Assert.True(Vector3.Distance(boom.transform.position, enemy.transform.position) < 0.01f);
+		NoErrors();
+	}
+
+	[Fact]
+	public void SpawnOutScreen_GroupsOfOnePrefabOnTheGroundOutOfViewAtMinDistance_NoneWithoutGround()
+	{
+		Level();
+		Camera cam = Scene.MainCamera();
+		cam.transform.position = new Vector3(0, 15, -15);
+		cam.transform.rotation = Quaternion.Euler(45, 0, 0);
+		GameObject sp = Scene.Make("Spawner", typeof(SpawnOutScreenBehaviour));
+		SpawnOutScreenBehaviour spawner = sp.GetComponent<SpawnOutScreenBehaviour>();
+		spawner.spawnObjects = new[] { Host.Prefab(Scene.Make("A", typeof(SpawnObject))).GetComponent<SpawnObject>(),
+			Host.Prefab(Scene.Make("B", typeof(SpawnObject))).GetComponent<SpawnObject>() };
+		spawner.spawnInterval = 1;
+		spawner.groupSize = 3;
+		Scene.Activate(sp);
+		var seen = new System.Collections.Generic.HashSet<UnityEngine.Object>();
+		string kinds = "";
+		for (int g = 0; g < 6; g++)
+		{
+			Host.Run(g == 0 ? 1f / 30f : 1);
+			var group = Array.FindAll(UnityEngine.Object.FindObjectsOfType(typeof(SpawnObject)), o => seen.Add(o));
+			Assert.Equal(3, group.Length);
+			Vector3 p = ((SpawnObject)group[0]).transform.position;
+			kinds += group[0].name[0];
+			foreach (SpawnObject o in group)
+			{
+				Assert.Equal(group[0].name, o.name);
+				Assert.Equal(p, o.transform.position);
+			}
+			Assert.Equal(0.3f, p.y, 3);
+			Assert.True(new Vector2(p.x, p.z).magnitude > 9.99f);
+			Vector3 v = cam.WorldToViewportPoint(p);
+			Assert.True(v.x < 0 || v.x > 1 || v.y < 0 || v.y > 1);
+		}
+		Assert.Contains("A", kinds);
+		Assert.Contains("B", kinds);
+		CowboyInGameControl.instance.terrain.enabled = false;
+		Host.Run(1);
+		Assert.Equal(18, UnityEngine.Object.FindObjectsOfType(typeof(SpawnObject)).Length);
+		NoErrors();
+	}
+
+	[Fact]
+	public void WaveBoard_ShowsInSurvivalOnly_AndCountersCountTimeAndFloorAtZero()
+	{
+		Fresh();
+		GameObject board = Scene.Make("Board", typeof(MeshRenderer), typeof(Animation), typeof(WaveBoardBehaviour));
+		board.animation.clip = new AnimationClip("wave", 1);
+		WaveBoardBehaviour wave = board.GetComponent<WaveBoardBehaviour>();
+		wave.round = Child("Round", board.transform, typeof(TextMesh), typeof(MeshRenderer)).GetComponent<TextMesh>();
+		PlayerStatsController.survivalRound = 4;
+		Scene.Activate(board);
+		Host.Step();
+		Assert.False(board.renderer.enabled || wave.round.renderer.enabled);
+		Assert.Equal("4", wave.round.text);
+		wave.ShowBoard();
+		Assert.False(board.renderer.enabled);
+		PlayerStatsController.survivorMode = true;
+		wave.ShowBoard();
+		Host.Run(0.5f);
+		wave.ShowBoard();
+		Assert.True(board.renderer.enabled && wave.round.renderer.enabled);
+		Assert.Equal(0, board.animation["wave"].time);
+		Assert.True(board.animation.IsPlaying("wave"));
+
+		GameObject clock = Scene.Make("Clock", typeof(TextMesh), typeof(IncreaseNumberBehaviour));
+		IncreaseNumberBehaviour count = clock.GetComponent<IncreaseNumberBehaviour>();
+		count.isTime = true;
+		count.maxValue = 75;
+		count.valueToIncrease = 25;
+		Scene.Activate(clock);
+		Host.Run(0.35f);
+		Assert.Equal("00:25", clock.GetComponent<TextMesh>().text);
+		Host.Run(2);
+		Assert.Equal("01:15", clock.GetComponent<TextMesh>().text);
+		clock.GetComponent<TextMesh>().text = "5";
+		count.DecreaseValue(7);
+		Assert.Equal("0", clock.GetComponent<TextMesh>().text);
+		NoErrors();
+	}
+
+	[Fact]
+	public void Delimiters_TheAreaKeepsItsFirstBoundsAndTheEdgeFadesOnlyForThePlayer()
+	{
+		CowboyBehaviour cowboy = Level();
+		GameObject area = Scene.Make("Area", typeof(BoxCollider), typeof(AreaDelimiter));
+		area.transform.localScale = new Vector3(20, 5, 20);
+		Scene.Activate(area);
+		Host.Step();
+		Assert.Null(area.collider);
+		area.transform.position = new Vector3(100, 0, 0);
+		Assert.True(area.GetComponent<AreaDelimiter>().isPointInside(new Vector3(9, 0, 0)));
+		Assert.False(area.GetComponent<AreaDelimiter>().isPointInside(new Vector3(11, 0, 0)));
+
+		GameObject edge = Scene.Make("Edge", typeof(BoxCollider), typeof(Animation), typeof(DelimiaterLevelBehaviour));
+		edge.collider.isTrigger = true;
+		edge.transform.position = new Vector3(5, 1, 0);
+		edge.animation.clip = new AnimationClip("DelimiterLevel", 2);
+		edge.animation.playAutomatically = false;
+		Scene.Activate(edge);
+		Scene.Activate(Scene.Make("Rock", typeof(BoxCollider))).transform.position = new Vector3(5, 1, 0);
+		Host.Step();
+		Assert.False(edge.animation.isPlaying);
+		cowboy.transform.position = new Vector3(5, 0, 0);
+		Host.Run(1);
+		Assert.True(edge.animation.IsPlaying("DelimiterLevel"));
+		Assert.Equal(0.5f, edge.animation["DelimiterLevel"].speed);
+		Assert.InRange(edge.animation["DelimiterLevel"].time, 0.45f, 0.5f);
+		cowboy.transform.position = Vector3.zero;
+		Host.Step();
+		Assert.Equal(0, edge.animation["DelimiterLevel"].time);
+		Assert.Equal(0, edge.animation["DelimiterLevel"].speed);
 		NoErrors();
 	}
 }
