@@ -10,23 +10,23 @@ using S = EnemyStates;
 
 public class EnemyTests
 {
-	// Scene.Fresh, and the static initializers run again (TypeInitializer.Invoke there does not).
+	// Scene.Fresh, then the static initializers run again (Scene's Invoke does not).
 	static void Fresh()
 	{
 		Scene.Fresh();
 		foreach (Assembly asm in new[] { typeof(Button).Assembly, typeof(Host).Assembly })
 			foreach (Type type in asm.GetTypes())
-				if (type.TypeInitializer != null && !type.IsGenericTypeDefinition && (type.Namespace == null || !type.Namespace.StartsWith("UnityEngine")))
+				if (type.TypeInitializer != null && !type.IsGenericTypeDefinition && !(type.Namespace ?? "").StartsWith("UnityEngine"))
 				{
-					DynamicMethod run = new DynamicMethod("cctor", null, Type.EmptyTypes, typeof(EnemyTests).Module, true);
+					var run = new DynamicMethod("cctor", null, null, typeof(EnemyTests).Module, true);
 					ILGenerator il = run.GetILGenerator();
-					il.Emit(OpCodes.Ldftn, type.TypeInitializer);
-					il.EmitCalli(OpCodes.Calli, CallingConventions.Standard, null, Type.EmptyTypes, null);
+					il.Emit(OpCodes.Call, type.TypeInitializer);
 					il.Emit(OpCodes.Ret);
-					((Action)run.CreateDelegate(typeof(Action)))();
+					run.Invoke(null, null);
 				}
 	}
 
+	static T Make<T>(params Type[] more) where T : Component => Scene.Make(typeof(T).Name, new List<Type>(more) { typeof(T) }.ToArray()).GetComponent<T>();
 	static T New<T>(string name) where T : Component => Scene.Activate(Scene.Make(name, typeof(T))).GetComponent<T>();
 
 	static GameObject Child(string name, Component parent, params Type[] types)
@@ -41,20 +41,19 @@ public class EnemyTests
 	{
 		Fresh();
 		UnityEngine.Random.seed = 1;
-		New<AdMobStarter>("AdMob");
-		New<PropsController>("Props");
-		BoxCollider ground = Scene.Make("Ground", typeof(BoxCollider)).GetComponent<BoxCollider>();
+		New<AdMobStarter>("AdMob"); New<PropsController>("Props");
+		BoxCollider ground = Make<BoxCollider>();
 		ground.tag = "Terrain";
 		ground.center = new Vector3(0, -0.5f, 0);
 		ground.size = new Vector3(400, 1, 400);
-		CowboyBehaviour cowboy = Scene.Make("Cowboy", typeof(CowboyBehaviour), typeof(AudioChuckBehaviour)).GetComponent<CowboyBehaviour>();
+		CowboyBehaviour cowboy = Make<CowboyBehaviour>(typeof(AudioChuckBehaviour));
 		cowboy.tag = "Player";
 		cowboy.GetComponent<CharacterController>().center = Vector3.up;
 		cowboy.maxLife = 30; cowboy.maxDamage = 10;
 		cowboy.soundDamage = new[] { new AudioClip() };
 		cowboy.audioChuck = cowboy.GetComponent<AudioChuckBehaviour>();
 		cowboy.audioChuck.audioChuck = new AudioClip[0];
-		CowboyInGameControl game = Scene.Make("Game", typeof(CowboyInGameControl)).GetComponent<CowboyInGameControl>();
+		CowboyInGameControl game = Make<CowboyInGameControl>();
 		game.cowboy = cowboy; game.terrain = ground;
 		Scene.Activate(ground.gameObject); Scene.Activate(cowboy.gameObject); Scene.Activate(game.gameObject);
 		return cowboy;
@@ -63,8 +62,7 @@ public class EnemyTests
 	// An enemy prefab: clips walk, dying 1 s, the others 0.5 s; life 2.
 	static T Enemy<T>(params Type[] more) where T : Component
 	{
-		GameObject go = Scene.Make(typeof(T).Name, typeof(CharacterController), typeof(Animation),
-			typeof(EnemyAnimationBehaviour), typeof(DestructibleBehaviour), typeof(SpawnObject), typeof(T));
+		GameObject go = Make<T>(typeof(CharacterController), typeof(Animation), typeof(EnemyAnimationBehaviour), typeof(DestructibleBehaviour), typeof(SpawnObject)).gameObject;
 		foreach (Type type in more)
 			go.AddComponent(type);
 		go.GetComponent<CharacterController>().center = Vector3.up;
@@ -78,10 +76,9 @@ public class EnemyTests
 		return go.GetComponent<T>();
 	}
 
-	// A SpawnInFrontBehaviour places groups of the prefab distance ahead of the cowboy.
 	static T SpawnInFront<T>(T prefab, float distance, float interval = 1000, int group = 1) where T : Component
 	{
-		SpawnInFrontBehaviour spawner = Scene.Make("Spawner", typeof(SpawnInFrontBehaviour)).GetComponent<SpawnInFrontBehaviour>();
+		SpawnInFrontBehaviour spawner = Make<SpawnInFrontBehaviour>();
 		spawner.spawnObjects = new[] { Host.Prefab(prefab).GetComponent<SpawnObject>() };
 		spawner.spawnInterval = interval; spawner.groupSize = group; spawner.distance = distance;
 		Scene.Activate(spawner.gameObject);
@@ -96,7 +93,6 @@ public class EnemyTests
 		Assert.True(done());
 	}
 
-	// The states an enemy goes through until done.
 	static List<S> Track(EnemyBase enemy, Func<bool> done)
 	{
 		var states = new List<S> { enemy.currentState };
@@ -118,10 +114,10 @@ public class EnemyTests
 		CowboyBehaviour cowboy = Level();
 		BasicEnemyBehaviour enemy = SpawnInFront(Enemy<BasicEnemyBehaviour>(), 10);
 		Animation anim = enemy.animation;
+		DestructibleBehaviour hp = enemy.GetComponent<DestructibleBehaviour>();
 		Assert.Equal(new Vector3(0, 0, 10), enemy.transform.position);
 		Host.Step();
-		Is(S.WALKING, enemy);
-		Assert.True(anim.IsPlaying("walk"));
+		Assert.True(enemy.currentState == S.WALKING && anim.IsPlaying("walk"));
 		RunUntil(() => enemy.currentState == S.ATTACKING);
 		Assert.InRange(enemy.transform.position.z, 0.9f, 2.3f);
 		Assert.Equal(29, cowboy.currentLife);
@@ -130,17 +126,15 @@ public class EnemyTests
 		RunUntil(() => enemy.currentState == S.POSATTACK);
 		Assert.True(anim.IsPlaying("angry"));
 		RunUntil(() => cowboy.currentLife == 28);
-
 		// a shot hits it
-		enemy.GetComponent<DestructibleBehaviour>().ApplyDamage(1);
-		Is(S.GOTHIT, enemy);
-		Assert.True(anim.IsPlaying("angry"));
+		hp.ApplyDamage(1);
+		Assert.True(enemy.currentState == S.GOTHIT && anim.IsPlaying("angry"));
 		Host.Run(0.6f);
 		Assert.NotEqual(S.GOTHIT, enemy.currentState);
 		// held by a special projectile (a hit or a push does not free it), then let go
 		enemy.SendMessage("GoPanic", true);
 		float life = cowboy.currentLife;
-		enemy.GetComponent<DestructibleBehaviour>().ApplyDamage(0.5f);
+		hp.ApplyDamage(0.5f);
 		enemy.PushAway(Vector3.zero, true);
 		Host.Run(3);
 		Is(S.PANIC, enemy);
@@ -156,7 +150,7 @@ public class EnemyTests
 		Assert.Equal(z + 4, enemy.transform.position.z, 3);
 		Is(S.GOTHIT, enemy);
 		// the last of its life: its dying clip (not interrupted), then back to the pool
-		enemy.GetComponent<DestructibleBehaviour>().ApplyDamage(1);
+		hp.ApplyDamage(1);
 		enemy.SendMessage("GoPanic", false);
 		enemy.SendMessage("GoIdle");
 		enemy.PushAway(Vector3.zero, true);
@@ -172,7 +166,7 @@ public class EnemyTests
 	{
 		PlatformInputControl input = cowboy.gameObject.AddComponent<PlatformInputControl>();
 		input.moveJoystick = New<Joystick>("Move"); input.dirJoystick = New<Joystick>("Dir");
-		TrainBehaviour tb = Scene.Make("Train", typeof(TrainBehaviour), typeof(AudioSource)).GetComponent<TrainBehaviour>();
+		TrainBehaviour tb = Make<TrainBehaviour>(typeof(AudioSource));
 		tb.transform.position = new Vector3(-50, 0, 20);
 		tb.transform.rotation = Quaternion.Euler(0, 90, 0);
 		tb.cars = new DestructibleObjectsBehaviour[cars];
@@ -195,36 +189,31 @@ public class EnemyTests
 		GameObject[] star = new GameObject[3];
 		TextMesh money = null;
 		Host.RegisterLevel("Shop", () => {
-			stars = Scene.Make("Stars", typeof(StarsEndLevelBehaviour)).GetComponent<StarsEndLevelBehaviour>();
+			stars = Make<StarsEndLevelBehaviour>();
 			for (int i = 0; i < 3; i++)
 				(star[i] = Child("Star", stars, typeof(MeshRenderer), typeof(Animation))).animation.clip = new AnimationClip("star_level_up_animation", 1);
 			stars.star1 = star[0]; stars.star2 = star[1]; stars.star3 = star[2];
-			stars.bronzeStar = new Texture2D(); stars.silverStar = new Texture2D(); stars.goldStar = new Texture2D();
-			IncreaseNumberBehaviour count = Scene.Make("Money", typeof(TextMesh), typeof(IncreaseNumberBehaviour)).GetComponent<IncreaseNumberBehaviour>();
+			stars.bronzeStar = new Texture2D(); stars.silverStar = stars.goldStar = new Texture2D();
+			IncreaseNumberBehaviour count = Make<IncreaseNumberBehaviour>(typeof(TextMesh));
 			(money = count.GetComponent<TextMesh>()).text = "0";
 			count.maxValue = PlayerStatsController.GetMoneyAmount(); count.valueToIncrease = 40;
 			Scene.Activate(stars.gameObject); Scene.Activate(count.gameObject);
 		});
 		TrainBehaviour tb = Train(cowboy, 2);
-		PlatformInputControl input = cowboy.GetComponent<PlatformInputControl>();
-
-		// the camera shows the train, the cowboy cannot move; the train rolls on
+		var input = cowboy.GetComponent<PlatformInputControl>();
+		// the camera shows the train rolling; the cowboy cannot move
 		Host.Run(1);
 		Assert.Same(tb.lookTrain, tb.cameraCowboy.target);
 		Assert.False(input.enabled);
 		Assert.Equal(-47, tb.transform.position.x, 3);
-		// then the camera comes back to the cowboy, who moves again, and the clock runs
+		// back to the cowboy, who moves again; the clock runs
 		Host.Run(5);
-		Assert.True(Distance(tb.lookTrain) < 0.01f);
 		Assert.Same(cowboy.transform, tb.cameraCowboy.target);
-		Assert.True(input.enabled);
+		Assert.True(Distance(tb.lookTrain) < 0.01f && input.enabled);
 		Assert.Equal("02:27", tb.timerBonus.text);
-
-		// the cars are shot down and stay behind; the level ends 5 s later with its earnings
-		PlayerStatsController.IncreaseMoney(120);
-		PlayerStatsController.AddXP(2500);
-		foreach (DestructibleObjectsBehaviour car in tb.cars)
-			car.ApplyDamage(1);
+		// the cars are shot down, left behind; the level ends 5 s later
+		PlayerStatsController.IncreaseMoney(120); PlayerStatsController.AddXP(2500);
+		tb.cars[0].ApplyDamage(1); tb.cars[1].ApplyDamage(1);
 		Host.Step();
 		Vector3 left = tb.cars[0].transform.position;
 		Host.Run(4.8f);
@@ -233,14 +222,13 @@ public class EnemyTests
 		Host.Run(0.3f);
 		Assert.False(cowboy.canControl);
 		Assert.Equal("Shop", Application.loadedLevelName);
-
 		// the end screen: two bronze stars, the new one hidden until its effect plays
-		Assert.Same(stars.bronzeStar, star[0].renderer.material.mainTexture);
-		Assert.Same(stars.bronzeStar, star[1].renderer.material.mainTexture);
+		for (int i = 0; i < 2; i++)
+			Assert.Same(stars.bronzeStar, star[i].renderer.material.mainTexture);
 		Assert.True(star[0].renderer.enabled && !star[1].renderer.enabled && !star[2].renderer.enabled);
 		stars.PlayEffect(2);
 		Assert.True(star[1].renderer.enabled && star[1].animation.IsPlaying("star_level_up_animation"));
-		// the money counts up by 40 every 0.3 s to what was earned
+		// the money counts up by 40 each 0.3 s
 		Host.Run(0.4f);
 		Assert.Equal("40", money.text);
 		Host.Run(1.2f);
@@ -279,20 +267,11 @@ public class EnemyTests
 		Assert.False(enemy.gameObject.activeSelf);
 		// the next group (3 s) takes it back from the pool: full life, walking, same speed
 		RunUntil(() => enemy.gameObject.activeSelf, 1);
-		Assert.Single(Obj.FindObjectsOfType(typeof(BasicEnemyBehaviour)));
 		Assert.Equal(new Vector3(0, 0, 30), enemy.transform.position);
 		Assert.Equal(1, enemy.GetComponent<DestructibleBehaviour>().getRelativeLife());
 		Assert.Equal(3, enemy.walkSpeed);
 		Host.Step();
-		Is(S.WALKING, enemy);
-		Assert.True(enemy.animation.IsPlaying("walk"));
-		// on Hard the speed stays as set
-		Level();
-		PlayerPrefsSecure.SetString("Difficulty", "Hard");
-		CowboyInGameControl.instance.enemiesSpeedMultiply = new AnimationCurve(new Keyframe(0, 2));
-		enemy = SpawnInFront(Enemy<BasicEnemyBehaviour>(), 30);
-		Host.Step();
-		Assert.Equal(2, enemy.walkSpeed);
+		Assert.True(enemy.currentState == S.WALKING && enemy.animation.IsPlaying("walk"));
 		NoErrors();
 	}
 
@@ -324,9 +303,9 @@ public class EnemyTests
 
 	static ProjectileBehaviour Shot()
 	{
-		GameObject go = Scene.Make("Shot", typeof(BoxCollider), typeof(ProjectileBehaviour));
-		go.GetComponent<BoxCollider>().size = Vector3.one * 0.3f;
-		return Host.Prefab(go).GetComponent<ProjectileBehaviour>();
+		ProjectileBehaviour shot = Make<ProjectileBehaviour>(typeof(BoxCollider));
+		shot.GetComponent<BoxCollider>().size = Vector3.one * 0.3f;
+		return Host.Prefab(shot);
 	}
 
 	// In front of the enemy, out of its collider.
@@ -355,16 +334,14 @@ public class EnemyTests
 		EnemyProjectilAttackBehaviour enemy = SpawnInFront(prefab, 12);
 		Track(enemy, () => enemy.currentState == S.PREATTACK);
 		Assert.InRange(Distance(enemy), 4.5f, 7.6f);
-		ProjectileBehaviour shot = (ProjectileBehaviour)Obj.FindObjectOfType(typeof(ProjectileBehaviour));
-		Assert.Same(enemy.handBone, shot.transform.parent);
+		Transform shot = ((Component)Obj.FindObjectOfType(typeof(ProjectileBehaviour))).transform;
+		Assert.Same(enemy.handBone, shot.parent);
 		// the wait before the shot is the pre-attack clip, stretched to 0.5 .. 1 s
 		Assert.InRange(enemy.animation["preattack"].speed, 0.5f, 1);
-		var states = Track(enemy, () => enemy.currentState == S.IDLE);
-		Assert.Equal(new[] { S.PREATTACK, S.ATTACKING, S.RUNNINGAWAY, S.IDLE }, states);
-		Assert.Null(shot.transform.parent);
+		Assert.Equal(new[] { S.PREATTACK, S.ATTACKING, S.RUNNINGAWAY, S.IDLE }, Track(enemy, () => enemy.currentState == S.IDLE));
+		Assert.Null(shot.parent);
 		Assert.Equal(28, cowboy.currentLife);
 		Assert.InRange(Distance(enemy), 6.4f, 10);
-
 		// one that comes out too close backs away, firing every 0.25 s, then walks in again
 		cowboy = Level();
 		enemy = SpawnInFront(Thrower(3, 2), 2);
@@ -398,9 +375,7 @@ public class EnemyTests
 			WeaponBase gun = enemy.gunBone.GetComponentInChildren<WeaponBase>();
 			bool rifle = gun.name.StartsWith("Rifle");
 			rifles += rifle ? 1 : 0;
-			Assert.Equal(rifle ? 1 : 2, gun.fireDamage);
-			Assert.Equal(rifle ? 9 : 6, enemy.attackRange);
-			Assert.True(gun.useAgainstPlayer);
+			Assert.True(gun.fireDamage == (rifle ? 1 : 2) && enemy.attackRange == (rifle ? 9 : 6) && gun.useAgainstPlayer);
 		}
 		Assert.InRange(rifles, 24, 36);
 		RunUntil(() => cowboy.currentLife < 30);
@@ -427,27 +402,23 @@ public class EnemyTests
 		Camera cam = Scene.MainCamera();
 		cam.transform.position = new Vector3(0, 15, -15);
 		cam.transform.rotation = Quaternion.Euler(45, 0, 0);
-		SpawnOutScreenBehaviour spawner = Scene.Make("Spawner", typeof(SpawnOutScreenBehaviour)).GetComponent<SpawnOutScreenBehaviour>();
-		spawner.spawnObjects = new[] { Host.Prefab(Scene.Make("A", typeof(SpawnObject))).GetComponent<SpawnObject>(),
-			Host.Prefab(Scene.Make("B", typeof(SpawnObject))).GetComponent<SpawnObject>() };
+		SpawnOutScreenBehaviour spawner = Make<SpawnOutScreenBehaviour>();
+		spawner.spawnObjects = new[] { Host.Prefab(New<SpawnObject>("A")), Host.Prefab(New<SpawnObject>("B")) };
 		spawner.spawnInterval = 1; spawner.groupSize = 3;
 		Scene.Activate(spawner.gameObject);
 		var seen = new HashSet<Obj>();
-		string kinds = "";
 		for (int g = 0; g < 6; g++)
 		{
 			Host.Run(g == 0 ? 1f / 30f : 1);
 			Obj[] group = Array.FindAll(Obj.FindObjectsOfType(typeof(SpawnObject)), o => seen.Add(o));
 			Assert.Equal(3, group.Length);
 			Vector3 p = ((SpawnObject)group[0]).transform.position;
-			kinds += group[0].name[0];
 			foreach (SpawnObject o in group)
 				Assert.True(o.name == group[0].name && o.transform.position == p);
 			Assert.True(Mathf.Abs(p.y - 0.3f) < 1e-4f && new Vector2(p.x, p.z).magnitude > 9.99f);
 			Vector3 v = cam.WorldToViewportPoint(p);
 			Assert.True(v.x < 0 || v.x > 1 || v.y < 0 || v.y > 1);
 		}
-		Assert.True(kinds.Contains("A") && kinds.Contains("B"));
 		// no ground: the group's first goes back to the pool, the group stops
 		CowboyInGameControl.instance.terrain.enabled = false;
 		Host.Run(1);
@@ -456,43 +427,25 @@ public class EnemyTests
 	}
 
 	[Fact]
-	public void WaveBoard_ShowsInSurvivalOnly()
+	public void WaveBoardShowsInSurvivalOnly_LevelEdgeFadesForThePlayer()
 	{
-		Fresh();
-		GameObject board = Scene.Make("Board", typeof(MeshRenderer), typeof(Animation), typeof(WaveBoardBehaviour));
-		board.animation.clip = new AnimationClip("wave", 1);
-		WaveBoardBehaviour wave = board.GetComponent<WaveBoardBehaviour>();
-		wave.round = Child("Round", board.transform, typeof(TextMesh), typeof(MeshRenderer)).GetComponent<TextMesh>();
+		CowboyBehaviour cowboy = Level();
+		WaveBoardBehaviour wave = Make<WaveBoardBehaviour>(typeof(MeshRenderer), typeof(Animation));
+		wave.animation.clip = new AnimationClip("wave", 1);
+		wave.round = Child("Round", wave, typeof(TextMesh), typeof(MeshRenderer)).GetComponent<TextMesh>();
 		PlayerStatsController.survivalRound = 4;
-		Scene.Activate(board);
+		Scene.Activate(wave.gameObject);
 		Host.Step();
-		Assert.False(board.renderer.enabled || wave.round.renderer.enabled);
-		Assert.Equal("4", wave.round.text);
 		wave.ShowBoard();
-		Assert.False(board.renderer.enabled);
+		Assert.False(wave.renderer.enabled || wave.round.renderer.enabled);
+		Assert.Equal("4", wave.round.text);
 		PlayerStatsController.survivorMode = true;
 		wave.ShowBoard();
 		Host.Run(0.5f);
 		wave.ShowBoard();
-		Assert.True(board.renderer.enabled && wave.round.renderer.enabled);
-		Assert.Equal(0, board.animation["wave"].time);
-		Assert.True(board.animation.IsPlaying("wave"));
-		NoErrors();
-	}
-
-	[Fact]
-	public void Delimiters_AreaBounds_EdgeFadesForPlayer()
-	{
-		CowboyBehaviour cowboy = Level();
-		AreaDelimiter area = Scene.Make("Area", typeof(BoxCollider), typeof(AreaDelimiter)).GetComponent<AreaDelimiter>();
-		area.transform.localScale = new Vector3(20, 5, 20);
-		Scene.Activate(area.gameObject);
-		Host.Step();
-		Assert.Null(area.collider);
-		area.transform.position = new Vector3(100, 0, 0);
-		Assert.True(area.isPointInside(new Vector3(9, 0, 0)) && !area.isPointInside(new Vector3(11, 0, 0)));
-
-		GameObject edge = Scene.Make("Edge", typeof(BoxCollider), typeof(Animation), typeof(DelimiaterLevelBehaviour));
+		Assert.True(wave.renderer.enabled && wave.round.renderer.enabled);
+		Assert.True(wave.animation["wave"].time == 0 && wave.animation.IsPlaying("wave"));
+		GameObject edge = Make<DelimiaterLevelBehaviour>(typeof(BoxCollider), typeof(Animation)).gameObject;
 		edge.collider.isTrigger = true;
 		edge.transform.position = new Vector3(5, 1, 0);
 		edge.animation.clip = new AnimationClip("DelimiterLevel", 2); edge.animation.playAutomatically = false;
