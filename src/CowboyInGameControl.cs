@@ -31,9 +31,7 @@ public class CowboyInGameControl : MonoBehaviour {
 	/// <summary>
 	/// What the damage the destructibles take is divided by, for Normal, Hard and Insane.
 	/// </summary>
-	// Not written as an array of constants, which the compiler keeps as static data that a test's
-	// restart (tests/Scene.cs) cannot reset.
-	public float[] difficultLifeMultiply = new System.Collections.Generic.List<float> { 1, 1, 1 }.ToArray();
+	public float[] difficultLifeMultiply = new float[] { 1, 1, 1 };
 
 	public int bonusKills { get; private set; }
 

@@ -1,8 +1,6 @@
 // Jobs 27 (enemies) and 31 (level end), EnemyBase's transitions and the spawn rule.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
-using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 using Obj = UnityEngine.Object;
@@ -10,22 +8,6 @@ using S = EnemyStates;
 
 public class EnemyTests
 {
-	// Scene.Fresh, then the static initializers run again (Scene's Invoke does not).
-	static void Fresh()
-	{
-		Scene.Fresh();
-		foreach (Assembly asm in new[] { typeof(Button).Assembly, typeof(Host).Assembly })
-			foreach (Type type in asm.GetTypes())
-				if (type.TypeInitializer != null && !type.IsGenericTypeDefinition && !(type.Namespace ?? "").StartsWith("UnityEngine"))
-				{
-					var run = new DynamicMethod("cctor", null, null, typeof(EnemyTests).Module, true);
-					ILGenerator il = run.GetILGenerator();
-					il.Emit(OpCodes.Call, type.TypeInitializer);
-					il.Emit(OpCodes.Ret);
-					run.Invoke(null, null);
-				}
-	}
-
 	static T Make<T>(params Type[] more) where T : Component => Scene.Make(typeof(T).Name, new List<Type>(more) { typeof(T) }.ToArray()).GetComponent<T>();
 	static T New<T>(string name) where T : Component => Scene.Activate(Scene.Make(name, typeof(T))).GetComponent<T>();
 
@@ -39,7 +21,7 @@ public class EnemyTests
 	// Ground (top at y 0), the cowboy at the origin (life 30), the props, ads, level controller.
 	static CowboyBehaviour Level()
 	{
-		Fresh();
+		Scene.Fresh();
 		UnityEngine.Random.seed = 1;
 		New<AdMobStarter>("AdMob"); New<PropsController>("Props");
 		BoxCollider ground = Make<BoxCollider>();
