@@ -1,0 +1,421 @@
+// Levels: move, shoot, bombs, damage and death, pickups, pause (jobs 24-26, 28-30) and their rules.
+using System;
+using System.Reflection;
+using System.Reflection.Emit;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
+
+public class LevelTests
+{
+	CowboyBehaviour cowboy;
+	CowboyInGameControl ctrl;
+	HudControl hud;
+	Camera hudCam;
+	PropsController props;
+	WeaponHudDisplay primaryDisplay, bombDisplay;
+	int buttons;
+
+	/// <summary>Scene.Fresh, then the type initializers' bodies once more: Scene.Fresh empties the
+	/// statics and asks for their initializers again, which this runtime runs only once per type, so
+	/// e.g. ReusableObjectManager's pool and PlayerStatsController.hiddenWeaponAmmo stayed empty.</summary>
+	static void Fresh()
+	{
+		Scene.Fresh();
+		foreach (Type t in typeof(PlayerStatsController).Assembly.GetTypes()) Init(t);
+		foreach (Type t in typeof(Host).Assembly.GetTypes())
+			if (t.Namespace == null || !t.Namespace.StartsWith("UnityEngine")) Init(t);
+	}
+
+	static void Init(Type t)
+	{
+		if (t.IsGenericTypeDefinition || t.TypeInitializer == null) return;
+		DynamicMethod m = new DynamicMethod("Init", null, Type.EmptyTypes, typeof(LevelTests).Module, true);
+		ILGenerator il = m.GetILGenerator();
+		il.Emit(OpCodes.Ldc_I8, (long)t.TypeInitializer.MethodHandle.GetFunctionPointer());
+		il.Emit(OpCodes.Conv_I);
+		il.EmitCalli(OpCodes.Calli, CallingConventions.Standard, null, Type.EmptyTypes, null);
+		il.Emit(OpCodes.Ret);
+		((Action)m.CreateDelegate(typeof(Action)))();
+	}
+
+	static T Get<T>(GameObject go) where T : Component { return go.GetComponent<T>(); }
+
+	static GameObject Make(string name, Vector3 pos, params Type[] types)
+	{
+		GameObject go = Scene.Make(name, types);
+		go.transform.position = pos;
+		return go;
+	}
+
+	static AnimationClip Clip(Animation anim, string name, float length = 1)
+	{
+		AnimationClip clip = new AnimationClip(name, length);
+		anim.AddClip(clip, name);
+		return clip;
+	}
+
+	// A catalogue item: a prefab with PropsBehaviour.
+	static GameObject Item(string name, PropType type, params Type[] types)
+	{
+		GameObject go = Scene.Make(name, types);
+		PropsBehaviour prop = go.AddComponent<PropsBehaviour>();
+		prop.propName = name;
+		prop.type = type;
+		return go;
+	}
+
+	static PropsBehaviour Gun(string name, PropType type, bool infinite)
+	{
+		GameObject bullet = Scene.Make("Bullet", typeof(BoxCollider), typeof(ProjectileBehaviour));
+		Get<BoxCollider>(bullet).size = Vector3.one * 0.2f;
+		GameObject go = Item(name, type, typeof(WeaponProjectileBehaviour));
+		WeaponProjectileBehaviour w = Get<WeaponProjectileBehaviour>(go);
+		w.projectile = Host.Prefab(bullet).GetComponent<ProjectileBase>();
+		w.gunMuzzle = go.transform;
+		w.fireRate = 2;
+		w.fireRange = 20;
+		w.fireSpeed = 20;
+		w.isInfinityAmmo = infinite;
+		return Host.Prefab(go).GetComponent<PropsBehaviour>();
+	}
+
+	static PropsBehaviour Bomb()
+	{
+		GameObject go = Item("TNT", PropType.PROP_CONSUMWEAPON, typeof(Rigidbody), typeof(SphereCollider), typeof(TNTBehaviour), typeof(WeaponConsumableBehaviour));
+		Get<SphereCollider>(go).isTrigger = true;
+		Get<SphereCollider>(go).radius = 0.3f;
+		TNTBehaviour tnt = Get<TNTBehaviour>(go);
+		tnt.activateCondition = ThrowableBase.ActivateCondition.OnTouchGround;
+		tnt.delayTime = 0.5f;
+		WeaponConsumableBehaviour w = Get<WeaponConsumableBehaviour>(go);
+		w.fireDamage = 2;
+		w.fireRange = 4;
+		w.fireSpeed = 4;
+		w.fireRate = 1;
+		return Host.Prefab(go).GetComponent<PropsBehaviour>();
+	}
+
+	static void Own(PropsBehaviour prop, int quantity)
+	{
+		prop.Unlock();
+		prop.HaveIt_Force();
+		prop.GetMore(quantity);
+		prop.SaveToDisk();
+	}
+
+	GameObject Button(string message, GameObject target)
+	{
+		GameObject go = Make(message, new Vector3(100 + 1.5f * buttons++, 0, 0), typeof(BoxCollider), typeof(HudMessageButton));
+		HudMessageButton b = Get<HudMessageButton>(go);
+		b.target = target;
+		b.message = message;
+		b.tapOnly = true;
+		return Scene.Activate(go);
+	}
+
+	WeaponHudDisplay Display(WeaponHudDisplay.WeaponSlot slot)
+	{
+		GameObject go = Make("Display" + slot, Vector3.zero, typeof(MeshRenderer), typeof(TextMesh), typeof(WeaponHudDisplay));
+		WeaponHudDisplay d = Get<WeaponHudDisplay>(go);
+		d.slot = slot;
+		d.numberTotal = Get<TextMesh>(go);
+		d.slotNumber = Scene.Activate(Scene.Make("Number", typeof(MeshRenderer)));
+		d.empty = new Texture();
+		return d;
+	}
+
+	/// <summary>A level as the scene holds it: catalogue, ground, cameras, cowboy, controller, HUD.
+	/// With armour the catalogue has a hat and a rider of one iron heart each (worn on a fresh save);
+	/// with equip the saved loadout also holds the special weapon and the bomb, 2 of each.</summary>
+	void Level(bool armour = false, bool equip = false, params Type[] cowboyTypes)
+	{
+		Fresh();
+		Random.seed = 1;
+		Scene.Activate(Scene.Make("AdMob", typeof(AdMobStarter)));
+		GameObject pc = Scene.Make("Props", typeof(PropsController));
+		props = Get<PropsController>(pc);
+		props.normalWeapons = new[] { Gun("Colt", PropType.PROP_NORMALWEAPON, true), Gun("Rifle", PropType.PROP_NORMALWEAPON, true) };
+		props.specialWeapons = new[] { Gun("Gatling", PropType.PROP_SPECIALWEAPON, false) };
+		props.consumableWeapons = new[] { Bomb() };
+		if (armour) {
+			GameObject hat = Item("Hat", PropType.PROP_HAT, typeof(Rigidbody), typeof(BoxCollider), typeof(MeshRenderer), typeof(HatBehaviour));
+			Get<HatBehaviour>(hat).ironHearts = 1;
+			GameObject horse = Item("Horse", PropType.PROP_RIDER, typeof(CharacterController), typeof(AudioSource), typeof(Animation), typeof(MeshRenderer), typeof(RiderBehaviour));
+			RiderBehaviour rider = Get<RiderBehaviour>(horse);
+			rider.ironHearts = 1;
+			rider.speedMultiplier = 2;
+			rider.idleAnimation = Clip(horse.animation, "idle");
+			rider.walkAnimation = Clip(horse.animation, "walk");
+			rider.runAwayAnimation = Clip(horse.animation, "runAway");
+			props.hats = new[] { Host.Prefab(hat).GetComponent<PropsBehaviour>() };
+			props.riders = new[] { Host.Prefab(horse).GetComponent<PropsBehaviour>() };
+		}
+		Scene.Activate(pc);
+		if (equip) {
+			Own(props.specialWeapons[0], 2);
+			Own(props.consumableWeapons[0], 2);
+			PropsController.SetPrimaryWeapon(2, props.specialWeapons[0]);
+			PropsController.SetSecondaryWeapon(0, props.consumableWeapons[0]);
+		}
+
+		GameObject ground = Make("Ground", new Vector3(0, -0.5f, 0), typeof(BoxCollider));
+		ground.tag = "Terrain";
+		Get<BoxCollider>(ground).size = new Vector3(100, 1, 100);
+		Scene.Activate(ground);
+		Camera main = Scene.MainCamera();
+		main.transform.position = new Vector3(0, 2, -10);
+		GameObject hc = Make("HudCamera", new Vector3(102, 0, -10), typeof(Camera));
+		hc.layer = LayerMask.NameToLayer("Button");
+		hudCam = Get<Camera>(Scene.Activate(hc));
+
+		GameObject cb = Make("Cowboy", Vector3.zero, typeof(CharacterController), typeof(CowboyBehaviour), typeof(AudioChuckBehaviour));
+		foreach (Type t in cowboyTypes) cb.AddComponent(t);
+		cb.tag = "Player";
+		Get<CharacterController>(cb).center = new Vector3(0, 1, 0);
+		cowboy = Get<CowboyBehaviour>(cb);
+		cowboy.weaponBone = Scene.Activate(Make("WeaponBone", new Vector3(0, 1, 0))).transform;
+		cowboy.hatBone = Scene.Activate(Make("HatBone", new Vector3(0, 1.8f, 0))).transform;
+		cowboy.weaponBone.parent = cb.transform;
+		cowboy.hatBone.parent = cb.transform;
+		cowboy.maxLife = 30;
+		cowboy.maxDamage = 10;
+		cowboy.damageDecay = 5;
+		cowboy.soundDamage = new[] { new AudioClip() };
+		cowboy.audioChuck = Get<AudioChuckBehaviour>(cb);
+		cowboy.audioChuck.audioChuck = new[] { new AudioClip() };
+
+		GameObject hudGo = Scene.Make("Hud", typeof(HudControl));
+		hud = Get<HudControl>(hudGo);
+		primaryDisplay = Display(WeaponHudDisplay.WeaponSlot.PRIMARY);
+		bombDisplay = Display(WeaponHudDisplay.WeaponSlot.SECONDARY);
+		hud.weaponDisplays = new[] { primaryDisplay, bombDisplay };
+		GameObject cg = Scene.Make("InGame", typeof(CowboyInGameControl));
+		ctrl = Get<CowboyInGameControl>(cg);
+		ctrl.cowboy = cowboy;
+		ctrl.hud = hud;
+	}
+
+	void Start()
+	{
+		Scene.Activate(cowboy.gameObject);
+		Scene.Activate(ctrl.gameObject);
+		Scene.Activate(hud.gameObject);
+		Scene.Activate(primaryDisplay.gameObject);
+		Scene.Activate(bombDisplay.gameObject);
+		Host.Run(1);
+	}
+
+	GameObject Enemy(Vector3 pos, float life = 3)
+	{
+		GameObject go = Make("Ninja", pos, typeof(CharacterController), typeof(EnemyBase), typeof(DestructibleBehaviour));
+		go.tag = "Enemy";
+		go.layer = LayerMask.NameToLayer("Enemy");
+		Get<DestructibleBehaviour>(go).totalLife = life;
+		return Scene.Activate(go);
+	}
+
+	static float Life(GameObject enemy) { return Get<DestructibleBehaviour>(enemy).getAbsoluteLife(); }
+
+	static void NoErrors() { Assert.DoesNotContain(Host.Log, l => l.Contains("Exception") || l.Contains("Error")); }
+
+	static void Finger(Vector2 at, TouchPhase phase) { Host.SetTouches(Host.MakeTouch(0, at, Vector2.zero, phase)); Host.Step(); }
+
+	[Fact]
+	public void Job24_TheMoveStickWalksTheCowboyAndTheCameraFollows()
+	{
+		Level(false, false, typeof(PlatformInputControl));
+		PlatformInputControl input = cowboy.GetComponent<PlatformInputControl>();
+		input.moveJoystick = Get<Joystick>(Scene.Activate(Scene.Make("MoveStick", typeof(Joystick))));
+		GameObject dir = Scene.Make("DirStick", typeof(Joystick));
+		Get<Joystick>(dir).touchZone = new Rect(0.5f, 0, 0.5f, 1);
+		input.dirJoystick = Get<Joystick>(Scene.Activate(dir));
+		Camera.main.gameObject.AddComponent<FollowCameraControl>().target = cowboy.transform;
+		Start();
+
+		// A finger down on the left half, then 50 px to the right: the stick at full right.
+		Finger(new Vector2(100, 100), TouchPhase.Began);
+		for (int i = 0; i < 30; i++) Finger(new Vector2(150, 100), TouchPhase.Moved);
+		Finger(new Vector2(150, 100), TouchPhase.Ended);
+		Host.Run(0.5f);
+
+		// Right of the screen is +x: about 1 s at the sideways-turned forward speed of 3.
+		Assert.InRange(cowboy.transform.position.x, 2.5f, 3.2f);
+		Assert.InRange(cowboy.transform.position.y, -0.01f, 0.01f);
+		Assert.True(Vector3.Angle(cowboy.transform.forward, Vector3.right) < 1);
+		// The camera is 3 behind the cowboy's centre, looking at it.
+		Assert.Equal(cowboy.transform.position.x, Camera.main.transform.position.x, 2);
+		Assert.Equal(-3, Camera.main.transform.position.z, 2);
+		NoErrors();
+	}
+
+	[Fact]
+	public void Job25_TheShootButtonFiresAPooledBulletThatHurtsTheEnemyAndTheHudCountsAmmo()
+	{
+		Level(false, true);
+		GameObject shoot = Button("OnShootPrimary", hud.gameObject);
+		GameObject change = Button("OnChangeWeapon", hud.gameObject);
+		GameObject ninja = Enemy(new Vector3(0, 1, 6));
+		Start();
+		Assert.Equal("Colt", cowboy.primaryWeapon.GetComponent<PropsBehaviour>().propName);
+
+		Scene.Tap(shoot, hudCam);
+		Host.Run(0.5f);
+		Assert.Equal(2, Life(ninja), 3);
+		Assert.Equal(EnemyStates.GOTHIT, Get<EnemyBase>(ninja).currentState);
+		Assert.False(Object.FindObjectOfType(typeof(ProjectileBehaviour)) != null, "the bullet went back to its pool");
+
+		// Colt, Rifle (none saved), then the special weapon with its 2 shots.
+		Scene.Tap(change, hudCam);
+		Assert.Equal("Gatling", cowboy.primaryWeapon.GetComponent<PropsBehaviour>().propName);
+		Assert.Equal("02", primaryDisplay.numberTotal.text);
+		Scene.Tap(shoot, hudCam);
+		Host.Run(0.5f);
+		Assert.Equal(1, Life(ninja), 3);
+		Assert.Equal("01", primaryDisplay.numberTotal.text);
+		Assert.Equal(1, props.specialWeapons[0].GetQuantity());
+		NoErrors();
+	}
+
+	[Fact]
+	public void Job26_TheBombButtonThrowsATNTThatArmsOnTheGroundAndBlastsTheEnemy()
+	{
+		Level(false, true);
+		GameObject bomb = Button("OnShootSecondary", hud.gameObject);
+		GameObject near = Enemy(new Vector3(0, 1, 3));
+		GameObject far = Enemy(new Vector3(0, 1, 20));
+		Start();
+		Assert.Equal("02", bombDisplay.numberTotal.text);
+
+		Scene.Tap(bomb, hudCam);
+		TNTBehaviour tnt = Object.FindObjectOfType(typeof(TNTBehaviour)) as TNTBehaviour;
+		Assert.True(tnt.isArmed, "armed by the ground it was thrown on");
+		Host.Run(1);
+		Assert.False(tnt.gameObject.activeSelf, "exploded and back in the pool");
+		Assert.Equal(1, Life(near), 3);
+		Assert.Equal(3, Life(far), 3);
+		Assert.Equal("01", bombDisplay.numberTotal.text);
+		Assert.Equal(1, props.consumableWeapons[0].GetQuantity());
+		NoErrors();
+	}
+
+	[Fact]
+	public void Job28_HitsTakeTheHatThenTheRiderThenTheLifeAndDeathEndsTheLevel()
+	{
+		Level(true);
+		GameObject armor = Make("Armor", Vector3.zero, typeof(ArmorDisplayBehaviour));
+		ArmorDisplayBehaviour display = Get<ArmorDisplayBehaviour>(armor);
+		display.heartOff = new Texture();
+		display.heartIron = new Texture();
+		display.heart1 = Scene.Activate(Scene.Make("H1", typeof(MeshRenderer)));
+		display.heart2 = Scene.Activate(Scene.Make("H2", typeof(MeshRenderer)));
+		display.heart3 = Scene.Activate(Scene.Make("H3", typeof(MeshRenderer)));
+		cowboy.armorDisplay = Scene.Activate(armor).GetComponent<ArmorDisplayBehaviour>();
+		Start();
+		HatBehaviour hat = cowboy.GetComponentInChildren<HatBehaviour>();
+		RiderBehaviour rider = cowboy.GetComponentInChildren<RiderBehaviour>();
+		Assert.Equal(50, cowboy.currentLife);
+		Assert.Same(display.heartIron, display.heart2.renderer.material.mainTexture);
+		Assert.Equal(6, cowboy.movement.maxForwardSpeed);
+
+		// As an enemy's blow lands.
+		cowboy.SendMessage("ApplyDamage", 15f);
+		Host.Step();
+		Assert.True(hat.flyingWay);
+		Assert.Null(hat.transform.parent);
+		Assert.Same(display.heartOff, display.heart2.renderer.material.mainTexture);
+		Assert.Same(display.heartIron, display.heart1.renderer.material.mainTexture);
+		Assert.False(cowboy.audioChuck.canPlay, "Chuck keeps quiet while hurt");
+
+		cowboy.SendMessage("ApplyDamage", 15f);
+		Host.Step();
+		Assert.Null(rider.transform.parent);
+		Assert.Equal(3, cowboy.movement.maxForwardSpeed);
+		Assert.Same(display.heartOff, display.heart1.renderer.material.mainTexture);
+
+		cowboy.SendMessage("ApplyDamage", 25f);
+		Host.Step();
+		Assert.Equal(LivingStates.DEAD, cowboy.currentLivingState);
+		Assert.False(cowboy.canControl);
+		Host.Run(1);
+		Assert.Equal("Shop", Application.loadedLevelName);
+		NoErrors();
+	}
+
+	[Fact]
+	public void Job29_APickupIsDrawnToTheCowboyAndGivesItsRewards()
+	{
+		Level();
+		GameObject go = Make("Coin", new Vector3(0, 0, 3), typeof(PowerUpBehaviour));
+		PowerUpBehaviour p = Get<PowerUpBehaviour>(go);
+		p.moneyWon = 10;
+		p.XPWon = 50;
+		p.isBonusKill = true;
+		p.isKey = true;
+		Scene.Activate(go);
+		Start();
+		Host.Run(2);
+		Assert.True(go == null, "used and gone");
+		Assert.Equal(10, PlayerStatsController.GetMoneyAmount());
+		Assert.Equal(50, PlayerStatsController.playerXP);
+		Assert.Equal(1, ctrl.bonusKills);
+		Assert.Equal(1, PlayerStatsController.countKey);
+		NoErrors();
+	}
+
+	[Fact]
+	public void Job30_PauseStopsTimeListsTheBombsAndTheCountdownResumes()
+	{
+		Level(false, true);
+		GameObject pause = Button("OnPause", hud.gameObject);
+		GameObject popUp = Scene.Make("PausePopUp", typeof(PausePopUpControl));
+		PausePopUpControl control = Get<PausePopUpControl>(popUp);
+		control.boardBuy = Get<ButtonAnimation>(Scene.Activate(Scene.Make("BoardBuy", typeof(ButtonAnimation))));
+		GameObject slotGo = Make("Slot", new Vector3(100, -2, 0), typeof(BoxCollider), typeof(Animation), typeof(TextMesh), typeof(PauseItemSlot));
+		slotGo.layer = LayerMask.NameToLayer("Button");
+		Clip(slotGo.animation, "Slot_Item");
+		PauseItemSlot slot = Get<PauseItemSlot>(slotGo);
+		slot.control = control;
+		slot.numberTotal = Get<TextMesh>(slotGo);
+		slot.slotNumber = Scene.Make("Number", typeof(MeshRenderer));
+		slot.slotItem = Scene.Make("Item", typeof(MeshRenderer));
+		slot.Icon = Scene.Make("Icon", typeof(MeshRenderer));
+		slot.upgradeBar = new Renderer[0];
+		slotGo.transform.parent = popUp.transform;
+		control.slots = new[] { slot };
+		GameObject resume = Button("OnResume", popUp);
+		resume.transform.parent = popUp.transform;
+		ctrl.pausePopUp = Scene.Activate(popUp).GetComponent<PausePopUpControl>();
+		GameObject cd = Scene.Make("CountDown", typeof(CountDownBehaviour));
+		CountDownBehaviour countDown = Get<CountDownBehaviour>(cd);
+		Animation[] numbers = new Animation[3];
+		for (int i = 0; i < 3; i++) {
+			numbers[i] = Get<Animation>(Scene.Activate(Scene.Make("N" + (i + 1), typeof(Animation), typeof(MeshRenderer))));
+			Clip(numbers[i], "CountDown_" + (i + 1), 5);
+		}
+		countDown.animNumber1 = numbers[0];
+		countDown.animNumber2 = numbers[1];
+		countDown.animNumber3 = numbers[2];
+		ctrl.countDown = Scene.Activate(cd).GetComponent<CountDownBehaviour>();
+		Start();
+		Assert.False(popUp.activeSelf);
+
+		Scene.Tap(pause, hudCam);
+		Assert.Equal(0, Time.timeScale);
+		Assert.True(popUp.activeSelf);
+		Assert.Same(cowboy.secondaryWeapon.GetComponent<PropsBehaviour>(), slot.GetItem());
+		Host.Step();
+		Assert.Equal("02", slot.numberTotal.text);
+		Scene.Tap(slotGo, hudCam);
+		Assert.Equal(0, control.GetCurrentSlot());
+
+		Scene.Tap(resume, hudCam);
+		Assert.False(popUp.activeSelf);
+		Assert.True(numbers[0].renderer.enabled, "the countdown shows");
+		Assert.Equal(0, Time.timeScale);
+		Host.Run(5);
+		Assert.Equal(1, Time.timeScale);
+		NoErrors();
+	}
+}
