@@ -382,7 +382,7 @@ public class LevelTests
 		slot.slotItem = Scene.Make("Item", typeof(MeshRenderer));
 		slot.Icon = Scene.Make("Icon", typeof(MeshRenderer));
 		slot.upgradeBar = new Renderer[0];
-		slotGo.transform.parent = popUp.transform;
+		Scene.Activate(slotGo).transform.parent = popUp.transform;
 		control.slots = new[] { slot };
 		GameObject resume = Button("OnResume", popUp);
 		resume.transform.parent = popUp.transform;
