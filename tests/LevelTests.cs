@@ -418,4 +418,159 @@ public class LevelTests
 		Assert.Equal(1, Time.timeScale);
 		NoErrors();
 	}
+
+	[Fact]
+	public void Damage_IsNormalisedDecaysIsBlockedByChilliAndKillsUnlessInvincible()
+	{
+		Level();
+		GameObject ninja = Enemy(new Vector3(5, 1, 5));
+		PlayerPrefsSecure.SetString("Difficulty", "Hard");
+		ctrl.difficultLifeMultiply[1] = 2;
+		Start();
+		cowboy.ApplyDamage(4);
+		Assert.Equal(0.4f, cowboy.currentDamage, 4);
+		Assert.Equal(26, cowboy.currentLife);
+		Host.Run(0.5f);
+		Assert.Equal(0.15f, cowboy.currentDamage, 3);
+		cowboy.useSqrDamageDecay = true;
+		Host.Run(1);
+		Assert.Equal(0.15f * (float)Math.Pow(1 - 0.5 / 30, 30), cowboy.currentDamage, 3);
+		cowboy.SetChileEffect(1);
+		cowboy.ApplyDamage(10);
+		Assert.Equal(26, cowboy.currentLife);
+		Host.Run(1.1f);
+		cowboy.ApplyDamage(30);
+		Assert.Equal(0, cowboy.currentLife);
+		Assert.Equal(1, cowboy.currentDamage);
+		cowboy.invencible = true;
+		Host.Step();
+		Assert.Equal(LivingStates.IDLE, cowboy.currentLivingState);
+		cowboy.invencible = false;
+		Host.Step();
+		Assert.Equal(LivingStates.DEAD, cowboy.currentLivingState);
+
+		// Hard halves what the destructibles take; the emptying hit alone reports the destruction.
+		DestructibleBehaviour d = Get<DestructibleBehaviour>(ninja);
+		Assert.False(d.ApplyDamage(2));
+		Assert.Equal(2, d.getAbsoluteLife(), 3);
+		Assert.True(d.ApplyDamage(10));
+		Assert.False(d.ApplyDamage(10));
+		Assert.Equal(EnemyStates.DYING, Get<EnemyBase>(ninja).currentState);
+		NoErrors();
+	}
+
+	TNTBehaviour Tnt(ThrowableBase.ActivateCondition condition, Vector3 at, float enemyRange = 0)
+	{
+		GameObject go = Scene.Make("Tnt", typeof(Rigidbody), typeof(SphereCollider), typeof(TNTBehaviour));
+		Get<SphereCollider>(go).isTrigger = true;
+		TNTBehaviour t = Get<TNTBehaviour>(go);
+		t.activateCondition = condition;
+		t.enemyRange = enemyRange;
+		t.delayTime = 0.2f;
+		t.linearDamageDecay = true;
+		return ReusableObjectManager.GetObject(Host.Prefab(t), at) as TNTBehaviour;
+	}
+
+	[Fact]
+	public void Arming_EachConditionArmsOnlyOnItsContactAndTheBlastFallsOffWithDistance()
+	{
+		Level();
+		GameObject a = Enemy(new Vector3(-20, 1, 0)), b = Enemy(new Vector3(20, 1, 5)), c = Enemy(new Vector3(0, 1, -19));
+		Start();
+		// Dropped from 3 m past an enemy: armed when it reaches the ground, not before.
+		TNTBehaviour ground = Tnt(ThrowableBase.ActivateCondition.OnTouchGround, new Vector3(-20, 3, 0.5f));
+		ground.SetAttributes(2, 3);
+		ground.Fire(true);
+		// Planted with an enemy sensor: the ground does not arm it, an enemy within 1.5 does.
+		TNTBehaviour close = Tnt(ThrowableBase.ActivateCondition.OnCloseEnemy, new Vector3(20, 1, 0), 1.5f);
+		close.SetAttributes(2, 2);
+		close.rigidbody.isKinematic = true;
+		// Armed from the start, but nothing happens until it is thrown.
+		TNTBehaviour always = Tnt(ThrowableBase.ActivateCondition.AlwaysON, new Vector3(0, 1, -20));
+		TNTBehaviour chosen = Tnt(ThrowableBase.ActivateCondition.WeaponChoose, new Vector3(0, 1, 40));
+		chosen.Fire(true);
+		Assert.True(chosen.isArmed);
+		chosen.Fire(false);
+		Assert.False(chosen.isArmed);
+
+		Host.Run(0.3f);
+		Assert.False(ground.isArmed);
+		Host.Run(1.2f);
+		Assert.False(ground.gameObject.activeSelf);
+		Assert.InRange(Life(a), 1.01f, 2.5f);
+		Assert.False(close.isArmed);
+		Assert.True(always.isArmed && always.gameObject.activeSelf);
+
+		b.transform.position = new Vector3(20, 1, 1);
+		always.SetAttributes(2, 2);
+		always.rigidbody.isKinematic = true;
+		Host.Run(0.5f);
+		Assert.False(close.gameObject.activeSelf);
+		Assert.Equal(2, Life(b), 3);
+		Assert.False(always.gameObject.activeSelf);
+		Assert.Equal(2, Life(c), 3);
+		NoErrors();
+	}
+
+	[Fact]
+	public void Pool_ARemovedBulletIsReusedAndAReusedBombStartsDisarmed()
+	{
+		Level(false, true);
+		Start();
+		Assert.True(cowboy.FirePrimary());
+		ProjectileBehaviour first = Object.FindObjectOfType(typeof(ProjectileBehaviour)) as ProjectileBehaviour;
+		Host.Run(1.5f);
+		Assert.False(first.gameObject.activeSelf);
+		Assert.True(cowboy.FirePrimary());
+		Assert.Same(first, Object.FindObjectOfType(typeof(ProjectileBehaviour)));
+		Assert.Equal(new Vector3(0, 1, 0), first.transform.position);
+
+		Assert.True(cowboy.FireSecondary());
+		TNTBehaviour bomb = Object.FindObjectOfType(typeof(TNTBehaviour)) as TNTBehaviour;
+		Host.Run(1.5f);
+		Assert.False(bomb.gameObject.activeSelf);
+		cowboy.transform.position = new Vector3(0, 5, 0);
+		Assert.True(cowboy.FireSecondary());
+		Assert.Same(bomb, Object.FindObjectOfType(typeof(TNTBehaviour)));
+		Assert.False(bomb.isArmed, "in the air, not yet on the ground");
+		NoErrors();
+	}
+
+	[Fact]
+	public void FireRate_AndAmmo_LimitTheShots()
+	{
+		Level(false, true);
+		Start();
+		Assert.True(cowboy.FirePrimary());
+		Assert.False(cowboy.FirePrimary());
+		Host.Run(0.6f);
+		Assert.True(cowboy.FirePrimary());
+		hud.OnChangeWeapon();
+		Assert.True(cowboy.FirePrimary());
+		Host.Run(0.6f);
+		hud.OnShootPrimary();
+		Host.Run(0.6f);
+		Assert.False(cowboy.FirePrimary(), "no ammo left");
+		Assert.Equal(0, cowboy.primaryWeapon.currentAmmo);
+		Assert.Equal(0, props.specialWeapons[0].GetQuantity());
+		Assert.Same(primaryDisplay.empty, primaryDisplay.renderer.material.mainTexture);
+		hud.OnChangeWeapon();
+		cowboy.canControl = false;
+		Assert.False(cowboy.FirePrimary());
+		NoErrors();
+	}
+
+	[Fact]
+	public void Armour_OneBigHitTakesTheHatAndTheRiderTogether()
+	{
+		Level(true);
+		Start();
+		cowboy.ApplyDamage(25);
+		Host.Step();
+		Assert.Null(cowboy.GetComponentInChildren<HatBehaviour>());
+		Assert.Null(cowboy.GetComponentInChildren<RiderBehaviour>());
+		Assert.Equal(3, cowboy.movement.maxForwardSpeed);
+		Assert.Equal(25, cowboy.currentLife);
+		NoErrors();
+	}
 }
