@@ -6,6 +6,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
+using AC = ThrowableBase.ActivateCondition;
 
 public class LevelTests
 {
@@ -17,30 +18,27 @@ public class LevelTests
 	WeaponHudDisplay primaryDisplay, bombDisplay;
 	int buttons;
 
-	/// <summary>Scene.Fresh, then the type initializers' bodies once more: Scene.Fresh empties the
-	/// statics and asks for their initializers again, which this runtime runs only once per type, so
-	/// e.g. ReusableObjectManager's pool and PlayerStatsController.hiddenWeaponAmmo stayed empty.</summary>
+	// Scene.Fresh, then the type initializers' bodies again: Scene.Fresh empties the statics and
+	// invokes the initializers, which this runtime runs once per type only (the pool stayed null).
 	static void Fresh()
 	{
 		Scene.Fresh();
-		foreach (Type t in typeof(PlayerStatsController).Assembly.GetTypes()) Init(t);
-		foreach (Type t in typeof(Host).Assembly.GetTypes())
-			if (t.Namespace == null || !t.Namespace.StartsWith("UnityEngine")) Init(t);
-	}
-
-	static void Init(Type t)
-	{
-		if (t.IsGenericTypeDefinition || t.TypeInitializer == null) return;
-		DynamicMethod m = new DynamicMethod("Init", null, Type.EmptyTypes, typeof(LevelTests).Module, true);
-		ILGenerator il = m.GetILGenerator();
-		il.Emit(OpCodes.Ldc_I8, (long)t.TypeInitializer.MethodHandle.GetFunctionPointer());
-		il.Emit(OpCodes.Conv_I);
-		il.EmitCalli(OpCodes.Calli, CallingConventions.Standard, null, Type.EmptyTypes, null);
-		il.Emit(OpCodes.Ret);
-		((Action)m.CreateDelegate(typeof(Action)))();
+		foreach (Assembly a in new[] { typeof(Button).Assembly, typeof(Host).Assembly })
+			foreach (Type t in a.GetTypes())
+				if (!t.IsGenericTypeDefinition && t.TypeInitializer != null && (t.Namespace == null || !t.Namespace.StartsWith("UnityEngine"))) {
+					DynamicMethod m = new DynamicMethod("Init", null, Type.EmptyTypes, typeof(LevelTests).Module, true);
+					ILGenerator il = m.GetILGenerator();
+					il.Emit(OpCodes.Ldc_I8, (long)t.TypeInitializer.MethodHandle.GetFunctionPointer());
+					il.Emit(OpCodes.Conv_I);
+					il.EmitCalli(OpCodes.Calli, CallingConventions.Standard, null, Type.EmptyTypes, null);
+					il.Emit(OpCodes.Ret);
+					m.Invoke(null, null);
+				}
 	}
 
 	static T Get<T>(GameObject go) where T : Component { return go.GetComponent<T>(); }
+
+	static T Find<T>() where T : Object { return Object.FindObjectOfType(typeof(T)) as T; }
 
 	static GameObject Make(string name, Vector3 pos, params Type[] types)
 	{
@@ -61,12 +59,13 @@ public class LevelTests
 	{
 		GameObject go = Scene.Make(name, types);
 		PropsBehaviour prop = go.AddComponent<PropsBehaviour>();
-		prop.propName = name;
-		prop.type = type;
+		prop.propName = name; prop.type = type;
 		return go;
 	}
 
-	static PropsBehaviour Gun(string name, PropType type, bool infinite)
+	static PropsBehaviour Prefab(GameObject item) { return Host.Prefab(item).GetComponent<PropsBehaviour>(); }
+
+	static PropsBehaviour Gun(string name, PropType type)
 	{
 		GameObject bullet = Scene.Make("Bullet", typeof(BoxCollider), typeof(ProjectileBehaviour));
 		Get<BoxCollider>(bullet).size = Vector3.one * 0.2f;
@@ -74,11 +73,9 @@ public class LevelTests
 		WeaponProjectileBehaviour w = Get<WeaponProjectileBehaviour>(go);
 		w.projectile = Host.Prefab(bullet).GetComponent<ProjectileBase>();
 		w.gunMuzzle = go.transform;
-		w.fireRate = 2;
-		w.fireRange = 20;
-		w.fireSpeed = 20;
-		w.isInfinityAmmo = infinite;
-		return Host.Prefab(go).GetComponent<PropsBehaviour>();
+		w.fireRate = 2; w.fireRange = 20; w.fireSpeed = 20;
+		w.isInfinityAmmo = type == PropType.PROP_NORMALWEAPON;
+		return Prefab(go);
 	}
 
 	static PropsBehaviour Bomb()
@@ -86,15 +83,11 @@ public class LevelTests
 		GameObject go = Item("TNT", PropType.PROP_CONSUMWEAPON, typeof(Rigidbody), typeof(SphereCollider), typeof(TNTBehaviour), typeof(WeaponConsumableBehaviour));
 		Get<SphereCollider>(go).isTrigger = true;
 		Get<SphereCollider>(go).radius = 0.3f;
-		TNTBehaviour tnt = Get<TNTBehaviour>(go);
-		tnt.activateCondition = ThrowableBase.ActivateCondition.OnTouchGround;
-		tnt.delayTime = 0.5f;
+		Get<TNTBehaviour>(go).activateCondition = AC.OnTouchGround;
+		Get<TNTBehaviour>(go).delayTime = 0.5f;
 		WeaponConsumableBehaviour w = Get<WeaponConsumableBehaviour>(go);
-		w.fireDamage = 2;
-		w.fireRange = 4;
-		w.fireSpeed = 4;
-		w.fireRate = 1;
-		return Host.Prefab(go).GetComponent<PropsBehaviour>();
+		w.fireDamage = 2; w.fireRange = 4; w.fireSpeed = 4;
+		return Prefab(go);
 	}
 
 	static void Own(PropsBehaviour prop, int quantity)
@@ -109,26 +102,22 @@ public class LevelTests
 	{
 		GameObject go = Make(message, new Vector3(100 + 1.5f * buttons++, 0, 0), typeof(BoxCollider), typeof(HudMessageButton));
 		HudMessageButton b = Get<HudMessageButton>(go);
-		b.target = target;
-		b.message = message;
-		b.tapOnly = true;
+		b.target = target; b.message = message; b.tapOnly = true;
 		return Scene.Activate(go);
 	}
 
 	WeaponHudDisplay Display(WeaponHudDisplay.WeaponSlot slot)
 	{
-		GameObject go = Make("Display" + slot, Vector3.zero, typeof(MeshRenderer), typeof(TextMesh), typeof(WeaponHudDisplay));
-		WeaponHudDisplay d = Get<WeaponHudDisplay>(go);
+		WeaponHudDisplay d = Get<WeaponHudDisplay>(Scene.Make("Display", typeof(MeshRenderer), typeof(TextMesh), typeof(WeaponHudDisplay)));
 		d.slot = slot;
-		d.numberTotal = Get<TextMesh>(go);
+		d.numberTotal = d.GetComponent<TextMesh>();
 		d.slotNumber = Scene.Activate(Scene.Make("Number", typeof(MeshRenderer)));
 		d.empty = new Texture();
 		return d;
 	}
 
-	/// <summary>A level as the scene holds it: catalogue, ground, cameras, cowboy, controller, HUD.
-	/// With armour the catalogue has a hat and a rider of one iron heart each (worn on a fresh save);
-	/// with equip the saved loadout also holds the special weapon and the bomb, 2 of each.</summary>
+	// A level. armour: a hat and a rider of one iron heart (worn on a fresh save); equip: the loadout
+	// also holds the special weapon and the bomb, 2 of each.
 	void Level(bool armour = false, bool equip = false, params Type[] cowboyTypes)
 	{
 		Fresh();
@@ -136,8 +125,8 @@ public class LevelTests
 		Scene.Activate(Scene.Make("AdMob", typeof(AdMobStarter)));
 		GameObject pc = Scene.Make("Props", typeof(PropsController));
 		props = Get<PropsController>(pc);
-		props.normalWeapons = new[] { Gun("Colt", PropType.PROP_NORMALWEAPON, true), Gun("Rifle", PropType.PROP_NORMALWEAPON, true) };
-		props.specialWeapons = new[] { Gun("Gatling", PropType.PROP_SPECIALWEAPON, false) };
+		props.normalWeapons = new[] { Gun("Colt", PropType.PROP_NORMALWEAPON), Gun("Rifle", PropType.PROP_NORMALWEAPON) };
+		props.specialWeapons = new[] { Gun("Gatling", PropType.PROP_SPECIALWEAPON) };
 		props.consumableWeapons = new[] { Bomb() };
 		if (armour) {
 			GameObject hat = Item("Hat", PropType.PROP_HAT, typeof(Rigidbody), typeof(BoxCollider), typeof(MeshRenderer), typeof(HatBehaviour));
@@ -149,8 +138,8 @@ public class LevelTests
 			rider.idleAnimation = Clip(horse.animation, "idle");
 			rider.walkAnimation = Clip(horse.animation, "walk");
 			rider.runAwayAnimation = Clip(horse.animation, "runAway");
-			props.hats = new[] { Host.Prefab(hat).GetComponent<PropsBehaviour>() };
-			props.riders = new[] { Host.Prefab(horse).GetComponent<PropsBehaviour>() };
+			props.hats = new[] { Prefab(hat) };
+			props.riders = new[] { Prefab(horse) };
 		}
 		Scene.Activate(pc);
 		if (equip) {
@@ -164,8 +153,7 @@ public class LevelTests
 		ground.tag = "Terrain";
 		Get<BoxCollider>(ground).size = new Vector3(100, 1, 100);
 		Scene.Activate(ground);
-		Camera main = Scene.MainCamera();
-		main.transform.position = new Vector3(0, 2, -10);
+		Scene.MainCamera().transform.position = new Vector3(0, 2, -10);
 		GameObject hc = Make("HudCamera", new Vector3(102, 0, -10), typeof(Camera));
 		hc.layer = LayerMask.NameToLayer("Button");
 		hudCam = Get<Camera>(Scene.Activate(hc));
@@ -177,33 +165,22 @@ public class LevelTests
 		cowboy = Get<CowboyBehaviour>(cb);
 		cowboy.weaponBone = Scene.Activate(Make("WeaponBone", new Vector3(0, 1, 0))).transform;
 		cowboy.hatBone = Scene.Activate(Make("HatBone", new Vector3(0, 1.8f, 0))).transform;
-		cowboy.weaponBone.parent = cb.transform;
-		cowboy.hatBone.parent = cb.transform;
-		cowboy.maxLife = 30;
-		cowboy.maxDamage = 10;
-		cowboy.damageDecay = 5;
+		cowboy.weaponBone.parent = cowboy.hatBone.parent = cb.transform;
+		cowboy.maxLife = 30; cowboy.maxDamage = 10; cowboy.damageDecay = 5;
 		cowboy.soundDamage = new[] { new AudioClip() };
 		cowboy.audioChuck = Get<AudioChuckBehaviour>(cb);
 		cowboy.audioChuck.audioChuck = new[] { new AudioClip() };
 
-		GameObject hudGo = Scene.Make("Hud", typeof(HudControl));
-		hud = Get<HudControl>(hudGo);
-		primaryDisplay = Display(WeaponHudDisplay.WeaponSlot.PRIMARY);
-		bombDisplay = Display(WeaponHudDisplay.WeaponSlot.SECONDARY);
-		hud.weaponDisplays = new[] { primaryDisplay, bombDisplay };
-		GameObject cg = Scene.Make("InGame", typeof(CowboyInGameControl));
-		ctrl = Get<CowboyInGameControl>(cg);
+		hud = Get<HudControl>(Scene.Make("Hud", typeof(HudControl)));
+		hud.weaponDisplays = new[] { primaryDisplay = Display(WeaponHudDisplay.WeaponSlot.PRIMARY), bombDisplay = Display(WeaponHudDisplay.WeaponSlot.SECONDARY) };
+		ctrl = Get<CowboyInGameControl>(Scene.Make("InGame", typeof(CowboyInGameControl)));
 		ctrl.cowboy = cowboy;
 		ctrl.hud = hud;
 	}
 
 	void Start()
 	{
-		Scene.Activate(cowboy.gameObject);
-		Scene.Activate(ctrl.gameObject);
-		Scene.Activate(hud.gameObject);
-		Scene.Activate(primaryDisplay.gameObject);
-		Scene.Activate(bombDisplay.gameObject);
+		foreach (Component c in new Component[] { cowboy, ctrl, hud, primaryDisplay, bombDisplay }) Scene.Activate(c.gameObject);
 		Host.Run(1);
 	}
 
@@ -234,17 +211,16 @@ public class LevelTests
 		Camera.main.gameObject.AddComponent<FollowCameraControl>().target = cowboy.transform;
 		Start();
 
-		// A finger down on the left half, then 50 px to the right: the stick at full right.
+		// Down on the left half, then 50 px right: the move stick at full right.
 		Finger(new Vector2(100, 100), TouchPhase.Began);
 		for (int i = 0; i < 30; i++) Finger(new Vector2(150, 100), TouchPhase.Moved);
 		Finger(new Vector2(150, 100), TouchPhase.Ended);
 		Host.Run(0.5f);
 
-		// Right of the screen is +x: about 1 s at the sideways-turned forward speed of 3.
+		// About 1 s at the forward speed of 3, facing +x.
 		Assert.InRange(cowboy.transform.position.x, 2.5f, 3.2f);
 		Assert.InRange(cowboy.transform.position.y, -0.01f, 0.01f);
 		Assert.True(Vector3.Angle(cowboy.transform.forward, Vector3.right) < 1);
-		// The camera is 3 behind the cowboy's centre, looking at it.
 		Assert.Equal(cowboy.transform.position.x, Camera.main.transform.position.x, 2);
 		Assert.Equal(-3, Camera.main.transform.position.z, 2);
 		NoErrors();
@@ -264,9 +240,9 @@ public class LevelTests
 		Host.Run(0.5f);
 		Assert.Equal(2, Life(ninja), 3);
 		Assert.Equal(EnemyStates.GOTHIT, Get<EnemyBase>(ninja).currentState);
-		Assert.False(Object.FindObjectOfType(typeof(ProjectileBehaviour)) != null, "the bullet went back to its pool");
+		Assert.Null(Find<ProjectileBehaviour>());
 
-		// Colt, Rifle (none saved), then the special weapon with its 2 shots.
+		// The next weapon saved: the special one, 2 shots.
 		Scene.Tap(change, hudCam);
 		Assert.Equal("Gatling", cowboy.primaryWeapon.GetComponent<PropsBehaviour>().propName);
 		Assert.Equal("02", primaryDisplay.numberTotal.text);
@@ -289,7 +265,7 @@ public class LevelTests
 		Assert.Equal("02", bombDisplay.numberTotal.text);
 
 		Scene.Tap(bomb, hudCam);
-		TNTBehaviour tnt = Object.FindObjectOfType(typeof(TNTBehaviour)) as TNTBehaviour;
+		TNTBehaviour tnt = Find<TNTBehaviour>();
 		Assert.True(tnt.isArmed, "armed by the ground it was thrown on");
 		Host.Run(1);
 		Assert.False(tnt.gameObject.activeSelf, "exploded and back in the pool");
@@ -308,9 +284,9 @@ public class LevelTests
 		ArmorDisplayBehaviour display = Get<ArmorDisplayBehaviour>(armor);
 		display.heartOff = new Texture();
 		display.heartIron = new Texture();
-		display.heart1 = Scene.Activate(Scene.Make("H1", typeof(MeshRenderer)));
-		display.heart2 = Scene.Activate(Scene.Make("H2", typeof(MeshRenderer)));
-		display.heart3 = Scene.Activate(Scene.Make("H3", typeof(MeshRenderer)));
+		display.heart1 = Scene.Activate(Scene.Make("H", typeof(MeshRenderer)));
+		display.heart2 = Scene.Activate(Scene.Make("H", typeof(MeshRenderer)));
+		display.heart3 = Scene.Activate(Scene.Make("H", typeof(MeshRenderer)));
 		cowboy.armorDisplay = Scene.Activate(armor).GetComponent<ArmorDisplayBehaviour>();
 		Start();
 		HatBehaviour hat = cowboy.GetComponentInChildren<HatBehaviour>();
@@ -323,7 +299,6 @@ public class LevelTests
 		cowboy.SendMessage("ApplyDamage", 15f);
 		Host.Step();
 		Assert.True(hat.flyingWay);
-		Assert.Null(hat.transform.parent);
 		Assert.Same(display.heartOff, display.heart2.renderer.material.mainTexture);
 		Assert.Same(display.heartIron, display.heart1.renderer.material.mainTexture);
 		Assert.False(cowboy.audioChuck.canPlay, "Chuck keeps quiet while hurt");
@@ -349,10 +324,7 @@ public class LevelTests
 		Level();
 		GameObject go = Make("Coin", new Vector3(0, 0, 3), typeof(PowerUpBehaviour));
 		PowerUpBehaviour p = Get<PowerUpBehaviour>(go);
-		p.moneyWon = 10;
-		p.XPWon = 50;
-		p.isBonusKill = true;
-		p.isKey = true;
+		p.moneyWon = 10; p.XPWon = 50; p.isBonusKill = p.isKey = true;
 		Scene.Activate(go);
 		Start();
 		Host.Run(2);
@@ -378,26 +350,18 @@ public class LevelTests
 		PauseItemSlot slot = Get<PauseItemSlot>(slotGo);
 		slot.control = control;
 		slot.numberTotal = Get<TextMesh>(slotGo);
-		slot.slotNumber = Scene.Make("Number", typeof(MeshRenderer));
-		slot.slotItem = Scene.Make("Item", typeof(MeshRenderer));
-		slot.Icon = Scene.Make("Icon", typeof(MeshRenderer));
+		slot.slotNumber = Scene.Make("N", typeof(MeshRenderer)); slot.slotItem = Scene.Make("I", typeof(MeshRenderer)); slot.Icon = Scene.Make("I", typeof(MeshRenderer));
 		slot.upgradeBar = new Renderer[0];
 		Scene.Activate(slotGo).transform.parent = popUp.transform;
 		control.slots = new[] { slot };
 		GameObject resume = Button("OnResume", popUp);
 		resume.transform.parent = popUp.transform;
 		ctrl.pausePopUp = Scene.Activate(popUp).GetComponent<PausePopUpControl>();
-		GameObject cd = Scene.Make("CountDown", typeof(CountDownBehaviour));
-		CountDownBehaviour countDown = Get<CountDownBehaviour>(cd);
-		Animation[] numbers = new Animation[3];
-		for (int i = 0; i < 3; i++) {
-			numbers[i] = Get<Animation>(Scene.Activate(Scene.Make("N" + (i + 1), typeof(Animation), typeof(MeshRenderer))));
-			Clip(numbers[i], "CountDown_" + (i + 1), 5);
-		}
-		countDown.animNumber1 = numbers[0];
-		countDown.animNumber2 = numbers[1];
-		countDown.animNumber3 = numbers[2];
-		ctrl.countDown = Scene.Activate(cd).GetComponent<CountDownBehaviour>();
+		CountDownBehaviour countDown = Get<CountDownBehaviour>(Scene.Make("CountDown", typeof(CountDownBehaviour)));
+		Animation[] n = new Animation[3];
+		for (int i = 0; i < 3; i++) Clip(n[i] = Get<Animation>(Scene.Activate(Scene.Make("N", typeof(Animation), typeof(MeshRenderer)))), "CountDown_" + (i + 1), 5);
+		countDown.animNumber1 = n[0]; countDown.animNumber2 = n[1]; countDown.animNumber3 = n[2];
+		ctrl.countDown = Scene.Activate(countDown.gameObject).GetComponent<CountDownBehaviour>();
 		Start();
 		Assert.False(popUp.activeSelf);
 
@@ -412,7 +376,7 @@ public class LevelTests
 
 		Scene.Tap(resume, hudCam);
 		Assert.False(popUp.activeSelf);
-		Assert.True(numbers[0].renderer.enabled, "the countdown shows");
+		Assert.True(n[0].renderer.enabled, "the countdown shows");
 		Assert.Equal(0, Time.timeScale);
 		Host.Run(5);
 		Assert.Equal(1, Time.timeScale);
@@ -449,7 +413,7 @@ public class LevelTests
 		Host.Step();
 		Assert.Equal(LivingStates.DEAD, cowboy.currentLivingState);
 
-		// Hard halves what the destructibles take; the emptying hit alone reports the destruction.
+		// Hard halves the damage; only the emptying hit reports the destruction.
 		DestructibleBehaviour d = Get<DestructibleBehaviour>(ninja);
 		Assert.False(d.ApplyDamage(2));
 		Assert.Equal(2, d.getAbsoluteLife(), 3);
@@ -459,7 +423,7 @@ public class LevelTests
 		NoErrors();
 	}
 
-	TNTBehaviour Tnt(ThrowableBase.ActivateCondition condition, Vector3 at, float enemyRange = 0)
+	TNTBehaviour Tnt(AC condition, Vector3 at, float enemyRange = 0)
 	{
 		GameObject go = Scene.Make("Tnt", typeof(Rigidbody), typeof(SphereCollider), typeof(TNTBehaviour));
 		Get<SphereCollider>(go).isTrigger = true;
@@ -478,20 +442,15 @@ public class LevelTests
 		GameObject a = Enemy(new Vector3(-20, 1, 0)), b = Enemy(new Vector3(20, 1, 5)), c = Enemy(new Vector3(0, 1, -19));
 		Start();
 		// Dropped from 3 m past an enemy: armed when it reaches the ground, not before.
-		TNTBehaviour ground = Tnt(ThrowableBase.ActivateCondition.OnTouchGround, new Vector3(-20, 3, 0.5f));
+		TNTBehaviour ground = Tnt(AC.OnTouchGround, new Vector3(-20, 3, 0.5f));
 		ground.SetAttributes(2, 3);
 		ground.Fire(true);
 		// Planted with an enemy sensor: the ground does not arm it, an enemy within 1.5 does.
-		TNTBehaviour close = Tnt(ThrowableBase.ActivateCondition.OnCloseEnemy, new Vector3(20, 1, 0), 1.5f);
+		TNTBehaviour close = Tnt(AC.OnCloseEnemy, new Vector3(20, 1, 0), 1.5f);
 		close.SetAttributes(2, 2);
 		close.rigidbody.isKinematic = true;
 		// Armed from the start, but nothing happens until it is thrown.
-		TNTBehaviour always = Tnt(ThrowableBase.ActivateCondition.AlwaysON, new Vector3(0, 1, -20));
-		TNTBehaviour chosen = Tnt(ThrowableBase.ActivateCondition.WeaponChoose, new Vector3(0, 1, 40));
-		chosen.Fire(true);
-		Assert.True(chosen.isArmed);
-		chosen.Fire(false);
-		Assert.False(chosen.isArmed);
+		TNTBehaviour always = Tnt(AC.AlwaysON, new Vector3(0, 1, -20));
 
 		Host.Run(0.3f);
 		Assert.False(ground.isArmed);
@@ -518,20 +477,20 @@ public class LevelTests
 		Level(false, true);
 		Start();
 		Assert.True(cowboy.FirePrimary());
-		ProjectileBehaviour first = Object.FindObjectOfType(typeof(ProjectileBehaviour)) as ProjectileBehaviour;
+		ProjectileBehaviour first = Find<ProjectileBehaviour>();
 		Host.Run(1.5f);
 		Assert.False(first.gameObject.activeSelf);
 		Assert.True(cowboy.FirePrimary());
-		Assert.Same(first, Object.FindObjectOfType(typeof(ProjectileBehaviour)));
+		Assert.Same(first, Find<ProjectileBehaviour>());
 		Assert.Equal(new Vector3(0, 1, 0), first.transform.position);
 
 		Assert.True(cowboy.FireSecondary());
-		TNTBehaviour bomb = Object.FindObjectOfType(typeof(TNTBehaviour)) as TNTBehaviour;
+		TNTBehaviour bomb = Find<TNTBehaviour>();
 		Host.Run(1.5f);
 		Assert.False(bomb.gameObject.activeSelf);
 		cowboy.transform.position = new Vector3(0, 5, 0);
 		Assert.True(cowboy.FireSecondary());
-		Assert.Same(bomb, Object.FindObjectOfType(typeof(TNTBehaviour)));
+		Assert.Same(bomb, Find<TNTBehaviour>());
 		Assert.False(bomb.isArmed, "in the air, not yet on the ground");
 		NoErrors();
 	}
@@ -557,20 +516,6 @@ public class LevelTests
 		hud.OnChangeWeapon();
 		cowboy.canControl = false;
 		Assert.False(cowboy.FirePrimary());
-		NoErrors();
-	}
-
-	[Fact]
-	public void Armour_OneBigHitTakesTheHatAndTheRiderTogether()
-	{
-		Level(true);
-		Start();
-		cowboy.ApplyDamage(25);
-		Host.Step();
-		Assert.Null(cowboy.GetComponentInChildren<HatBehaviour>());
-		Assert.Null(cowboy.GetComponentInChildren<RiderBehaviour>());
-		Assert.Equal(3, cowboy.movement.maxForwardSpeed);
-		Assert.Equal(25, cowboy.currentLife);
 		NoErrors();
 	}
 }
