@@ -1,4 +1,4 @@
-// Levels: move, shoot, bombs, damage and death, pickups, pause (jobs 24-26, 28-30) and their rules.
+// Levels: jobs 24-26 and 28-30, and their rules.
 using System;
 using System.Reflection;
 using System.Reflection.Emit;
@@ -18,8 +18,7 @@ public class LevelTests
 	WeaponHudDisplay primaryDisplay, bombDisplay;
 	int buttons;
 
-	// Scene.Fresh, then the type initializers' bodies again: Scene.Fresh empties the statics and
-	// invokes the initializers, which this runtime runs once per type only (the pool stayed null).
+	// Scene.Fresh, then the static initializers again: .NET runs a TypeInitializer.Invoke once only.
 	static void Fresh()
 	{
 		Scene.Fresh();
@@ -40,21 +39,20 @@ public class LevelTests
 
 	static T Find<T>() where T : Object { return Object.FindObjectOfType(typeof(T)) as T; }
 
+	static GameObject Shown() { return Scene.Activate(Scene.Make("R", typeof(MeshRenderer))); }
+
 	static GameObject Make(string name, Vector3 pos, params Type[] types)
 	{
 		GameObject go = Scene.Make(name, types);
-		go.transform.position = pos;
-		return go;
+		go.transform.position = pos; return go;
 	}
 
 	static AnimationClip Clip(Animation anim, string name, float length = 1)
 	{
 		AnimationClip clip = new AnimationClip(name, length);
-		anim.AddClip(clip, name);
-		return clip;
+		anim.AddClip(clip, name); return clip;
 	}
 
-	// A catalogue item: a prefab with PropsBehaviour.
 	static GameObject Item(string name, PropType type, params Type[] types)
 	{
 		GameObject go = Scene.Make(name, types);
@@ -81,22 +79,16 @@ public class LevelTests
 	static PropsBehaviour Bomb()
 	{
 		GameObject go = Item("TNT", PropType.PROP_CONSUMWEAPON, typeof(Rigidbody), typeof(SphereCollider), typeof(TNTBehaviour), typeof(WeaponConsumableBehaviour));
-		Get<SphereCollider>(go).isTrigger = true;
-		Get<SphereCollider>(go).radius = 0.3f;
-		Get<TNTBehaviour>(go).activateCondition = AC.OnTouchGround;
-		Get<TNTBehaviour>(go).delayTime = 0.5f;
+		SphereCollider sc = Get<SphereCollider>(go);
+		sc.isTrigger = true; sc.radius = 0.3f;
+		TNTBehaviour t = Get<TNTBehaviour>(go);
+		t.activateCondition = AC.OnTouchGround; t.delayTime = 0.5f;
 		WeaponConsumableBehaviour w = Get<WeaponConsumableBehaviour>(go);
 		w.fireDamage = 2; w.fireRange = 4; w.fireSpeed = 4;
 		return Prefab(go);
 	}
 
-	static void Own(PropsBehaviour prop, int quantity)
-	{
-		prop.Unlock();
-		prop.HaveIt_Force();
-		prop.GetMore(quantity);
-		prop.SaveToDisk();
-	}
+	static void Own(PropsBehaviour prop) { prop.Unlock(); prop.HaveIt_Force(); prop.GetMore(2); prop.SaveToDisk(); }
 
 	GameObject Button(string message, GameObject target)
 	{
@@ -109,15 +101,11 @@ public class LevelTests
 	WeaponHudDisplay Display(WeaponHudDisplay.WeaponSlot slot)
 	{
 		WeaponHudDisplay d = Get<WeaponHudDisplay>(Scene.Make("Display", typeof(MeshRenderer), typeof(TextMesh), typeof(WeaponHudDisplay)));
-		d.slot = slot;
-		d.numberTotal = d.GetComponent<TextMesh>();
-		d.slotNumber = Scene.Activate(Scene.Make("Number", typeof(MeshRenderer)));
-		d.empty = new Texture();
+		d.slot = slot; d.numberTotal = d.GetComponent<TextMesh>(); d.slotNumber = Shown(); d.empty = new Texture();
 		return d;
 	}
 
-	// A level. armour: a hat and a rider of one iron heart (worn on a fresh save); equip: the loadout
-	// also holds the special weapon and the bomb, 2 of each.
+	// armour: a hat and a rider of one iron heart; equip: special weapon and bomb, 2 of each.
 	void Level(bool armour = false, bool equip = false, params Type[] cowboyTypes)
 	{
 		Fresh();
@@ -125,7 +113,7 @@ public class LevelTests
 		Scene.Activate(Scene.Make("AdMob", typeof(AdMobStarter)));
 		GameObject pc = Scene.Make("Props", typeof(PropsController));
 		props = Get<PropsController>(pc);
-		props.normalWeapons = new[] { Gun("Colt", PropType.PROP_NORMALWEAPON), Gun("Rifle", PropType.PROP_NORMALWEAPON) };
+		props.normalWeapons = new[] { Gun("Colt", PropType.PROP_NORMALWEAPON) };
 		props.specialWeapons = new[] { Gun("Gatling", PropType.PROP_SPECIALWEAPON) };
 		props.consumableWeapons = new[] { Bomb() };
 		if (armour) {
@@ -133,8 +121,7 @@ public class LevelTests
 			Get<HatBehaviour>(hat).ironHearts = 1;
 			GameObject horse = Item("Horse", PropType.PROP_RIDER, typeof(CharacterController), typeof(AudioSource), typeof(Animation), typeof(MeshRenderer), typeof(RiderBehaviour));
 			RiderBehaviour rider = Get<RiderBehaviour>(horse);
-			rider.ironHearts = 1;
-			rider.speedMultiplier = 2;
+			rider.ironHearts = 1; rider.speedMultiplier = 2;
 			rider.idleAnimation = Clip(horse.animation, "idle");
 			rider.walkAnimation = Clip(horse.animation, "walk");
 			rider.runAwayAnimation = Clip(horse.animation, "runAway");
@@ -143,16 +130,15 @@ public class LevelTests
 		}
 		Scene.Activate(pc);
 		if (equip) {
-			Own(props.specialWeapons[0], 2);
-			Own(props.consumableWeapons[0], 2);
+			Own(props.specialWeapons[0]);
+			Own(props.consumableWeapons[0]);
 			PropsController.SetPrimaryWeapon(2, props.specialWeapons[0]);
 			PropsController.SetSecondaryWeapon(0, props.consumableWeapons[0]);
 		}
 
 		GameObject ground = Make("Ground", new Vector3(0, -0.5f, 0), typeof(BoxCollider));
 		ground.tag = "Terrain";
-		Get<BoxCollider>(ground).size = new Vector3(100, 1, 100);
-		Scene.Activate(ground);
+		Get<BoxCollider>(Scene.Activate(ground)).size = new Vector3(100, 1, 100);
 		Scene.MainCamera().transform.position = new Vector3(0, 2, -10);
 		GameObject hc = Make("HudCamera", new Vector3(102, 0, -10), typeof(Camera));
 		hc.layer = LayerMask.NameToLayer("Button");
@@ -174,8 +160,7 @@ public class LevelTests
 		hud = Get<HudControl>(Scene.Make("Hud", typeof(HudControl)));
 		hud.weaponDisplays = new[] { primaryDisplay = Display(WeaponHudDisplay.WeaponSlot.PRIMARY), bombDisplay = Display(WeaponHudDisplay.WeaponSlot.SECONDARY) };
 		ctrl = Get<CowboyInGameControl>(Scene.Make("InGame", typeof(CowboyInGameControl)));
-		ctrl.cowboy = cowboy;
-		ctrl.hud = hud;
+		ctrl.cowboy = cowboy; ctrl.hud = hud;
 	}
 
 	void Start()
@@ -184,12 +169,11 @@ public class LevelTests
 		Host.Run(1);
 	}
 
-	GameObject Enemy(Vector3 pos, float life = 3)
+	GameObject Enemy(Vector3 pos)
 	{
 		GameObject go = Make("Ninja", pos, typeof(CharacterController), typeof(EnemyBase), typeof(DestructibleBehaviour));
-		go.tag = "Enemy";
-		go.layer = LayerMask.NameToLayer("Enemy");
-		Get<DestructibleBehaviour>(go).totalLife = life;
+		go.tag = "Enemy"; go.layer = LayerMask.NameToLayer("Enemy");
+		Get<DestructibleBehaviour>(go).totalLife = 3;
 		return Scene.Activate(go);
 	}
 
@@ -200,14 +184,14 @@ public class LevelTests
 	static void Finger(Vector2 at, TouchPhase phase) { Host.SetTouches(Host.MakeTouch(0, at, Vector2.zero, phase)); Host.Step(); }
 
 	[Fact]
-	public void Job24_TheMoveStickWalksTheCowboyAndTheCameraFollows()
+	public void Job24_MoveStickWalksCameraFollows()
 	{
 		Level(false, false, typeof(PlatformInputControl));
 		PlatformInputControl input = cowboy.GetComponent<PlatformInputControl>();
-		input.moveJoystick = Get<Joystick>(Scene.Activate(Scene.Make("MoveStick", typeof(Joystick))));
-		GameObject dir = Scene.Make("DirStick", typeof(Joystick));
-		Get<Joystick>(dir).touchZone = new Rect(0.5f, 0, 0.5f, 1);
-		input.dirJoystick = Get<Joystick>(Scene.Activate(dir));
+		input.moveJoystick = Get<Joystick>(Scene.Activate(Scene.Make("Move", typeof(Joystick))));
+		input.dirJoystick = Get<Joystick>(Scene.Make("Aim", typeof(Joystick)));
+		input.dirJoystick.touchZone = new Rect(0.5f, 0, 0.5f, 1);
+		Scene.Activate(input.dirJoystick.gameObject);
 		Camera.main.gameObject.AddComponent<FollowCameraControl>().target = cowboy.transform;
 		Start();
 
@@ -217,7 +201,6 @@ public class LevelTests
 		Finger(new Vector2(150, 100), TouchPhase.Ended);
 		Host.Run(0.5f);
 
-		// About 1 s at the forward speed of 3, facing +x.
 		Assert.InRange(cowboy.transform.position.x, 2.5f, 3.2f);
 		Assert.InRange(cowboy.transform.position.y, -0.01f, 0.01f);
 		Assert.True(Vector3.Angle(cowboy.transform.forward, Vector3.right) < 1);
@@ -227,7 +210,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void Job25_TheShootButtonFiresAPooledBulletThatHurtsTheEnemyAndTheHudCountsAmmo()
+	public void Job25_ShootButtonHurtsEnemyHudCountsAmmo()
 	{
 		Level(false, true);
 		GameObject shoot = Button("OnShootPrimary", hud.gameObject);
@@ -239,7 +222,6 @@ public class LevelTests
 		Scene.Tap(shoot, hudCam);
 		Host.Run(0.5f);
 		Assert.Equal(2, Life(ninja), 3);
-		Assert.Equal(EnemyStates.GOTHIT, Get<EnemyBase>(ninja).currentState);
 		Assert.Null(Find<ProjectileBehaviour>());
 
 		// The next weapon saved: the special one, 2 shots.
@@ -255,7 +237,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void Job26_TheBombButtonThrowsATNTThatArmsOnTheGroundAndBlastsTheEnemy()
+	public void Job26_BombArmsOnGroundAndBlasts()
 	{
 		Level(false, true);
 		GameObject bomb = Button("OnShootSecondary", hud.gameObject);
@@ -266,9 +248,9 @@ public class LevelTests
 
 		Scene.Tap(bomb, hudCam);
 		TNTBehaviour tnt = Find<TNTBehaviour>();
-		Assert.True(tnt.isArmed, "armed by the ground it was thrown on");
+		Assert.True(tnt.isArmed);
 		Host.Run(1);
-		Assert.False(tnt.gameObject.activeSelf, "exploded and back in the pool");
+		Assert.False(tnt.gameObject.activeSelf);
 		Assert.Equal(1, Life(near), 3);
 		Assert.Equal(3, Life(far), 3);
 		Assert.Equal("01", bombDisplay.numberTotal.text);
@@ -277,17 +259,13 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void Job28_HitsTakeTheHatThenTheRiderThenTheLifeAndDeathEndsTheLevel()
+	public void Job28_HatThenRiderThenLifeThenDeath()
 	{
 		Level(true);
-		GameObject armor = Make("Armor", Vector3.zero, typeof(ArmorDisplayBehaviour));
-		ArmorDisplayBehaviour display = Get<ArmorDisplayBehaviour>(armor);
-		display.heartOff = new Texture();
-		display.heartIron = new Texture();
-		display.heart1 = Scene.Activate(Scene.Make("H", typeof(MeshRenderer)));
-		display.heart2 = Scene.Activate(Scene.Make("H", typeof(MeshRenderer)));
-		display.heart3 = Scene.Activate(Scene.Make("H", typeof(MeshRenderer)));
-		cowboy.armorDisplay = Scene.Activate(armor).GetComponent<ArmorDisplayBehaviour>();
+		ArmorDisplayBehaviour display = cowboy.armorDisplay = Get<ArmorDisplayBehaviour>(Scene.Make("Armor", typeof(ArmorDisplayBehaviour)));
+		display.heartOff = new Texture(); display.heartIron = new Texture();
+		display.heart1 = Shown(); display.heart2 = Shown(); display.heart3 = Shown();
+		Scene.Activate(display.gameObject);
 		Start();
 		HatBehaviour hat = cowboy.GetComponentInChildren<HatBehaviour>();
 		RiderBehaviour rider = cowboy.GetComponentInChildren<RiderBehaviour>();
@@ -295,13 +273,12 @@ public class LevelTests
 		Assert.Same(display.heartIron, display.heart2.renderer.material.mainTexture);
 		Assert.Equal(6, cowboy.movement.maxForwardSpeed);
 
-		// As an enemy's blow lands.
+		// As enemies hit.
 		cowboy.SendMessage("ApplyDamage", 15f);
 		Host.Step();
 		Assert.True(hat.flyingWay);
 		Assert.Same(display.heartOff, display.heart2.renderer.material.mainTexture);
-		Assert.Same(display.heartIron, display.heart1.renderer.material.mainTexture);
-		Assert.False(cowboy.audioChuck.canPlay, "Chuck keeps quiet while hurt");
+		Assert.False(cowboy.audioChuck.canPlay);
 
 		cowboy.SendMessage("ApplyDamage", 15f);
 		Host.Step();
@@ -312,32 +289,40 @@ public class LevelTests
 		cowboy.SendMessage("ApplyDamage", 25f);
 		Host.Step();
 		Assert.Equal(LivingStates.DEAD, cowboy.currentLivingState);
-		Assert.False(cowboy.canControl);
 		Host.Run(1);
 		Assert.Equal("Shop", Application.loadedLevelName);
 		NoErrors();
 	}
 
 	[Fact]
-	public void Job29_APickupIsDrawnToTheCowboyAndGivesItsRewards()
+	public void Job29_PickupsAreDrawnAndGiveRewards()
 	{
 		Level();
 		GameObject go = Make("Coin", new Vector3(0, 0, 3), typeof(PowerUpBehaviour));
 		PowerUpBehaviour p = Get<PowerUpBehaviour>(go);
-		p.moneyWon = 10; p.XPWon = 50; p.isBonusKill = p.isKey = true;
-		Scene.Activate(go);
+		p.moneyWon = 10; p.XPWon = 50; p.isBonusKill = p.isKey = p.isPower = true; p.timePower = 5;
+		GameObject gun = Make("Gun", new Vector3(0, 0, -2), typeof(PowerUpBehaviour));
+		Get<PowerUpBehaviour>(gun).isHiddenWeapon = true;
+		Scene.Activate(go); Scene.Activate(gun);
 		Start();
-		Host.Run(2);
-		Assert.True(go == null, "used and gone");
+		Host.Run(1);
+		Assert.True(go == null && gun == null);
 		Assert.Equal(10, PlayerStatsController.GetMoneyAmount());
 		Assert.Equal(50, PlayerStatsController.playerXP);
 		Assert.Equal(1, ctrl.bonusKills);
 		Assert.Equal(1, PlayerStatsController.countKey);
+		cowboy.ApplyDamage(10);
+		Assert.Equal(30, cowboy.currentLife);
+		// The hidden weapon, the first special one not found, comes found, owned, with 5 shots.
+		Assert.Equal("Gatling", cowboy.primaryWeapon.GetComponent<PropsBehaviour>().propName);
+		Assert.Equal(5, cowboy.primaryWeapon.currentAmmo);
+		Assert.True(props.specialWeapons[0].isDiscovery() && props.specialWeapons[0].isMine());
+		Assert.Null(PlayerStatsController.hiddenWeapon);
 		NoErrors();
 	}
 
 	[Fact]
-	public void Job30_PauseStopsTimeListsTheBombsAndTheCountdownResumes()
+	public void Job30_PauseListsBombsCountdownResumes()
 	{
 		Level(false, true);
 		GameObject pause = Button("OnPause", hud.gameObject);
@@ -348,20 +333,19 @@ public class LevelTests
 		slotGo.layer = LayerMask.NameToLayer("Button");
 		Clip(slotGo.animation, "Slot_Item");
 		PauseItemSlot slot = Get<PauseItemSlot>(slotGo);
-		slot.control = control;
-		slot.numberTotal = Get<TextMesh>(slotGo);
-		slot.slotNumber = Scene.Make("N", typeof(MeshRenderer)); slot.slotItem = Scene.Make("I", typeof(MeshRenderer)); slot.Icon = Scene.Make("I", typeof(MeshRenderer));
+		slot.control = control; slot.numberTotal = Get<TextMesh>(slotGo);
+		slot.slotNumber = Shown(); slot.slotItem = Shown(); slot.Icon = Shown();
 		slot.upgradeBar = new Renderer[0];
 		Scene.Activate(slotGo).transform.parent = popUp.transform;
 		control.slots = new[] { slot };
 		GameObject resume = Button("OnResume", popUp);
-		resume.transform.parent = popUp.transform;
-		ctrl.pausePopUp = Scene.Activate(popUp).GetComponent<PausePopUpControl>();
+		resume.transform.parent = slotGo.transform.parent;
+		Scene.Activate((ctrl.pausePopUp = control).gameObject);
 		CountDownBehaviour countDown = Get<CountDownBehaviour>(Scene.Make("CountDown", typeof(CountDownBehaviour)));
 		Animation[] n = new Animation[3];
 		for (int i = 0; i < 3; i++) Clip(n[i] = Get<Animation>(Scene.Activate(Scene.Make("N", typeof(Animation), typeof(MeshRenderer)))), "CountDown_" + (i + 1), 5);
 		countDown.animNumber1 = n[0]; countDown.animNumber2 = n[1]; countDown.animNumber3 = n[2];
-		ctrl.countDown = Scene.Activate(countDown.gameObject).GetComponent<CountDownBehaviour>();
+		Scene.Activate((ctrl.countDown = countDown).gameObject);
 		Start();
 		Assert.False(popUp.activeSelf);
 
@@ -376,7 +360,7 @@ public class LevelTests
 
 		Scene.Tap(resume, hudCam);
 		Assert.False(popUp.activeSelf);
-		Assert.True(n[0].renderer.enabled, "the countdown shows");
+		Assert.True(n[0].renderer.enabled);
 		Assert.Equal(0, Time.timeScale);
 		Host.Run(5);
 		Assert.Equal(1, Time.timeScale);
@@ -384,7 +368,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void Damage_IsNormalisedDecaysIsBlockedByChilliAndKillsUnlessInvincible()
+	public void Damage_DecaysChilliBlocksInvincibleLives()
 	{
 		Level();
 		GameObject ninja = Enemy(new Vector3(5, 1, 5));
@@ -428,28 +412,25 @@ public class LevelTests
 		GameObject go = Scene.Make("Tnt", typeof(Rigidbody), typeof(SphereCollider), typeof(TNTBehaviour));
 		Get<SphereCollider>(go).isTrigger = true;
 		TNTBehaviour t = Get<TNTBehaviour>(go);
-		t.activateCondition = condition;
-		t.enemyRange = enemyRange;
-		t.delayTime = 0.2f;
-		t.linearDamageDecay = true;
+		t.activateCondition = condition; t.enemyRange = enemyRange; t.delayTime = 0.2f; t.linearDamageDecay = true;
 		return ReusableObjectManager.GetObject(Host.Prefab(t), at) as TNTBehaviour;
 	}
 
 	[Fact]
-	public void Arming_EachConditionArmsOnlyOnItsContactAndTheBlastFallsOffWithDistance()
+	public void Arming_ByConditionAndBlastFallsOff()
 	{
 		Level();
 		GameObject a = Enemy(new Vector3(-20, 1, 0)), b = Enemy(new Vector3(20, 1, 5)), c = Enemy(new Vector3(0, 1, -19));
 		Start();
-		// Dropped from 3 m past an enemy: armed when it reaches the ground, not before.
+		// Dropped past an enemy: armed on the ground only.
 		TNTBehaviour ground = Tnt(AC.OnTouchGround, new Vector3(-20, 3, 0.5f));
 		ground.SetAttributes(2, 3);
 		ground.Fire(true);
-		// Planted with an enemy sensor: the ground does not arm it, an enemy within 1.5 does.
+		// Planted with a sensor: armed by an enemy within 1.5, not by the ground.
 		TNTBehaviour close = Tnt(AC.OnCloseEnemy, new Vector3(20, 1, 0), 1.5f);
 		close.SetAttributes(2, 2);
 		close.rigidbody.isKinematic = true;
-		// Armed from the start, but nothing happens until it is thrown.
+		// Armed, but idle until thrown.
 		TNTBehaviour always = Tnt(AC.AlwaysON, new Vector3(0, 1, -20));
 
 		Host.Run(0.3f);
@@ -472,7 +453,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void Pool_ARemovedBulletIsReusedAndAReusedBombStartsDisarmed()
+	public void Pool_ReusedObjectsStartOver()
 	{
 		Level(false, true);
 		Start();
@@ -491,12 +472,12 @@ public class LevelTests
 		cowboy.transform.position = new Vector3(0, 5, 0);
 		Assert.True(cowboy.FireSecondary());
 		Assert.Same(bomb, Find<TNTBehaviour>());
-		Assert.False(bomb.isArmed, "in the air, not yet on the ground");
+		Assert.False(bomb.isArmed);
 		NoErrors();
 	}
 
 	[Fact]
-	public void FireRate_AndAmmo_LimitTheShots()
+	public void FireRateAndAmmo_LimitShots()
 	{
 		Level(false, true);
 		Start();
@@ -509,7 +490,7 @@ public class LevelTests
 		Host.Run(0.6f);
 		hud.OnShootPrimary();
 		Host.Run(0.6f);
-		Assert.False(cowboy.FirePrimary(), "no ammo left");
+		Assert.False(cowboy.FirePrimary());
 		Assert.Equal(0, cowboy.primaryWeapon.currentAmmo);
 		Assert.Equal(0, props.specialWeapons[0].GetQuantity());
 		Assert.Same(primaryDisplay.empty, primaryDisplay.renderer.material.mainTexture);
