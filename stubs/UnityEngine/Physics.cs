@@ -1,7 +1,7 @@
 // Stand-in of the Unity engine for running the scripts here: Physics. Raycasts and overlaps test the
 // world bounds of the enabled colliders of active objects; Step moves rigidbodies and sends the
 // trigger messages. A trigger pair needs no Rigidbody here: any enabled collider overlapping an
-// enabled trigger counts.
+// enabled trigger counts, but two triggers meet only when one has a Rigidbody, as in Unity.
 using System;
 using System.Collections.Generic;
 
@@ -136,6 +136,7 @@ namespace UnityEngine {
 				for (int j = i + 1; j < all.Length; j++) {
 					Collider a = all[i], b = all[j];
 					if (!a.isTrigger && !b.isTrigger) continue;
+					if (a.isTrigger && b.isTrigger && a.attachedRigidbody == null && b.attachedRigidbody == null) continue;
 					if (a.gameObject == b.gameObject || !boxes[i].Intersects(boxes[j])) continue;
 					long key = Key(a, b);
 					Collider[] pair = new[] { a, b };
