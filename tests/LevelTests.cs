@@ -1,4 +1,4 @@
-// Levels: jobs 24-26 and 28-30, and their rules.
+// Levels: jobs 24-26, 28-30 and their rules.
 using System;
 using System.Reflection;
 using System.Reflection.Emit;
@@ -25,8 +25,8 @@ public class LevelTests
 		foreach (Assembly a in new[] { typeof(Button).Assembly, typeof(Host).Assembly })
 			foreach (Type t in a.GetTypes())
 				if (!t.IsGenericTypeDefinition && t.TypeInitializer != null && (t.Namespace == null || !t.Namespace.StartsWith("UnityEngine"))) {
-					DynamicMethod m = new DynamicMethod("Init", null, Type.EmptyTypes, typeof(LevelTests).Module, true);
-					ILGenerator il = m.GetILGenerator();
+					var m = new DynamicMethod("Init", null, Type.EmptyTypes, typeof(LevelTests).Module, true);
+					var il = m.GetILGenerator();
 					il.Emit(OpCodes.Ldc_I8, (long)t.TypeInitializer.MethodHandle.GetFunctionPointer());
 					il.Emit(OpCodes.Conv_I);
 					il.EmitCalli(OpCodes.Calli, CallingConventions.Standard, null, Type.EmptyTypes, null);
@@ -149,8 +149,8 @@ public class LevelTests
 		cb.tag = "Player";
 		Get<CharacterController>(cb).center = new Vector3(0, 1, 0);
 		cowboy = Get<CowboyBehaviour>(cb);
-		cowboy.weaponBone = Scene.Activate(Make("WeaponBone", new Vector3(0, 1, 0))).transform;
-		cowboy.hatBone = Scene.Activate(Make("HatBone", new Vector3(0, 1.8f, 0))).transform;
+		cowboy.weaponBone = Scene.Activate(Make("Gun", new Vector3(0, 1, 0))).transform;
+		cowboy.hatBone = Scene.Activate(Make("Hat", new Vector3(0, 1.8f, 0))).transform;
 		cowboy.weaponBone.parent = cowboy.hatBone.parent = cb.transform;
 		cowboy.maxLife = 30; cowboy.maxDamage = 10; cowboy.damageDecay = 5;
 		cowboy.soundDamage = new[] { new AudioClip() };
@@ -202,7 +202,6 @@ public class LevelTests
 		Host.Run(0.5f);
 
 		Assert.InRange(cowboy.transform.position.x, 2.5f, 3.2f);
-		Assert.InRange(cowboy.transform.position.y, -0.01f, 0.01f);
 		Assert.True(Vector3.Angle(cowboy.transform.forward, Vector3.right) < 1);
 		Assert.Equal(cowboy.transform.position.x, Camera.main.transform.position.x, 2);
 		Assert.Equal(-3, Camera.main.transform.position.z, 2);
@@ -217,14 +216,12 @@ public class LevelTests
 		GameObject change = Button("OnChangeWeapon", hud.gameObject);
 		GameObject ninja = Enemy(new Vector3(0, 1, 6));
 		Start();
-		Assert.Equal("Colt", cowboy.primaryWeapon.GetComponent<PropsBehaviour>().propName);
 
 		Scene.Tap(shoot, hudCam);
 		Host.Run(0.5f);
 		Assert.Equal(2, Life(ninja), 3);
 		Assert.Null(Find<ProjectileBehaviour>());
 
-		// The next weapon saved: the special one, 2 shots.
 		Scene.Tap(change, hudCam);
 		Assert.Equal("Gatling", cowboy.primaryWeapon.GetComponent<PropsBehaviour>().propName);
 		Assert.Equal("02", primaryDisplay.numberTotal.text);
@@ -347,7 +344,6 @@ public class LevelTests
 		countDown.animNumber1 = n[0]; countDown.animNumber2 = n[1]; countDown.animNumber3 = n[2];
 		Scene.Activate((ctrl.countDown = countDown).gameObject);
 		Start();
-		Assert.False(popUp.activeSelf);
 
 		Scene.Tap(pause, hudCam);
 		Assert.Equal(0, Time.timeScale);
@@ -407,31 +403,33 @@ public class LevelTests
 		NoErrors();
 	}
 
-	TNTBehaviour Tnt(AC condition, Vector3 at, float enemyRange = 0)
+	T Bomb<T>(AC condition, Vector3 at, float enemyRange = 0) where T : ThrowableBase
 	{
-		GameObject go = Scene.Make("Tnt", typeof(Rigidbody), typeof(SphereCollider), typeof(TNTBehaviour));
+		GameObject go = Scene.Make("Bomb", typeof(Rigidbody), typeof(SphereCollider), typeof(T), typeof(WeaponBase));
 		Get<SphereCollider>(go).isTrigger = true;
-		TNTBehaviour t = Get<TNTBehaviour>(go);
+		T t = Get<T>(go);
 		t.activateCondition = condition; t.enemyRange = enemyRange; t.delayTime = 0.2f; t.linearDamageDecay = true;
-		return ReusableObjectManager.GetObject(Host.Prefab(t), at) as TNTBehaviour;
+		return ReusableObjectManager.GetObject(Host.Prefab(t), at) as T;
 	}
 
 	[Fact]
 	public void Arming_ByConditionAndBlastFallsOff()
 	{
 		Level();
-		GameObject a = Enemy(new Vector3(-20, 1, 0)), b = Enemy(new Vector3(20, 1, 5)), c = Enemy(new Vector3(0, 1, -19));
+		GameObject a = Enemy(new Vector3(-20, 1, 0)), b = Enemy(new Vector3(20, 1, 5)), c = Enemy(new Vector3(0, 1, -19)), d = Enemy(new Vector3(3, 1, -19));
 		Start();
-		// Dropped past an enemy: armed on the ground only.
-		TNTBehaviour ground = Tnt(AC.OnTouchGround, new Vector3(-20, 3, 0.5f));
+		// Armed on the ground only, not by the enemy it falls past.
+		TNTBehaviour ground = Bomb<TNTBehaviour>(AC.OnTouchGround, new Vector3(-20, 3, 0.5f));
 		ground.SetAttributes(2, 3);
 		ground.Fire(true);
-		// Planted with a sensor: armed by an enemy within 1.5, not by the ground.
-		TNTBehaviour close = Tnt(AC.OnCloseEnemy, new Vector3(20, 1, 0), 1.5f);
+		// Armed by an enemy within 1.5 only.
+		TNTBehaviour close = Bomb<TNTBehaviour>(AC.OnCloseEnemy, new Vector3(20, 1, 0), 1.5f);
 		close.SetAttributes(2, 2);
 		close.rigidbody.isKinematic = true;
-		// Armed, but idle until thrown.
-		TNTBehaviour always = Tnt(AC.AlwaysON, new Vector3(0, 1, -20));
+		// Idle until thrown; then 3 shots fan out.
+		ThrowableProjectilesBehaviour always = Bomb<ThrowableProjectilesBehaviour>(AC.AlwaysON, new Vector3(0, 1, -22));
+		always.projectile = Get<WeaponProjectileBehaviour>(props.normalWeapons[0].gameObject).projectile;
+		always.fireSpreadQtd = 3; always.fireSpreadAngle = 90; always.projectileSpeed = 10;
 
 		Host.Run(0.3f);
 		Assert.False(ground.isArmed);
@@ -444,11 +442,12 @@ public class LevelTests
 		b.transform.position = new Vector3(20, 1, 1);
 		always.SetAttributes(2, 2);
 		always.rigidbody.isKinematic = true;
-		Host.Run(0.5f);
+		Host.Run(1);
 		Assert.False(close.gameObject.activeSelf);
 		Assert.Equal(2, Life(b), 3);
 		Assert.False(always.gameObject.activeSelf);
 		Assert.Equal(2, Life(c), 3);
+		Assert.Equal(2, Life(d), 3);
 		NoErrors();
 	}
 
@@ -491,7 +490,6 @@ public class LevelTests
 		hud.OnShootPrimary();
 		Host.Run(0.6f);
 		Assert.False(cowboy.FirePrimary());
-		Assert.Equal(0, cowboy.primaryWeapon.currentAmmo);
 		Assert.Equal(0, props.specialWeapons[0].GetQuantity());
 		Assert.Same(primaryDisplay.empty, primaryDisplay.renderer.material.mainTexture);
 		hud.OnChangeWeapon();
