@@ -8,7 +8,7 @@ using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
 using AC = ThrowableBase.ActivateCondition;
 
-public class LevelTests
+public class LevelTests : IDisposable
 {
 	CowboyBehaviour cowboy;
 	CowboyInGameControl ctrl;
@@ -66,7 +66,6 @@ public class LevelTests
 	static PropsBehaviour Gun(string name, PropType type)
 	{
 		GameObject bullet = Scene.Make("Bullet", typeof(BoxCollider), typeof(ProjectileBehaviour));
-		Get<BoxCollider>(bullet).size = Vector3.one * 0.2f;
 		GameObject go = Item(name, type, typeof(WeaponProjectileBehaviour));
 		WeaponProjectileBehaviour w = Get<WeaponProjectileBehaviour>(go);
 		w.projectile = Host.Prefab(bullet).GetComponent<ProjectileBase>();
@@ -179,7 +178,8 @@ public class LevelTests
 
 	static float Life(GameObject enemy) { return Get<DestructibleBehaviour>(enemy).getAbsoluteLife(); }
 
-	static void NoErrors() { Assert.DoesNotContain(Host.Log, l => l.Contains("Exception") || l.Contains("Error")); }
+	// No error logged.
+	public void Dispose() { Assert.DoesNotContain(Host.Log, l => l.Contains("Exception") || l.Contains("Error") || l.Contains("no receiver")); }
 
 	static void Finger(Vector2 at, TouchPhase phase) { Host.SetTouches(Host.MakeTouch(0, at, Vector2.zero, phase)); Host.Step(); }
 
@@ -193,6 +193,9 @@ public class LevelTests
 		input.dirJoystick.touchZone = new Rect(0.5f, 0, 0.5f, 1);
 		Scene.Activate(input.dirJoystick.gameObject);
 		Camera.main.gameObject.AddComponent<FollowCameraControl>().target = cowboy.transform;
+		// A MOGA pad, never connected.
+		Scene.Activate(Scene.Make("MogaControllerManager", typeof(Moga_ControllerManager)));
+		cowboy.gameObject.AddComponent<MogaInputControl>();
 		Start();
 
 		// Down on the left half, then 50 px right: the move stick at full right.
@@ -205,7 +208,6 @@ public class LevelTests
 		Assert.True(Vector3.Angle(cowboy.transform.forward, Vector3.right) < 1);
 		Assert.Equal(cowboy.transform.position.x, Camera.main.transform.position.x, 2);
 		Assert.Equal(-3, Camera.main.transform.position.z, 2);
-		NoErrors();
 	}
 
 	[Fact]
@@ -230,7 +232,6 @@ public class LevelTests
 		Assert.Equal(1, Life(ninja), 3);
 		Assert.Equal("01", primaryDisplay.numberTotal.text);
 		Assert.Equal(1, props.specialWeapons[0].GetQuantity());
-		NoErrors();
 	}
 
 	[Fact]
@@ -252,7 +253,6 @@ public class LevelTests
 		Assert.Equal(3, Life(far), 3);
 		Assert.Equal("01", bombDisplay.numberTotal.text);
 		Assert.Equal(1, props.consumableWeapons[0].GetQuantity());
-		NoErrors();
 	}
 
 	[Fact]
@@ -288,7 +288,6 @@ public class LevelTests
 		Assert.Equal(LivingStates.DEAD, cowboy.currentLivingState);
 		Host.Run(1);
 		Assert.Equal("Shop", Application.loadedLevelName);
-		NoErrors();
 	}
 
 	[Fact]
@@ -315,7 +314,6 @@ public class LevelTests
 		Assert.Equal(5, cowboy.primaryWeapon.currentAmmo);
 		Assert.True(props.specialWeapons[0].isDiscovery() && props.specialWeapons[0].isMine());
 		Assert.Null(PlayerStatsController.hiddenWeapon);
-		NoErrors();
 	}
 
 	[Fact]
@@ -360,7 +358,6 @@ public class LevelTests
 		Assert.Equal(0, Time.timeScale);
 		Host.Run(5);
 		Assert.Equal(1, Time.timeScale);
-		NoErrors();
 	}
 
 	[Fact]
@@ -400,7 +397,6 @@ public class LevelTests
 		Assert.True(d.ApplyDamage(10));
 		Assert.False(d.ApplyDamage(10));
 		Assert.Equal(EnemyStates.DYING, Get<EnemyBase>(ninja).currentState);
-		NoErrors();
 	}
 
 	T Bomb<T>(AC condition, Vector3 at, float enemyRange = 0) where T : ThrowableBase
@@ -418,7 +414,7 @@ public class LevelTests
 		Level();
 		GameObject a = Enemy(new Vector3(-20, 1, 0)), b = Enemy(new Vector3(20, 1, 5)), c = Enemy(new Vector3(0, 1, -19)), d = Enemy(new Vector3(3, 1, -19));
 		Start();
-		// Armed on the ground only, not by the enemy it falls past.
+		// Armed by the ground, not by the enemy it passes.
 		TNTBehaviour ground = Bomb<TNTBehaviour>(AC.OnTouchGround, new Vector3(-20, 3, 0.5f));
 		ground.SetAttributes(2, 3);
 		ground.Fire(true);
@@ -448,7 +444,6 @@ public class LevelTests
 		Assert.False(always.gameObject.activeSelf);
 		Assert.Equal(2, Life(c), 3);
 		Assert.Equal(2, Life(d), 3);
-		NoErrors();
 	}
 
 	[Fact]
@@ -472,7 +467,6 @@ public class LevelTests
 		Assert.True(cowboy.FireSecondary());
 		Assert.Same(bomb, Find<TNTBehaviour>());
 		Assert.False(bomb.isArmed);
-		NoErrors();
 	}
 
 	[Fact]
@@ -495,6 +489,5 @@ public class LevelTests
 		hud.OnChangeWeapon();
 		cowboy.canControl = false;
 		Assert.False(cowboy.FirePrimary());
-		NoErrors();
 	}
 }
