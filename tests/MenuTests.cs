@@ -1,0 +1,255 @@
+// Start and menus: jobs 1-5, 9 and 10 of JOBS.md, then the rules they rest on.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Keeps the messages its object receives, in order.</summary>
+public class MessageLog : MonoBehaviour
+{
+	public List<string> got = new List<string>();
+	void OnTouchEnter() { got.Add("OnTouchEnter"); }
+	void OnTap() { got.Add("OnTap"); }
+	void OnTouchExit() { got.Add("OnTouchExit"); }
+	void Fire() { got.Add("Fire"); }
+	void enable() { got.Add("enable"); }
+	void disable() { got.Add("disable"); }
+	public string Last { get { return got.Count == 0 ? null : got[got.Count - 1]; } }
+}
+
+public class MenuTests
+{
+	// Scene.Fresh zeroes the game's statics, but its TypeInitializer.Invoke does not run a static
+	// constructor again on this runtime, so the initial values (LoadScene.standAloneScene = -1,
+	// TransitionManager.TransitionTime = 1...) stay zero. This runs them again through a call.
+	static void Fresh()
+	{
+		Scene.Fresh();
+		var types = new List<Type>(typeof(Button).Assembly.GetTypes());
+		types.AddRange(Array.FindAll(typeof(Host).Assembly.GetTypes(), t => t.Namespace == null || !t.Namespace.StartsWith("UnityEngine")));
+		foreach (Type type in types)
+		{
+			if (type.IsGenericTypeDefinition || type.TypeInitializer == null) continue;
+			var call = new System.Reflection.Emit.DynamicMethod("cctor", null, Type.EmptyTypes, type.Module, true);
+			var il = call.GetILGenerator();
+			il.Emit(System.Reflection.Emit.OpCodes.Call, type.TypeInitializer);
+			il.Emit(System.Reflection.Emit.OpCodes.Ret);
+			call.Invoke(null, null);
+		}
+	}
+
+	// A button as the scenes have it: a box collider and a label child; active unless said.
+	static GameObject Button(string name, Vector3 at, params Type[] behaviours)
+	{
+		var types = new List<Type> { typeof(BoxCollider), typeof(Button) };
+		types.AddRange(behaviours);
+		GameObject go = Scene.Make(name, types.ToArray());
+		go.transform.position = at;
+		go.GetComponent<BoxCollider>().size = new Vector3(2, 1, 0.2f);
+		GameObject label = Scene.Activate(Scene.Make(name + "Label", typeof(TextMesh)));
+		label.transform.parent = go.transform;
+		label.transform.localPosition = Vector3.zero;
+		return go;
+	}
+
+	static void FadePrefab()
+	{
+		Host.RegisterPrefab("Fade/FadeOut", new GameObject("FadeOut", typeof(GUITexture), typeof(FadeScript)));
+	}
+
+	static AudioSource[] AudioSources()
+	{
+		GameObject go = GameObject.Find("AudioManager");
+		return go == null ? new AudioSource[0] : go.GetComponents<AudioSource>();
+	}
+
+	static bool NoErrors()
+	{
+		return !Host.Log.Exists(l => l.Contains("Exception") || l.Contains("Error"));
+	}
+
+	// Moves a touch of finger 0 from a screen point by steps of dx pixels, one a frame, and lifts it.
+	static void Drag(Vector2 from, float dx, int steps, float releaseDx)
+	{
+		Host.SetTouches(Host.MakeTouch(0, from, Vector2.zero, TouchPhase.Began));
+		Host.Step();
+		for (int i = 0; i < steps; i++)
+		{
+			from.x += dx;
+			Host.SetTouches(Host.MakeTouch(0, from, new Vector2(dx, 0), TouchPhase.Moved));
+			Host.Step();
+		}
+		Host.SetTouches(Host.MakeTouch(0, from, new Vector2(releaseDx, 0), TouchPhase.Ended));
+		Host.Step();
+	}
+
+	[Fact]
+	public void Job1_LoaderStartsTheManagersAndMovesOnToTheMainMenuWithMusic()
+	{
+		Fresh();
+		AudioClip theme = AudioClip.Create("MenuTheme", 44100 * 60, 2, 44100, false);
+		Host.RegisterLevel("Loader", () => {
+			GameObject loader = Scene.Make("Loader", typeof(LoadScene));
+			loader.GetComponent<LoadScene>().sceneToLoad = "MainMenu";
+			GameObject adMob = Scene.Make("AdMob", typeof(AdMobStarter), typeof(AdMobListener));
+			// Aarki's and Flurry's behaviours do not keep themselves: they ride on a kept object.
+			foreach (GameObject child in new[] { Scene.Make("Aarki", typeof(AarkiEventListenerZalvedor)),
+				Scene.Make("Flurry", typeof(FlurryAdsBehaviour)) })
+				Scene.Activate(child).transform.parent = adMob.transform;
+			foreach (GameObject go in new[] { loader, adMob,
+				Scene.Make("AdColony", typeof(AdColonyStarter), typeof(AdColonyListener)),
+				Scene.Make("IAB", typeof(IABAndroidEventListener)),
+				Scene.Make("StoreKit", typeof(StoreKitEventListenerShop)),
+				Scene.Make("Facebook", typeof(FacebookEventListenerZalvedor)) })
+				Scene.Activate(go);
+		});
+		Host.RegisterLevel("MainMenu", () => {
+			Scene.MainCamera();
+			GameObject music = Scene.Make("BGMusic", typeof(BGMusicBehavior));
+			music.GetComponent<BGMusicBehavior>().music = theme;
+			Scene.Activate(music);
+		});
+		FadePrefab();
+
+		Application.LoadLevel("Loader");
+		Host.Run(3f);
+
+		Assert.Equal("MainMenu", Application.loadedLevelName);
+		foreach (Type kept in new[] { typeof(AdMobListener), typeof(AdColonyListener), typeof(IABAndroidEventListener),
+			typeof(StoreKitEventListenerShop), typeof(FacebookEventListenerZalvedor), typeof(AarkiEventListenerZalvedor),
+			typeof(FlurryAdsBehaviour) })
+			Assert.NotNull(UnityEngine.Object.FindObjectOfType(kept));
+		Assert.Null(GameObject.Find("Loader"));
+		AudioSource song = AudioSources()[0];
+		Assert.Same(theme, song.clip);
+		Assert.True(song.isPlaying && song.loop);
+		Assert.True(NoErrors(), string.Join("\n", Host.Log));
+	}
+
+	[Fact]
+	public void Job2_ButtonsTakeTapsThroughTheirProcessors()
+	{
+		Fresh();
+		Camera main = Scene.MainCamera();
+		GameObject button = Button("Ok", new Vector3(-3, 1, 0), typeof(MeshRenderer), typeof(MessageLog));
+		Texture up = new Texture2D(), off = new Texture2D();
+		button.GetComponent<MeshRenderer>().material.mainTexture = up;
+		button.GetComponent<Button>().disabledTexture = off;
+		button.GetComponent<Button>().soundTap = AudioClip.Create("Tap", 4410, 1, 44100, false);
+		Scene.Activate(button);
+		Host.Step();
+
+		Host.SetTouches(Host.MakeTouch(0, main.WorldToScreenPoint(button.transform.position), Vector2.zero, TouchPhase.Began));
+		Host.Step();
+		Assert.Equal(new[] { "OnTouchEnter", "OnTap" }, button.GetComponent<MessageLog>().got);
+		Assert.Equal(0.98f, button.transform.localScale.x, 4);
+		Assert.True(AudioSources()[1].isPlaying);
+		Host.SetTouches(Host.MakeTouch(0, main.WorldToScreenPoint(button.transform.position), Vector2.zero, TouchPhase.Ended));
+		Host.Step();
+		Assert.Equal("OnTouchExit", button.GetComponent<MessageLog>().Last);
+		Assert.Equal(Vector3.one, button.transform.localScale);
+
+		button.GetComponent<Button>().Disable();
+		Assert.Same(off, button.renderer.material.mainTexture);
+		Assert.False(button.collider.enabled);
+		Scene.Tap(button);
+		Assert.Equal(3, button.GetComponent<MessageLog>().got.Count);
+		button.GetComponent<Button>().Enable();
+		Assert.Same(up, button.renderer.material.mainTexture);
+		Assert.True(button.collider.enabled);
+
+		// ButtonSlider: the same through the camera tagged "Slider".
+		GameObject sliderCamera = Scene.Make("SliderCamera", typeof(Camera));
+		sliderCamera.tag = "Slider";
+		sliderCamera.transform.position = new Vector3(100, 0, -10);
+		Scene.Activate(sliderCamera);
+		GameObject slid = Scene.Make("Slid", typeof(BoxCollider), typeof(ButtonSlider), typeof(MessageLog));
+		slid.transform.position = new Vector3(100, 0, 0);
+		GameObject slidLabel = Scene.Activate(Scene.Make("SlidLabel", typeof(TextMesh)));
+		slidLabel.transform.parent = slid.transform;
+		Scene.Activate(slid);
+		Host.Step();
+		Vector2 at = sliderCamera.GetComponent<Camera>().WorldToScreenPoint(slid.transform.position);
+		Host.SetTouches(Host.MakeTouch(0, at, Vector2.zero, TouchPhase.Began));
+		Host.Step();
+		Assert.Equal(0.98f, slid.transform.localScale.x, 4);
+		Host.SetTouches(Host.MakeTouch(0, at, Vector2.zero, TouchPhase.Ended));
+		Host.Step();
+		Assert.Equal(new[] { "OnTouchEnter", "OnTap", "OnTouchExit" }, slid.GetComponent<MessageLog>().got);
+		Assert.Equal(Vector3.one, slid.transform.localScale);
+
+		// HudMessageButton: its message on tap and on every held frame, through the camera on layer Button.
+		GameObject hudCamera = Scene.Make("HudCamera", typeof(Camera));
+		hudCamera.layer = LayerMask.NameToLayer("Button");
+		hudCamera.transform.position = new Vector3(200, 0, -10);
+		Scene.Activate(hudCamera);
+		GameObject target = Scene.Activate(Scene.Make("Cowboy", typeof(MessageLog)));
+		GameObject fire = Scene.Make("FireButton", typeof(BoxCollider), typeof(HudMessageButton));
+		fire.transform.position = new Vector3(200, 0, 0);
+		fire.GetComponent<HudMessageButton>().target = target;
+		fire.GetComponent<HudMessageButton>().message = "Fire";
+		Scene.Activate(fire);
+		Host.Step();
+		at = hudCamera.GetComponent<Camera>().WorldToScreenPoint(fire.transform.position);
+		Host.SetTouches(Host.MakeTouch(0, at, Vector2.zero, TouchPhase.Began));
+		Host.Step();
+		for (int i = 0; i < 3; i++)
+		{
+			Host.SetTouches(Host.MakeTouch(0, at, Vector2.zero, TouchPhase.Stationary));
+			Host.Step();
+		}
+		Host.SetTouches(Host.MakeTouch(0, at, Vector2.zero, TouchPhase.Ended));
+		Host.Step();
+		Assert.Equal(4, target.GetComponent<MessageLog>().got.FindAll(m => m == "Fire").Count);
+		Assert.True(NoErrors(), string.Join("\n", Host.Log));
+	}
+
+	// A carousel of three elements 10 apart under a slider collider on layer "Slider".
+	static SliderBehaviour Carousel(out MessageLog[] logs)
+	{
+		Scene.MainCamera();
+		GameObject sliderCamera = Scene.Make("SliderCamera", typeof(Camera));
+		sliderCamera.tag = "Slider";
+		sliderCamera.transform.position = new Vector3(0, 0, -10);
+		Scene.Activate(sliderCamera);
+		GameObject go = Scene.Make("Carousel", typeof(BoxCollider), typeof(SliderBehaviour));
+		go.layer = LayerMask.NameToLayer("Slider");
+		go.GetComponent<BoxCollider>().size = new Vector3(12, 4, 1);
+		logs = new MessageLog[3];
+		GameObject[] elements = new GameObject[3];
+		for (int i = 0; i < 3; i++)
+		{
+			elements[i] = Scene.Activate(Scene.Make("Element" + i, typeof(MessageLog)));
+			elements[i].transform.parent = go.transform;
+			logs[i] = elements[i].GetComponent<MessageLog>();
+		}
+		go.GetComponent<SliderBehaviour>().elements = elements;
+		Scene.Activate(go);
+		Host.Step();
+		return go.GetComponent<SliderBehaviour>();
+	}
+
+	[Fact]
+	public void Job3_CarouselDragGlidesAndSnapsToTheNextElement()
+	{
+		Fresh();
+		MessageLog[] logs;
+		SliderBehaviour slider = Carousel(out logs);
+		Host.Run(1f);
+		Assert.Equal("enable", logs[0].Last);
+
+		// About 9 world units to the left, released with a small fling.
+		Vector2 centre = Camera.main.WorldToScreenPoint(Vector3.zero);
+		Drag(centre, -30f, 8, -10f);
+		Assert.Equal(-1, slider.getSelectedIndex());
+		Host.Run(2f);
+
+		Assert.Equal(1, slider.getSelectedIndex());
+		Assert.Equal(0f, slider.elements[1].transform.localPosition.x, 3);
+		Assert.Equal(-10f, slider.elements[0].transform.localPosition.x, 3);
+		Assert.Equal("enable", logs[1].Last);
+		Assert.Equal("disable", logs[0].Last);
+		Assert.Equal("disable", logs[2].Last);
+		Assert.True(NoErrors(), string.Join("\n", Host.Log));
+	}
+}
