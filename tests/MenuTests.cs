@@ -252,4 +252,225 @@ public class MenuTests
 		Assert.Equal("disable", logs[2].Last);
 		Assert.True(NoErrors(), string.Join("\n", Host.Log));
 	}
+
+	static Vector2 Screen(GameObject go) { return Camera.main.WorldToScreenPoint(go.transform.position); }
+
+	[Fact]
+	public void Job4_ShopAndBackFadeBetweenLevelsAndASecondFadeIsIgnored()
+	{
+		Fresh();
+		FadePrefab();
+		Host.RegisterLevel("MainMenu", () => {
+			Scene.MainCamera();
+			Scene.Activate(Scene.Make("Menu", typeof(MenuController)));
+			Scene.Activate(Button("Shop", new Vector3(3, -1, 0), typeof(ButtonShopBehaviour)));
+			GameObject credits = Button("Credits", new Vector3(-3, -1, 0), typeof(LoadSceneButton));
+			credits.GetComponent<LoadSceneButton>().nameScene = "Credits";
+			Scene.Activate(credits);
+		});
+		Host.RegisterLevel("Shop", () => {
+			Scene.MainCamera();
+			Scene.Activate(Button("Back", new Vector3(-3, 2, 0), typeof(ButtonBackShopBehaviour)));
+		});
+		Application.LoadLevel("MainMenu");
+		Host.Run(0.1f);
+
+		// Both buttons let go in the same frame: the first fade wins.
+		Vector2 shop = Screen(GameObject.Find("Shop")), credits = Screen(GameObject.Find("Credits"));
+		Host.SetTouches(Host.MakeTouch(0, shop, Vector2.zero, TouchPhase.Began), Host.MakeTouch(1, credits, Vector2.zero, TouchPhase.Began));
+		Host.Step();
+		Host.SetTouches(Host.MakeTouch(0, shop, Vector2.zero, TouchPhase.Ended), Host.MakeTouch(1, credits, Vector2.zero, TouchPhase.Ended));
+		Host.Step();
+		Assert.Equal("MainMenu", Application.loadedLevelName);
+		Assert.NotNull(UnityEngine.Object.FindObjectOfType(typeof(FadeScript)));
+		Host.Step();
+		Assert.Equal("Shop", Application.loadedLevelName);
+		Assert.Equal(new[] { "Fading to level Shop" }, Host.Log.FindAll(l => l.StartsWith("Fading")).ToArray());
+		Assert.Null(UnityEngine.Object.FindObjectOfType(typeof(FadeScript)));
+
+		// Opened from the menu (ShopController.Start's state change), Back leads to the menu.
+		CowboyGameController.ChangeState(GameStates.SHOPING);
+		Host.Step();
+		Scene.Tap(GameObject.Find("Back"));
+		Host.Step();
+		Assert.Equal("MainMenu", Application.loadedLevelName);
+		Assert.True(NoErrors(), string.Join("\n", Host.Log));
+	}
+
+	// A menu camera riding a straight path 10 units long, looking along a parallel one.
+	static CameraController MenuCamera()
+	{
+		Camera camera = Scene.MainCamera();
+		GameObject go = camera.gameObject;
+		go.SetActive(false);
+		CameraController controller = go.AddComponent<CameraController>();
+		Transform[] move = new Transform[3], look = new Transform[3];
+		for (int i = 0; i < 3; i++)
+		{
+			move[i] = Scene.Activate(new GameObject("Move" + i)).transform;
+			move[i].position = new Vector3(5 * i, 0, -10);
+			look[i] = Scene.Activate(new GameObject("Look" + i)).transform;
+			look[i].position = new Vector3(5 * i, 0, 0);
+		}
+		controller.movePath = move;
+		controller.lookPath = look;
+		controller.lookTarget = Scene.Activate(new GameObject("LookTarget")).transform;
+		Scene.Activate(go);
+		return controller;
+	}
+
+	[Fact]
+	public void Job5_MenuButtonSlidesTheCameraToItsScreenAndElementsTweenInAndOut()
+	{
+		Fresh();
+		TransitionManager.TransitionTime = 0.5f;
+		CameraController camera = MenuCamera();
+		Scene.Activate(Scene.Make("Menu", typeof(MenuController)));
+		GameObject options = Button("Options", new Vector3(0, -2, 0), typeof(ButtonMenu));
+		options.GetComponent<ButtonMenu>().screenToGo = screenState.OPTIONSCREEN;
+		Scene.Activate(options);
+		GameObject title = Scene.Make("Title", typeof(AnimatedElement));
+		title.transform.position = new Vector3(0, 3, 0);
+		AnimatedElement element = title.GetComponent<AnimatedElement>();
+		element.enterAnimateMoveEnabled = element.enterAnimateMoveRelative = element.leaveRevertEnter = true;
+		element.enterMoveFromPosition = new Vector3(0, 5, 0);
+		element.enterMoveEndTime = 1f;
+		Scene.Activate(title);
+		Host.Step();
+		Assert.Equal(8f, title.transform.position.y, 1);
+		Host.Run(0.5f);
+		Assert.Equal(new Vector3(0, 3, 0), title.transform.position);
+		Assert.Equal(screenState.INITIALSCREEN, camera.getCurrentScreenLook());
+
+		Scene.Tap(options);
+		Assert.Equal(screenState.OPTIONSCREEN, MenuController.screenToGo);
+		Host.Step();
+		Assert.True(camera.isTransition());
+		Host.Run(1.2f);
+		Assert.False(camera.isTransition());
+		Assert.Equal(screenState.OPTIONSCREEN, camera.getCurrentScreenLook());
+		Assert.Equal(0.55f, camera.percentage);
+		Assert.Equal(5.5f, camera.transform.position.x, 2);
+		Assert.Equal(5.5f, camera.lookTarget.position.x, 2);
+
+		element.LeaveAnimation();
+		Host.Run(0.25f);
+		Assert.InRange(title.transform.position.y, 3.5f, 7.5f);
+		Host.Run(0.3f);
+		Assert.Equal(new Vector3(0, 8, 0), title.transform.position);
+		Assert.True(NoErrors(), string.Join("\n", Host.Log));
+	}
+
+	// A panel that ButtonAnimation shows and hides: collider and renderer on layer Button, one child.
+	static GameObject Panel(string name, Vector3 at, params Type[] behaviours)
+	{
+		var types = new List<Type> { typeof(BoxCollider), typeof(MeshRenderer), typeof(ButtonAnimation) };
+		types.AddRange(behaviours);
+		GameObject go = Scene.Make(name, types.ToArray());
+		go.layer = LayerMask.NameToLayer("Button");
+		go.transform.position = at;
+		go.GetComponent<BoxCollider>().size = new Vector3(3, 2, 0.2f);
+		return go;
+	}
+
+	static GameObject Child(GameObject parent, string name, params Type[] components)
+	{
+		GameObject go = Scene.Make(name, components);
+		go.transform.parent = parent.transform;
+		go.transform.localPosition = Vector3.zero;
+		return Scene.Activate(go);
+	}
+
+	[Fact]
+	public void Job9_HelpTipAndPopUpShowAndHide()
+	{
+		Fresh();
+		Scene.MainCamera();
+		// Help: the button shows the overlay, a tap on the overlay hides it.
+		GameObject help = Scene.Make("Help", typeof(BoxCollider), typeof(MeshRenderer), typeof(HelpBehaviour));
+		help.layer = LayerMask.NameToLayer("Button");
+		help.transform.position = new Vector3(-4, -3, 0);
+		Renderer page = Child(help, "Page", typeof(MeshRenderer)).renderer;
+		Scene.Activate(help);
+		GameObject helpButton = Button("HelpButton", new Vector3(-5, 3, 0), typeof(ButtonHelpBehaviour));
+		helpButton.GetComponent<ButtonHelpBehaviour>().helpInfo = help.GetComponent<HelpBehaviour>();
+		Scene.Activate(helpButton);
+
+		// Tip: a prefab made once, shown by the locked item with its text, closed by a touch.
+		GameObject tip = Panel("Tip", Vector3.zero, typeof(TipBehaviour));
+		tip.GetComponent<TipBehaviour>().textTip = Child(tip, "Text", typeof(TextMesh)).GetComponent<TextMesh>();
+		tip.GetComponent<TipBehaviour>().backGroundTip = Child(tip, "Background", typeof(MeshRenderer));
+		tip.GetComponent<TipBehaviour>().stars = Child(tip, "Stars", typeof(MeshRenderer));
+		Host.Prefab(tip);
+		GameObject locked = Scene.Make("Insane", typeof(BoxCollider), typeof(TipDisplayOnTouch));
+		locked.transform.position = new Vector3(5, 3, 0);
+		locked.GetComponent<TipDisplayOnTouch>().tipToShow = "Finish Hard first";
+		locked.GetComponent<TipDisplayOnTouch>().TipPrefab = tip.GetComponent<TipBehaviour>();
+		Scene.Activate(locked);
+
+		// Pop-up: shown by its opener, its close button hides it once its panel has left.
+		GameObject popUp = Panel("PopUp", new Vector3(5, -3, 0), typeof(PopUpCloseBehaviour));
+		AnimatedElement board = Child(popUp, "Board", typeof(AnimatedElement)).GetComponent<AnimatedElement>();
+		board.leaveAnimateMoveEnabled = board.leaveAnimateMoveRelative = true;
+		board.leaveMoveToPosition = new Vector3(0, -10, 0);
+		board.leaveMoveEndTime = 1f;
+		Scene.Activate(popUp);
+		Host.Run(0.1f);
+
+		Assert.False(help.renderer.enabled || page.enabled || help.collider.enabled);
+		Scene.Tap(helpButton);
+		Assert.True(help.renderer.enabled && page.enabled && help.collider.enabled);
+		Scene.Tap(help);
+		Assert.False(help.renderer.enabled || page.enabled || help.collider.enabled);
+
+		TipBehaviour shown = (TipBehaviour)UnityEngine.Object.FindObjectOfType(typeof(TipBehaviour));
+		Assert.False(shown.collider.enabled || shown.textTip.gameObject.activeSelf);
+		Scene.Tap(locked);
+		Assert.Equal("Finish Hard first", shown.textTip.text);
+		Assert.True(shown.collider.enabled && shown.textTip.gameObject.activeSelf && shown.backGroundTip.renderer.enabled);
+		Assert.False(shown.stars.renderer.enabled);
+		Scene.Tap(shown.gameObject);
+		Assert.False(shown.collider.enabled || shown.textTip.gameObject.activeSelf || shown.backGroundTip.renderer.enabled);
+
+		popUp.GetComponent<ButtonAnimation>().ShowButton();
+		Host.Step();
+		Assert.True(popUp.collider.enabled && board.gameObject.activeSelf);
+		Scene.Tap(popUp);
+		Assert.False(popUp.collider.enabled);
+		Assert.True(board.gameObject.activeSelf);
+		Host.Run(1f);
+		Assert.False(board.gameObject.activeSelf || popUp.renderer.enabled);
+		Assert.True(NoErrors(), string.Join("\n", Host.Log));
+	}
+
+	[Fact]
+	public void Job10_MovieButtonCinematicAndBannerThatOpensItsAddress()
+	{
+		Fresh();
+		Scene.MainCamera();
+		GameObject movie = Button("Movie", new Vector3(-3, 0, 0), typeof(ButtonMovieBehaviour));
+		movie.GetComponent<ButtonMovieBehaviour>().nameMovie = "intro.mp4";
+		Scene.Activate(movie);
+		GameObject banner = Button("Banner", new Vector3(3, 0, 0), typeof(AcessGame));
+		banner.GetComponent<AcessGame>().urlAndroid = "market://details?id=more.games";
+		Scene.Activate(banner);
+		Scene.Activate(Scene.Make("Intro", typeof(Cinematic)));
+		Host.Step();
+		Assert.True(Scene.Logged("PlayFullScreenMovie: cowboy_iphone.mp4"));
+
+		Scene.Tap(movie);
+		Assert.True(Scene.Logged("PlayFullScreenMovie: intro.mp4"));
+
+		// Dragged along (as in a carousel) between touch and release: nothing opens.
+		Vector2 at = Screen(banner);
+		Host.SetTouches(Host.MakeTouch(0, at, Vector2.zero, TouchPhase.Began));
+		Host.Step();
+		banner.transform.position += new Vector3(0.2f, 0, 0);
+		Host.SetTouches(Host.MakeTouch(0, at, Vector2.zero, TouchPhase.Ended));
+		Host.Step();
+		Assert.False(Scene.Logged("OpenURL"));
+		Scene.Tap(banner);
+		Assert.True(Scene.Logged("OpenURL: market://details?id=more.games"));
+		Assert.True(NoErrors(), string.Join("\n", Host.Log));
+	}
 }
