@@ -63,9 +63,9 @@ public class MenuTests
 		return go == null ? new AudioSource[0] : go.GetComponents<AudioSource>();
 	}
 
-	static bool NoErrors()
+	static void NoErrors()
 	{
-		return !Host.Log.Exists(l => l.Contains("Exception") || l.Contains("Error"));
+		Assert.DoesNotContain(Host.Log, l => l.Contains("Exception") || l.Contains("Error"));
 	}
 
 	// Moves a touch of finger 0 from a screen point by steps of dx pixels, one a frame, and lifts it.
@@ -123,7 +123,7 @@ public class MenuTests
 		AudioSource song = AudioSources()[0];
 		Assert.Same(theme, song.clip);
 		Assert.True(song.isPlaying && song.loop);
-		Assert.True(NoErrors(), string.Join("\n", Host.Log));
+		NoErrors();
 	}
 
 	[Fact]
@@ -201,7 +201,7 @@ public class MenuTests
 		Host.SetTouches(Host.MakeTouch(0, at, Vector2.zero, TouchPhase.Ended));
 		Host.Step();
 		Assert.Equal(4, target.GetComponent<MessageLog>().got.FindAll(m => m == "Fire").Count);
-		Assert.True(NoErrors(), string.Join("\n", Host.Log));
+		NoErrors();
 	}
 
 	// A carousel of three elements 10 apart under a slider collider on layer "Slider".
@@ -250,7 +250,7 @@ public class MenuTests
 		Assert.Equal("enable", logs[1].Last);
 		Assert.Equal("disable", logs[0].Last);
 		Assert.Equal("disable", logs[2].Last);
-		Assert.True(NoErrors(), string.Join("\n", Host.Log));
+		NoErrors();
 	}
 
 	static Vector2 Screen(GameObject go) { return Camera.main.WorldToScreenPoint(go.transform.position); }
@@ -294,7 +294,7 @@ public class MenuTests
 		Scene.Tap(GameObject.Find("Back"));
 		Host.Step();
 		Assert.Equal("MainMenu", Application.loadedLevelName);
-		Assert.True(NoErrors(), string.Join("\n", Host.Log));
+		NoErrors();
 	}
 
 	// A menu camera riding a straight path 10 units long, looking along a parallel one.
@@ -358,7 +358,7 @@ public class MenuTests
 		Assert.InRange(title.transform.position.y, 3.5f, 7.5f);
 		Host.Run(0.3f);
 		Assert.Equal(new Vector3(0, 8, 0), title.transform.position);
-		Assert.True(NoErrors(), string.Join("\n", Host.Log));
+		NoErrors();
 	}
 
 	// A panel that ButtonAnimation shows and hides: collider and renderer on layer Button, one child.
@@ -440,7 +440,7 @@ public class MenuTests
 		Assert.True(board.gameObject.activeSelf);
 		Host.Run(1f);
 		Assert.False(board.gameObject.activeSelf || popUp.renderer.enabled);
-		Assert.True(NoErrors(), string.Join("\n", Host.Log));
+		NoErrors();
 	}
 
 	[Fact]
@@ -471,6 +471,183 @@ public class MenuTests
 		Assert.False(Scene.Logged("OpenURL"));
 		Scene.Tap(banner);
 		Assert.True(Scene.Logged("OpenURL: market://details?id=more.games"));
-		Assert.True(NoErrors(), string.Join("\n", Host.Log));
+		NoErrors();
+	}
+
+	[Fact]
+	public void Touches_MouseIsFingerZeroAndSlidingMovesThePressToTheOtherButton()
+	{
+		Fresh();
+		Scene.MainCamera();
+		GameObject a = Scene.Activate(Button("A", new Vector3(-3, 0, 0), typeof(MessageLog)));
+		GameObject b = Scene.Activate(Button("B", new Vector3(3, 0, 0), typeof(MessageLog)));
+		Host.Step();
+		Host.SetMouse(Screen(a), true);
+		Host.Step();
+		Assert.Equal(0.98f, a.transform.localScale.x, 4);
+		Host.SetMouse(Screen(b), true);
+		Host.Step();
+		Assert.Equal(Vector3.one, a.transform.localScale);
+		Host.SetMouse(Screen(b), false);
+		Host.Step();
+		Assert.Equal(new[] { "OnTouchEnter", "OnTap", "OnTouchExit" }, a.GetComponent<MessageLog>().got);
+		Assert.Equal(new[] { "OnTouchEnter", "OnTouchExit" }, b.GetComponent<MessageLog>().got);
+
+		// A finger pressed on B and moved off every button lets B go at once.
+		Host.SetTouches(Host.MakeTouch(0, Screen(b), Vector2.zero, TouchPhase.Began));
+		Host.Step();
+		Host.SetTouches(Host.MakeTouch(0, new Vector2(240, 300), Vector2.zero, TouchPhase.Moved));
+		Host.Step();
+		Assert.Equal("OnTouchExit", b.GetComponent<MessageLog>().Last);
+		Assert.Equal(Vector3.one, b.transform.localScale);
+	}
+
+	[Fact]
+	public void Music_TheSameSongGoesOnAcrossALoadAndAnotherSongStartsOver()
+	{
+		Fresh();
+		FadePrefab();
+		AudioClip theme = AudioClip.Create("Theme", 44100 * 60, 2, 44100, false);
+		AudioClip battle = AudioClip.Create("Battle", 44100 * 60, 2, 44100, false);
+		foreach (var level in new[] { "MainMenu", "Shop", "Level1" })
+		{
+			AudioClip song = level == "Level1" ? battle : theme;
+			Host.RegisterLevel(level, () => {
+				GameObject music = Scene.Make("BGMusic", typeof(BGMusicBehavior));
+				music.GetComponent<BGMusicBehavior>().music = song;
+				Scene.Activate(music);
+			});
+		}
+		Application.LoadLevel("MainMenu");
+		Host.Run(2f);
+		FadeManager.FadeToLevel("Shop");
+		Host.Run(0.5f);
+		Assert.Equal("Shop", Application.loadedLevelName);
+		AudioSource source = AudioSources()[0];
+		Assert.True(source.isPlaying && source.time > 2f);
+		FadeManager.FadeToLevel("Level1");
+		Host.Run(0.5f);
+		Assert.Same(battle, source.clip);
+		Assert.True(source.isPlaying && source.time < 0.5f);
+		Assert.Single(Array.FindAll(UnityEngine.Object.FindObjectsOfType(typeof(GameObject)), o => o.name == "AudioManager"));
+	}
+
+	[Fact]
+	public void ButtonAnimation_AReshownPanelEntersFromRestAndAShowDuringTheLeaveKeepsItShown()
+	{
+		Fresh();
+		Scene.MainCamera();
+		GameObject panel = Panel("Panel", Vector3.zero);
+		AnimatedElement board = Child(panel, "Board", typeof(AnimatedElement)).GetComponent<AnimatedElement>();
+		board.enterAnimateMoveEnabled = board.enterAnimateMoveRelative = board.leaveRevertEnter = true;
+		board.enterMoveFromPosition = new Vector3(0, 5, 0);
+		board.enterMoveEndTime = 1f;
+		Scene.Activate(panel);
+		Host.Step();
+		Host.Step();
+		Assert.False(board.gameObject.activeSelf || panel.collider.enabled);
+
+		ButtonAnimation animation = panel.GetComponent<ButtonAnimation>();
+		animation.ShowButton();
+		Host.Step();
+		Assert.True(board.gameObject.activeSelf && panel.collider.enabled);
+		Assert.InRange(board.transform.position.y, 4f, 5f);
+		Host.Run(1f);
+		Assert.Equal(Vector3.zero, board.transform.position);
+
+		animation.HideButton();
+		Host.Run(0.5f);
+		animation.ShowButton();
+		Host.Step();
+		Assert.InRange(board.transform.position.y, 4f, 5f);
+		Host.Run(1.5f);
+		Assert.True(board.gameObject.activeSelf && panel.renderer.enabled && panel.collider.enabled);
+		Assert.Equal(Vector3.zero, board.transform.position);
+	}
+
+	[Fact]
+	public void Carousel_EdgesStretchAndComeBackVerticalSwipesDoNotScrollAndAFlingStopsOnTheLast()
+	{
+		Fresh();
+		MessageLog[] logs;
+		SliderBehaviour slider = Carousel(out logs);
+		Vector2 centre = Camera.main.WorldToScreenPoint(Vector3.zero);
+		Host.SetTouches(Host.MakeTouch(0, centre, Vector2.zero, TouchPhase.Began));
+		Host.Step();
+		for (int i = 0; i < 4; i++)
+		{
+			Host.SetTouches(Host.MakeTouch(0, centre, new Vector2(30, 0), TouchPhase.Moved));
+			Host.Step();
+		}
+		Assert.True(slider.elements[0].transform.localPosition.x > 1f);
+		Host.SetTouches(Host.MakeTouch(0, centre, Vector2.zero, TouchPhase.Ended));
+		Host.Step();
+		Host.Run(1.5f);
+		Assert.Equal(0f, slider.elements[0].transform.localPosition.x, 3);
+		Assert.Equal(0, slider.getSelectedIndex());
+
+		Host.SetTouches(Host.MakeTouch(0, centre, Vector2.zero, TouchPhase.Began));
+		Host.Step();
+		Host.SetTouches(Host.MakeTouch(0, centre, new Vector2(-20, 200), TouchPhase.Moved));
+		Host.Step();
+		Host.SetTouches(Host.MakeTouch(0, centre, Vector2.zero, TouchPhase.Ended));
+		Host.Step();
+		Host.Run(1f);
+		Assert.Equal(0f, slider.elements[0].transform.localPosition.x, 3);
+
+		Drag(centre, -20f, 2, -100f);
+		Host.Run(3f);
+		Assert.Equal(2, slider.getSelectedIndex());
+		Assert.Equal(0f, slider.elements[2].transform.localPosition.x, 3);
+		Assert.Equal("enable", logs[2].Last);
+		NoErrors();
+	}
+
+	[Fact]
+	public void LoadScene_GoesToTheNextBuildIndexOrToTheStandAloneScene()
+	{
+		Fresh();
+		Host.RegisterLevel("Loader", () => {
+			GameObject loader = Scene.Make("Loader", typeof(LoadScene));
+			loader.GetComponent<LoadScene>().loadNextScene = true;
+			Scene.Activate(loader);
+		});
+		Host.RegisterLevel("MainMenu", () => { });
+		Host.RegisterLevel("Level3", () => { });
+		Application.LoadLevel("Loader");
+		Host.Run(0.2f);
+		Assert.Equal("MainMenu", Application.loadedLevelName);
+		Assert.False(RunStandAloneScene.jumpToLoader);
+
+		LoadScene.standAloneScene = 2;
+		Application.LoadLevel(0);
+		Host.Run(0.2f);
+		Assert.Equal("Level3", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void SceneButtons_PlayAndBackFollowTheStateTheShopWasOpenedFrom()
+	{
+		Fresh();
+		FadePrefab();
+		Scene.MainCamera();
+		Func<Type, string> tap = behaviour => {
+			GameObject go = Scene.Activate(Button(behaviour.Name, Vector3.zero, behaviour));
+			Host.Step();
+			Scene.Tap(go);
+			Host.Step();
+			Scene.MainCamera();
+			return Application.loadedLevelName;
+		};
+		CowboyGameController.ChangeState(GameStates.ONMENU);
+		CowboyGameController.ChangeState(GameStates.SHOPING);
+		Assert.Equal("SelectLevel", tap(typeof(ButtonPlayBehaviour)));
+		CowboyGameController.ChangeState(GameStates.ONMAP);
+		CowboyGameController.ChangeState(GameStates.SHOPING);
+		Assert.Equal("TipLoading", tap(typeof(ButtonPlayBehaviour)));
+		PlayerStatsController.SetNameLevelSelected("Level1");
+		Assert.Equal("SelectLevel", tap(typeof(ButtonBackShopBehaviour)));
+		Assert.Equal("SelectLevel", PlayerStatsController.GetNameLevelSelected());
+		NoErrors();
 	}
 }
