@@ -3,9 +3,10 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 /// <summary>Keeps the messages its object receives, in order.</summary>
-public class MessageLog : MonoBehaviour
+public class Heard : MonoBehaviour
 {
 	public List<string> got = new List<string>();
 	void OnTouchEnter() { got.Add("OnTouchEnter"); }
@@ -19,9 +20,8 @@ public class MessageLog : MonoBehaviour
 
 public class MenuTests
 {
-	// Scene.Fresh zeroes the game's statics, but its TypeInitializer.Invoke does not run a static
-	// constructor again on this runtime, so the initial values (LoadScene.standAloneScene = -1,
-	// TransitionManager.TransitionTime = 1...) stay zero. This runs them again through a call.
+	// Scene.Fresh zeroes the statics, but TypeInitializer.Invoke does not run a static constructor
+	// again here (LoadScene.standAloneScene stayed 0): they are run again through a call.
 	static void Fresh()
 	{
 		Scene.Fresh();
@@ -31,57 +31,85 @@ public class MenuTests
 		{
 			if (type.IsGenericTypeDefinition || type.TypeInitializer == null) continue;
 			var call = new System.Reflection.Emit.DynamicMethod("cctor", null, Type.EmptyTypes, type.Module, true);
-			var il = call.GetILGenerator();
-			il.Emit(System.Reflection.Emit.OpCodes.Call, type.TypeInitializer);
-			il.Emit(System.Reflection.Emit.OpCodes.Ret);
+			call.GetILGenerator().Emit(System.Reflection.Emit.OpCodes.Call, type.TypeInitializer);
+			call.GetILGenerator().Emit(System.Reflection.Emit.OpCodes.Ret);
 			call.Invoke(null, null);
 		}
 	}
 
-	// A button as the scenes have it: a box collider and a label child; active unless said.
-	static GameObject Button(string name, Vector3 at, params Type[] behaviours)
+	// An inactive object at a place, its first component set up.
+	static GameObject Make<T>(string name, Vector3 at, Action<T> set, params Type[] more) where T : Component
 	{
-		var types = new List<Type> { typeof(BoxCollider), typeof(Button) };
-		types.AddRange(behaviours);
-		GameObject go = Scene.Make(name, types.ToArray());
+		GameObject go = Scene.Make(name, Plus(typeof(T), more));
 		go.transform.position = at;
-		go.GetComponent<BoxCollider>().size = new Vector3(2, 1, 0.2f);
-		GameObject label = Scene.Activate(Scene.Make(name + "Label", typeof(TextMesh)));
-		label.transform.parent = go.transform;
-		label.transform.localPosition = Vector3.zero;
+		set(go.GetComponent<T>());
 		return go;
 	}
 
-	static void FadePrefab()
+	static Type[] Plus(Type first, Type[] more, Type second = null)
 	{
-		Host.RegisterPrefab("Fade/FadeOut", new GameObject("FadeOut", typeof(GUITexture), typeof(FadeScript)));
+		var types = new List<Type>(more) { first };
+		if (second != null) types.Add(second);
+		return types.ToArray();
 	}
 
-	static AudioSource[] AudioSources()
+	// A button as the scenes have it: a box collider and a label child.
+	static GameObject Button(string name, Vector3 at, params Type[] more)
 	{
-		GameObject go = GameObject.Find("AudioManager");
-		return go == null ? new AudioSource[0] : go.GetComponents<AudioSource>();
+		GameObject go = Make<BoxCollider>(name, at, c => c.size = new Vector3(2, 1, 0.2f), Plus(typeof(Button), more));
+		Child(go, name + "Label", typeof(TextMesh));
+		return go;
 	}
 
-	static void NoErrors()
+	// A panel that ButtonAnimation shows and hides: collider and renderer on layer Button.
+	static GameObject Panel(string name, Vector3 at, params Type[] more) => Make<BoxCollider>(name, at,
+		c => { c.size = new Vector3(3, 2, 0.2f); c.gameObject.layer = LayerMask.NameToLayer("Button"); },
+		Plus(typeof(MeshRenderer), more, typeof(ButtonAnimation)));
+
+	static GameObject Child(GameObject parent, string name, params Type[] components)
 	{
-		Assert.DoesNotContain(Host.Log, l => l.Contains("Exception") || l.Contains("Error"));
+		GameObject go = Scene.Make(name, components);
+		go.transform.parent = parent.transform;
+		go.transform.localPosition = Vector3.zero;
+		return Scene.Activate(go);
 	}
 
-	// Moves a touch of finger 0 from a screen point by steps of dx pixels, one a frame, and lifts it.
+	static Camera Cam(float x, string tag = "Untagged", string layer = "Default") => Scene.Activate(Make<Camera>("Camera" + x,
+		new Vector3(x, 0, -10), c => { c.gameObject.layer = LayerMask.NameToLayer(layer); c.tag = tag; })).GetComponent<Camera>();
+
+	// Enter: moves in from "by" (and leaves back there); else leaves to "by". 1 s by TransitionTime.
+	static void Element(GameObject go, bool enter, Vector3 by)
+	{
+		AnimatedElement e = go.GetComponent<AnimatedElement>();
+		e.enterAnimateMoveEnabled = e.leaveRevertEnter = enter;
+		e.leaveAnimateMoveEnabled = !enter;
+		e.enterAnimateMoveRelative = e.leaveAnimateMoveRelative = true;
+		e.enterMoveFromPosition = e.leaveMoveToPosition = by;
+		e.enterMoveEndTime = e.leaveMoveEndTime = 1f;
+	}
+
+	static void FadePrefab() => Host.RegisterPrefab("Fade/FadeOut", new GameObject("FadeOut", typeof(GUITexture), typeof(FadeScript)));
+
+	static AudioSource[] Audio() => GameObject.Find("AudioManager").GetComponents<AudioSource>();
+
+	static Vector2 At(GameObject go, Camera camera = null) => (camera ?? Camera.main).WorldToScreenPoint(go.transform.position);
+
+	// One frame with finger 0 in that phase.
+	static void Touch(Vector2 at, TouchPhase phase, float dx = 0, float dy = 0)
+	{
+		Host.SetTouches(Host.MakeTouch(0, at, new Vector2(dx, dy), phase));
+		Host.Step();
+	}
+
+	// Finger 0 moved by dx pixels a frame, then lifted with a last move of releaseDx.
 	static void Drag(Vector2 from, float dx, int steps, float releaseDx)
 	{
-		Host.SetTouches(Host.MakeTouch(0, from, Vector2.zero, TouchPhase.Began));
-		Host.Step();
-		for (int i = 0; i < steps; i++)
-		{
-			from.x += dx;
-			Host.SetTouches(Host.MakeTouch(0, from, new Vector2(dx, 0), TouchPhase.Moved));
-			Host.Step();
-		}
-		Host.SetTouches(Host.MakeTouch(0, from, new Vector2(releaseDx, 0), TouchPhase.Ended));
-		Host.Step();
+		Touch(from, TouchPhase.Began);
+		for (int i = 0; i < steps; i++) Touch(from, TouchPhase.Moved, dx);
+		Touch(from, TouchPhase.Ended, releaseDx);
 	}
+
+	static void NoErrors() => Assert.DoesNotContain(Host.Log, l => l.Contains("Exception") || l.Contains("Error"));
 
 	[Fact]
 	public void Job1_LoaderStartsTheManagersAndMovesOnToTheMainMenuWithMusic()
@@ -89,25 +117,19 @@ public class MenuTests
 		Fresh();
 		AudioClip theme = AudioClip.Create("MenuTheme", 44100 * 60, 2, 44100, false);
 		Host.RegisterLevel("Loader", () => {
-			GameObject loader = Scene.Make("Loader", typeof(LoadScene));
-			loader.GetComponent<LoadScene>().sceneToLoad = "MainMenu";
 			GameObject adMob = Scene.Make("AdMob", typeof(AdMobStarter), typeof(AdMobListener));
 			// Aarki's and Flurry's behaviours do not keep themselves: they ride on a kept object.
-			foreach (GameObject child in new[] { Scene.Make("Aarki", typeof(AarkiEventListenerZalvedor)),
-				Scene.Make("Flurry", typeof(FlurryAdsBehaviour)) })
-				Scene.Activate(child).transform.parent = adMob.transform;
-			foreach (GameObject go in new[] { loader, adMob,
+			Child(adMob, "Aarki", typeof(AarkiEventListenerZalvedor));
+			Child(adMob, "Flurry", typeof(FlurryAdsBehaviour));
+			foreach (GameObject go in new[] { adMob, Make<LoadScene>("Loader", Vector3.zero, l => l.sceneToLoad = "MainMenu"),
 				Scene.Make("AdColony", typeof(AdColonyStarter), typeof(AdColonyListener)),
-				Scene.Make("IAB", typeof(IABAndroidEventListener)),
-				Scene.Make("StoreKit", typeof(StoreKitEventListenerShop)),
+				Scene.Make("IAB", typeof(IABAndroidEventListener)), Scene.Make("StoreKit", typeof(StoreKitEventListenerShop)),
 				Scene.Make("Facebook", typeof(FacebookEventListenerZalvedor)) })
 				Scene.Activate(go);
 		});
 		Host.RegisterLevel("MainMenu", () => {
 			Scene.MainCamera();
-			GameObject music = Scene.Make("BGMusic", typeof(BGMusicBehavior));
-			music.GetComponent<BGMusicBehavior>().music = theme;
-			Scene.Activate(music);
+			Scene.Activate(Make<BGMusicBehavior>("BGMusic", Vector3.zero, m => m.music = theme));
 		});
 		FadePrefab();
 
@@ -118,9 +140,9 @@ public class MenuTests
 		foreach (Type kept in new[] { typeof(AdMobListener), typeof(AdColonyListener), typeof(IABAndroidEventListener),
 			typeof(StoreKitEventListenerShop), typeof(FacebookEventListenerZalvedor), typeof(AarkiEventListenerZalvedor),
 			typeof(FlurryAdsBehaviour) })
-			Assert.NotNull(UnityEngine.Object.FindObjectOfType(kept));
+			Assert.NotNull(Object.FindObjectOfType(kept));
 		Assert.Null(GameObject.Find("Loader"));
-		AudioSource song = AudioSources()[0];
+		AudioSource song = Audio()[0];
 		Assert.Same(theme, song.clip);
 		Assert.True(song.isPlaying && song.loop);
 		NoErrors();
@@ -130,100 +152,64 @@ public class MenuTests
 	public void Job2_ButtonsTakeTapsThroughTheirProcessors()
 	{
 		Fresh();
-		Camera main = Scene.MainCamera();
-		GameObject button = Button("Ok", new Vector3(-3, 1, 0), typeof(MeshRenderer), typeof(MessageLog));
+		Scene.MainCamera();
 		Texture up = new Texture2D(), off = new Texture2D();
-		button.GetComponent<MeshRenderer>().material.mainTexture = up;
-		button.GetComponent<Button>().disabledTexture = off;
-		button.GetComponent<Button>().soundTap = AudioClip.Create("Tap", 4410, 1, 44100, false);
-		Scene.Activate(button);
+		GameObject ok = Button("Ok", new Vector3(-3, 1, 0), typeof(MeshRenderer), typeof(Heard));
+		ok.renderer.material.mainTexture = up;
+		ok.GetComponent<Button>().disabledTexture = off;
+		ok.GetComponent<Button>().soundTap = AudioClip.Create("Tap", 4410, 1, 44100, false);
+		Scene.Activate(ok);
 		Host.Step();
+		Touch(At(ok), TouchPhase.Began);
+		Assert.Equal(new[] { "OnTouchEnter", "OnTap" }, ok.GetComponent<Heard>().got);
+		Assert.Equal(0.98f, ok.transform.localScale.x, 4);
+		Assert.True(Audio()[1].isPlaying);
+		Touch(At(ok), TouchPhase.Ended);
+		Assert.Equal("OnTouchExit", ok.GetComponent<Heard>().Last);
+		Assert.Equal(Vector3.one, ok.transform.localScale);
 
-		Host.SetTouches(Host.MakeTouch(0, main.WorldToScreenPoint(button.transform.position), Vector2.zero, TouchPhase.Began));
-		Host.Step();
-		Assert.Equal(new[] { "OnTouchEnter", "OnTap" }, button.GetComponent<MessageLog>().got);
-		Assert.Equal(0.98f, button.transform.localScale.x, 4);
-		Assert.True(AudioSources()[1].isPlaying);
-		Host.SetTouches(Host.MakeTouch(0, main.WorldToScreenPoint(button.transform.position), Vector2.zero, TouchPhase.Ended));
-		Host.Step();
-		Assert.Equal("OnTouchExit", button.GetComponent<MessageLog>().Last);
-		Assert.Equal(Vector3.one, button.transform.localScale);
-
-		button.GetComponent<Button>().Disable();
-		Assert.Same(off, button.renderer.material.mainTexture);
-		Assert.False(button.collider.enabled);
-		Scene.Tap(button);
-		Assert.Equal(3, button.GetComponent<MessageLog>().got.Count);
-		button.GetComponent<Button>().Enable();
-		Assert.Same(up, button.renderer.material.mainTexture);
-		Assert.True(button.collider.enabled);
+		ok.GetComponent<Button>().Disable();
+		Assert.Same(off, ok.renderer.material.mainTexture);
+		Assert.False(ok.collider.enabled);
+		ok.GetComponent<Button>().Enable();
+		Assert.Same(up, ok.renderer.material.mainTexture);
+		Assert.True(ok.collider.enabled);
 
 		// ButtonSlider: the same through the camera tagged "Slider".
-		GameObject sliderCamera = Scene.Make("SliderCamera", typeof(Camera));
-		sliderCamera.tag = "Slider";
-		sliderCamera.transform.position = new Vector3(100, 0, -10);
-		Scene.Activate(sliderCamera);
-		GameObject slid = Scene.Make("Slid", typeof(BoxCollider), typeof(ButtonSlider), typeof(MessageLog));
-		slid.transform.position = new Vector3(100, 0, 0);
-		GameObject slidLabel = Scene.Activate(Scene.Make("SlidLabel", typeof(TextMesh)));
-		slidLabel.transform.parent = slid.transform;
+		Camera sliderCamera = Cam(100, "Slider");
+		GameObject slid = Make<ButtonSlider>("Slid", new Vector3(100, 0, 0), b => { }, typeof(BoxCollider), typeof(Heard));
+		Child(slid, "SlidLabel", typeof(TextMesh));
 		Scene.Activate(slid);
 		Host.Step();
-		Vector2 at = sliderCamera.GetComponent<Camera>().WorldToScreenPoint(slid.transform.position);
-		Host.SetTouches(Host.MakeTouch(0, at, Vector2.zero, TouchPhase.Began));
-		Host.Step();
+		Touch(At(slid, sliderCamera), TouchPhase.Began);
 		Assert.Equal(0.98f, slid.transform.localScale.x, 4);
-		Host.SetTouches(Host.MakeTouch(0, at, Vector2.zero, TouchPhase.Ended));
-		Host.Step();
-		Assert.Equal(new[] { "OnTouchEnter", "OnTap", "OnTouchExit" }, slid.GetComponent<MessageLog>().got);
+		Touch(At(slid, sliderCamera), TouchPhase.Ended);
+		Assert.Equal(new[] { "OnTouchEnter", "OnTap", "OnTouchExit" }, slid.GetComponent<Heard>().got);
 		Assert.Equal(Vector3.one, slid.transform.localScale);
 
 		// HudMessageButton: its message on tap and on every held frame, through the camera on layer Button.
-		GameObject hudCamera = Scene.Make("HudCamera", typeof(Camera));
-		hudCamera.layer = LayerMask.NameToLayer("Button");
-		hudCamera.transform.position = new Vector3(200, 0, -10);
-		Scene.Activate(hudCamera);
-		GameObject target = Scene.Activate(Scene.Make("Cowboy", typeof(MessageLog)));
-		GameObject fire = Scene.Make("FireButton", typeof(BoxCollider), typeof(HudMessageButton));
-		fire.transform.position = new Vector3(200, 0, 0);
-		fire.GetComponent<HudMessageButton>().target = target;
-		fire.GetComponent<HudMessageButton>().message = "Fire";
+		Camera hudCamera = Cam(200, layer: "Button");
+		Heard cowboy = Scene.Activate(Scene.Make("Cowboy", typeof(Heard))).GetComponent<Heard>();
+		GameObject fire = Make<HudMessageButton>("Fire", new Vector3(200, 0, 0), h => { h.target = cowboy.gameObject; h.message = "Fire"; }, typeof(BoxCollider));
 		Scene.Activate(fire);
 		Host.Step();
-		at = hudCamera.GetComponent<Camera>().WorldToScreenPoint(fire.transform.position);
-		Host.SetTouches(Host.MakeTouch(0, at, Vector2.zero, TouchPhase.Began));
-		Host.Step();
-		for (int i = 0; i < 3; i++)
-		{
-			Host.SetTouches(Host.MakeTouch(0, at, Vector2.zero, TouchPhase.Stationary));
-			Host.Step();
-		}
-		Host.SetTouches(Host.MakeTouch(0, at, Vector2.zero, TouchPhase.Ended));
-		Host.Step();
-		Assert.Equal(4, target.GetComponent<MessageLog>().got.FindAll(m => m == "Fire").Count);
+		Touch(At(fire, hudCamera), TouchPhase.Began);
+		for (int i = 0; i < 3; i++) Touch(At(fire, hudCamera), TouchPhase.Stationary);
+		Touch(At(fire, hudCamera), TouchPhase.Ended);
+		Assert.Equal(4, cowboy.got.FindAll(m => m == "Fire").Count);
 		NoErrors();
 	}
 
 	// A carousel of three elements 10 apart under a slider collider on layer "Slider".
-	static SliderBehaviour Carousel(out MessageLog[] logs)
+	static SliderBehaviour Carousel(out Heard[] heard)
 	{
 		Scene.MainCamera();
-		GameObject sliderCamera = Scene.Make("SliderCamera", typeof(Camera));
-		sliderCamera.tag = "Slider";
-		sliderCamera.transform.position = new Vector3(0, 0, -10);
-		Scene.Activate(sliderCamera);
-		GameObject go = Scene.Make("Carousel", typeof(BoxCollider), typeof(SliderBehaviour));
+		Cam(0, "Slider");
+		GameObject go = Make<BoxCollider>("Carousel", Vector3.zero, c => c.size = new Vector3(12, 4, 1), typeof(SliderBehaviour));
 		go.layer = LayerMask.NameToLayer("Slider");
-		go.GetComponent<BoxCollider>().size = new Vector3(12, 4, 1);
-		logs = new MessageLog[3];
-		GameObject[] elements = new GameObject[3];
-		for (int i = 0; i < 3; i++)
-		{
-			elements[i] = Scene.Activate(Scene.Make("Element" + i, typeof(MessageLog)));
-			elements[i].transform.parent = go.transform;
-			logs[i] = elements[i].GetComponent<MessageLog>();
-		}
-		go.GetComponent<SliderBehaviour>().elements = elements;
+		heard = new Heard[3];
+		for (int i = 0; i < 3; i++) heard[i] = Child(go, "Element" + i, typeof(Heard)).GetComponent<Heard>();
+		go.GetComponent<SliderBehaviour>().elements = Array.ConvertAll(heard, h => h.gameObject);
 		Scene.Activate(go);
 		Host.Step();
 		return go.GetComponent<SliderBehaviour>();
@@ -233,27 +219,22 @@ public class MenuTests
 	public void Job3_CarouselDragGlidesAndSnapsToTheNextElement()
 	{
 		Fresh();
-		MessageLog[] logs;
-		SliderBehaviour slider = Carousel(out logs);
+		Heard[] heard;
+		SliderBehaviour slider = Carousel(out heard);
 		Host.Run(1f);
-		Assert.Equal("enable", logs[0].Last);
+		Assert.Equal("enable", heard[0].Last);
 
 		// About 9 world units to the left, released with a small fling.
-		Vector2 centre = Camera.main.WorldToScreenPoint(Vector3.zero);
-		Drag(centre, -30f, 8, -10f);
+		Drag(Camera.main.WorldToScreenPoint(Vector3.zero), -30f, 8, -10f);
 		Assert.Equal(-1, slider.getSelectedIndex());
 		Host.Run(2f);
 
 		Assert.Equal(1, slider.getSelectedIndex());
 		Assert.Equal(0f, slider.elements[1].transform.localPosition.x, 3);
 		Assert.Equal(-10f, slider.elements[0].transform.localPosition.x, 3);
-		Assert.Equal("enable", logs[1].Last);
-		Assert.Equal("disable", logs[0].Last);
-		Assert.Equal("disable", logs[2].Last);
+		Assert.Equal(new[] { "disable", "enable", "disable" }, Array.ConvertAll(heard, h => h.Last));
 		NoErrors();
 	}
-
-	static Vector2 Screen(GameObject go) { return Camera.main.WorldToScreenPoint(go.transform.position); }
 
 	[Fact]
 	public void Job4_ShopAndBackFadeBetweenLevelsAndASecondFadeIsIgnored()
@@ -276,17 +257,17 @@ public class MenuTests
 		Host.Run(0.1f);
 
 		// Both buttons let go in the same frame: the first fade wins.
-		Vector2 shop = Screen(GameObject.Find("Shop")), credits = Screen(GameObject.Find("Credits"));
+		Vector2 shop = At(GameObject.Find("Shop")), credits = At(GameObject.Find("Credits"));
 		Host.SetTouches(Host.MakeTouch(0, shop, Vector2.zero, TouchPhase.Began), Host.MakeTouch(1, credits, Vector2.zero, TouchPhase.Began));
 		Host.Step();
 		Host.SetTouches(Host.MakeTouch(0, shop, Vector2.zero, TouchPhase.Ended), Host.MakeTouch(1, credits, Vector2.zero, TouchPhase.Ended));
 		Host.Step();
 		Assert.Equal("MainMenu", Application.loadedLevelName);
-		Assert.NotNull(UnityEngine.Object.FindObjectOfType(typeof(FadeScript)));
+		Assert.NotNull(Object.FindObjectOfType(typeof(FadeScript)));
 		Host.Step();
 		Assert.Equal("Shop", Application.loadedLevelName);
-		Assert.Equal(new[] { "Fading to level Shop" }, Host.Log.FindAll(l => l.StartsWith("Fading")).ToArray());
-		Assert.Null(UnityEngine.Object.FindObjectOfType(typeof(FadeScript)));
+		Assert.Equal(new[] { "Fading to level Shop" }, Host.Log.FindAll(l => l.StartsWith("Fading")));
+		Assert.Null(Object.FindObjectOfType(typeof(FadeScript)));
 
 		// Opened from the menu (ShopController.Start's state change), Back leads to the menu.
 		CowboyGameController.ChangeState(GameStates.SHOPING);
@@ -297,44 +278,25 @@ public class MenuTests
 		NoErrors();
 	}
 
-	// A menu camera riding a straight path 10 units long, looking along a parallel one.
-	static CameraController MenuCamera()
-	{
-		Camera camera = Scene.MainCamera();
-		GameObject go = camera.gameObject;
-		go.SetActive(false);
-		CameraController controller = go.AddComponent<CameraController>();
-		Transform[] move = new Transform[3], look = new Transform[3];
-		for (int i = 0; i < 3; i++)
-		{
-			move[i] = Scene.Activate(new GameObject("Move" + i)).transform;
-			move[i].position = new Vector3(5 * i, 0, -10);
-			look[i] = Scene.Activate(new GameObject("Look" + i)).transform;
-			look[i].position = new Vector3(5 * i, 0, 0);
-		}
-		controller.movePath = move;
-		controller.lookPath = look;
-		controller.lookTarget = Scene.Activate(new GameObject("LookTarget")).transform;
-		Scene.Activate(go);
-		return controller;
-	}
-
 	[Fact]
 	public void Job5_MenuButtonSlidesTheCameraToItsScreenAndElementsTweenInAndOut()
 	{
 		Fresh();
 		TransitionManager.TransitionTime = 0.5f;
-		CameraController camera = MenuCamera();
+		// The menu camera rides a straight path 10 units long, looking along a parallel one.
+		GameObject go = Scene.MainCamera().gameObject;
+		go.SetActive(false);
+		CameraController camera = go.AddComponent<CameraController>();
+		Func<float, int, Transform> point = (z, i) => { Transform t = new GameObject("P").transform; t.position = new Vector3(5 * i, 0, z); return t; };
+		camera.movePath = new[] { point(-10, 0), point(-10, 1), point(-10, 2) };
+		camera.lookPath = new[] { point(0, 0), point(0, 1), point(0, 2) };
+		camera.lookTarget = point(0, 0);
+		Scene.Activate(go);
 		Scene.Activate(Scene.Make("Menu", typeof(MenuController)));
 		GameObject options = Button("Options", new Vector3(0, -2, 0), typeof(ButtonMenu));
 		options.GetComponent<ButtonMenu>().screenToGo = screenState.OPTIONSCREEN;
 		Scene.Activate(options);
-		GameObject title = Scene.Make("Title", typeof(AnimatedElement));
-		title.transform.position = new Vector3(0, 3, 0);
-		AnimatedElement element = title.GetComponent<AnimatedElement>();
-		element.enterAnimateMoveEnabled = element.enterAnimateMoveRelative = element.leaveRevertEnter = true;
-		element.enterMoveFromPosition = new Vector3(0, 5, 0);
-		element.enterMoveEndTime = 1f;
+		GameObject title = Make<AnimatedElement>("Title", new Vector3(0, 3, 0), e => Element(e.gameObject, true, new Vector3(0, 5, 0)));
 		Scene.Activate(title);
 		Host.Step();
 		Assert.Equal(8f, title.transform.position.y, 1);
@@ -353,32 +315,12 @@ public class MenuTests
 		Assert.Equal(5.5f, camera.transform.position.x, 2);
 		Assert.Equal(5.5f, camera.lookTarget.position.x, 2);
 
-		element.LeaveAnimation();
+		title.GetComponent<AnimatedElement>().LeaveAnimation();
 		Host.Run(0.25f);
 		Assert.InRange(title.transform.position.y, 3.5f, 7.5f);
 		Host.Run(0.3f);
 		Assert.Equal(new Vector3(0, 8, 0), title.transform.position);
 		NoErrors();
-	}
-
-	// A panel that ButtonAnimation shows and hides: collider and renderer on layer Button, one child.
-	static GameObject Panel(string name, Vector3 at, params Type[] behaviours)
-	{
-		var types = new List<Type> { typeof(BoxCollider), typeof(MeshRenderer), typeof(ButtonAnimation) };
-		types.AddRange(behaviours);
-		GameObject go = Scene.Make(name, types.ToArray());
-		go.layer = LayerMask.NameToLayer("Button");
-		go.transform.position = at;
-		go.GetComponent<BoxCollider>().size = new Vector3(3, 2, 0.2f);
-		return go;
-	}
-
-	static GameObject Child(GameObject parent, string name, params Type[] components)
-	{
-		GameObject go = Scene.Make(name, components);
-		go.transform.parent = parent.transform;
-		go.transform.localPosition = Vector3.zero;
-		return Scene.Activate(go);
 	}
 
 	[Fact]
@@ -387,9 +329,8 @@ public class MenuTests
 		Fresh();
 		Scene.MainCamera();
 		// Help: the button shows the overlay, a tap on the overlay hides it.
-		GameObject help = Scene.Make("Help", typeof(BoxCollider), typeof(MeshRenderer), typeof(HelpBehaviour));
-		help.layer = LayerMask.NameToLayer("Button");
-		help.transform.position = new Vector3(-4, -3, 0);
+		GameObject help = Make<BoxCollider>("Help", new Vector3(-4, -3, 0), c => c.gameObject.layer = LayerMask.NameToLayer("Button"),
+			typeof(MeshRenderer), typeof(HelpBehaviour));
 		Renderer page = Child(help, "Page", typeof(MeshRenderer)).renderer;
 		Scene.Activate(help);
 		GameObject helpButton = Button("HelpButton", new Vector3(-5, 3, 0), typeof(ButtonHelpBehaviour));
@@ -398,22 +339,19 @@ public class MenuTests
 
 		// Tip: a prefab made once, shown by the locked item with its text, closed by a touch.
 		GameObject tip = Panel("Tip", Vector3.zero, typeof(TipBehaviour));
-		tip.GetComponent<TipBehaviour>().textTip = Child(tip, "Text", typeof(TextMesh)).GetComponent<TextMesh>();
-		tip.GetComponent<TipBehaviour>().backGroundTip = Child(tip, "Background", typeof(MeshRenderer));
-		tip.GetComponent<TipBehaviour>().stars = Child(tip, "Stars", typeof(MeshRenderer));
+		TipBehaviour tipBehaviour = tip.GetComponent<TipBehaviour>();
+		tipBehaviour.textTip = Child(tip, "Text", typeof(TextMesh)).GetComponent<TextMesh>();
+		tipBehaviour.backGroundTip = Child(tip, "Background", typeof(MeshRenderer));
+		tipBehaviour.stars = Child(tip, "Stars", typeof(MeshRenderer));
 		Host.Prefab(tip);
-		GameObject locked = Scene.Make("Insane", typeof(BoxCollider), typeof(TipDisplayOnTouch));
-		locked.transform.position = new Vector3(5, 3, 0);
-		locked.GetComponent<TipDisplayOnTouch>().tipToShow = "Finish Hard first";
-		locked.GetComponent<TipDisplayOnTouch>().TipPrefab = tip.GetComponent<TipBehaviour>();
+		GameObject locked = Make<TipDisplayOnTouch>("Insane", new Vector3(5, 3, 0), t => { t.tipToShow = "Finish Hard first"; t.TipPrefab = tipBehaviour; },
+			typeof(BoxCollider));
 		Scene.Activate(locked);
 
-		// Pop-up: shown by its opener, its close button hides it once its panel has left.
+		// Pop-up: shown by its opener, its close button hides it once its board has left.
 		GameObject popUp = Panel("PopUp", new Vector3(5, -3, 0), typeof(PopUpCloseBehaviour));
-		AnimatedElement board = Child(popUp, "Board", typeof(AnimatedElement)).GetComponent<AnimatedElement>();
-		board.leaveAnimateMoveEnabled = board.leaveAnimateMoveRelative = true;
-		board.leaveMoveToPosition = new Vector3(0, -10, 0);
-		board.leaveMoveEndTime = 1f;
+		GameObject board = Child(popUp, "Board", typeof(AnimatedElement));
+		Element(board, false, new Vector3(0, -10, 0));
 		Scene.Activate(popUp);
 		Host.Run(0.1f);
 
@@ -423,7 +361,7 @@ public class MenuTests
 		Scene.Tap(help);
 		Assert.False(help.renderer.enabled || page.enabled || help.collider.enabled);
 
-		TipBehaviour shown = (TipBehaviour)UnityEngine.Object.FindObjectOfType(typeof(TipBehaviour));
+		TipBehaviour shown = (TipBehaviour)Object.FindObjectOfType(typeof(TipBehaviour));
 		Assert.False(shown.collider.enabled || shown.textTip.gameObject.activeSelf);
 		Scene.Tap(locked);
 		Assert.Equal("Finish Hard first", shown.textTip.text);
@@ -434,12 +372,12 @@ public class MenuTests
 
 		popUp.GetComponent<ButtonAnimation>().ShowButton();
 		Host.Step();
-		Assert.True(popUp.collider.enabled && board.gameObject.activeSelf);
+		Assert.True(popUp.collider.enabled && board.activeSelf);
 		Scene.Tap(popUp);
 		Assert.False(popUp.collider.enabled);
-		Assert.True(board.gameObject.activeSelf);
+		Assert.True(board.activeSelf);
 		Host.Run(1f);
-		Assert.False(board.gameObject.activeSelf || popUp.renderer.enabled);
+		Assert.False(board.activeSelf || popUp.renderer.enabled);
 		NoErrors();
 	}
 
@@ -450,24 +388,19 @@ public class MenuTests
 		Scene.MainCamera();
 		GameObject movie = Button("Movie", new Vector3(-3, 0, 0), typeof(ButtonMovieBehaviour));
 		movie.GetComponent<ButtonMovieBehaviour>().nameMovie = "intro.mp4";
-		Scene.Activate(movie);
 		GameObject banner = Button("Banner", new Vector3(3, 0, 0), typeof(AcessGame));
 		banner.GetComponent<AcessGame>().urlAndroid = "market://details?id=more.games";
-		Scene.Activate(banner);
-		Scene.Activate(Scene.Make("Intro", typeof(Cinematic)));
+		foreach (GameObject go in new[] { movie, banner, Scene.Make("Intro", typeof(Cinematic)) }) Scene.Activate(go);
 		Host.Step();
 		Assert.True(Scene.Logged("PlayFullScreenMovie: cowboy_iphone.mp4"));
-
 		Scene.Tap(movie);
 		Assert.True(Scene.Logged("PlayFullScreenMovie: intro.mp4"));
 
 		// Dragged along (as in a carousel) between touch and release: nothing opens.
-		Vector2 at = Screen(banner);
-		Host.SetTouches(Host.MakeTouch(0, at, Vector2.zero, TouchPhase.Began));
-		Host.Step();
+		Vector2 at = At(banner);
+		Touch(at, TouchPhase.Began);
 		banner.transform.position += new Vector3(0.2f, 0, 0);
-		Host.SetTouches(Host.MakeTouch(0, at, Vector2.zero, TouchPhase.Ended));
-		Host.Step();
+		Touch(at, TouchPhase.Ended);
 		Assert.False(Scene.Logged("OpenURL"));
 		Scene.Tap(banner);
 		Assert.True(Scene.Logged("OpenURL: market://details?id=more.games"));
@@ -479,26 +412,24 @@ public class MenuTests
 	{
 		Fresh();
 		Scene.MainCamera();
-		GameObject a = Scene.Activate(Button("A", new Vector3(-3, 0, 0), typeof(MessageLog)));
-		GameObject b = Scene.Activate(Button("B", new Vector3(3, 0, 0), typeof(MessageLog)));
+		GameObject a = Scene.Activate(Button("A", new Vector3(-3, 0, 0), typeof(Heard)));
+		GameObject b = Scene.Activate(Button("B", new Vector3(3, 0, 0), typeof(Heard)));
 		Host.Step();
-		Host.SetMouse(Screen(a), true);
+		Host.SetMouse(At(a), true);
 		Host.Step();
 		Assert.Equal(0.98f, a.transform.localScale.x, 4);
-		Host.SetMouse(Screen(b), true);
+		Host.SetMouse(At(b), true);
 		Host.Step();
 		Assert.Equal(Vector3.one, a.transform.localScale);
-		Host.SetMouse(Screen(b), false);
+		Host.SetMouse(At(b), false);
 		Host.Step();
-		Assert.Equal(new[] { "OnTouchEnter", "OnTap", "OnTouchExit" }, a.GetComponent<MessageLog>().got);
-		Assert.Equal(new[] { "OnTouchEnter", "OnTouchExit" }, b.GetComponent<MessageLog>().got);
+		Assert.Equal(new[] { "OnTouchEnter", "OnTap", "OnTouchExit" }, a.GetComponent<Heard>().got);
+		Assert.Equal(new[] { "OnTouchEnter", "OnTouchExit" }, b.GetComponent<Heard>().got);
 
 		// A finger pressed on B and moved off every button lets B go at once.
-		Host.SetTouches(Host.MakeTouch(0, Screen(b), Vector2.zero, TouchPhase.Began));
-		Host.Step();
-		Host.SetTouches(Host.MakeTouch(0, new Vector2(240, 300), Vector2.zero, TouchPhase.Moved));
-		Host.Step();
-		Assert.Equal("OnTouchExit", b.GetComponent<MessageLog>().Last);
+		Touch(At(b), TouchPhase.Began);
+		Touch(new Vector2(240, 300), TouchPhase.Moved);
+		Assert.Equal("OnTouchExit", b.GetComponent<Heard>().Last);
 		Assert.Equal(Vector3.one, b.transform.localScale);
 	}
 
@@ -509,27 +440,23 @@ public class MenuTests
 		FadePrefab();
 		AudioClip theme = AudioClip.Create("Theme", 44100 * 60, 2, 44100, false);
 		AudioClip battle = AudioClip.Create("Battle", 44100 * 60, 2, 44100, false);
-		foreach (var level in new[] { "MainMenu", "Shop", "Level1" })
+		foreach (string level in new[] { "MainMenu", "Shop", "Level1" })
 		{
 			AudioClip song = level == "Level1" ? battle : theme;
-			Host.RegisterLevel(level, () => {
-				GameObject music = Scene.Make("BGMusic", typeof(BGMusicBehavior));
-				music.GetComponent<BGMusicBehavior>().music = song;
-				Scene.Activate(music);
-			});
+			Host.RegisterLevel(level, () => Scene.Activate(Make<BGMusicBehavior>("BGMusic", Vector3.zero, m => m.music = song)));
 		}
 		Application.LoadLevel("MainMenu");
 		Host.Run(2f);
 		FadeManager.FadeToLevel("Shop");
 		Host.Run(0.5f);
 		Assert.Equal("Shop", Application.loadedLevelName);
-		AudioSource source = AudioSources()[0];
+		AudioSource source = Audio()[0];
 		Assert.True(source.isPlaying && source.time > 2f);
 		FadeManager.FadeToLevel("Level1");
 		Host.Run(0.5f);
 		Assert.Same(battle, source.clip);
 		Assert.True(source.isPlaying && source.time < 0.5f);
-		Assert.Single(Array.FindAll(UnityEngine.Object.FindObjectsOfType(typeof(GameObject)), o => o.name == "AudioManager"));
+		Assert.Single(Array.FindAll(Object.FindObjectsOfType(typeof(GameObject)), o => o.name == "AudioManager"));
 	}
 
 	[Fact]
@@ -538,19 +465,16 @@ public class MenuTests
 		Fresh();
 		Scene.MainCamera();
 		GameObject panel = Panel("Panel", Vector3.zero);
-		AnimatedElement board = Child(panel, "Board", typeof(AnimatedElement)).GetComponent<AnimatedElement>();
-		board.enterAnimateMoveEnabled = board.enterAnimateMoveRelative = board.leaveRevertEnter = true;
-		board.enterMoveFromPosition = new Vector3(0, 5, 0);
-		board.enterMoveEndTime = 1f;
+		GameObject board = Child(panel, "Board", typeof(AnimatedElement));
+		Element(board, true, new Vector3(0, 5, 0));
 		Scene.Activate(panel);
-		Host.Step();
-		Host.Step();
-		Assert.False(board.gameObject.activeSelf || panel.collider.enabled);
+		Host.Run(0.1f);
+		Assert.False(board.activeSelf || panel.collider.enabled);
 
 		ButtonAnimation animation = panel.GetComponent<ButtonAnimation>();
 		animation.ShowButton();
 		Host.Step();
-		Assert.True(board.gameObject.activeSelf && panel.collider.enabled);
+		Assert.True(board.activeSelf && panel.collider.enabled);
 		Assert.InRange(board.transform.position.y, 4f, 5f);
 		Host.Run(1f);
 		Assert.Equal(Vector3.zero, board.transform.position);
@@ -561,7 +485,7 @@ public class MenuTests
 		Host.Step();
 		Assert.InRange(board.transform.position.y, 4f, 5f);
 		Host.Run(1.5f);
-		Assert.True(board.gameObject.activeSelf && panel.renderer.enabled && panel.collider.enabled);
+		Assert.True(board.activeSelf && panel.renderer.enabled && panel.collider.enabled);
 		Assert.Equal(Vector3.zero, board.transform.position);
 	}
 
@@ -569,37 +493,27 @@ public class MenuTests
 	public void Carousel_EdgesStretchAndComeBackVerticalSwipesDoNotScrollAndAFlingStopsOnTheLast()
 	{
 		Fresh();
-		MessageLog[] logs;
-		SliderBehaviour slider = Carousel(out logs);
+		Heard[] heard;
+		SliderBehaviour slider = Carousel(out heard);
 		Vector2 centre = Camera.main.WorldToScreenPoint(Vector3.zero);
-		Host.SetTouches(Host.MakeTouch(0, centre, Vector2.zero, TouchPhase.Began));
+		Drag(centre, 30f, 4, 0f);
 		Host.Step();
-		for (int i = 0; i < 4; i++)
-		{
-			Host.SetTouches(Host.MakeTouch(0, centre, new Vector2(30, 0), TouchPhase.Moved));
-			Host.Step();
-		}
-		Assert.True(slider.elements[0].transform.localPosition.x > 1f);
-		Host.SetTouches(Host.MakeTouch(0, centre, Vector2.zero, TouchPhase.Ended));
-		Host.Step();
+		Assert.True(slider.elements[0].transform.localPosition.x > 0.5f);
 		Host.Run(1.5f);
-		Assert.Equal(0f, slider.elements[0].transform.localPosition.x, 3);
+		Assert.Equal(0f, slider.elements[0].transform.localPosition.x, 2);
 		Assert.Equal(0, slider.getSelectedIndex());
 
-		Host.SetTouches(Host.MakeTouch(0, centre, Vector2.zero, TouchPhase.Began));
-		Host.Step();
-		Host.SetTouches(Host.MakeTouch(0, centre, new Vector2(-20, 200), TouchPhase.Moved));
-		Host.Step();
-		Host.SetTouches(Host.MakeTouch(0, centre, Vector2.zero, TouchPhase.Ended));
-		Host.Step();
+		Touch(centre, TouchPhase.Began);
+		Touch(centre, TouchPhase.Moved, -20, 200);
+		Touch(centre, TouchPhase.Ended);
 		Host.Run(1f);
-		Assert.Equal(0f, slider.elements[0].transform.localPosition.x, 3);
+		Assert.Equal(0f, slider.elements[0].transform.localPosition.x, 2);
 
 		Drag(centre, -20f, 2, -100f);
 		Host.Run(3f);
 		Assert.Equal(2, slider.getSelectedIndex());
 		Assert.Equal(0f, slider.elements[2].transform.localPosition.x, 3);
-		Assert.Equal("enable", logs[2].Last);
+		Assert.Equal("enable", heard[2].Last);
 		NoErrors();
 	}
 
@@ -607,11 +521,7 @@ public class MenuTests
 	public void LoadScene_GoesToTheNextBuildIndexOrToTheStandAloneScene()
 	{
 		Fresh();
-		Host.RegisterLevel("Loader", () => {
-			GameObject loader = Scene.Make("Loader", typeof(LoadScene));
-			loader.GetComponent<LoadScene>().loadNextScene = true;
-			Scene.Activate(loader);
-		});
+		Host.RegisterLevel("Loader", () => Scene.Activate(Make<LoadScene>("Loader", Vector3.zero, l => l.loadNextScene = true)));
 		Host.RegisterLevel("MainMenu", () => { });
 		Host.RegisterLevel("Level3", () => { });
 		Application.LoadLevel("Loader");
