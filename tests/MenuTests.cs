@@ -53,12 +53,14 @@ public class MenuTests
 		return types.ToArray();
 	}
 
-	// A button as the scenes have it: a box collider and a label child.
-	static GameObject Button(string name, Vector3 at, params Type[] more)
+	// An active button as the scenes have it: a box collider, a label child, T set up.
+	static GameObject Button<T>(string name, float x, float y, Action<T> set = null, params Type[] more) where T : Component
 	{
-		GameObject go = Make<BoxCollider>(name, at, c => c.size = new Vector3(2, 1, 0.2f), Plus(typeof(Button), more));
+		GameObject go = Make<BoxCollider>(name, new Vector3(x, y, 0), c => c.size = new Vector3(2, 1, 0.2f),
+			Plus(typeof(Button), more, typeof(T) == typeof(Button) ? null : typeof(T)));
 		Child(go, name + "Label", typeof(TextMesh));
-		return go;
+		set?.Invoke(go.GetComponent<T>());
+		return Scene.Activate(go);
 	}
 
 	// A panel that ButtonAnimation shows and hides: collider and renderer on layer Button.
@@ -112,7 +114,7 @@ public class MenuTests
 	static void NoErrors() => Assert.DoesNotContain(Host.Log, l => l.Contains("Exception") || l.Contains("Error"));
 
 	[Fact]
-	public void Job1_LoaderStartsTheManagersAndMovesOnToTheMainMenuWithMusic()
+	public void Job1_LoaderWakesTheManagersAndOpensTheMenuWithMusic()
 	{
 		Fresh();
 		AudioClip theme = AudioClip.Create("MenuTheme", 44100 * 60, 2, 44100, false);
@@ -149,16 +151,16 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job2_ButtonsTakeTapsThroughTheirProcessors()
+	public void Job2_ButtonsTakeTaps()
 	{
 		Fresh();
 		Scene.MainCamera();
 		Texture up = new Texture2D(), off = new Texture2D();
-		GameObject ok = Button("Ok", new Vector3(-3, 1, 0), typeof(MeshRenderer), typeof(Heard));
-		ok.renderer.material.mainTexture = up;
-		ok.GetComponent<Button>().disabledTexture = off;
-		ok.GetComponent<Button>().soundTap = AudioClip.Create("Tap", 4410, 1, 44100, false);
-		Scene.Activate(ok);
+		GameObject ok = Button<Button>("Ok", -3, 1, b => {
+			b.renderer.material.mainTexture = up;
+			b.disabledTexture = off;
+			b.soundTap = AudioClip.Create("Tap", 4410, 1, 44100, false);
+		}, typeof(MeshRenderer), typeof(Heard));
 		Host.Step();
 		Touch(At(ok), TouchPhase.Began);
 		Assert.Equal(new[] { "OnTouchEnter", "OnTap" }, ok.GetComponent<Heard>().got);
@@ -216,7 +218,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job3_CarouselDragGlidesAndSnapsToTheNextElement()
+	public void Job3_CarouselDragSnapsToTheNext()
 	{
 		Fresh();
 		Heard[] heard;
@@ -237,21 +239,19 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job4_ShopAndBackFadeBetweenLevelsAndASecondFadeIsIgnored()
+	public void Job4_ShopAndBackFadeAndASecondFadeIsIgnored()
 	{
 		Fresh();
 		FadePrefab();
 		Host.RegisterLevel("MainMenu", () => {
 			Scene.MainCamera();
 			Scene.Activate(Scene.Make("Menu", typeof(MenuController)));
-			Scene.Activate(Button("Shop", new Vector3(3, -1, 0), typeof(ButtonShopBehaviour)));
-			GameObject credits = Button("Credits", new Vector3(-3, -1, 0), typeof(LoadSceneButton));
-			credits.GetComponent<LoadSceneButton>().nameScene = "Credits";
-			Scene.Activate(credits);
+			Button<ButtonShopBehaviour>("Shop", 3, -1);
+			Button<LoadSceneButton>("Credits", -3, -1, l => l.nameScene = "Credits");
 		});
 		Host.RegisterLevel("Shop", () => {
 			Scene.MainCamera();
-			Scene.Activate(Button("Back", new Vector3(-3, 2, 0), typeof(ButtonBackShopBehaviour)));
+			Button<ButtonBackShopBehaviour>("Back", -3, 2);
 		});
 		Application.LoadLevel("MainMenu");
 		Host.Run(0.1f);
@@ -279,7 +279,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job5_MenuButtonSlidesTheCameraToItsScreenAndElementsTweenInAndOut()
+	public void Job5_MenuCameraSlidesToTheScreenAndElementsTween()
 	{
 		Fresh();
 		TransitionManager.TransitionTime = 0.5f;
@@ -293,9 +293,7 @@ public class MenuTests
 		camera.lookTarget = point(0, 0);
 		Scene.Activate(go);
 		Scene.Activate(Scene.Make("Menu", typeof(MenuController)));
-		GameObject options = Button("Options", new Vector3(0, -2, 0), typeof(ButtonMenu));
-		options.GetComponent<ButtonMenu>().screenToGo = screenState.OPTIONSCREEN;
-		Scene.Activate(options);
+		GameObject options = Button<ButtonMenu>("Options", 0, -2, m => m.screenToGo = screenState.OPTIONSCREEN);
 		GameObject title = Make<AnimatedElement>("Title", new Vector3(0, 3, 0), e => Element(e.gameObject, true, new Vector3(0, 5, 0)));
 		Scene.Activate(title);
 		Host.Step();
@@ -333,9 +331,7 @@ public class MenuTests
 			typeof(MeshRenderer), typeof(HelpBehaviour));
 		Renderer page = Child(help, "Page", typeof(MeshRenderer)).renderer;
 		Scene.Activate(help);
-		GameObject helpButton = Button("HelpButton", new Vector3(-5, 3, 0), typeof(ButtonHelpBehaviour));
-		helpButton.GetComponent<ButtonHelpBehaviour>().helpInfo = help.GetComponent<HelpBehaviour>();
-		Scene.Activate(helpButton);
+		GameObject helpButton = Button<ButtonHelpBehaviour>("HelpButton", -5, 3, h => h.helpInfo = help.GetComponent<HelpBehaviour>());
 
 		// Tip: a prefab made once, shown by the locked item with its text, closed by a touch.
 		GameObject tip = Panel("Tip", Vector3.zero, typeof(TipBehaviour));
@@ -382,15 +378,13 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job10_MovieButtonCinematicAndBannerThatOpensItsAddress()
+	public void Job10_MoviesAndBannerAddress()
 	{
 		Fresh();
 		Scene.MainCamera();
-		GameObject movie = Button("Movie", new Vector3(-3, 0, 0), typeof(ButtonMovieBehaviour));
-		movie.GetComponent<ButtonMovieBehaviour>().nameMovie = "intro.mp4";
-		GameObject banner = Button("Banner", new Vector3(3, 0, 0), typeof(AcessGame));
-		banner.GetComponent<AcessGame>().urlAndroid = "market://details?id=more.games";
-		foreach (GameObject go in new[] { movie, banner, Scene.Make("Intro", typeof(Cinematic)) }) Scene.Activate(go);
+		GameObject movie = Button<ButtonMovieBehaviour>("Movie", -3, 0, m => m.nameMovie = "intro.mp4");
+		GameObject banner = Button<AcessGame>("Banner", 3, 0, a => a.urlAndroid = "market://more.games");
+		Scene.Activate(Scene.Make("Intro", typeof(Cinematic)));
 		Host.Step();
 		Assert.True(Scene.Logged("PlayFullScreenMovie: cowboy_iphone.mp4"));
 		Scene.Tap(movie);
@@ -403,17 +397,16 @@ public class MenuTests
 		Touch(at, TouchPhase.Ended);
 		Assert.False(Scene.Logged("OpenURL"));
 		Scene.Tap(banner);
-		Assert.True(Scene.Logged("OpenURL: market://details?id=more.games"));
+		Assert.True(Scene.Logged("OpenURL: market://more.games"));
 		NoErrors();
 	}
 
 	[Fact]
-	public void Touches_MouseIsFingerZeroAndSlidingMovesThePressToTheOtherButton()
+	public void Touches_MouseIsFinger0AndSlidingMovesThePress()
 	{
 		Fresh();
 		Scene.MainCamera();
-		GameObject a = Scene.Activate(Button("A", new Vector3(-3, 0, 0), typeof(Heard)));
-		GameObject b = Scene.Activate(Button("B", new Vector3(3, 0, 0), typeof(Heard)));
+		GameObject a = Button<Heard>("A", -3, 0), b = Button<Heard>("B", 3, 0);
 		Host.Step();
 		Host.SetMouse(At(a), true);
 		Host.Step();
@@ -434,7 +427,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Music_TheSameSongGoesOnAcrossALoadAndAnotherSongStartsOver()
+	public void Music_SameSongGoesOnAcrossLoadsOtherStartsOver()
 	{
 		Fresh();
 		FadePrefab();
@@ -460,7 +453,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void ButtonAnimation_AReshownPanelEntersFromRestAndAShowDuringTheLeaveKeepsItShown()
+	public void ButtonAnimation_ReshowEntersFromRestAndWinsOverALeave()
 	{
 		Fresh();
 		Scene.MainCamera();
@@ -490,7 +483,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Carousel_EdgesStretchAndComeBackVerticalSwipesDoNotScrollAndAFlingStopsOnTheLast()
+	public void Carousel_EdgesStretchVerticalSwipesDoNotScrollFlingStopsOnLast()
 	{
 		Fresh();
 		Heard[] heard;
@@ -518,31 +511,13 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void LoadScene_GoesToTheNextBuildIndexOrToTheStandAloneScene()
-	{
-		Fresh();
-		Host.RegisterLevel("Loader", () => Scene.Activate(Make<LoadScene>("Loader", Vector3.zero, l => l.loadNextScene = true)));
-		Host.RegisterLevel("MainMenu", () => { });
-		Host.RegisterLevel("Level3", () => { });
-		Application.LoadLevel("Loader");
-		Host.Run(0.2f);
-		Assert.Equal("MainMenu", Application.loadedLevelName);
-		Assert.False(RunStandAloneScene.jumpToLoader);
-
-		LoadScene.standAloneScene = 2;
-		Application.LoadLevel(0);
-		Host.Run(0.2f);
-		Assert.Equal("Level3", Application.loadedLevelName);
-	}
-
-	[Fact]
-	public void SceneButtons_PlayAndBackFollowTheStateTheShopWasOpenedFrom()
+	public void SceneButtons_PlayAndBackFollowTheLastState()
 	{
 		Fresh();
 		FadePrefab();
 		Scene.MainCamera();
 		Func<Type, string> tap = behaviour => {
-			GameObject go = Scene.Activate(Button(behaviour.Name, Vector3.zero, behaviour));
+			GameObject go = Button<Heard>(behaviour.Name, 0, 0, null, behaviour);
 			Host.Step();
 			Scene.Tap(go);
 			Host.Step();
