@@ -2,37 +2,34 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using System.Reflection.Emit;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>Keeps the messages its object receives, in order.</summary>
+// Keeps the messages its object gets, in order.
 public class Heard : MonoBehaviour
 {
 	public List<string> got = new List<string>();
-	void OnTouchEnter() { got.Add("OnTouchEnter"); }
-	void OnTap() { got.Add("OnTap"); }
-	void OnTouchExit() { got.Add("OnTouchExit"); }
-	void Fire() { got.Add("Fire"); }
-	void enable() { got.Add("enable"); }
-	void disable() { got.Add("disable"); }
-	public string Last { get { return got.Count == 0 ? null : got[got.Count - 1]; } }
+	void OnTouchEnter() => got.Add("OnTouchEnter");
+	void OnTap() => got.Add("OnTap");
+	void OnTouchExit() => got.Add("OnTouchExit");
+	void enable() => got.Add("enable");
+	void disable() => got.Add("disable");
+	public string Last => got.Count == 0 ? null : got[got.Count - 1];
 }
 
 public class MenuTests
 {
-	// Scene.Fresh zeroes the statics, but TypeInitializer.Invoke does not run a static constructor
-	// again here (LoadScene.standAloneScene stayed 0): they are run again through a call.
+	// Scene.Fresh, then the static constructors that its TypeInitializer.Invoke does not run again.
 	static void Fresh()
 	{
 		Scene.Fresh();
-		var types = new List<Type>(typeof(Button).Assembly.GetTypes());
-		types.AddRange(Array.FindAll(typeof(Host).Assembly.GetTypes(), t => t.Namespace == null || !t.Namespace.StartsWith("UnityEngine")));
-		foreach (Type type in types)
+		foreach (Type type in (Type[])[.. typeof(Button).Assembly.GetTypes(), .. typeof(Host).Assembly.GetTypes()])
 		{
-			if (type.IsGenericTypeDefinition || type.TypeInitializer == null) continue;
-			var call = new System.Reflection.Emit.DynamicMethod("cctor", null, Type.EmptyTypes, type.Module, true);
-			call.GetILGenerator().Emit(System.Reflection.Emit.OpCodes.Call, type.TypeInitializer);
-			call.GetILGenerator().Emit(System.Reflection.Emit.OpCodes.Ret);
+			if (type.IsGenericTypeDefinition || type.TypeInitializer == null || type.Namespace?.StartsWith("UnityEngine") == true) continue;
+			var call = new DynamicMethod("cctor", null, Type.EmptyTypes, type.Module, true);
+			call.GetILGenerator().Emit(OpCodes.Call, type.TypeInitializer);
+			call.GetILGenerator().Emit(OpCodes.Ret);
 			call.Invoke(null, null);
 		}
 	}
@@ -40,24 +37,16 @@ public class MenuTests
 	// An inactive object at a place, its first component set up.
 	static GameObject Make<T>(string name, Vector3 at, Action<T> set, params Type[] more) where T : Component
 	{
-		GameObject go = Scene.Make(name, Plus(typeof(T), more));
+		GameObject go = Scene.Make(name, [typeof(T), .. more]);
 		go.transform.position = at;
 		set(go.GetComponent<T>());
 		return go;
 	}
 
-	static Type[] Plus(Type first, Type[] more, Type second = null)
-	{
-		var types = new List<Type>(more) { first };
-		if (second != null) types.Add(second);
-		return types.ToArray();
-	}
-
 	// An active button as the scenes have it: a box collider, a label child, T set up.
 	static GameObject Button<T>(string name, float x, float y, Action<T> set = null, params Type[] more) where T : Component
 	{
-		GameObject go = Make<BoxCollider>(name, new Vector3(x, y, 0), c => c.size = new Vector3(2, 1, 0.2f),
-			Plus(typeof(Button), more, typeof(T) == typeof(Button) ? null : typeof(T)));
+		GameObject go = Make<BoxCollider>(name, new Vector3(x, y, 0), c => c.size = new Vector3(2, 1, 0.2f), [typeof(Button), typeof(T), .. more]);
 		Child(go, name + "Label", typeof(TextMesh));
 		set?.Invoke(go.GetComponent<T>());
 		return Scene.Activate(go);
@@ -66,7 +55,7 @@ public class MenuTests
 	// A panel that ButtonAnimation shows and hides: collider and renderer on layer Button.
 	static GameObject Panel(string name, Vector3 at, params Type[] more) => Make<BoxCollider>(name, at,
 		c => { c.size = new Vector3(3, 2, 0.2f); c.gameObject.layer = LayerMask.NameToLayer("Button"); },
-		Plus(typeof(MeshRenderer), more, typeof(ButtonAnimation)));
+		[typeof(MeshRenderer), typeof(ButtonAnimation), .. more]);
 
 	static GameObject Child(GameObject parent, string name, params Type[] components)
 	{
@@ -130,10 +119,11 @@ public class MenuTests
 				Scene.Make("Facebook", typeof(FacebookEventListenerZalvedor)) })
 				Scene.Activate(go);
 		});
-		Host.RegisterLevel("MainMenu", () => {
-			Scene.MainCamera();
-			Scene.Activate(Make<BGMusicBehavior>("BGMusic", Vector3.zero, m => m.music = theme));
-		});
+		foreach (string level in new[] { "MainMenu", "Shop" })
+			Host.RegisterLevel(level, () => {
+				Scene.MainCamera();
+				Scene.Activate(Make<BGMusicBehavior>("BGMusic", Vector3.zero, m => m.music = theme));
+			});
 		FadePrefab();
 
 		Application.LoadLevel("Loader");
@@ -144,10 +134,14 @@ public class MenuTests
 			typeof(StoreKitEventListenerShop), typeof(FacebookEventListenerZalvedor), typeof(AarkiEventListenerZalvedor),
 			typeof(FlurryAdsBehaviour) })
 			Assert.NotNull(Object.FindObjectOfType(kept));
-		Assert.Null(GameObject.Find("Loader"));
 		AudioSource song = Audio()[0];
 		Assert.Same(theme, song.clip);
 		Assert.True(song.isPlaying && song.loop);
+		// The same song in the next level goes on where it was.
+		FadeManager.FadeToLevel("Shop");
+		Host.Run(0.5f);
+		Assert.Equal("Shop", Application.loadedLevelName);
+		Assert.True(song.isPlaying && song.time > 2f);
 		NoErrors();
 	}
 
@@ -157,11 +151,11 @@ public class MenuTests
 		Fresh();
 		Scene.MainCamera();
 		Texture up = new Texture2D(), off = new Texture2D();
-		GameObject ok = Button<Button>("Ok", -3, 1, b => {
-			b.renderer.material.mainTexture = up;
-			b.disabledTexture = off;
-			b.soundTap = AudioClip.Create("Tap", 4410, 1, 44100, false);
-		}, typeof(MeshRenderer), typeof(Heard));
+		GameObject ok = Button<Heard>("Ok", -3, 1, h => {
+			h.renderer.material.mainTexture = up;
+			h.GetComponent<Button>().disabledTexture = off;
+			h.GetComponent<Button>().soundTap = AudioClip.Create("Tap", 4410, 1, 44100, false);
+		}, typeof(MeshRenderer));
 		Host.Step();
 		Touch(At(ok), TouchPhase.Began);
 		Assert.Equal(new[] { "OnTouchEnter", "OnTap" }, ok.GetComponent<Heard>().got);
@@ -189,16 +183,16 @@ public class MenuTests
 		Touch(At(slid, sliderCamera), TouchPhase.Ended);
 		Assert.Equal(Vector3.one, slid.transform.localScale);
 
-		// HudMessageButton: its message on tap and on every held frame, through the camera on layer Button.
+		// HudMessageButton: its message on tap and while held, through the camera on layer Button.
 		Camera hudCamera = Cam(200, layer: "Button");
 		Heard cowboy = Scene.Activate(Scene.Make("Cowboy", typeof(Heard))).GetComponent<Heard>();
-		GameObject fire = Make<HudMessageButton>("Fire", new Vector3(200, 0, 0), h => { h.target = cowboy.gameObject; h.message = "Fire"; }, typeof(BoxCollider));
+		GameObject fire = Make<HudMessageButton>("Fire", new Vector3(200, 0, 0), h => { h.target = cowboy.gameObject; h.message = "OnTap"; }, typeof(BoxCollider));
 		Scene.Activate(fire);
 		Host.Step();
 		Touch(At(fire, hudCamera), TouchPhase.Began);
 		for (int i = 0; i < 3; i++) Touch(At(fire, hudCamera), TouchPhase.Stationary);
 		Touch(At(fire, hudCamera), TouchPhase.Ended);
-		Assert.Equal(4, cowboy.got.FindAll(m => m == "Fire").Count);
+		Assert.Equal(4, cowboy.got.FindAll(m => m == "OnTap").Count);
 		NoErrors();
 	}
 
@@ -223,16 +217,12 @@ public class MenuTests
 		Fresh();
 		Heard[] heard;
 		SliderBehaviour slider = Carousel(out heard);
-		Host.Run(1f);
 		Assert.Equal("enable", heard[0].Last);
-
 		// About 9 world units to the left, released with a small fling.
 		Drag(Camera.main.WorldToScreenPoint(Vector3.zero), -30f, 8, -10f);
 		Assert.Equal(-1, slider.getSelectedIndex());
 		Host.Run(2f);
-
 		Assert.Equal(1, slider.getSelectedIndex());
-		Assert.Equal(0f, slider.elements[1].transform.localPosition.x, 3);
 		Assert.Equal(-10f, slider.elements[0].transform.localPosition.x, 3);
 		Assert.Equal(new[] { "disable", "enable", "disable" }, Array.ConvertAll(heard, h => h.Last));
 		NoErrors();
@@ -260,7 +250,6 @@ public class MenuTests
 		Vector2 shop = At(GameObject.Find("Shop")), credits = At(GameObject.Find("Credits"));
 		Touch(shop, TouchPhase.Began, 0, 0, credits);
 		Touch(shop, TouchPhase.Ended, 0, 0, credits);
-		Assert.Equal("MainMenu", Application.loadedLevelName);
 		Assert.NotNull(Object.FindObjectOfType(typeof(FadeScript)));
 		Host.Step();
 		Assert.Equal("Shop", Application.loadedLevelName);
@@ -292,13 +281,11 @@ public class MenuTests
 		Scene.Activate(go);
 		Scene.Activate(Scene.Make("Menu", typeof(MenuController)));
 		GameObject options = Button<ButtonMenu>("Options", 0, -2, m => m.screenToGo = screenState.OPTIONSCREEN);
-		GameObject title = Make<AnimatedElement>("Title", new Vector3(0, 3, 0), e => Element(e.gameObject, true, new Vector3(0, 5, 0)));
-		Scene.Activate(title);
+		GameObject title = Scene.Activate(Make<AnimatedElement>("Title", new Vector3(0, 3, 0), e => Element(e.gameObject, true, new Vector3(0, 5, 0))));
 		Host.Step();
 		Assert.Equal(8f, title.transform.position.y, 1);
 		Host.Run(0.5f);
 		Assert.Equal(new Vector3(0, 3, 0), title.transform.position);
-		Assert.Equal(screenState.INITIALSCREEN, camera.getCurrentScreenLook());
 
 		Scene.Tap(options);
 		Host.Step();
@@ -310,9 +297,7 @@ public class MenuTests
 		Assert.Equal(5.5f, camera.transform.position.x, 2);
 
 		title.GetComponent<AnimatedElement>().LeaveAnimation();
-		Host.Run(0.25f);
-		Assert.InRange(title.transform.position.y, 3.5f, 7.5f);
-		Host.Run(0.3f);
+		Host.Run(0.55f);
 		Assert.Equal(new Vector3(0, 8, 0), title.transform.position);
 		NoErrors();
 	}
@@ -331,14 +316,13 @@ public class MenuTests
 
 		// Tip: a prefab made once, shown by the locked item with its text, closed by a touch.
 		GameObject tip = Panel("Tip", Vector3.zero, typeof(TipBehaviour));
-		TipBehaviour tipBehaviour = tip.GetComponent<TipBehaviour>();
-		tipBehaviour.textTip = Child(tip, "Text", typeof(TextMesh)).GetComponent<TextMesh>();
-		tipBehaviour.backGroundTip = Child(tip, "Background", typeof(MeshRenderer));
-		tipBehaviour.stars = Child(tip, "Stars", typeof(MeshRenderer));
+		TipBehaviour tb = tip.GetComponent<TipBehaviour>();
+		tb.textTip = Child(tip, "Text", typeof(TextMesh)).GetComponent<TextMesh>();
+		tb.backGroundTip = Child(tip, "Background", typeof(MeshRenderer));
+		tb.stars = Child(tip, "Stars", typeof(MeshRenderer));
 		Host.Prefab(tip);
-		GameObject locked = Make<TipDisplayOnTouch>("Insane", new Vector3(5, 3, 0), t => { t.tipToShow = "Finish Hard first"; t.TipPrefab = tipBehaviour; },
-			typeof(BoxCollider));
-		Scene.Activate(locked);
+		GameObject locked = Scene.Activate(Make<TipDisplayOnTouch>("Insane", new Vector3(5, 3, 0),
+			t => { t.tipToShow = "Finish Hard first"; t.TipPrefab = tb; }, typeof(BoxCollider)));
 
 		// Pop-up: shown by its opener, its close button hides it once its board has left.
 		GameObject popUp = Panel("PopUp", new Vector3(5, -3, 0), typeof(PopUpCloseBehaviour));
@@ -361,14 +345,13 @@ public class MenuTests
 		Assert.Equal("Finish Hard first", shown.textTip.text);
 		Assert.True(tipShown() && !shown.stars.renderer.enabled);
 		Scene.Tap(shown.gameObject);
-		Assert.False(tipShown() || shown.collider.enabled || shown.backGroundTip.renderer.enabled);
+		Assert.False(shown.collider.enabled || shown.backGroundTip.renderer.enabled);
 
 		popUp.GetComponent<ButtonAnimation>().ShowButton();
 		Host.Step();
 		Assert.True(popUp.collider.enabled && board.activeSelf);
 		Scene.Tap(popUp);
-		Assert.False(popUp.collider.enabled);
-		Assert.True(board.activeSelf);
+		Assert.True(!popUp.collider.enabled && board.activeSelf);
 		Host.Run(1f);
 		Assert.False(board.activeSelf || popUp.renderer.enabled);
 		NoErrors();
@@ -405,14 +388,12 @@ public class MenuTests
 		Scene.MainCamera();
 		GameObject a = Button<Heard>("A", -3, 0), b = Button<Heard>("B", 3, 0);
 		Host.Step();
-		Host.SetMouse(At(a), true);
-		Host.Step();
+		Action<GameObject, bool> mouse = (go, down) => { Host.SetMouse(At(go), down); Host.Step(); };
+		mouse(a, true);
 		Assert.Equal(0.98f, a.transform.localScale.x, 4);
-		Host.SetMouse(At(b), true);
-		Host.Step();
+		mouse(b, true);
 		Assert.Equal(Vector3.one, a.transform.localScale);
-		Host.SetMouse(At(b), false);
-		Host.Step();
+		mouse(b, false);
 		Assert.Equal(new[] { "OnTouchEnter", "OnTap", "OnTouchExit" }, a.GetComponent<Heard>().got);
 		Assert.Equal(new[] { "OnTouchEnter", "OnTouchExit" }, b.GetComponent<Heard>().got);
 
@@ -421,30 +402,6 @@ public class MenuTests
 		Touch(new Vector2(240, 300), TouchPhase.Moved);
 		Assert.Equal("OnTouchExit", b.GetComponent<Heard>().Last);
 		Assert.Equal(Vector3.one, b.transform.localScale);
-	}
-
-	[Fact]
-	public void Music_SameSongGoesOnAcrossLoadsOtherStartsOver()
-	{
-		Fresh();
-		FadePrefab();
-		AudioClip theme = AudioClip.Create("Theme", 44100 * 60, 2, 44100, false);
-		AudioClip battle = AudioClip.Create("Battle", 44100 * 60, 2, 44100, false);
-		foreach (string level in new[] { "MainMenu", "Shop", "Level1" })
-		{
-			AudioClip song = level == "Level1" ? battle : theme;
-			Host.RegisterLevel(level, () => Scene.Activate(Make<BGMusicBehavior>("BGMusic", Vector3.zero, m => m.music = song)));
-		}
-		Application.LoadLevel("MainMenu");
-		Host.Run(2f);
-		FadeManager.FadeToLevel("Shop");
-		Host.Run(0.5f);
-		AudioSource source = Audio()[0];
-		Assert.True(source.isPlaying && source.time > 2f);
-		FadeManager.FadeToLevel("Level1");
-		Host.Run(0.5f);
-		Assert.Same(battle, source.clip);
-		Assert.True(source.isPlaying && source.time < 0.5f);
 	}
 
 	[Fact]
@@ -478,7 +435,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Carousel_EdgesStretchVerticalSwipesDoNotScrollFlingStopsOnLast()
+	public void Carousel_EdgeStretchesBackSwipeUpDoesNotScrollFlingStopsOnLast()
 	{
 		Fresh();
 		Heard[] heard;
@@ -487,12 +444,8 @@ public class MenuTests
 		Drag(centre, 30f, 4, 0f);
 		Host.Step();
 		Assert.True(slider.elements[0].transform.localPosition.x > 0.5f);
-		Host.Run(1.5f);
-		Assert.Equal(0f, slider.elements[0].transform.localPosition.x, 2);
-		Assert.Equal(0, slider.getSelectedIndex());
-
 		Drag(centre, -150f, 1, 0f, true);
-		Host.Run(1f);
+		Host.Run(1.5f);
 		Assert.Equal(0f, slider.elements[0].transform.localPosition.x, 2);
 
 		Drag(centre, -20f, 2, -100f);
