@@ -6,20 +6,20 @@ using System.Reflection.Emit;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// Keeps the messages its object gets, in order.
-public class Heard : MonoBehaviour
-{
-	public List<string> got = new List<string>();
-	void OnTouchEnter() => got.Add("OnTouchEnter");
-	void OnTap() => got.Add("OnTap");
-	void OnTouchExit() => got.Add("OnTouchExit");
-	void enable() => got.Add("enable");
-	void disable() => got.Add("disable");
-	public string Last => got.Count == 0 ? null : got[got.Count - 1];
-}
-
 public class MenuTests
 {
+	// The messages its object gets, in order.
+	public class Heard : MonoBehaviour
+	{
+		public List<string> got = new List<string>();
+		void OnTouchEnter() => got.Add("OnTouchEnter");
+		void OnTap() => got.Add("OnTap");
+		void OnTouchExit() => got.Add("OnTouchExit");
+		void enable() => got.Add("enable");
+		void disable() => got.Add("disable");
+		public string Last => got.Count == 0 ? null : got[got.Count - 1];
+	}
+
 	// Scene.Fresh, then the static constructors that its TypeInitializer.Invoke does not run again.
 	static void Fresh()
 	{
