@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using System.Reflection.Emit;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -18,20 +17,6 @@ public class MenuTests
 		void enable() => got.Add("enable");
 		void disable() => got.Add("disable");
 		public string Last => got.Count == 0 ? null : got[got.Count - 1];
-	}
-
-	// Scene.Fresh, then the static constructors that its TypeInitializer.Invoke does not run again.
-	static void Fresh()
-	{
-		Scene.Fresh();
-		foreach (Type type in (Type[])[.. typeof(Button).Assembly.GetTypes(), .. typeof(Host).Assembly.GetTypes()])
-		{
-			if (type.IsGenericTypeDefinition || type.TypeInitializer == null || type.Namespace?.StartsWith("UnityEngine") == true) continue;
-			var call = new DynamicMethod("cctor", null, Type.EmptyTypes, type.Module, true);
-			call.GetILGenerator().Emit(OpCodes.Call, type.TypeInitializer);
-			call.GetILGenerator().Emit(OpCodes.Ret);
-			call.Invoke(null, null);
-		}
 	}
 
 	// An inactive object at a place, its first component set up.
@@ -106,7 +91,7 @@ public class MenuTests
 	[Fact]
 	public void Job1_LoaderWakesTheManagersAndOpensTheMenuWithMusic()
 	{
-		Fresh();
+		Scene.Fresh();
 		AudioClip theme = AudioClip.Create("MenuTheme", 44100 * 60, 2, 44100, false);
 		Host.RegisterLevel("Loader", () => {
 			GameObject adMob = Scene.Make("AdMob", typeof(AdMobStarter), typeof(AdMobListener));
@@ -148,7 +133,7 @@ public class MenuTests
 	[Fact]
 	public void Job2_ButtonsTakeTaps()
 	{
-		Fresh();
+		Scene.Fresh();
 		Scene.MainCamera();
 		Texture up = new Texture2D(), off = new Texture2D();
 		GameObject ok = Button<Heard>("Ok", -3, 1, h => {
@@ -214,7 +199,7 @@ public class MenuTests
 	[Fact]
 	public void Job3_CarouselDragSnapsToTheNext()
 	{
-		Fresh();
+		Scene.Fresh();
 		Heard[] heard;
 		SliderBehaviour slider = Carousel(out heard);
 		Assert.Equal("enable", heard[0].Last);
@@ -231,7 +216,7 @@ public class MenuTests
 	[Fact]
 	public void Job4_ShopAndBackFadeAndASecondFadeIsIgnored()
 	{
-		Fresh();
+		Scene.Fresh();
 		FadePrefab();
 		Host.RegisterLevel("MainMenu", () => {
 			Scene.MainCamera();
@@ -268,7 +253,7 @@ public class MenuTests
 	[Fact]
 	public void Job5_MenuCameraSlidesToTheScreenAndElementsTween()
 	{
-		Fresh();
+		Scene.Fresh();
 		TransitionManager.TransitionTime = 0.5f;
 		// The menu camera rides a straight path 10 units long, looking along a parallel one.
 		GameObject go = Scene.MainCamera().gameObject;
@@ -305,7 +290,7 @@ public class MenuTests
 	[Fact]
 	public void Job9_HelpTipAndPopUpShowAndHide()
 	{
-		Fresh();
+		Scene.Fresh();
 		Scene.MainCamera();
 		// Help: the button shows the overlay, a tap on the overlay hides it.
 		GameObject help = Make<BoxCollider>("Help", new Vector3(-4, -3, 0), c => c.gameObject.layer = LayerMask.NameToLayer("Button"),
@@ -360,7 +345,7 @@ public class MenuTests
 	[Fact]
 	public void Job10_MoviesAndBannerAddress()
 	{
-		Fresh();
+		Scene.Fresh();
 		Scene.MainCamera();
 		GameObject movie = Button<ButtonMovieBehaviour>("Movie", -3, 0, m => m.nameMovie = "intro.mp4");
 		GameObject banner = Button<AcessGame>("Banner", 3, 0, a => a.urlAndroid = "market://more.games");
@@ -384,7 +369,7 @@ public class MenuTests
 	[Fact]
 	public void Touches_MouseIsFinger0AndSlidingMovesThePress()
 	{
-		Fresh();
+		Scene.Fresh();
 		Scene.MainCamera();
 		GameObject a = Button<Heard>("A", -3, 0), b = Button<Heard>("B", 3, 0);
 		Host.Step();
@@ -407,7 +392,7 @@ public class MenuTests
 	[Fact]
 	public void ButtonAnimation_ReshowEntersFromRestAndWinsOverALeave()
 	{
-		Fresh();
+		Scene.Fresh();
 		Scene.MainCamera();
 		GameObject panel = Panel("Panel", Vector3.zero);
 		GameObject board = Child(panel, "Board", typeof(AnimatedElement));
@@ -437,7 +422,7 @@ public class MenuTests
 	[Fact]
 	public void Carousel_EdgeStretchesBackSwipeUpDoesNotScrollFlingStopsOnLast()
 	{
-		Fresh();
+		Scene.Fresh();
 		Heard[] heard;
 		SliderBehaviour slider = Carousel(out heard);
 		Vector2 centre = Camera.main.WorldToScreenPoint(Vector3.zero);
@@ -459,7 +444,7 @@ public class MenuTests
 	[Fact]
 	public void SceneButtons_PlayAndBackFollowTheLastState()
 	{
-		Fresh();
+		Scene.Fresh();
 		FadePrefab();
 		Scene.MainCamera();
 		Func<Type, string> tap = behaviour => {
