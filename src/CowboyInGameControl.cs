@@ -29,10 +29,9 @@ public class CowboyInGameControl : MonoBehaviour {
 	public AnimationCurve enemiesSpeedMultiply = new AnimationCurve(new Keyframe(0, 1));
 
 	/// <summary>
-	/// What the damage the destructibles take is divided by, for Normal, Hard and Insane. Made by a
-	/// call: a constant initializer would leave a static data field that a test restart cannot reset.
+	/// What the damage the destructibles take is divided by, for Normal, Hard and Insane.
 	/// </summary>
-	public float[] difficultLifeMultiply = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Repeat(1f, 3));
+	public float[] difficultLifeMultiply = new float[] { 1, 1, 1 };
 
 	public int bonusKills { get; private set; }
 

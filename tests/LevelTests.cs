@@ -1,7 +1,5 @@
 // Levels: jobs 24-26, 28-30 and their rules.
 using System;
-using System.Reflection;
-using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -17,23 +15,6 @@ public class LevelTests : IDisposable
 	PropsController props;
 	WeaponHudDisplay primaryDisplay, bombDisplay;
 	int buttons;
-
-	// Scene.Fresh, then the static initializers again: .NET runs a TypeInitializer.Invoke once only.
-	static void Fresh()
-	{
-		Scene.Fresh();
-		foreach (Assembly a in new[] { typeof(Button).Assembly, typeof(Host).Assembly })
-			foreach (Type t in a.GetTypes())
-				if (!t.IsGenericTypeDefinition && t.TypeInitializer != null && (t.Namespace == null || !t.Namespace.StartsWith("UnityEngine"))) {
-					var m = new DynamicMethod("Init", null, Type.EmptyTypes, typeof(LevelTests).Module, true);
-					var il = m.GetILGenerator();
-					il.Emit(OpCodes.Ldc_I8, (long)t.TypeInitializer.MethodHandle.GetFunctionPointer());
-					il.Emit(OpCodes.Conv_I);
-					il.EmitCalli(OpCodes.Calli, CallingConventions.Standard, null, Type.EmptyTypes, null);
-					il.Emit(OpCodes.Ret);
-					m.Invoke(null, null);
-				}
-	}
 
 	static T Get<T>(GameObject go) where T : Component { return go.GetComponent<T>(); }
 
@@ -107,7 +88,7 @@ public class LevelTests : IDisposable
 	// armour: a hat and a rider of one iron heart; equip: special weapon and bomb, 2 of each.
 	void Level(bool armour = false, bool equip = false, params Type[] cowboyTypes)
 	{
-		Fresh();
+		Scene.Fresh();
 		Random.seed = 1;
 		Scene.Activate(Scene.Make("AdMob", typeof(AdMobStarter)));
 		GameObject pc = Scene.Make("Props", typeof(PropsController));
