@@ -73,10 +73,10 @@ public static class Program
 			loader, adMob, adColony,
 			Make("IABAndroidEventListener", typeof(IABAndroidEventListener)),
 			Make("StoreKitEventListenerShop", typeof(StoreKitEventListenerShop)),
-			Make("FacebookEventListenerZalvedor", typeof(FacebookEventListenerZalvedor)),
-			Make("AarkiEventListenerZalvedor", typeof(AarkiEventListenerZalvedor)),
-			Make("FlurryAdsBehaviour", typeof(FlurryAdsBehaviour)),
+			// Aarki's and Flurry's scripts do not keep their objects: they sit on a kept one.
+			Make("FacebookEventListenerZalvedor", typeof(FacebookEventListenerZalvedor), typeof(AarkiEventListenerZalvedor), typeof(FlurryAdsBehaviour)),
 			Make("EtceteraEventListenerIphone", typeof(EtceteraEventListenerIphone)),
+			Make("ChartBoost", typeof(ChartBoostStarter)),
 		};
 		foreach (GameObject go in all)
 		{
