@@ -80,10 +80,10 @@ public class SpecialProjectileBehaviour : ProjectileBase {
 	}
 	
     /// <summary>
-    /// Works on the target field, which OnTriggerEnter sets before calling; the parameter is not
-    /// read.
+    /// Works on the target field, set from the parameter (AreaProjectileBehaviour hands its own).
     /// </summary>
     public void ApplyDamage(DestructibleBehaviour _target) {
+        target = _target;
         if(target.rigidbody) {
             target.rigidbody.isKinematic = true;
         }
