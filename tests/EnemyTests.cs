@@ -443,6 +443,12 @@ public class EnemyTests
 		cowboy.transform.position = Vector3.zero;
 		Host.Step();
 		Assert.True(fade.time == 0 && fade.speed == 0);
+		// AreaDelimiter: its collider's bounds kept at Start, the collider gone, later moves not followed
+		AreaDelimiter area = Make<AreaDelimiter>(typeof(BoxCollider));
+		Scene.Activate(area.gameObject).transform.position = new Vector3(0, 0, 40);
+		Host.Step();
+		area.transform.position = Vector3.zero;
+		Assert.True(area.isPointInside(new Vector3(0.4f, 0, 40)) && !area.isPointInside(Vector3.zero) && area.collider == null);
 		NoErrors();
 	}
 }

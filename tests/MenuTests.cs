@@ -464,6 +464,12 @@ public class MenuTests
 		PlayerStatsController.SetNameLevelSelected("Level1");
 		Assert.Equal("SelectLevel", tap(typeof(ButtonBackShopBehaviour)));
 		Assert.Equal("SelectLevel", PlayerStatsController.GetNameLevelSelected());
+		// Menu, Retry (to the shop, as its comment says) and Map, each to its level; Map also names it selected.
+		PlayerStatsController.SetNameLevelSelected("Level1");
+		foreach (var (button, level) in new[] { (typeof(ButtonMenuBehaviour), "MainMenu"), (typeof(ButtonRetryBehaviour), "Shop"), (typeof(ButtonMapBehaviour), "SelectLevel") })
+			Assert.Equal(level, tap(button));
+		Assert.Equal("SelectLevel", PlayerStatsController.GetNameLevelSelected());
+		Assert.Equal(6, Host.Log.FindAll(l => l.StartsWith("Fading")).Count);
 		NoErrors();
 	}
 }
