@@ -68,6 +68,34 @@ public class LevelTests : IDisposable
 		return Prefab(go);
 	}
 
+	// A mine planted at the feet: armed, after 0.5 s a flame area of radius 2 for 1.5 s.
+	static PropsBehaviour Mine()
+	{
+		GameObject go = Item("Mine", PropType.PROP_CONSUMWEAPON, typeof(Rigidbody), typeof(SphereCollider), typeof(ThrowableAreaDamage), typeof(WeaponPlantBehaviour));
+		Get<SphereCollider>(go).isTrigger = true;
+		ThrowableAreaDamage t = Get<ThrowableAreaDamage>(go);
+		t.activateCondition = AC.WeaponChoose; t.delayTime = 0.5f; t.timeToLive = 1.5f;
+		t.areaDamage = Area<FlamesAreaBehaviour>();
+		WeaponPlantBehaviour w = Get<WeaponPlantBehaviour>(go);
+		w.fireAlreadyArmed = true; w.fireDamage = 2; w.fireRange = 2;
+		return Prefab(go);
+	}
+
+	static T Area<T>(params Type[] more) where T : AreaDamageBehaviour
+	{
+		GameObject go = Scene.Make(typeof(T).Name, typeof(SphereCollider), typeof(T));
+		foreach (Type t in more) go.AddComponent(t);
+		Get<SphereCollider>(go).radius = 2;
+		return Host.Prefab(go).GetComponent<T>();
+	}
+
+	static T Spawn<T>(T prefab, Vector3 at, float damage, float ttl) where T : AreaDamageBehaviour
+	{
+		T area = ReusableObjectManager.GetObject(prefab, at, Vector3.up) as T;
+		area.damage = damage; area.timeToLive = ttl;
+		return area;
+	}
+
 	static void Own(PropsBehaviour prop) { prop.Unlock(); prop.HaveIt_Force(); prop.GetMore(2); prop.SaveToDisk(); }
 
 	GameObject Button(string message, GameObject target)
@@ -95,7 +123,7 @@ public class LevelTests : IDisposable
 		props = Get<PropsController>(pc);
 		props.normalWeapons = new[] { Gun("Colt", PropType.PROP_NORMALWEAPON) };
 		props.specialWeapons = new[] { Gun("Gatling", PropType.PROP_SPECIALWEAPON) };
-		props.consumableWeapons = new[] { Bomb() };
+		props.consumableWeapons = new[] { Bomb(), Mine() };
 		if (armour) {
 			GameObject hat = Item("Hat", PropType.PROP_HAT, typeof(Rigidbody), typeof(BoxCollider), typeof(MeshRenderer), typeof(HatBehaviour));
 			Get<HatBehaviour>(hat).ironHearts = 1;
@@ -177,7 +205,17 @@ public class LevelTests : IDisposable
 		// A MOGA pad, never connected.
 		Scene.Activate(Scene.Make("MogaControllerManager", typeof(Moga_ControllerManager)));
 		cowboy.gameObject.AddComponent<MogaInputControl>();
+		// The end-of-level camera zooms to its spot looking at the cowboy; two signs face the camera.
+		ZoomCameraControl zoom = Get<ZoomCameraControl>(Make("EndCamera", new Vector3(10, 5, 10), typeof(Camera), typeof(ZoomCameraControl)));
+		zoom.target = Scene.Activate(Make("Spot", new Vector3(2, 3, -4))).transform;
+		zoom.player = cowboy.transform; zoom.finalLevel = true; zoom.camera.near = 1;
+		Scene.Activate(zoom.gameObject);
+		Transform sign = Scene.Activate(Make("Sign", new Vector3(-3, 1, 5), typeof(LookAtMainCamera))).transform;
+		GameObject twisted = Make("Sign", new Vector3(3, 1, 5), typeof(LookAtMainCamera));
+		Get<LookAtMainCamera>(twisted).randomAxis = Vector3.up;
+		Scene.Activate(twisted);
 		Start();
+		float twist = Twist(twisted.transform);
 
 		// Down on the left half, then 50 px right: the move stick at full right.
 		Finger(new Vector2(100, 100), TouchPhase.Began);
@@ -189,12 +227,33 @@ public class LevelTests : IDisposable
 		Assert.True(Vector3.Angle(cowboy.transform.forward, Vector3.right) < 1);
 		Assert.Equal(cowboy.transform.position.x, Camera.main.transform.position.x, 2);
 		Assert.Equal(-3, Camera.main.transform.position.z, 2);
+		Assert.True(Vector3.Angle(sign.forward, Camera.main.transform.position - sign.position) < 1);
+		Assert.NotEqual(0, twist, 0);
+		Assert.Equal(twist, Twist(twisted.transform), 1);
+
+		// Keys or pad through FPSInputControl: half the stick is a quarter of the speed, along the cowboy's facing.
+		input.enabled = false;
+		cowboy.gameObject.AddComponent<FPSInputControl>();
+		Host.SetAxis("Vertical", 0.5f);
+		float x = cowboy.transform.position.x;
+		Host.Run(1);
+		Assert.InRange(cowboy.transform.position.x - x, 0.7f, 0.76f);
+		Assert.True(zoom.inFinalPosition);
+		Assert.Equal(0.3f, zoom.camera.near);
+		Assert.True(Vector3.Angle(zoom.transform.forward, cowboy.transform.position - zoom.transform.position) < 2);
+	}
+
+	// The sign's turn away from the camera, about the vertical.
+	static float Twist(Transform t)
+	{
+		Vector3 to = Camera.main.transform.position - t.position;
+		return Vector3.Angle(new Vector3(to.x, 0, to.z), new Vector3(t.forward.x, 0, t.forward.z));
 	}
 
 	[Fact]
 	public void Job25_ShootButtonHurtsEnemyHudCountsAmmo()
 	{
-		Level(false, true);
+		Level(false, true, typeof(ClosestEnemyAutoAim));
 		GameObject shoot = Button("OnShootPrimary", hud.gameObject);
 		GameObject change = Button("OnChangeWeapon", hud.gameObject);
 		GameObject ninja = Enemy(new Vector3(0, 1, 6));
@@ -213,13 +272,30 @@ public class LevelTests : IDisposable
 		Assert.Equal(1, Life(ninja), 3);
 		Assert.Equal("01", primaryDisplay.numberTotal.text);
 		Assert.Equal(1, props.specialWeapons[0].GetQuantity());
+
+		// With auto aim the cowboy turns to the closest enemy in range, skipping panicking and dying ones.
+		GameObject panic = Enemy(new Vector3(-2, 1, 0)), dying = Enemy(new Vector3(0, 1, -2)), right = Enemy(new Vector3(5, 1, 0));
+		Enemy(new Vector3(0, 4, 1)); // too high
+		Host.Step();
+		panic.SendMessage("GoPanic", false);
+		Get<DestructibleBehaviour>(dying).ApplyDamage(10);
+		PlayerStatsController.useAutoAim = true;
+		Scene.Tap(shoot, hudCam);
+		Host.Run(0.5f);
+		Assert.True(Vector3.Angle(cowboy.transform.forward, Vector3.right) < 1);
+		Assert.Equal(2, Life(right), 3);
+		Assert.Equal(1, Life(ninja), 3);
+		Assert.Equal(3, Life(panic), 3);
 	}
 
 	[Fact]
 	public void Job26_BombArmsOnGroundAndBlasts()
 	{
 		Level(false, true);
+		Own(props.consumableWeapons[1]);
+		PropsController.SetSecondaryWeapon(1, props.consumableWeapons[1]);
 		GameObject bomb = Button("OnShootSecondary", hud.gameObject);
+		GameObject change = Button("OnChangeBomb", hud.gameObject);
 		GameObject near = Enemy(new Vector3(0, 1, 3));
 		GameObject far = Enemy(new Vector3(0, 1, 20));
 		Start();
@@ -234,6 +310,23 @@ public class LevelTests : IDisposable
 		Assert.Equal(3, Life(far), 3);
 		Assert.Equal("01", bombDisplay.numberTotal.text);
 		Assert.Equal(1, props.consumableWeapons[0].GetQuantity());
+
+		// The mine is planted armed at the feet; its flames burn an enemy near by over time.
+		GameObject close = Enemy(new Vector3(1.5f, 1, 0));
+		Scene.Tap(change, hudCam);
+		Scene.Tap(bomb, hudCam);
+		ThrowableAreaDamage mine = Find<ThrowableAreaDamage>();
+		Assert.Equal(cowboy.transform.position, mine.transform.position);
+		Assert.True(mine.isArmed && mine.rigidbody.isKinematic);
+		Assert.Equal("01", bombDisplay.numberTotal.text);
+		Host.Run(1);
+		FlamesAreaBehaviour flames = Find<FlamesAreaBehaviour>();
+		Assert.Equal(mine.transform.position, flames.transform.position);
+		Assert.Equal(2, Life(close), 1); // half burnt
+		Host.Run(1.1f);
+		Assert.Equal(1, Life(close), 3);
+		Assert.Equal(1, Life(near), 3);
+		Assert.False(mine.gameObject.activeSelf || flames.gameObject.activeSelf);
 	}
 
 	[Fact]
