@@ -521,6 +521,59 @@ public class LevelTests : IDisposable
 	}
 
 	[Fact]
+	public void AreaEffects_PushLiftAndBeams()
+	{
+		Level();
+		GameObject pushed = Enemy(new Vector3(-10, 1, 1)), lifted = Enemy(new Vector3(10, 1, 0));
+		GameObject beamed = Enemy(new Vector3(0, 1, 10)), burnt = Enemy(new Vector3(0, 1, -10));
+		Start();
+		AreaPushBehaviour push = Spawn(Area<AreaPushBehaviour>(), new Vector3(-10, 1, 0), 6, 0.5f);
+		AreaProjectileBehaviour area = Area<AreaProjectileBehaviour>(typeof(SpecialProjectileBehaviour));
+		area.projectile = Get<SpecialProjectileBehaviour>(area.gameObject);
+		area.projectile.levitationHigh = 2;
+		AreaProjectileBehaviour lift = Spawn(area, new Vector3(10, 1, 0), 0, 0);
+		lift.projectile.SetAttributes(2, 0, 0, Vector3.zero);
+		BeamBehaviour beam = Beam<BeamBehaviour>(beamed);
+		BeamFlameBehaviour flame = Beam<BeamFlameBehaviour>(burnt);
+		Host.Run(0.5f);
+		// Pushed away from the centre until out of the area, and hit.
+		Assert.InRange(pushed.transform.position.z, 2.4f, 3.2f);
+		Assert.Equal(-10, pushed.transform.position.x, 3);
+		Assert.Equal(EnemyStates.GOTHIT, Get<EnemyBase>(pushed).currentState);
+		// Held in panic and lifted at 2 per second while it drains 2 of life.
+		Assert.Equal(EnemyStates.PANIC, Get<EnemyBase>(lifted).currentState);
+		Assert.Equal(2, lifted.transform.position.y, 1);
+		Assert.Equal(2, Life(lifted), 1);
+		Assert.Equal(3, Life(beamed), 3);
+
+		beam.isFiring = flame.isFiring = true;
+		Host.Run(0.6f);
+		Assert.False(push.gameObject.activeSelf || lift.gameObject.activeSelf);
+		Assert.InRange(lifted.transform.position.y, 2.9f, 3);
+		Assert.Equal(1, Life(lifted), 3);
+		Assert.Equal(EnemyStates.WALKING, Get<EnemyBase>(lifted).currentState);
+		// The beam hurts per second while firing; the flame beam only what enters while it fires, and sets it burning.
+		Assert.Equal(1.8f, Life(beamed), 1);
+		Assert.Equal(3, Life(burnt), 3);
+		flame.transform.position += Vector3.right * 5;
+		Host.Step();
+		flame.transform.position -= Vector3.right * 5;
+		Host.Run(0.5f);
+		Assert.Equal(2, Life(burnt), 1);
+		beam.isFiring = false;
+		float left = Life(beamed);
+		Host.Run(0.5f);
+		Assert.Equal(left, Life(beamed));
+	}
+
+	static T Beam<T>(GameObject on) where T : BeamBehaviour
+	{
+		T beam = Get<T>(Scene.Activate(Make("Beam", on.transform.position, typeof(BoxCollider), typeof(T))));
+		beam.collider.isTrigger = true; beam.damage = 2;
+		return beam;
+	}
+
+	[Fact]
 	public void Pool_ReusedObjectsStartOver()
 	{
 		Level(false, true);
