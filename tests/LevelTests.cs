@@ -238,6 +238,15 @@ public class LevelTests : IDisposable
 		float x = cowboy.transform.position.x;
 		Host.Run(1);
 		Assert.InRange(cowboy.transform.position.x - x, 0.7f, 0.76f);
+		// Jump: up to jumpHeight, then back on the ground.
+		Host.SetAxis("Vertical", 0);
+		Host.SetButton("Jump", true);
+		Host.Step();
+		Host.SetButton("Jump", false);
+		float top = 0;
+		for (int i = 0; i < 30; i++) { Host.Step(); top = Math.Max(top, cowboy.transform.position.y); }
+		Assert.InRange(top, 0.95f, 1.1f);
+		Assert.Equal(0, cowboy.transform.position.y, 2);
 		Assert.True(zoom.inFinalPosition);
 		Assert.Equal(0.3f, zoom.camera.near);
 		Assert.True(Vector3.Angle(zoom.transform.forward, cowboy.transform.position - zoom.transform.position) < 2);
