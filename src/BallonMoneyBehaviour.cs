@@ -6,11 +6,7 @@ using UnityEngine;
 public class BallonMoneyBehaviour : MonoBehaviour {
 	
 	void Start () {
-		hideItem(gameObject);
-	}
-	
-	void Update () {
-	
+		showItem(false);
 	}
 	
 	/// <summary>
@@ -18,34 +14,22 @@ public class BallonMoneyBehaviour : MonoBehaviour {
 	/// showing it again changes nothing.
 	/// </summary>
 	public void ShowBallon() {
-		showItem(gameObject);
+		showItem(true);
 	}
 	
-	void hideItem(GameObject item)
+	/// <summary>
+	/// The renderers of the balloon and its children, and its collider, on or off.
+	/// </summary>
+	void showItem(bool shown)
 	{
-		Renderer[] rendererChildren = item.GetComponentsInChildren<Renderer>();
-		for (int i = 0; i < rendererChildren.Length; i++)
+		foreach (Renderer part in GetComponentsInChildren<Renderer>())
 		{
-			rendererChildren[i].enabled = false;
+			part.enabled = shown;
 		}
 		
-		if (item.GetComponent<Collider>() != null)
+		if (collider != null)
 		{
-			item.GetComponent<Collider>().enabled = false;
-		}
-	}
-	
-	void showItem(GameObject item)
-	{
-		Renderer[] rendererChildren = item.GetComponentsInChildren<Renderer>();
-		for (int i = 0; i < rendererChildren.Length; i++)
-		{
-			rendererChildren[i].enabled = true;
-		}
-		
-		if (item.GetComponent<Collider>() != null)
-		{
-			item.GetComponent<Collider>().enabled = true;
+			collider.enabled = shown;
 		}
 	}
 }
