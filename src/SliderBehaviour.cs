@@ -173,12 +173,12 @@ public class SliderBehaviour : MonoBehaviour {
 		disableAllButtons();
 		// Slot index from offset: offset -20 with space 10 gives index 2.
 		int index = Mathf.CeilToInt(-offset/space);
-		elements[index].SendMessage("enable", SendMessageOptions.DontRequireReceiver);	
+		elements[index].SendMessage("Enable", SendMessageOptions.DontRequireReceiver);	
 	}
 	
 	private void disableAllButtons(){
 		for(int i=0; i < elements.Length; i++){
-			elements[i].SendMessage("disable", SendMessageOptions.DontRequireReceiver);
+			elements[i].SendMessage("Disable", SendMessageOptions.DontRequireReceiver);
 		}
 	}
 	public void initAllButtons(){

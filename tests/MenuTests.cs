@@ -14,8 +14,6 @@ public class MenuTests
 		void OnTouchEnter() => got.Add("OnTouchEnter");
 		void OnTap() => got.Add("OnTap");
 		void OnTouchExit() => got.Add("OnTouchExit");
-		void enable() => got.Add("enable");
-		void disable() => got.Add("disable");
 		public string Last => got.Count == 0 ? null : got[got.Count - 1];
 	}
 
@@ -181,15 +179,16 @@ public class MenuTests
 		NoErrors();
 	}
 
-	// A carousel of three elements 10 apart under a slider collider on layer "Slider".
+	// A carousel of three ButtonSliders 10 apart under a slider collider on layer "Slider".
+	static Camera sliderCamera;
 	static SliderBehaviour Carousel(out Heard[] heard)
 	{
 		Scene.MainCamera();
-		Cam(0, "Slider");
+		sliderCamera = Cam(0, "Slider");
 		GameObject go = Make<BoxCollider>("Carousel", Vector3.zero, c => c.size = new Vector3(12, 4, 1), typeof(SliderBehaviour));
 		go.layer = LayerMask.NameToLayer("Slider");
 		heard = new Heard[3];
-		for (int i = 0; i < 3; i++) heard[i] = Child(go, "Element" + i, typeof(Heard)).GetComponent<Heard>();
+		for (int i = 0; i < 3; i++) heard[i] = Child(go, "Element" + i, typeof(Heard), typeof(BoxCollider), typeof(ButtonSlider)).GetComponent<Heard>();
 		go.GetComponent<SliderBehaviour>().elements = Array.ConvertAll(heard, h => h.gameObject);
 		Scene.Activate(go);
 		Host.Step();
@@ -202,14 +201,19 @@ public class MenuTests
 		Scene.Fresh();
 		Heard[] heard;
 		SliderBehaviour slider = Carousel(out heard);
-		Assert.Equal("enable", heard[0].Last);
+		Assert.Equal(new[] { true, false, false }, Array.ConvertAll(heard, h => h.collider.enabled));
 		// About 9 world units to the left, released with a small fling.
 		Drag(Camera.main.WorldToScreenPoint(Vector3.zero), -30f, 8, -10f);
 		Assert.Equal(-1, slider.getSelectedIndex());
 		Host.Run(2f);
 		Assert.Equal(1, slider.getSelectedIndex());
 		Assert.Equal(-10f, slider.elements[0].transform.localPosition.x, 3);
-		Assert.Equal(new[] { "disable", "enable", "disable" }, Array.ConvertAll(heard, h => h.Last));
+		// The centred element is enabled and takes a tap; the others are disabled and do not.
+		Assert.Equal(new[] { false, true, false }, Array.ConvertAll(heard, h => h.collider.enabled));
+		Scene.Tap(heard[2].gameObject, sliderCamera);
+		Assert.Empty(heard[2].got);
+		Scene.Tap(heard[1].gameObject, sliderCamera);
+		Assert.Contains("OnTap", heard[1].got);
 		NoErrors();
 	}
 
@@ -437,7 +441,7 @@ public class MenuTests
 		Host.Run(3f);
 		Assert.Equal(2, slider.getSelectedIndex());
 		Assert.Equal(0f, slider.elements[2].transform.localPosition.x, 3);
-		Assert.Equal("enable", heard[2].Last);
+		Assert.True(heard[2].collider.enabled && !heard[1].collider.enabled);
 		NoErrors();
 	}
 
