@@ -12,11 +12,13 @@ public class Clear : MonoBehaviour {
 	
 	}
 	/// <summary>
-	/// Runs when a touch on this object ends and erases every PlayerPrefs key.
+	/// Runs when a touch on this object ends and erases every PlayerPrefs key; the player's stats
+	/// are read again, so the game too starts from a new save.
 	/// </summary>
 	void OnTouchExit() {
 		
 		PlayerPrefs.DeleteAll();
+		PlayerStatsController.Load();
 		
 	}
 }

@@ -268,10 +268,12 @@ public class PlayerDataTests
 		Scene.Tap(clear);
 		foreach (string key in new[] { "Money", "PlayerXP", "CountKey", "Achievements", "MuteMusic", "Difficulty" })
 			Assert.False(PlayerPrefs.HasKey(key), key);
+		// One change in the same run: a new save plus that change is written.
+		PlayerStatsController.IncreaseMoney(1000);
+		PlayerStatsController.Save();
 
-		PlayerPrefs.Save();
 		Scene.Restart();
-		Assert.Equal(0, PlayerStatsController.GetMoneyAmount());
+		Assert.Equal(1000, PlayerStatsController.GetMoneyAmount());
 		Assert.Equal(0, PlayerStatsController.GetPlayerRank());
 		Assert.Equal(0, PlayerStatsController.countKey);
 		Assert.False(AchievementManager.isAchievementUnlocked(44));
