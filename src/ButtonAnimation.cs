@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Shows and hides a panel: the object's own renderer and collider and its children, which are
-/// switched inactive while hidden, so whatever they were showing is kept for the next show. The
+/// switched inactive while hidden, so whatever they were showing is kept for the next show; those
+/// that were active when it hid come back when it is shown. The
 /// panel is hidden after its first frame unless it was shown by then, so everything in it starts
 /// as the scene built it. Its AnimatedElements play their enter tweens when it is shown and their
 /// leave tweens when it is hidden; its own collider goes off at once, so a leaving panel takes no
@@ -16,6 +17,8 @@ public class ButtonAnimation : MonoBehaviour {
 	private Vector3[] restScales;
 	private Color[] restColors;
 	private float[] restVolumes;
+	// Which children were active when the panel was last hidden.
+	private bool[] wasActive;
 	
 	private bool isShown = false;
 	private bool isHiding = false;
@@ -119,8 +122,14 @@ public class ButtonAnimation : MonoBehaviour {
 			this.renderer.enabled = visible;
 		if (this.collider)
 			this.collider.enabled = visible;
+		if (!visible)
+			wasActive = new bool[transform.GetChildCount()];
 		for (int i = 0; i < transform.GetChildCount(); i++) {
-			transform.GetChild(i).gameObject.SetActive(visible);
+			GameObject child = transform.GetChild(i).gameObject;
+			if (!visible)
+				wasActive[i] = child.activeSelf;
+			// A child that was off when the panel hid, switched off by its own script, stays off.
+			child.SetActive(visible && (wasActive == null || i >= wasActive.Length || wasActive[i]));
 		}
 	}
 }

@@ -148,6 +148,8 @@ public class CoinsTests
 		Scene.Fresh();
 		PlayerStatsController.SetNoAds();
 		s = BuildCoinShop(S.INAPP_COINPKG1, S.INAPP_ADS_FREE);
+		Host.Step();
+		// Shown after its first hide: the pack that hid itself stays hidden.
 		s.panel.ShowButton();
 		Host.Step();
 		Assert.False(s.items[1].gameObject.activeSelf);
