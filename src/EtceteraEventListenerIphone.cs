@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Hears the Etcetera plugin's results. The flags are set by the free money buttons before they open
-/// the review prompt or the mail composer; a result pays that button's reward and clears its flag.
+/// the review prompt or the mail composer; a result clears that button's flag and pays its reward,
+/// the invite's only for a sent mail.
 /// </summary>
 public class EtceteraEventListenerIphone : MonoBehaviour
 {
@@ -42,7 +43,9 @@ public class EtceteraEventListenerIphone : MonoBehaviour
 		if( freeMoneyInviteFriend )
 		{
 			freeMoneyInviteFriend = false;
-			ButtonInviteFriendsBehaviour.Success();
+			// Only a sent mail pays; a cancelled or failed one pays nothing.
+			if( result == "Sent" )
+				ButtonInviteFriendsBehaviour.Success();
 		}
 	}
 }

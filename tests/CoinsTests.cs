@@ -245,9 +245,16 @@ public class CoinsTests
 		Alert("Congratulations Cowboy!: You have earned 1000 cash.");
 		Host.Step();
 		Assert.True(Of<ButtonRateOnStoreBehaviour>(b[0]).OKSign.enabled && !Of<ButtonRateOnStoreBehaviour>(b[0]).MoneySign.enabled);
+		// A cancelled invite mail pays nothing; a sent one pays once.
 		Scene.Tap(b[1]);
 		Alert("Mail not available");
+		EtceteraManager.FireMailComposerFinished("Cancelled");
 		EtceteraManager.FireMailComposerFinished("Sent");
+		Assert.Equal(1000, Money());
+		for (int i = 0; i < 2; i++) {
+			Scene.Tap(b[1]);
+			EtceteraManager.FireMailComposerFinished("Sent");
+		}
 		Assert.Equal(2000, Money());
 		// Not logged in: the post asks for a login and pays nothing.
 		Scene.Tap(b[2]);
