@@ -22,6 +22,8 @@ public class AreaProjectileBehaviour : AreaDamageBehaviour {
 		} else {
 			DestructibleBehaviour obj = other.GetComponent<DestructibleBehaviour>();
 			if(obj) {
+				// The projectile works with the area's damage, handed on by the launcher.
+				projectile.SetAttributes(damage, 0, 0, Vector3.zero);
 				projectile.ApplyDamage(obj);
 			}
 		}

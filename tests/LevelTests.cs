@@ -540,10 +540,16 @@ public class LevelTests : IDisposable
 		AreaProjectileBehaviour area = Area<AreaProjectileBehaviour>(typeof(SpecialProjectileBehaviour));
 		area.projectile = Get<SpecialProjectileBehaviour>(area.gameObject);
 		area.projectile.levitationHigh = 2;
-		AreaProjectileBehaviour lift = Spawn(area, new Vector3(10, 1, 0), 0, 0);
-		lift.projectile.SetAttributes(2, 0, 0, Vector3.zero);
+		// The lift is thrown through its launcher, as a weapon plants it: damage 2, range 2.
+		ThrowableAreaDamage launcher = Get<ThrowableAreaDamage>(Host.Prefab(Scene.Make("Lifter", typeof(Rigidbody), typeof(ThrowableAreaDamage))));
+		launcher.areaDamage = area; launcher.destroyImediate = true;
+		ThrowableBase thrown = ReusableObjectManager.GetObject(launcher, new Vector3(10, 1, 0), Vector3.up) as ThrowableBase;
+		thrown.SetAttributes(2, 2);
+		thrown.Fire(true);
 		BeamBehaviour beam = Beam<BeamBehaviour>(beamed);
 		BeamFlameBehaviour flame = Beam<BeamFlameBehaviour>(burnt);
+		Host.Step();
+		AreaProjectileBehaviour lift = Find<AreaProjectileBehaviour>();
 		Host.Run(0.5f);
 		// Pushed away from the centre until out of the area, and hit.
 		Assert.InRange(pushed.transform.position.z, 2.4f, 3.2f);
