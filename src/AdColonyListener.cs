@@ -48,11 +48,12 @@ public class AdColonyListener : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Gold is granted whenever this fires, even when adShown is false, and goldAmountGift must be
-	/// set in the inspector, since it defaults to 0.
+	/// Gold is granted only when adShown is true, and goldAmountGift must be set in the inspector,
+	/// since it defaults to 0.
 	/// </summary>
 	private void VideoFinished (bool adShown) {
 		Debug.Log("VideoFinished");
+		if (!adShown) return;
 		PlayerStatsController.IncreaseGold(goldAmountGift);
         EtceteraBindingZalvedor.showAlertWithTitleMessageAndButton("Howdy Partner!", "You Won " + goldAmountGift.ToString() + " Gold.", "Ok", string.Empty);
 	}
