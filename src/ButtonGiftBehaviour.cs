@@ -6,15 +6,13 @@ public class ButtonGiftBehaviour : MonoBehaviour
 	// Use this for initialization
 	void Start () {	
 		
-		// Every path reaches the later Destroy, so the button is always removed.
+		// The button stays only when an earlier Connect found the server with data.
 		if(!ZalvedorServerManager.isConnected || !ZalvedorServerManager.hasData)
 		{
 			Destroy(gameObject);
 		}
 		
 		ZalvedorServerManager.Connect();
-		
-		Destroy(gameObject);
 	}
 	
 	

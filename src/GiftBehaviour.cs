@@ -18,8 +18,8 @@ public class GiftBehaviour : MonoBehaviour {
 		// Read once in Start, so GiftController must have filled its static items before this
 		// runs.
 		item = GiftController.GetPropsArray()[(int)slotID];
-		// A gift already owned shows as claimed straight away.
-		if (item.isMine()) {
+		// A gift already owned shows as claimed straight away; a slot with no item stays as it is.
+		if (item != null && item.isMine()) {
 			Check();
 		}
 	}
@@ -29,7 +29,7 @@ public class GiftBehaviour : MonoBehaviour {
 	/// save, then grey out the slot.
 	/// </summary>
 	void OnTouchExit() {
-		if (!item.isMine()) {
+		if (item != null && !item.isMine()) {
 			item.Unlock();
 			item.HaveIt_Force();
 			switch (item.type) {

@@ -32,7 +32,6 @@ public class GiftController : MonoBehaviour {
 	void Start () {
 
 
-		Destroy (this.gameObject);
 		if (!ZalvedorServerManager.isConnected || !ZalvedorServerManager.hasData) {
 				Destroy (this.gameObject);
 		}

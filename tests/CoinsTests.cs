@@ -369,7 +369,7 @@ public class CoinsTests
 		Assert.Equal("Shop", Application.loadedLevelName);
 		Assert.True(ad.IsLoaded());
 
-		// Video gone before the tap: the gift stays; gold only when a video ends, once.
+		// Video gone before the tap: the gift stays; gold only when a video is shown to its end, once.
 		Scene.Fresh();
 		Scene.MainCamera();
 		GameObject listener = BuildAdColony(25).gameObject;
@@ -381,6 +381,7 @@ public class CoinsTests
 		Assert.True(gift.activeSelf);
 		AdColony.FireVideoStarted();
 		AdColony.FireV4VCResult(true, "gold", 5);
+		AdColony.FireVideoFinished(false);
 		Assert.Equal(0, Gold());
 		listener.SetActive(false);
 		listener.SetActive(true);
@@ -446,8 +447,8 @@ public class CoinsTests
 		Host.PlayerPrefsFile = file;
 		Gifts g = BuildGifts("Free stuff!", "Hat2");
 		Host.Step();
-		// As written, the gift button and the window remove themselves; the slots are filled.
-		Assert.False(g.button || g.controller || g.slots[1] || g.slots[2]);
+		// Not yet connected, the gift button goes; the window stays and fills the slots.
+		Assert.False(g.button || !g.controller || g.slots[1] || g.slots[2]);
 		Assert.True(ZalvedorServerManager.hasData);
 		Assert.Equal("Free stuff!", g.ctl.windowTitle.text);
 		Assert.Equal(Vector3.zero, g.slots[0].transform.position);
@@ -455,6 +456,9 @@ public class CoinsTests
 		Assert.Same(g.hats[2].icon, g.ctl.iconGift_1.material.mainTexture);
 		GiftBehaviour gift = Of<GiftBehaviour>(g.slots[0]);
 		Assert.False(gift.OKSign.enabled);
+		GameObject again = Scene.Activate(Btn<ButtonGiftBehaviour>("Again", 4, 3, null).gameObject);
+		Host.Step();
+		Assert.True(again);
 		Scene.Tap(g.slots[0]);
 		Assert.True(g.hats[2].isMine() && !g.hats[2].isLocked() && gift.OKSign.enabled);
 		// Saved: after a restart the catalogue reads the gift back.
@@ -482,11 +486,13 @@ public class CoinsTests
 		Scene.Tap(g.slots[0]);
 		Assert.Equal(1f / 3f, g.slots[0].transform.GetChild(0).renderer.material.color.r, 4);
 
-		// Owned before the window opens: shown as claimed.
+		// Owned before the window opens: shown as claimed; a name with no prop leaves its slot idle.
 		Scene.Fresh();
-		g = BuildGifts(null, "Hat0", "Hat1", "Hat2");
+		g = BuildGifts(null, "Hat0", "Hat1", "Nothing");
 		g.hats[1].HaveIt_Force();
 		Host.Step();
+		Scene.Tap(g.slots[2]);
+		Assert.DoesNotContain(Host.Log, l => l.Contains("Exception"));
 		Assert.True(Of<GiftBehaviour>(g.slots[1]).OKSign.enabled && !Of<GiftBehaviour>(g.slots[0]).OKSign.enabled);
 
 		// The server sent nothing: every slot removed.
