@@ -36,7 +36,7 @@ public class CameraController : MonoBehaviour {
         iTween.PutOnPath(this.lookTarget, this.lookPath, this.percentage);
         transform.LookAt(iTween.PointOnPath(this.lookPath, this.percentage));
 
-        this.SlideTo(this.lookInitialScreen);
+        this.setNextLook(screenState.INITIALSCREEN);
         this.currentLookScreen = screenState.INITIALSCREEN;
 	}
 
@@ -146,44 +146,44 @@ public class CameraController : MonoBehaviour {
             switch (this.nextScreen)
             {
                 case screenState.INITIALSCREEN:
-                    // Exact float equality relies on iTween's last update giving exactly the
-                    // target value; if it never does, transitionScreen stays true.
-                    if(this.percentage == this.lookInitialScreen){
+                    // Approximately, since iTween's last eased value may miss the target by a
+                    // rounding step.
+                    if(Mathf.Approximately(this.percentage, this.lookInitialScreen)){
                         finished = true;
                     }
                     break;
                 case screenState.MODESCREEN:
-                    if (this.percentage == this.lookModeScreen)
+                    if (Mathf.Approximately(this.percentage, this.lookModeScreen))
                     {
                         finished = true;
                     }
                     break;
                 case screenState.MOREGAMESSCREEN:
-                    if (this.percentage == this.lookMoreGames)
+                    if (Mathf.Approximately(this.percentage, this.lookMoreGames))
                     {
                         finished = true;
                     }
                     break;
                 case screenState.SHOPSCREEN:
-                    if (this.percentage == this.lookShopScreen)
+                    if (Mathf.Approximately(this.percentage, this.lookShopScreen))
                     {
                         finished = true;
                     }
                     break;
                 case screenState.MAPSCREEN:
-                    if (this.percentage == this.lookMapScreen)
+                    if (Mathf.Approximately(this.percentage, this.lookMapScreen))
                     {
                         finished = true;
                     }
                     break;
                 case screenState.OPTIONSCREEN:
-                    if (this.percentage == this.lookOptionScreen)
+                    if (Mathf.Approximately(this.percentage, this.lookOptionScreen))
                     {
                         finished = true;
                     }
                     break;
                 case screenState.CREDITSSCREEN:
-                    if (this.percentage == this.lookCreditsScreen)
+                    if (Mathf.Approximately(this.percentage, this.lookCreditsScreen))
                     {
                         finished = true;
                     }

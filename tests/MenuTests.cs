@@ -267,6 +267,7 @@ public class MenuTests
 		camera.movePath = new[] { point(-10, 0), point(-10, 1), point(-10, 2) };
 		camera.lookPath = new[] { point(0, 0), point(0, 1), point(0, 2) };
 		camera.lookTarget = point(0, 0);
+		camera.lookInitialScreen = 0.2f;
 		Scene.Activate(go);
 		Scene.Activate(Scene.Make("Menu", typeof(MenuController)));
 		GameObject options = Button<ButtonMenu>("Options", 0, -2, m => m.screenToGo = screenState.OPTIONSCREEN);
@@ -275,6 +276,7 @@ public class MenuTests
 		Assert.Equal(8f, title.transform.position.y, 1);
 		Host.Run(0.5f);
 		Assert.Equal(new Vector3(0, 3, 0), title.transform.position);
+		Assert.InRange(camera.transform.position.x, 0.5f, 2f);
 
 		Scene.Tap(options);
 		Host.Step();
@@ -288,6 +290,10 @@ public class MenuTests
 		title.GetComponent<AnimatedElement>().LeaveAnimation();
 		Host.Run(0.55f);
 		Assert.Equal(new Vector3(0, 8, 0), title.transform.position);
+		// An eased end a rounding step off the target still ends the transition.
+		camera.setNextLook(screenState.MAPSCREEN);
+		camera.SendMessage("SlidePercentage", 0.55f + 1e-7f);
+		Assert.False(camera.isTransition());
 		NoErrors();
 	}
 
