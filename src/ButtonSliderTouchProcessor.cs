@@ -20,11 +20,12 @@ public class ButtonSliderTouchProcessor : TouchProcessor
         Ray ray = cameraToRay.ScreenPointToRay((Vector2)position);
 		RaycastHit hit;
 		int layer = 1 << LayerMask.NameToLayer(layerName);
-        // Leaving every button drops the finger without sending OnTouchExit, so the pressed button
-        // keeps its shrunken scale.
+        // Leaving every button sends an exit and drops the finger, so the button scale is restored.
         if(!Physics.Raycast(ray, out hit, float.MaxValue, layer)) {
-			if(touches.ContainsKey(fingerId) && touches[fingerId] != null)
+			if(touches.ContainsKey(fingerId) && touches[fingerId] != null) {
+				touches[fingerId].SendMessage("OnTouchExit", SendMessageOptions.DontRequireReceiver);
 				touches.Remove(fingerId);
+			}
 			return false;
 		}
 		GameObject menuButton = hit.collider.gameObject;

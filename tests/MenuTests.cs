@@ -165,6 +165,9 @@ public class MenuTests
 		Assert.Equal(0.98f, slid.transform.localScale.x, 4);
 		Touch(At(slid, sliderCamera), TouchPhase.Ended);
 		Assert.Equal(Vector3.one, slid.transform.localScale);
+		Touch(At(slid, sliderCamera), TouchPhase.Began);
+		Touch(new Vector2(240, 300), TouchPhase.Moved);
+		Assert.Equal(Vector3.one, slid.transform.localScale);
 
 		// HudMessageButton: its message on tap and while held, through the camera on layer Button.
 		Camera hudCamera = Cam(200, layer: "Button");
