@@ -34,6 +34,7 @@ public class SliderProcessor: TouchProcessor {
 					}
 				}
 			break;
+			case TouchPhase.Canceled:
 			case TouchPhase.Ended:
 				if(touches.ContainsKey(fingerId)){
 					if(touches[fingerId] != null){
