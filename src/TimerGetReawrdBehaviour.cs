@@ -21,9 +21,9 @@ public class TimerGetReawrdBehaviour : MonoBehaviour {
 
     // Update is called once per frame
     void Update () {
-        // Ticks only while all three parts are non-negative, after SetTimeToRegressive, and while
-        // the selected level's gift is not yet available.
-        if (secondsCount >= 0 && minutesCount >= 0 && hoursCount >= 0 && decrease && !PlayerStatsController.CanGetGift(PlayerStatsController.GetNameLevelSelected()))
+        // Ticks only while time remains, after SetTimeToRegressive, and while the selected level's
+        // gift is not yet available.
+        if ((secondsCount > 0 || minutesCount > 0 || hoursCount > 0) && decrease && !PlayerStatsController.CanGetGift(PlayerStatsController.GetNameLevelSelected()))
         {
             currentTimeToDecrease += Time.deltaTime;
             if (currentTimeToDecrease > 1)
@@ -33,18 +33,17 @@ public class TimerGetReawrdBehaviour : MonoBehaviour {
                 currentTimeToDecrease = 0;
 
                 secondsCount--;
-                // Borrows a minute once seconds reach 1, so the display goes from 01 straight to
-                // 59, e.g. 00:02:01 becomes 00:01:59.
-                if (secondsCount <= 1)
+                // Borrows a minute once seconds go below 0, e.g. 00:02:00 becomes 00:01:59.
+                if (secondsCount < 0)
                 {
-                    if (minutesCount > 0)
+                    if (minutesCount > 0 || hoursCount > 0)
                     {
                         secondsCount = 59;
                         minutesCount--;
                     }
                 }
-                // Borrows an hour once minutes drop below 1, e.g. 01:00:xx becomes 00:59:xx.
-                if (minutesCount < 1)
+                // Borrows an hour once minutes go below 0, e.g. 01:00:00 becomes 00:59:59.
+                if (minutesCount < 0)
                 {
                     if (hoursCount > 0)
                     {
