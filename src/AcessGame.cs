@@ -27,8 +27,7 @@ public class AcessGame : MonoBehaviour {
     {
         if (this.positionBanner == this.transform.position)
         {
-            // urlAndroid is opened on every platform.
-            Application.OpenURL(urlAndroid);
+            Application.OpenURL(PlatformManager.getPlatformTarget() == PlatformTarget.IOS ? urlIphone : urlAndroid);
         }
     }
 }

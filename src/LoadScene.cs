@@ -19,9 +19,8 @@ public class LoadScene : MonoBehaviour
 	void LateUpdate () 
 	{
 		ttl -= Time.deltaTime;
-		// The loader only waits while a level is still loading and time remains; otherwise it
-		// moves on every frame.
-		if( Application.isLoadingLevel && ttl > 0f ) return;
+		// The loader waits while a level is still loading or time remains.
+		if( Application.isLoadingLevel || ttl > 0f ) return;
 
 
 
