@@ -28,9 +28,8 @@ public class TimerGetReawrdBehaviour : MonoBehaviour {
             currentTimeToDecrease += Time.deltaTime;
             if (currentTimeToDecrease > 1)
             {
-                // Reset to 0 rather than subtracting 1, so time past the second is dropped and the
-                // countdown runs a little slower than real time.
-                currentTimeToDecrease = 0;
+                // Time past the second is kept, so the countdown keeps to real time.
+                currentTimeToDecrease -= 1;
 
                 secondsCount--;
                 // Borrows a minute once seconds go below 0, e.g. 00:02:00 becomes 00:01:59.

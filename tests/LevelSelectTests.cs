@@ -202,9 +202,9 @@ public class LevelSelectTests
 		Assert.Equal("00:01:59", timer.timeText.text);
 		Host.Run(1.1f);
 		Assert.Equal("00:01:58", timer.timeText.text);
-		// 01:00:02 counts through 01:00:01 and 01:00:00 to 00:59:59.
+		// 01:00:02 counts through 01:00:01 and 01:00:00 to 00:59:59 in three seconds, at any frame rate.
 		timer.SetTimeToRegressive(new TimeSpan(1, 0, 2));
-		Host.Run(2.2f);
+		Host.Run(3f, 0.75f);
 		Assert.Equal("00:59:59", timer.timeText.text);
 
 		timer.SetTimeToRegressive(TimeSpan.FromSeconds(1));
