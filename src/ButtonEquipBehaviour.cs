@@ -71,20 +71,21 @@ public class ButtonEquipBehaviour : MonoBehaviour {
                 case PropType.PROP_NORMALWEAPON:
                     if (primarySlotEmpty != null)
                     {
+                        // The catalogue's item is stored, tracked by the shop and shown in the slot;
+                        // only the cowboy gets a new object of it.
+                        PropsBehaviour propWeapon = PropsController.GetPropsOfType(PropType.PROP_NORMALWEAPON)[ShopController.indexItemDisplay];
+
                         // The slot's TypeSlot decides which stored index, 0 or 1, gets the weapon.
                         if (primarySlotEmpty.TypeSlot == TypeSlotPlayer.NormalWeapon1)
                         {
-                            // Each InstantiateNormalWeapon call is made separately, so the stored
-                            // prop, the shop's current weapon, the cowboy and the slot may each
-                            // get a different object.
-                            PropsController.SetPrimaryWeapon(0, PropsController.InstantiateNormalWeapon(ShopController.indexItemDisplay).GetComponent<PropsBehaviour>());
-                            shopController.currentNormalWeapon1 = PropsController.InstantiateNormalWeapon(ShopController.indexItemDisplay);
+                            PropsController.SetPrimaryWeapon(0, propWeapon);
+                            shopController.currentNormalWeapon1 = propWeapon.GetComponent<WeaponBase>();
                             cowboy.ChangePrimaryWeapon(PropsController.InstantiateNormalWeapon(ShopController.indexItemDisplay));
                         }
                         else if (primarySlotEmpty.TypeSlot == TypeSlotPlayer.NormalWeapon2)
                         {
-                            PropsController.SetPrimaryWeapon(1, PropsController.InstantiateNormalWeapon(ShopController.indexItemDisplay).GetComponent<PropsBehaviour>());
-                            shopController.currentNormalWeapon2 = PropsController.InstantiateNormalWeapon(ShopController.indexItemDisplay);
+                            PropsController.SetPrimaryWeapon(1, propWeapon);
+                            shopController.currentNormalWeapon2 = propWeapon.GetComponent<WeaponBase>();
                             cowboy.ChangePrimaryWeapon(PropsController.InstantiateNormalWeapon(ShopController.indexItemDisplay));
                         }
 
@@ -92,7 +93,7 @@ public class ButtonEquipBehaviour : MonoBehaviour {
                         primarySlotEmpty.empty = false;
                         // Runs for either slot type, so the slot shows the item even if its
                         // TypeSlot matched neither branch.
-                        primarySlotEmpty.SetItem(PropsController.InstantiateNormalWeapon(ShopController.indexItemDisplay).GetComponent<PropsBehaviour>(), ShopController.indexItemDisplay);
+                        primarySlotEmpty.SetItem(propWeapon, ShopController.indexItemDisplay);
                     }
                     else
                     {
@@ -124,15 +125,16 @@ public class ButtonEquipBehaviour : MonoBehaviour {
 
                     // Special weapons have a single slot, stored as primary index 2, and always
                     // replace what is there.
-                    PropsController.SetPrimaryWeapon(2, PropsController.InstantiateSpecialWeapon(ShopController.indexItemDisplay).GetComponent<PropsBehaviour>());
+                    PropsBehaviour propSpecial = PropsController.GetPropsOfType(PropType.PROP_SPECIALWEAPON)[ShopController.indexItemDisplay];
+                    PropsController.SetPrimaryWeapon(2, propSpecial);
 
                     // Update the weapon
                     // Turn the item non empty
                     PlayerBehaviour.selectSlot.empty = false;
-                    PlayerBehaviour.selectSlot.SetItem(PropsController.InstantiateSpecialWeapon(ShopController.indexItemDisplay).GetComponent<PropsBehaviour>(), ShopController.indexItemDisplay);
+                    PlayerBehaviour.selectSlot.SetItem(propSpecial, ShopController.indexItemDisplay);
 
                     cowboy.ChangePrimaryWeapon(PropsController.InstantiateSpecialWeapon(ShopController.indexItemDisplay));
-                    shopController.currentSpecialWeapon = PropsController.InstantiateSpecialWeapon(ShopController.indexItemDisplay);
+                    shopController.currentSpecialWeapon = propSpecial.GetComponent<WeaponBase>();
                     break;
 
                 case PropType.PROP_CONSUMWEAPON:

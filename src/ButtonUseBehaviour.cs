@@ -34,49 +34,49 @@ public class ButtonUseBehaviour : MonoBehaviour {
                 case TypeSlotPlayer.NormalWeapon1:
                     // Indices 0 and 1 are the normal weapons and 2 the special, matching the equip
                     // button.
-                    PropsController.SetPrimaryWeapon(0, PropsController.InstantiateNormalWeapon(ShopController.indexItemDisplay).GetComponent<PropsBehaviour>());
+                    PropsController.SetPrimaryWeapon(0, ShopController.itemDisplay);
                     // Update the weapon
                     PlayerBehaviour.selectSlot.empty = false;
-                    PlayerBehaviour.selectSlot.SetItem(PropsController.InstantiateNormalWeapon(ShopController.indexItemDisplay).GetComponent<PropsBehaviour>(), ShopController.indexItemDisplay);
+                    PlayerBehaviour.selectSlot.SetItem(ShopController.itemDisplay, ShopController.indexItemDisplay);
                     cowboy.ChangePrimaryWeapon(PropsController.InstantiateNormalWeapon(ShopController.indexItemDisplay));
                     break;
 
                 case TypeSlotPlayer.NormalWeapon2:
-                    PropsController.SetPrimaryWeapon(1, PropsController.InstantiateNormalWeapon(ShopController.indexItemDisplay).GetComponent<PropsBehaviour>());
+                    PropsController.SetPrimaryWeapon(1, ShopController.itemDisplay);
 
                     // Update the weapon
                     PlayerBehaviour.selectSlot.empty = false;
-                    PlayerBehaviour.selectSlot.SetItem(PropsController.InstantiateNormalWeapon(ShopController.indexItemDisplay).GetComponent<PropsBehaviour>(), ShopController.indexItemDisplay);
+                    PlayerBehaviour.selectSlot.SetItem(ShopController.itemDisplay, ShopController.indexItemDisplay);
 
                     cowboy.ChangePrimaryWeapon(PropsController.InstantiateNormalWeapon(ShopController.indexItemDisplay));
                     break;
 
                 case TypeSlotPlayer.SpecialWeapon:
-                    PropsController.SetPrimaryWeapon(2, PropsController.InstantiateSpecialWeapon(ShopController.indexItemDisplay).GetComponent<PropsBehaviour>());
+                    PropsController.SetPrimaryWeapon(2, ShopController.itemDisplay);
 
                     // Update the weapon
                     PlayerBehaviour.selectSlot.empty = false;
-                    PlayerBehaviour.selectSlot.SetItem(PropsController.InstantiateSpecialWeapon(ShopController.indexItemDisplay).GetComponent<PropsBehaviour>(), ShopController.indexItemDisplay);
+                    PlayerBehaviour.selectSlot.SetItem(ShopController.itemDisplay, ShopController.indexItemDisplay);
 
                     cowboy.ChangePrimaryWeapon(PropsController.InstantiateSpecialWeapon(ShopController.indexItemDisplay));
                     break;
 
                 case TypeSlotPlayer.Bomb1:
                     // Bombs use the secondary list, with indices 0 and 1 for Bomb1 and Bomb2.
-                    PropsController.SetSecondaryWeapon(0, PropsController.InstantiateConsumableWeapon(ShopController.indexItemDisplay).GetComponent<PropsBehaviour>());
+                    PropsController.SetSecondaryWeapon(0, ShopController.itemDisplay);
                     // Update the weapon
                     PlayerBehaviour.selectSlot.empty = false;
-                    PlayerBehaviour.selectSlot.SetItem(PropsController.InstantiateConsumableWeapon(ShopController.indexItemDisplay).GetComponent<PropsBehaviour>(), ShopController.indexItemDisplay);
+                    PlayerBehaviour.selectSlot.SetItem(ShopController.itemDisplay, ShopController.indexItemDisplay);
 
                     // Bombs go to the cowboy's secondary weapon, not the primary.
                     cowboy.ChangeSecondaryWeapon(PropsController.InstantiateConsumableWeapon(ShopController.indexItemDisplay));
                     break;
 
                 case TypeSlotPlayer.Bomb2:
-                    PropsController.SetSecondaryWeapon(1, PropsController.InstantiateConsumableWeapon(ShopController.indexItemDisplay).GetComponent<PropsBehaviour>());
+                    PropsController.SetSecondaryWeapon(1, ShopController.itemDisplay);
                     // Update the weapon
                     PlayerBehaviour.selectSlot.empty = false;
-                    PlayerBehaviour.selectSlot.SetItem(PropsController.InstantiateConsumableWeapon(ShopController.indexItemDisplay).GetComponent<PropsBehaviour>(), ShopController.indexItemDisplay);
+                    PlayerBehaviour.selectSlot.SetItem(ShopController.itemDisplay, ShopController.indexItemDisplay);
 
                     cowboy.ChangeSecondaryWeapon(PropsController.InstantiateConsumableWeapon(ShopController.indexItemDisplay));
                     break;

@@ -258,8 +258,10 @@ public class DescriptionShopBehaviour : MonoBehaviour
 					//If i have the lvevel for it show the two buttonBuy and descPriceMoney and descPriceGold
 					if(item.CanHaveIt() && (PlayerStatsController.GetPlayerRank() >= item.minimumXPLevel))
 					{
-						showItem(buttonBuyGold.gameObject);
-						showItem(buttonBuyMoney.gameObject);
+						if (item.priceGold > 0)
+							showItem(buttonBuyGold.gameObject);
+						if (item.price > 0)
+							showItem(buttonBuyMoney.gameObject);
 					}
 					//if do not have the level for the item, dont show the button buy, descPriceMoney and descPriceGold
 					else if(PlayerStatsController.GetPlayerRank() < item.minimumXPLevel)
@@ -345,10 +347,10 @@ public class DescriptionShopBehaviour : MonoBehaviour
 				else
 				{
 					
-					// These are shown regardless of price, undoing the price>0 checks above
-					// whenever the level requirement is met.
-					showItem(buttonBuyAmmoGold.gameObject);
-					showItem(buttonBuyAmmoMoney.gameObject);
+					if (item.priceGold > 0)
+						showItem(buttonBuyAmmoGold.gameObject);
+					if (item.price > 0)
+						showItem(buttonBuyAmmoMoney.gameObject);
 					hideItem(youNeedText);
 					hideItem(starsYouNeed.gameObject);
 					//MESSAGE IF I HAVE IT AND CANT EQUIP OR GET THE ITEM
@@ -455,8 +457,10 @@ public class DescriptionShopBehaviour : MonoBehaviour
 				else
 				{
 					
-					showItem(buttonBuyAmmoGold.gameObject);
-					showItem(buttonBuyAmmoMoney.gameObject);
+					if (item.priceGold > 0)
+						showItem(buttonBuyAmmoGold.gameObject);
+					if (item.price > 0)
+						showItem(buttonBuyAmmoMoney.gameObject);
 					hideItem(youNeedText);
 					hideItem(starsYouNeed.gameObject);
 					//MESSAGE IF I HAVE IT AND CANT EQUIP OR GET THE ITEM

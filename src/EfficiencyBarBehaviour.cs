@@ -45,8 +45,7 @@ public class EfficiencyBarBehaviour : MonoBehaviour {
 		{
 			valueEffectivity = weapon.alienEfectivity - weapon.ninjaEfectivity;
 			// This side scales by the full positionMax, not half, so a difference of half of
-			// efectivityMAX already reaches the end; past that the x drops back to the raw value
-			// instead of clamping at 1.
+			// efectivityMAX already reaches the end; past that the indicator stays at the end.
 			valueEffectivity = (valueEffectivity*positionMax)/WeaponBase.efectivityMAX;
 			
 			if((valueEffectivity+0.5f) < 1)
@@ -55,7 +54,7 @@ public class EfficiencyBarBehaviour : MonoBehaviour {
 			}
 			else
 			{
-				newPosition.x = (valueEffectivity);
+				newPosition.x = positionMax;
 			}
 			
 			indicator.transform.localPosition = newPosition;

@@ -60,7 +60,7 @@ public class PropsBehaviour : MonoBehaviour {
 						upgradeLevel++;
 						return true;
 						}
-				else return true;
+				else return false;
 				}
 
 		public bool FoundIt () {

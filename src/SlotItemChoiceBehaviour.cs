@@ -260,29 +260,31 @@ public class SlotItemChoiceBehaviour : MonoBehaviour {
 		PropsBehaviour newProp = null;
 
 		// Special weapon slots set no player slot here, so nothing changes for them.
-		if (PlayerBehaviour.selectSlot != null) {
+		if (TypeSlot != TypeSlotPlayer.SpecialWeapon && PlayerBehaviour.selectSlot != null) {
 
 			switch(PlayerBehaviour.selectSlot.TypeSlot){
 		
 				case TypeSlotPlayer.NormalWeapon1:
 					// indexItemDisplay must be a valid normal weapon index, set earlier when a
-					// grid slot was touched.
-					PropsController.SetPrimaryWeapon(0,PropsController.InstantiateNormalWeapon(ShopController.indexItemDisplay).GetComponent<PropsBehaviour>());
+					// grid slot was touched. Only the cowboy gets a new object of the item.
+					newProp = PropsController.GetPropsOfType(PropType.PROP_NORMALWEAPON)[ShopController.indexItemDisplay];
+					PropsController.SetPrimaryWeapon(0,newProp);
 					PlayerBehaviour.selectSlot.empty = false;
-					PlayerBehaviour.selectSlot.SetItem(PropsController.InstantiateNormalWeapon(ShopController.indexItemDisplay).GetComponent<PropsBehaviour>(),ShopController.indexItemDisplay);
+					PlayerBehaviour.selectSlot.SetItem(newProp,ShopController.indexItemDisplay);
 					cowboy.ChangePrimaryWeapon(PropsController.InstantiateNormalWeapon(ShopController.indexItemDisplay));
 
-					shopController.currentNormalWeapon1 = PropsController.InstantiateNormalWeapon(ShopController.indexItemDisplay);
+					shopController.currentNormalWeapon1 = newProp.GetComponent<WeaponBase>();
 
 				break;
 
 				case TypeSlotPlayer.NormalWeapon2:
-					PropsController.SetPrimaryWeapon(1,PropsController.InstantiateNormalWeapon(ShopController.indexItemDisplay).GetComponent<PropsBehaviour>());
+					newProp = PropsController.GetPropsOfType(PropType.PROP_NORMALWEAPON)[ShopController.indexItemDisplay];
+					PropsController.SetPrimaryWeapon(1,newProp);
 					PlayerBehaviour.selectSlot.empty = false;
-					PlayerBehaviour.selectSlot.SetItem(PropsController.InstantiateNormalWeapon(ShopController.indexItemDisplay).GetComponent<PropsBehaviour>(),ShopController.indexItemDisplay);
+					PlayerBehaviour.selectSlot.SetItem(newProp,ShopController.indexItemDisplay);
 					cowboy.ChangePrimaryWeapon(PropsController.InstantiateNormalWeapon(ShopController.indexItemDisplay));
 
-					shopController.currentNormalWeapon2 = PropsController.InstantiateNormalWeapon(ShopController.indexItemDisplay);		
+					shopController.currentNormalWeapon2 = newProp.GetComponent<WeaponBase>();		
 			
 					
 				break;
@@ -308,7 +310,7 @@ public class SlotItemChoiceBehaviour : MonoBehaviour {
 					PlayerBehaviour.selectSlot.empty = false;
 					PlayerBehaviour.selectSlot.SetItem(PropsController.GetPropsOfType(PropType.PROP_CONSUMWEAPON)[ShopController.indexItemDisplay],ShopController.indexItemDisplay);
 
-					shopController.currentBomb2 = PropsController.InstantiateConsumableWeapon(ShopController.indexItemDisplay);
+					shopController.currentBomb2 = PropsController.GetPropsOfType(PropType.PROP_CONSUMWEAPON)[ShopController.indexItemDisplay].GetComponent<WeaponBase>();
 
 				break;
 				

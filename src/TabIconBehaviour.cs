@@ -28,10 +28,6 @@ public class TabIconBehaviour : MonoBehaviour {
 		originalPosition = tab.transform.localPosition;
 		originalPositionIcon = iconTab.transform.localPosition;
 
-		// Runs before the colors below are set, so the first hide uses a default transparent
-		// color.
-		HideTab ();
-
 		originalColor.r = 0.5f;
 		originalColor.g = 0.5f;
 		originalColor.b = 0.5f;
@@ -41,6 +37,8 @@ public class TabIconBehaviour : MonoBehaviour {
 		transparentColor.g = 0.5f;
 		transparentColor.b = 0.5f;
 		transparentColor.a = 0.5f;
+
+		HideTab ();
 	}
 	
 	// Update is called once per frame

@@ -150,6 +150,7 @@ public class ShopTests
 	static string Name(Component c) { return c.GetComponent<PropsBehaviour>().propName; }
 	static void NoErrors() { Assert.DoesNotContain(Host.Log, l => l.Contains("Exception")); }
 	static string Saved(string key) { return PlayerPrefsSecure.GetString(key); }
+	static int Copies(string name) { return UnityEngine.Object.FindObjectsOfType<PropsBehaviour>().Count(p => p.propName == name); }
 	const PropType NW = PropType.PROP_NORMALWEAPON, SW = PropType.PROP_SPECIALWEAPON, CW = PropType.PROP_CONSUMWEAPON, RD = PropType.PROP_RIDER, HT = PropType.PROP_HAT;
 
 	[Fact]
@@ -203,6 +204,18 @@ public class ShopTests
 		Assert.Equal("heartIron", TexOf(d.armorDisplay.heart2));
 		Assert.Equal(1f, d.barSpeed.barOn.transform.localScale.x, 3);
 		Assert.False(d.upgradeBar[0].enabled);
+		// a price of zero offers no buy button in that currency
+		Prop(NW, 1).priceGold = Prop(SW, 0).priceGold = Prop(CW, 0).priceGold = 0;
+		PC.FoundItem(SW, 0);
+		Tap(d); Tap(tabs[0]); Tap(slots[1]);
+		Assert.False(Shown(d.buttonBuyGold));
+		for (int t = 1; t < 3; t++) { Tap(d); Tap(tabs[t]); Tap(slots[0]); Assert.False(Shown(d.buttonBuyAmmoGold)); }
+		EfficiencyBarBehaviour bar = Part<EfficiencyBarBehaviour>(null, 0, 0, 0);
+		Host.Run(0.1f);
+		WeaponBase w = Prop(NW, 0).GetComponent<WeaponBase>();
+		WeaponBase.efectivityMAX = 10; w.alienEfectivity = 8;
+		bar.SetEffetivity(w);
+		Assert.Equal(1f, bar.indicator.transform.localPosition.x); // the alien end
 		NoErrors();
 	}
 
@@ -218,12 +231,20 @@ public class ShopTests
 		Assert.Equal("Rifle", Name(cowboy.primaryWeapon));
 		Assert.Equal("Rifle", Saved("PrimaryWeapon1"));
 		Assert.True(slots[1].checkEquiped.renderer.enabled);
+		Assert.Equal(1, Copies("Rifle")); // only the cowboy's
 		// both gun slots full: the choice pop-up
 		Tap(slots[2]); Tap(equip);
 		Assert.True(choices[1].gameObject.activeInHierarchy);
 		Tap(choices[1]);
 		Assert.Equal("Shotgun", Saved("PrimaryWeapon1"));
 		Assert.Equal("Shotgun", Name(cowboy.primaryWeapon));
+		Assert.Equal(1, Copies("Shotgun"));
+		Tap(slots[1]); Tap(equip); Tap(choices[0]);
+		Assert.Equal("Rifle", Saved("PrimaryWeapon0"));
+		Assert.Equal(1, Copies("Rifle"));
+		// a special weapon choice changes no slot
+		Tap(slots[0]); choices[1].TypeSlot = TypeSlotPlayer.SpecialWeapon; popUp.ShowButton(); Tap(choices[1]);
+		Assert.Equal("Rifle", Saved("PrimaryWeapon0"));
 		PC.UnlockItem(HT, 1);
 		Tap(tabs[3]); Tap(slots[1]); Tap(equip);
 		Assert.Equal("Helmet", Name(cowboy.GetComponentInChildren<HatBehaviour>()));
@@ -294,6 +315,7 @@ public class ShopTests
 		Assert.False(laser.UseIt(2));
 		laser.Upgrade(); laser.Upgrade();
 		Assert.Equal(2, laser.GetUpgradeLevel()); // stops at upgradeMaxLevel
+		Assert.False(laser.Upgrade());
 		laser.SaveToDisk();
 		Restart();
 		Open();
@@ -377,6 +399,7 @@ public class ShopTests
 		Tap(slots[0]); Tap(equip);
 		Assert.Equal("Laser", Saved("PrimaryWeapon2"));
 		Assert.Equal("Laser", Name(cowboy.primaryWeapon));
+		Assert.Equal(1, Copies("Laser"));
 		// equip fills Bomb1, Use the selected Bomb2
 		for (int i = 0; i < 2; i++) {
 			PC.UnlockItem(CW, i); PC.FoundItem(CW, i);
