@@ -255,7 +255,7 @@ public class DescriptionShopBehaviour : MonoBehaviour
 				}
 				else
 				{
-					//If i have the lvevel for it show the two buttonBuy and descPriceMoney and descPriceGold
+					//If i have the lvevel for it show the buttonBuy of each currency it has a price in
 					if(item.CanHaveIt() && (PlayerStatsController.GetPlayerRank() >= item.minimumXPLevel))
 					{
 						if (item.priceGold > 0)
