@@ -91,10 +91,20 @@ public abstract class EnemyFarAwayAttackBehaviour : EnemyBase
 	protected override void OnEnterStatePreAttack ()
 	{
 		transform.LookAt(target);
-		// Pre-attack length is the random wait before shooting, so each enemy's timing differs.
-		animator.SetAnimationLength(animator.preAttackAnimation, Random.Range(minTime2WaitBeforeAttack, maxTime2WaitBeforeAttack));
+		// Pre-attack length is the random wait before shooting, so each enemy's timing differs;
+		// without a pre-attack clip OnStatePreAttack counts the wait down.
+		countTTL = Random.Range(minTime2WaitBeforeAttack, maxTime2WaitBeforeAttack);
+		if(animator.preAttackAnimation)
+			animator.SetAnimationLength(animator.preAttackAnimation, countTTL);
 		BroadcastMessage("OnPreAttack", SendMessageOptions.DontRequireReceiver);
 		AudioManager.PlaySFX(soundGoingAttack);
+	}
+	
+	protected override void OnStatePreAttack ()
+	{
+		countTTL -= Time.deltaTime;
+		if(!animator.preAttackAnimation && countTTL < 0)
+			ChangeState(EnemyStates.ATTACKING);
 	}
 	
 	protected override void OnEnterStateAttack ()

@@ -63,7 +63,7 @@ public class MogaInputControl : MonoBehaviour {
 
 	/// <summary>
 	/// Axis names and key codes are copied from the manager once here. If "MogaControllerManager"
-	/// is absent they stay null and default, and Update will fail when it calls the manager.
+	/// is absent they stay null and default, and Update reads no controller.
 	/// </summary>
 	void Start () {
 
@@ -115,9 +115,8 @@ public class MogaInputControl : MonoBehaviour {
 			hudControl 		= FindObjectOfType(typeof(HudControl)) as HudControl;
 		}
 		
-		// mogaControllerManager is used without a null check, so a scene without the manager
-		// object throws here every frame.
-		if (mogaControllerManager.isControllerConnected())
+		// A scene without the manager object has no controller to read.
+		if (mogaControllerManager != null && mogaControllerManager.isControllerConnected())
 		{
 			MogaControls();
 			// lastStateJoy holds the previous frame's connection state. The notice is raised only
@@ -236,8 +235,8 @@ public class MogaInputControl : MonoBehaviour {
 		{
 			string debugString = string.Empty;
 			
-			debugString += "isControllerConnected: " + mogaControllerManager.isControllerConnected() + "\n";
-			if(mogaControllerManager.isControllerConnected())
+			debugString += "isControllerConnected: " + (mogaControllerManager != null && mogaControllerManager.isControllerConnected()) + "\n";
+			if(mogaControllerManager != null && mogaControllerManager.isControllerConnected())
 			{
 				debugString += "controllerHorizontal: " + Moga_Input.GetAxis(controllerHorizontal) + "\n";
 				debugString += "controllerVertical: " + Moga_Input.GetAxis(controllerVertical) + "\n";

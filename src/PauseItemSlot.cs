@@ -88,11 +88,8 @@ public class PauseItemSlot : MonoBehaviour {
 		// The slot only reports the inspector index after an item has been set; before that it
 		// keeps the default 0.
 		this.slotIndex = index;
-		// The item is dereferenced here, so a null item throws before the null check below is
-		// reached.
-		changeIcon(currentItem.icon);
 		if (currentItem != null){
-			
+			changeIcon(currentItem.icon);
 			for(var c=0; c < upgradeBar.Length; c++){
 				upgradeBar[c].enabled = true;
 				// Bar c lights from upgrade level c+2, so level 1 lights none and level 3 lights

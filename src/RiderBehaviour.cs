@@ -111,7 +111,7 @@ public class RiderBehaviour : MonoBehaviour
 		{
 			if(moveControl)
 			{
-				moveControl.SimpleMove((transform.TransformDirection (Vector3.forward)) * Time.deltaTime * runAwaySpeed);
+				moveControl.SimpleMove((transform.TransformDirection (Vector3.forward)) * runAwaySpeed);
 			}	
 			else
 			{

@@ -36,11 +36,7 @@ public class SpecialProjectileBehaviour : ProjectileBase {
 			
 			damageApplied += forceForTarget;
 			
-	        if(target.ApplyDamage(forceForTarget)) {
-	            // If ApplyDamage returns true, damageApplied is reset to the rate value instead of
-	            // the accumulated total.
-	            damageApplied = target.continuumDamageRate;
-	        }
+	        target.ApplyDamage(forceForTarget);
 			
 			if(target.getAbsoluteLife() == 0) {
 				// Once the target has no life left, the lift speeds up by 1% every frame.

@@ -21,7 +21,7 @@ public class TNTBehaviour : ThrowableBase {
 			
 			if(linearDamageDecay) {
             	// Falloff is linear with distance: at half the range a target takes half damage.
-            	auxDamage *= 1 -(Vector3.Distance(transform.position, target.transform.position) / range);
+            	auxDamage *= Mathf.Max(0, 1 -(Vector3.Distance(transform.position, target.transform.position) / range));
 			}
             target.SendMessage("ApplyDamage", auxDamage, SendMessageOptions.DontRequireReceiver);
         }

@@ -331,6 +331,13 @@ public class EnemyTests
 		Assert.Equal(new[] { S.THREATENING, S.WALKING }, Track(enemy, () => enemy.currentState == S.WALKING));
 		Assert.InRange(enemy.transform.position.z, 3, 4);
 		Assert.True(cowboy.currentLife < 30);
+		// without a pre-attack clip it still waits, then fires
+		cowboy = Level();
+		prefab = Thrower(2, 4);
+		prefab.GetComponent<EnemyAnimationBehaviour>().preAttackAnimation = null;
+		prefab.attackRange = 8; prefab.fireBurstAmount = 1;
+		enemy = SpawnInFront(prefab, 12);
+		Track(enemy, () => enemy.currentState == S.RUNNINGAWAY);
 		NoErrors();
 	}
 

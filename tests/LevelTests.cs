@@ -250,6 +250,11 @@ public class LevelTests : IDisposable
 		Assert.True(zoom.inFinalPosition);
 		Assert.Equal(0.3f, zoom.camera.near);
 		Assert.True(Vector3.Angle(zoom.transform.forward, cowboy.transform.position - zoom.transform.position) < 2);
+		// A level without the pad's manager.
+		Object.Destroy(GameObject.Find("MogaControllerManager"));
+		Host.Step();
+		cowboy.gameObject.AddComponent<MogaInputControl>();
+		Host.Step();
 	}
 
 	// The sign's turn away from the camera, about the vertical.
@@ -363,6 +368,9 @@ public class LevelTests : IDisposable
 		cowboy.SendMessage("ApplyDamage", 15f);
 		Host.Step();
 		Assert.Null(rider.transform.parent);
+		float z = rider.transform.position.z;
+		Host.Run(0.5f);
+		Assert.InRange(rider.transform.position.z - z, 0.4f, 0.6f); // runs off at runAwaySpeed 1
 		Assert.Equal(3, cowboy.movement.maxForwardSpeed);
 		Assert.Same(display.heartOff, display.heart1.renderer.material.mainTexture);
 
@@ -441,6 +449,8 @@ public class LevelTests : IDisposable
 		Assert.Equal(0, Time.timeScale);
 		Host.Run(5);
 		Assert.Equal(1, Time.timeScale);
+		slot.SetItem(null);
+		Assert.Equal("", slot.numberTotal.text);
 	}
 
 	[Fact]
@@ -579,6 +589,14 @@ public class LevelTests : IDisposable
 		float left = Life(beamed);
 		Host.Run(0.5f);
 		Assert.Equal(left, Life(beamed));
+		// One that dies half way is lifted on, faster, to the end of the drain.
+		GameObject weak = Enemy(new Vector3(20, 1, 0));
+		Get<DestructibleBehaviour>(weak).totalLife = 1;
+		thrown = ReusableObjectManager.GetObject(launcher, weak.transform.position, Vector3.up) as ThrowableBase;
+		thrown.SetAttributes(2, 2);
+		thrown.Fire(true);
+		Host.Run(1.2f);
+		Assert.InRange(weak.transform.position.y, 3, 3.5f);
 	}
 
 	static T Beam<T>(GameObject on) where T : BeamBehaviour
