@@ -22,14 +22,14 @@ public class AudioChuckBehaviour : UnityEngine.MonoBehaviour
     {
         currentTime += UnityEngine.Time.deltaTime;
 
-        // The cooldown counter only advances while canPlay is true or has just been reset, so it
-        // measures time since the last reset; once over timeToCanPlayAgain it re-enables playing.
+        // The cooldown counter only advances while canPlay is false, so it measures time since
+        // playing was stopped; once over timeToCanPlayAgain it re-enables playing.
         if (!canPlay && currentTimeToCanPlayAgain > timeToCanPlayAgain)
         {
             canPlay = true;
             currentTimeToCanPlayAgain = 0;
         }
-        else
+        else if (!canPlay)
         {
             currentTimeToCanPlayAgain += UnityEngine.Time.deltaTime;
         }

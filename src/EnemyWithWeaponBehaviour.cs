@@ -34,9 +34,9 @@ public class EnemyWithWeaponBehaviour : EnemyFarAwayAttackBehaviour {
 			WeaponsChance wpc = null;
 			foreach (WeaponsChance wc in weapons) {
 				
-				// Strict bounds mean a roll landing exactly on a boundary matches nothing, leaving
-				// wpc null.
-				if(chance > tmp && chance < wc.chance + tmp)
+				// Both bounds are inclusive, so a roll of exactly 0, of a boundary or of the total
+				// (also with all chances 0) still picks an entry.
+				if(chance >= tmp && chance <= wc.chance + tmp)
 				{
 					wpc = wc;
 					break;

@@ -62,9 +62,10 @@ public class IncreaseNumberBehaviour : MonoBehaviour {
         else
         {
             // In time mode maxValue is the amount left to count, so it drains by the same step the
-            // seconds grow.
-            this.maxValue -= valueToIncrease;
-            this.seconds += valueToIncrease;
+            // seconds grow; the last step is cut to what is left, as in the integer mode.
+            int step = Mathf.Min(valueToIncrease, this.maxValue);
+            this.maxValue -= step;
+            this.seconds += step;
             // Only one wrap per step is handled, so valueToIncrease must stay at or below 60 to
             // keep seconds under 60.
             if (seconds > 59)

@@ -33,7 +33,7 @@ public class ProjectileBase : MonoBehaviour {
     void Awake() {
 		useAgainstPlayer = false;
 		followTerrain = false;
-        collider.isTrigger = true;
+        if(collider) collider.isTrigger = true;
 		isFired = false;
 		if(!collider) {
 			Debug.LogWarning("Missing Collider in this Projectil", gameObject);
