@@ -235,8 +235,9 @@ public class MogaInputControl : MonoBehaviour {
 		{
 			string debugString = string.Empty;
 			
-			debugString += "isControllerConnected: " + (mogaControllerManager != null && mogaControllerManager.isControllerConnected()) + "\n";
-			if(mogaControllerManager != null && mogaControllerManager.isControllerConnected())
+			bool connected = mogaControllerManager != null && mogaControllerManager.isControllerConnected();
+			debugString += "isControllerConnected: " + connected + "\n";
+			if(connected)
 			{
 				debugString += "controllerHorizontal: " + Moga_Input.GetAxis(controllerHorizontal) + "\n";
 				debugString += "controllerVertical: " + Moga_Input.GetAxis(controllerVertical) + "\n";

@@ -306,11 +306,12 @@ public class SlotItemChoiceBehaviour : MonoBehaviour {
 
 				case TypeSlotPlayer.Bomb2:
 					
-					PropsController.SetSecondaryWeapon(1,PropsController.GetPropsOfType(PropType.PROP_CONSUMWEAPON)[ShopController.indexItemDisplay]);
+					newProp = PropsController.GetPropsOfType(PropType.PROP_CONSUMWEAPON)[ShopController.indexItemDisplay];
+					PropsController.SetSecondaryWeapon(1,newProp);
 					PlayerBehaviour.selectSlot.empty = false;
-					PlayerBehaviour.selectSlot.SetItem(PropsController.GetPropsOfType(PropType.PROP_CONSUMWEAPON)[ShopController.indexItemDisplay],ShopController.indexItemDisplay);
+					PlayerBehaviour.selectSlot.SetItem(newProp,ShopController.indexItemDisplay);
 
-					shopController.currentBomb2 = PropsController.GetPropsOfType(PropType.PROP_CONSUMWEAPON)[ShopController.indexItemDisplay].GetComponent<WeaponBase>();
+					shopController.currentBomb2 = newProp.GetComponent<WeaponBase>();
 
 				break;
 				
