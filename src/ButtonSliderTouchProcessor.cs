@@ -17,7 +17,7 @@ public class ButtonSliderTouchProcessor : TouchProcessor
             if (Camera.allCameras[i].CompareTag("Slider"))
                 cameraToRay = Camera.allCameras[i];
         }
-        Ray ray = cameraToRay.ScreenPointToRay((Vector2)position);
+        Ray ray = cameraToRay.ScreenPointToRay(position);
 		RaycastHit hit;
 		int layer = 1 << LayerMask.NameToLayer(layerName);
         // Leaving every button sends an exit and drops the finger, so the button scale is restored.
