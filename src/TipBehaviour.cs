@@ -51,11 +51,11 @@ public class TipBehaviour : MonoBehaviour {
 	/// </summary>
 	void hideItem(GameObject item){
 		
-		Renderer[] i = item.GetComponentsInChildren<Renderer>() as Renderer[];
+		Renderer[] renderers = item.GetComponentsInChildren<Renderer>();
 		
-		for(int x=0; x < i.Length; x++){
+		for(int i=0; i < renderers.Length; i++){
 			
-			i[x].enabled = false;
+			renderers[i].enabled = false;
 			
 		}
 		
@@ -75,11 +75,11 @@ public class TipBehaviour : MonoBehaviour {
 	}
 	
 	void showItem(GameObject item){
-		Renderer[] i = item.GetComponentsInChildren<Renderer>() as Renderer[];
+		Renderer[] renderers = item.GetComponentsInChildren<Renderer>();
 		
-		for(int x=0; x < i.Length; x++){
+		for(int i=0; i < renderers.Length; i++){
 			
-			i[x].enabled = true;
+			renderers[i].enabled = true;
 			
 		}
 		
