@@ -65,11 +65,11 @@ public class TimerGetReawrdBehaviour : MonoBehaviour {
     /// Uses only the Hours, Minutes and Seconds parts, so whole days in the span are dropped, e.g.
     /// 1 day 02:00:00 counts down from 02:00:00.
     /// </summary>
-    public void SetTimeToRegressive(TimeSpan seconds)
+    public void SetTimeToRegressive(TimeSpan time)
     {
-        hoursCount = seconds.Hours;
-        minutesCount = seconds.Minutes;
-        secondsCount = seconds.Seconds;
+        hoursCount = time.Hours;
+        minutesCount = time.Minutes;
+        secondsCount = time.Seconds;
         decrease = true;
         // Starting at 1 lets the first tick happen on the next frame with any positive deltaTime.
         currentTimeToDecrease = 1;
