@@ -78,11 +78,11 @@ public class SliderBehaviour : MonoBehaviour {
 	private void arrange(){
 		for(int i=0; i < elements.Length; i++){
 			Transform transformComponent = elements[i].transform;
-			Vector3 positionAux= transformComponent.localPosition;
+			Vector3 position= transformComponent.localPosition;
 			// x_displacement is the elastic overshoot past the edges. It only shifts what is
 			// drawn; offset itself stays clamped.
-			positionAux.x = offset +i*space - x_displacement - AjustCenter;
-			transformComponent.localPosition = positionAux;
+			position.x = offset +i*space - x_displacement - AjustCenter;
+			transformComponent.localPosition = position;
 		}
 		beyondOffsetShakingReleased();
 	}
