@@ -19,9 +19,9 @@ public class ButtonSliderTouchProcessor : TouchProcessor
         }
         Ray ray = cameraToRay.ScreenPointToRay(position);
 		RaycastHit hit;
-		int layer = 1 << LayerMask.NameToLayer(layerName);
+		int layerMask = 1 << LayerMask.NameToLayer(layerName);
         // Leaving every button sends an exit and drops the finger, so the button scale is restored.
-        if(!Physics.Raycast(ray, out hit, float.MaxValue, layer)) {
+        if(!Physics.Raycast(ray, out hit, float.MaxValue, layerMask)) {
 			if(touches.ContainsKey(fingerId) && touches[fingerId] != null) {
 				touches[fingerId].SendMessage("OnTouchExit", SendMessageOptions.DontRequireReceiver);
 				touches.Remove(fingerId);

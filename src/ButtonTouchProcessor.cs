@@ -16,8 +16,8 @@ public class ButtonTouchProcessor : TouchProcessor
 		// Needs Camera.main, which is the camera tagged MainCamera.
 		Ray ray = Camera.main.ScreenPointToRay(position);
 		RaycastHit hit;
-		int layer = 1 << LayerMask.NameToLayer(layerName);
-		if(!Physics.Raycast(ray, out hit, float.MaxValue, layer)) {
+		int layerMask = 1 << LayerMask.NameToLayer(layerName);
+		if(!Physics.Raycast(ray, out hit, float.MaxValue, layerMask)) {
 			// Leaving all buttons sends an exit and drops the finger, so the button scale is
 			// restored.
 			if(touches.ContainsKey(fingerId) && touches[fingerId] != null) {

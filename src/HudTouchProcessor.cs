@@ -33,8 +33,8 @@ public class HudTouchProcessor : TouchProcessor {
 		
 		Ray ray = hudCamera.ScreenPointToRay(position);
 		RaycastHit hit;
-		int layer = 1 << LayerMask.NameToLayer(layerName);
-		if(!Physics.Raycast(ray, out hit, float.MaxValue, layer)) {
+		int layerMask = 1 << LayerMask.NameToLayer(layerName);
+		if(!Physics.Raycast(ray, out hit, float.MaxValue, layerMask)) {
 			if(touches.ContainsKey(fingerId) && touches[fingerId] != null) {
 				touches[fingerId].SendMessage("OnTouchExit", SendMessageOptions.DontRequireReceiver);
 				touches.Remove(fingerId);
