@@ -113,7 +113,7 @@ public class CameraController : MonoBehaviour {
         if (ajust)
         {
             // Minimum 1 and maximum 0 put percentage 1 at the top of the slider.
-            percentage = GUI.VerticalSlider(new Rect(Screen.width - 20, 20, 15, Screen.height - 40), percentage, 1f,  (0f));
+            percentage = GUI.VerticalSlider(new Rect(Screen.width - 20, 20, 15, Screen.height - 40), percentage, 1f, 0f);
         }
     }
 
