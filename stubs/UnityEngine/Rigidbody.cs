@@ -54,7 +54,7 @@ namespace UnityEngine {
 				float ground;
 				if (Physics.GroundBelow(own, own.bounds, motion, 0f, out ground) && bottom + motion.y < ground) {
 					motion.y = ground - bottom;
-					v = new Vector3(0f, 0f, 0f);
+					v = Vector3.zero;
 					w = Vector3.zero;
 				}
 			}
