@@ -34,7 +34,7 @@ namespace UnityEngine {
 		public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
 
 		public void SetColor(string property, Color value) { colors[property] = value; }
-		public Color GetColor(string property) { Color c; return colors.TryGetValue(property, out c) ? c : new Color(0, 0, 0, 0); }
+		public Color GetColor(string property) { Color c; return colors.TryGetValue(property, out c) ? c : Color.clear; }
 		public void SetTexture(string property, Texture value) { textures[property] = value; }
 		public Texture GetTexture(string property) { Texture t; return textures.TryGetValue(property, out t) ? t : null; }
 		public void SetTextureOffset(string property, Vector2 value) { offsets[property] = value; }
