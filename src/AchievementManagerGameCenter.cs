@@ -37,17 +37,12 @@ public class AchievementManagerGameCenter : MonoBehaviour
 	
 	public static UnityEngine.SocialPlatforms.IAchievement GetAchievement(short ID)
 	{
-		UnityEngine.SocialPlatforms.IAchievement achivment = null;
-		
-		
-		return achivment;
+		return null;
 	}
 	
 	public static UnityEngine.SocialPlatforms.IAchievementDescription GetAchievementDescription(short ID)
 	{
-		UnityEngine.SocialPlatforms.IAchievementDescription achivmentDescrition = null;
-		
-		return achivmentDescrition;
+		return null;
 	}
 
 	public static UnityEngine.SocialPlatforms.IAchievement[] GetAchievementsArray()
