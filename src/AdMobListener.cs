@@ -50,23 +50,23 @@ public class AdMobListener : MonoBehaviour {
 		interstitial.AdLeftApplication -= AdLeftApplication;
 	}
 	
-	public void AdFailedToLoad (object obj, AdFailedToLoadEventArgs message) {
+	public void AdFailedToLoad (object sender, AdFailedToLoadEventArgs args) {
 	}
 	
-	public void AdLoaded (object obj, System.EventArgs message) {
+	public void AdLoaded (object sender, System.EventArgs args) {
 	}	
 
-	public void AdOpened (object obj, System.EventArgs message) {
+	public void AdOpened (object sender, System.EventArgs args) {
 	}
-	public void AdClosing (object obj, System.EventArgs message) {
+	public void AdClosing (object sender, System.EventArgs args) {
 	}
 	/// <summary>
 	/// Resumes a level change that was held back while the ad was showing, using the level stored
 	/// in FadeManager.
 	/// </summary>
-	public void AdClosed (object obj, System.EventArgs message) {
+	public void AdClosed (object sender, System.EventArgs args) {
 		if(FadeManager.loadLevel){FadeManager.FadeToLevel(FadeManager.actualLevel);}
 	}
-	public void AdLeftApplication (object obj, System.EventArgs message) {
+	public void AdLeftApplication (object sender, System.EventArgs args) {
 	}
 }
