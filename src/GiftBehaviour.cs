@@ -37,8 +37,8 @@ public class GiftBehaviour : MonoBehaviour {
 				// Achievement 5
 				if (!AchievementManager.isAchievementUnlocked (5)) {
 					int unlockedWeapons = 0;
-					foreach (PropsBehaviour i in PropsController.GetPropsOfType(PropType.PROP_NORMALWEAPON)) {
-						if (i.isMine()) unlockedWeapons++;
+					foreach (PropsBehaviour prop in PropsController.GetPropsOfType(PropType.PROP_NORMALWEAPON)) {
+						if (prop.isMine()) unlockedWeapons++;
 					}
 					if (unlockedWeapons == PropsController.GetPropsOfType(PropType.PROP_NORMALWEAPON).Length) {
 						AchievementManager.UnlockSingleAchievement (5);
@@ -56,11 +56,11 @@ public class GiftBehaviour : MonoBehaviour {
 					// Counts discovered special weapons plus consumables flagged specialBomb.
 					// Achievement 4 needs every special weapon plus 3 more.
 					int bombCount = 0;
-					foreach (PropsBehaviour i in PropsController.GetPropsOfType(PropType.PROP_SPECIALWEAPON)) {
-						if (i.isDiscovery()) bombCount++;
+					foreach (PropsBehaviour prop in PropsController.GetPropsOfType(PropType.PROP_SPECIALWEAPON)) {
+						if (prop.isDiscovery()) bombCount++;
 					}
-					foreach (PropsBehaviour i in PropsController.GetPropsOfType(PropType.PROP_CONSUMWEAPON)) {
-						if (i.specialBomb && i.isDiscovery()) bombCount++;
+					foreach (PropsBehaviour prop in PropsController.GetPropsOfType(PropType.PROP_CONSUMWEAPON)) {
+						if (prop.specialBomb && prop.isDiscovery()) bombCount++;
 					}
 					// Only an exact count queues an achievement, and the else-if queues at most
 					// one per claim.
@@ -87,8 +87,8 @@ public class GiftBehaviour : MonoBehaviour {
 				// Achievement 9, 10
 				if (!AchievementManager.isAchievementUnlocked (9) || !AchievementManager.isAchievementUnlocked (10)) {
 					int hatCount = 0;
-					foreach (PropsBehaviour i in PropsController.GetPropsOfType(PropType.PROP_HAT)) {
-						if (i.isMine()) hatCount++;
+					foreach (PropsBehaviour prop in PropsController.GetPropsOfType(PropType.PROP_HAT)) {
+						if (prop.isMine()) hatCount++;
 					}
 					// else-if unlocks at most one hat achievement per claim; progress for both is
 					// still updated below.
