@@ -24,7 +24,7 @@ public class BonusLevelBehaviour : MonoBehaviour {
         }
 
         // Three keys unlock the gate: lock hidden, glow and train prompt shown.
-        if (PlayerStatsController.countKey == 3)
+        if (PlayerStatsController.countKey == PlayerStatsController.MaxKeys)
         {
             this.lockIcon.enabled = false;
             this.glow.enabled = true;
@@ -45,7 +45,7 @@ public class BonusLevelBehaviour : MonoBehaviour {
 
     void OnTouchExit()
     {
-        if (PlayerStatsController.countKey == 3)
+        if (PlayerStatsController.countKey == PlayerStatsController.MaxKeys)
         {
             this.GetComponent<TipDisplayOnTouch>().active = false;
 

@@ -14,7 +14,7 @@ public class PlayerStatsController
 	/// </summary>
 	const float XPPerRank = 1000f;
 	const int MaxRank = 9;
-	const int MaxKeys = 3;
+	public const int MaxKeys = 3;
 	
 	private static int money;
 	private static int gold;
