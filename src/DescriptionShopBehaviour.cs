@@ -82,7 +82,7 @@ public class DescriptionShopBehaviour : MonoBehaviour
 		WeaponBase bomb1 = shopController.currentBomb1;
 		WeaponBase bomb2 = shopController.currentBomb2;
 		WeaponBase special = shopController.currentSpecialWeapon;
-		RiderBehaviour carrot = shopController.currentRider;
+		RiderBehaviour rider = shopController.currentRider;
 		HatBehaviour hat = shopController.currentHat;
 		
 		// Empty names stand for empty slots, so an item whose propName is itself empty would count
@@ -116,9 +116,9 @@ public class DescriptionShopBehaviour : MonoBehaviour
 		{
 			nameBomb2 = bomb2.GetComponent<PropsBehaviour>().propName;
 		}
-        if(carrot != null)
+        if(rider != null)
 		{
-			nameRider = carrot.GetComponent<PropsBehaviour>().propName;
+			nameRider = rider.GetComponent<PropsBehaviour>().propName;
 		}
         if(hat != null)
 		{
