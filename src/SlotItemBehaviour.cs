@@ -292,13 +292,13 @@ public class SlotItemBehaviour : MonoBehaviour {
 
 		currentItem = item;
 
-		WeaponBase nW1 = shopController.currentNormalWeapon1;
-		WeaponBase nW2 = shopController.currentNormalWeapon2;
-		WeaponBase sW = shopController.currentSpecialWeapon;
+		WeaponBase weapon1 = shopController.currentNormalWeapon1;
+		WeaponBase weapon2 = shopController.currentNormalWeapon2;
+		WeaponBase special = shopController.currentSpecialWeapon;
 		WeaponBase bomb1 = shopController.currentBomb1;
 		WeaponBase bomb2 = shopController.currentBomb2;
-		RiderBehaviour r = shopController.currentRider;
-		HatBehaviour h = shopController.currentHat;
+		RiderBehaviour rider = shopController.currentRider;
+		HatBehaviour hat = shopController.currentHat;
 		// The equipped mark shows only when the item matches a current loadout piece and the open
 		// tab is that piece's category.
 		inUse = false;
@@ -307,14 +307,14 @@ public class SlotItemBehaviour : MonoBehaviour {
 
 			case PropType.PROP_NORMALWEAPON:
 
-			if (nW1 != null && item.propName == nW1.GetComponent<PropsBehaviour>().propName && ShopController.tabClicked == TabCategory.NORMALGUNS) {
+			if (weapon1 != null && item.propName == weapon1.GetComponent<PropsBehaviour>().propName && ShopController.tabClicked == TabCategory.NORMALGUNS) {
 
 					inUse = true;
 
 					
 				}
 
-			if (nW2 != null && item.propName == nW2.GetComponent<PropsBehaviour>().propName && ShopController.tabClicked == TabCategory.NORMALGUNS) {
+			if (weapon2 != null && item.propName == weapon2.GetComponent<PropsBehaviour>().propName && ShopController.tabClicked == TabCategory.NORMALGUNS) {
 
 					inUse = true;
 
@@ -326,7 +326,7 @@ public class SlotItemBehaviour : MonoBehaviour {
 
 			case PropType.PROP_SPECIALWEAPON:
 
-				if (sW != null && item.propName == sW.GetComponent<PropsBehaviour>().propName && ShopController.tabClicked == TabCategory.SPECIALGUNS) {
+				if (special != null && item.propName == special.GetComponent<PropsBehaviour>().propName && ShopController.tabClicked == TabCategory.SPECIALGUNS) {
 
 					inUse = true;
 
@@ -357,7 +357,7 @@ public class SlotItemBehaviour : MonoBehaviour {
 
 			case PropType.PROP_HAT:
 
-				if (h != null && item.propName == h.GetComponent<PropsBehaviour>().propName && ShopController.tabClicked == TabCategory.HATS) {
+				if (hat != null && item.propName == hat.GetComponent<PropsBehaviour>().propName && ShopController.tabClicked == TabCategory.HATS) {
 
 					inUse = true;
 
@@ -369,7 +369,7 @@ public class SlotItemBehaviour : MonoBehaviour {
 
 			case PropType.PROP_RIDER:
 
-				if (r != null && item.propName == r.GetComponent<PropsBehaviour>().propName && ShopController.tabClicked == TabCategory.RIDERS) {
+				if (rider != null && item.propName == rider.GetComponent<PropsBehaviour>().propName && ShopController.tabClicked == TabCategory.RIDERS) {
 
 					inUse = true;
 
