@@ -148,8 +148,8 @@ public class SlotItemChoiceBehaviour : MonoBehaviour {
 
 		currentItem = item;
 
-		WeaponBase nW1 = shopController.currentNormalWeapon1;
-		WeaponBase nW2 = shopController.currentNormalWeapon2;
+		WeaponBase weapon1 = shopController.currentNormalWeapon1;
+		WeaponBase weapon2 = shopController.currentNormalWeapon2;
 		WeaponBase bomb1 = shopController.currentBomb1;
 		WeaponBase bomb2 = shopController.currentBomb2;
 
@@ -161,14 +161,14 @@ public class SlotItemChoiceBehaviour : MonoBehaviour {
 
 			case PropType.PROP_NORMALWEAPON:
 			
-				if (nW1 != null && item.propName == nW1.GetComponent<PropsBehaviour>().propName) {
+				if (weapon1 != null && item.propName == weapon1.GetComponent<PropsBehaviour>().propName) {
 
 					selected = true;
 					
 					
 				}
 			
-				if (nW2 != null && item.propName == nW2.GetComponent<PropsBehaviour>().propName) {
+				if (weapon2 != null && item.propName == weapon2.GetComponent<PropsBehaviour>().propName) {
 
 				selected = true;
 					
