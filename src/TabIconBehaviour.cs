@@ -76,15 +76,15 @@ public class TabIconBehaviour : MonoBehaviour {
 		
 		tab.renderer.material.mainTexture = hideTabTexture;
 		
-		Vector3 item = originalPosition;
-		item.x -= offSetPositionX;
+		Vector3 position = originalPosition;
+		position.x -= offSetPositionX;
 
-		tab.transform.localPosition = item;
+		tab.transform.localPosition = position;
 
 		
-		item = originalPositionIcon;
-		item.x -= offSetPositionXIcon;
-		iconTab.transform.localPosition = item;
+		position = originalPositionIcon;
+		position.x -= offSetPositionXIcon;
+		iconTab.transform.localPosition = position;
 		
 		iconTab.renderer.material.color = transparentColor;
 		
@@ -96,9 +96,9 @@ public class TabIconBehaviour : MonoBehaviour {
 		
 		tab.transform.localPosition = originalPosition;
 		
-		Vector3 item = originalPositionIcon;
-		item.x += offSetPositionXIcon;
-		iconTab.transform.localPosition = item;
+		Vector3 position = originalPositionIcon;
+		position.x += offSetPositionXIcon;
+		iconTab.transform.localPosition = position;
 		
 		iconTab.renderer.material.color = originalColor;
 
