@@ -93,7 +93,7 @@ public class CountDownBehaviour : MonoBehaviour {
 	{
 		showCountDown = true;
 		// Stores the controller so ResumeGame can be called when the countdown ends.
-		ctr = (CowboyInGameControl)controller;
+		ctr = controller;
 	}
 	
 	void OnGUI(){
