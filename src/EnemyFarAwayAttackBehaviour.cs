@@ -24,9 +24,7 @@ public abstract class EnemyFarAwayAttackBehaviour : EnemyBase
 		// XP, so later Starts do not compound it.
 		if(firstTime && PlayerStatsController.GetDifficulty() == CowboyInGameControl.DifficultyModifier.Normal)
 		{
-			float speedMultiplier = 1f;
-			speedMultiplier = CowboyInGameControl.instance.enemiesSpeedMultiply.Evaluate(PlayerStatsController.playerXP);
-			moveAwaySpeed *= speedMultiplier;
+			moveAwaySpeed *= CowboyInGameControl.instance.enemiesSpeedMultiply.Evaluate(PlayerStatsController.playerXP);
 		}
 		base.Start ();
 	}

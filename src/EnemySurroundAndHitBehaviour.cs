@@ -21,8 +21,7 @@ public class EnemySurroundAndHitBehaviour : EnemyBase {
 		// Speed scaling applies once, on the first Start and Normal difficulty only.
 		if(firstTime && PlayerStatsController.GetDifficulty() == CowboyInGameControl.DifficultyModifier.Normal)
 		{
-			float speedMultiplier = 1f;
-			speedMultiplier = CowboyInGameControl.instance.enemiesSpeedMultiply.Evaluate(PlayerStatsController.playerXP);
+			float speedMultiplier = CowboyInGameControl.instance.enemiesSpeedMultiply.Evaluate(PlayerStatsController.playerXP);
 			attackSpeed *= speedMultiplier;
 			surroundSpeed *= speedMultiplier;
 			moveAwaySpeed *= speedMultiplier;
