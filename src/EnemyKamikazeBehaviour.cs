@@ -11,8 +11,6 @@ public class EnemyKamikazeBehaviour : MonoBehaviour {
 	
 	private void OnAttack()
 	{
-		EnemyBase enemy = GetComponent<EnemyBase>();
-		
 		if(explosionEFX)
 			ReusableObjectManager.GetObject(explosionEFX, transform.position, Vector3.up);
 		if(explosionGroundEFX)
