@@ -30,18 +30,18 @@ public class EnemyWithWeaponBehaviour : EnemyFarAwayAttackBehaviour {
 			// Weighted pick; e.g. chances 1 and 3 give a 25% and 75% share.
 			float chance = Random.Range(0, totalChance);
 			
-			float tmp = 0;
+			float chanceSoFar = 0;
 			WeaponsChance wpc = null;
 			foreach (WeaponsChance wc in weapons) {
 				
 				// Both bounds are inclusive, so a roll of exactly 0, of a boundary or of the total
 				// (also with all chances 0) still picks an entry.
-				if(chance >= tmp && chance <= wc.chance + tmp)
+				if(chance >= chanceSoFar && chance <= wc.chance + chanceSoFar)
 				{
 					wpc = wc;
 					break;
 				}
-				tmp += wc.chance;
+				chanceSoFar += wc.chance;
 			}
 			
 			myWeapon = Instantiate(wpc.weapon) as WeaponBase;
