@@ -19,8 +19,7 @@ public class ClosestEnemyAutoAim : ClosestAutoAim
         UnityEngine.Vector3 position = transform.position;
         foreach (UnityEngine.GameObject go in gos)
         {
-            UnityEngine.Vector3 diff = go.transform.position - position;
-            float curDistance = diff.sqrMagnitude;
+            float curDistance = (go.transform.position - position).sqrMagnitude;
             if (curDistance < sqrRadius)
             {
                 var enemyScript = go.GetComponent<EnemyBase>();
