@@ -45,13 +45,13 @@ public class ThrowableAreaDamage : ThrowableBase {
 		if(areaDamage) {
 			// The pooled area receives this launcher's damage, lifetime and range each time it is
 			// taken.
-			AreaDamageBehaviour aux = ReusableObjectManager.GetObject(areaDamage, transform.position + positionOffset, Vector3.up) as AreaDamageBehaviour;
-			aux.timeToLive = timeToLive;
-			aux.damage = damage;
-			aux.collider.enabled = true;
+			AreaDamageBehaviour area = ReusableObjectManager.GetObject(areaDamage, transform.position + positionOffset, Vector3.up) as AreaDamageBehaviour;
+			area.timeToLive = timeToLive;
+			area.damage = damage;
+			area.collider.enabled = true;
 			// Both branches call the same method, so the collider is resized to range either way.
-			if(aux.collider.bounds.size.x <= range) SetColliderSize(aux.collider);
-			else SetColliderSize(aux.collider);
+			if(area.collider.bounds.size.x <= range) SetColliderSize(area.collider);
+			else SetColliderSize(area.collider);
 			
 			AudioManager.PlaySFX(soundFire, false);
 			
