@@ -26,16 +26,16 @@ public class ThrowableProjectilesBehaviour : ThrowableBase {
 			float angle = (fireSpreadQtd == 1?0:-Mathf.Floor(increment * (fireSpreadQtd-1) / 2.0f));
 
 			for(int i = 0; i < fireSpreadQtd; i++) {
-				ProjectileBase aux = ReusableObjectManager.GetObject(projectile, transform.position + positionOffset) as ProjectileBase;
-				aux.transform.rotation = Quaternion.identity;
+				ProjectileBase shot = ReusableObjectManager.GetObject(projectile, transform.position + positionOffset) as ProjectileBase;
+				shot.transform.rotation = Quaternion.identity;
 				// Each shot's heading is jittered within 10% of its angle, so the centre shot at 0
 				// always stays straight.
-				aux.transform.Rotate(Vector3.up, Random.Range(angle * 0.9f, angle * 1.1f));
+				shot.transform.Rotate(Vector3.up, Random.Range(angle * 0.9f, angle * 1.1f));
 				// Damage and range come from the WeaponBase on this object, while speed varies by
 				// 10% either way.
-				aux.SetAttributes(caller.fireDamage, caller.fireRange, Random.Range(projectileSpeed * 0.9f, projectileSpeed * 1.1f), Vector3.zero);
-				if(caller.useAgainstPlayer) aux.SetAgainstPlayer();
-				aux.Fire ();
+				shot.SetAttributes(caller.fireDamage, caller.fireRange, Random.Range(projectileSpeed * 0.9f, projectileSpeed * 1.1f), Vector3.zero);
+				if(caller.useAgainstPlayer) shot.SetAgainstPlayer();
+				shot.Fire ();
 				
 				angle += increment;
 			}
