@@ -17,13 +17,13 @@ public class TNTBehaviour : ThrowableBase {
         Collider[] targets = Physics.OverlapSphere(transform.position, range, layerMask);
         foreach(Collider target in targets) {
 
-			float auxDamage = damage;
+			float targetDamage = damage;
 			
 			if(linearDamageDecay) {
             	// Falloff is linear with distance: at half the range a target takes half damage.
-            	auxDamage *= Mathf.Max(0, 1 -(Vector3.Distance(transform.position, target.transform.position) / range));
+            	targetDamage *= Mathf.Max(0, 1 -(Vector3.Distance(transform.position, target.transform.position) / range));
 			}
-            target.SendMessage("ApplyDamage", auxDamage, SendMessageOptions.DontRequireReceiver);
+            target.SendMessage("ApplyDamage", targetDamage, SendMessageOptions.DontRequireReceiver);
         }
 		
         if(gameObject.active) {
