@@ -35,13 +35,13 @@ public class WeaponProjectileBehaviour : WeaponBase {
 			gunShell.loop = false;
 			gunShell.enableEmission = false;
 
-			Transform auxT = gunShell.transform.Find("Plane");
-			if (auxT){
+			Transform shellPlane = gunShell.transform.Find("Plane");
+			if (shellPlane){
 				// The "Plane" child is moved to the cowboy so that it stays with him instead of
 				// following the barrel.
-				auxT.parent = cowboy.transform;
-				auxT.localPosition = Vector3.zero;
-				auxT.localRotation = Quaternion.identity;
+				shellPlane.parent = cowboy.transform;
+				shellPlane.localPosition = Vector3.zero;
+				shellPlane.localRotation = Quaternion.identity;
 			}
 		}
 
