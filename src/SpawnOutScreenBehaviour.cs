@@ -23,21 +23,21 @@ public class SpawnOutScreenBehaviour : SpawnBehaviourBase {
 				return true;
 				}
 		
-		float value1 = Random.Range (0f, 1f); //or other X stuff
-		float value2;
+		float alongEdge = Random.Range (0f, 1f); //or other X stuff
+		float pastEdge;
 		
 		// One viewport coordinate is pushed just past an edge, up to outBorder beyond it (e.g. 1
 		// to 1.2 or -0.2 to 0), so the spawn lands off screen.
 		if (Random.value > 0.5f)
-				value2 = Random.Range (1f, 1f + outBorder); //or other X stuff
+				pastEdge = Random.Range (1f, 1f + outBorder); //or other X stuff
 		else
-				value2 = Random.Range (-1*outBorder, 0f); //or other X stuff
+				pastEdge = Random.Range (-1*outBorder, 0f); //or other X stuff
 		
 		Vector2 viewPortPos;
 		if (Random.value > 0.5f)
-				viewPortPos = new Vector2 (value1, value2);
+				viewPortPos = new Vector2 (alongEdge, pastEdge);
 		else
-				viewPortPos = new Vector2 (value2, value1);
+				viewPortPos = new Vector2 (pastEdge, alongEdge);
 
 		Ray ray = Camera.main.ViewportPointToRay (viewPortPos);
 		RaycastHit hit = new RaycastHit ();
