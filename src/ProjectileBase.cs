@@ -50,7 +50,7 @@ public class ProjectileBase : MonoBehaviour {
             vel = Vector3.Project(CowboyInGameControl.instance.cowboy.movement.velocity, transform.forward);
         }
 
-        Vector3 f = Time.deltaTime * (direction + vel);
+        Vector3 move = Time.deltaTime * (direction + vel);
         // Range uses only the shot's own speed, so the player's added velocity moves it further
         // without using up maxDistance.
         distanceCovered += direction.magnitude * Time.deltaTime;
@@ -58,7 +58,7 @@ public class ProjectileBase : MonoBehaviour {
         if(distanceCovered > maxDistance) {
             SendMessage("OnRemove", SendMessageOptions.RequireReceiver);
         } else {
-        transform.Translate(f, Space.World);
+        transform.Translate(move, Space.World);
 		}
 
         if(followTerrain) {
