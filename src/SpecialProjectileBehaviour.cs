@@ -30,13 +30,13 @@ public class SpecialProjectileBehaviour : ProjectileBase {
 			
 			// Damage drains at the target's continuum rate per second, capped so the total never
 			// exceeds damage.
-			float forceForTarget = target.continuumDamageRate * Time.deltaTime;
+			float frameDamage = target.continuumDamageRate * Time.deltaTime;
 			
-			forceForTarget = Mathf.Min(forceForTarget, damage - damageApplied);
+			frameDamage = Mathf.Min(frameDamage, damage - damageApplied);
 			
-			damageApplied += forceForTarget;
+			damageApplied += frameDamage;
 			
-	        target.ApplyDamage(forceForTarget);
+	        target.ApplyDamage(frameDamage);
 			
 			if(target.getAbsoluteLife() == 0) {
 				// Once the target has no life left, the lift speeds up by 1% every frame.
