@@ -17,25 +17,25 @@ public class StarsEndLevelBehaviour : MonoBehaviour {
         // Rank 1 to 9 maps to 1 to 3 stars of bronze, silver, then gold; rank 0 hides all stars.
         SetStars(PlayerStatsController.GetPlayerRank());
 
-        int countLevelUp = PlayerStatsController.GetPlayerRank();
+        int rank = PlayerStatsController.GetPlayerRank();
 
         // On a rank up the newest star starts hidden, presumably for PlayEffect to reveal it;
         // ranks 1, 4 and 7 each leave a single star, so that one is star1.
-        if (countLevelUp == 1 || countLevelUp == 4 || countLevelUp == 7)
+        if (rank == 1 || rank == 4 || rank == 7)
         {
             if (PlayerStatsController.rankUp > 0)
             {
                 hideItem(star1.gameObject);
             }
         }
-        else if (countLevelUp == 2 || countLevelUp == 5 || countLevelUp == 8)
+        else if (rank == 2 || rank == 5 || rank == 8)
         {
             if (PlayerStatsController.rankUp > 0)
             {
                 hideItem(star2.gameObject);
             }
         }
-        else if (countLevelUp == 3 || countLevelUp == 6 || countLevelUp == 9)
+        else if (rank == 3 || rank == 6 || rank == 9)
         {
             if (PlayerStatsController.rankUp > 0)
             {
