@@ -133,7 +133,7 @@ public class MogaInputControl : MonoBehaviour {
 			{
 				showJoyTutorial = true;
 				isShownJoyTutorial = true;
-				Time.timeScale = 0f;;
+				Time.timeScale = 0f;
 			}
 		}
 		else
