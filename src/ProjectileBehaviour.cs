@@ -19,10 +19,10 @@ public class ProjectileBehaviour : ProjectileBase {
                 pc.ApplyDamage(damage);
             }
         } else {
-            DestructibleBehaviour obj = other.GetComponent<DestructibleBehaviour>();
-            if(obj) {
-                obj.ApplyDamage(damage);
-                obj.ApplyDamageEFX(transform.position);
+            DestructibleBehaviour destructible = other.GetComponent<DestructibleBehaviour>();
+            if(destructible) {
+                destructible.ApplyDamage(damage);
+                destructible.ApplyDamageEFX(transform.position);
             }
         }
 
