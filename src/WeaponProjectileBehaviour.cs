@@ -87,22 +87,22 @@ public class WeaponProjectileBehaviour : WeaponBase {
 		float angleCurrent = (fireSpreadQtd == 1) ? 0 : -(Mathf.Floor(angleRotateStep * (fireSpreadQtd - 1) / 2));
 
 		for (int i=0; i < fireSpreadQtd; i++){
-			ProjectileBase obj = (ReusableObjectManager.GetObject(projectile, gunMuzzle.position) as ProjectileBase);
+			ProjectileBase shot = (ReusableObjectManager.GetObject(projectile, gunMuzzle.position) as ProjectileBase);
 			
-			obj.transform.rotation = direction.rotation;
+			shot.transform.rotation = direction.rotation;
 
 			// The projectile is pushed forward along its own axis before the spread yaw, so every
 			// shot starts the same distance out.
-			obj.transform.Translate(Vector3.forward * muzzleProjectileOffset, Space.Self);
+			shot.transform.Translate(Vector3.forward * muzzleProjectileOffset, Space.Self);
 
-			obj.transform.Rotate(Vector3.up, Random.Range(angleCurrent * 0.9f, angleCurrent * 1.1f));
+			shot.transform.Rotate(Vector3.up, Random.Range(angleCurrent * 0.9f, angleCurrent * 1.1f));
 			// Damage per projectile is scaled by the cowboy multiplier and divided by the spread
 			// count.
-			obj.SetAttributes(fireDamage * cowboy.damageMultiplier / fireSpreadQtd, fireRange, 
+			shot.SetAttributes(fireDamage * cowboy.damageMultiplier / fireSpreadQtd, fireRange, 
 			                  Random.Range(fireSpeed * 0.9f, fireSpeed * 1.1f), relVelocity);
 
-			if (useAgainstPlayer) obj.SetAgainstPlayer();
-			obj.Fire();
+			if (useAgainstPlayer) shot.SetAgainstPlayer();
+			shot.Fire();
 
 			angleCurrent += angleRotateStep;
 		}
