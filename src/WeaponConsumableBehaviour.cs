@@ -16,23 +16,23 @@ public class WeaponConsumableBehaviour : WeaponBase {
 		float angleCurrent = (fireSpreadQtd == 1) ? 0 : -(Mathf.Floor(angleRotateStep * (fireSpreadQtd - 1) / 2));
 
 		for (int i=0; i < fireSpreadQtd; i++){
-			ThrowableBase obj = (ReusableObjectManager.GetObject(GetComponent<ThrowableBase>(), transform.position) as ThrowableBase);
+			ThrowableBase item = (ReusableObjectManager.GetObject(GetComponent<ThrowableBase>(), transform.position) as ThrowableBase);
 			
 			// Damage is split across the spread, so the whole volley deals fireDamage in total.
-			obj.SetAttributes(fireDamage / fireSpreadQtd, fireRange);
+			item.SetAttributes(fireDamage / fireSpreadQtd, fireRange);
 
-			if (direction == cowboy.transform) obj.transform.rotation = direction.rotation;
-			else obj.transform.LookAt(direction);
+			if (direction == cowboy.transform) item.transform.rotation = direction.rotation;
+			else item.transform.LookAt(direction);
 
 			// Pitch is applied before yaw so the tilt follows the aim direction, not the spread.
-			obj.transform.Rotate(Vector3.right, -pitchAngle);
-			obj.transform.Rotate(Vector3.up, Random.Range(angleCurrent * 0.9f, angleCurrent * 1.1f));
+			item.transform.Rotate(Vector3.right, -pitchAngle);
+			item.transform.Rotate(Vector3.up, Random.Range(angleCurrent * 0.9f, angleCurrent * 1.1f));
 
 			// Speed varies by plus or minus ten percent per item.
-			obj.rigidbody.velocity = obj.transform.TransformDirection(new Vector3(0, 0, 
+			item.rigidbody.velocity = item.transform.TransformDirection(new Vector3(0, 0, 
 			                                                                     Random.Range(fireSpeed * 0.9f, fireSpeed * 1.1f)));
 
-			obj.Fire(fireAlreadyArmed);
+			item.Fire(fireAlreadyArmed);
 
 			angleCurrent += angleRotateStep;
 		}

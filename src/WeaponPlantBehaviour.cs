@@ -7,14 +7,14 @@ public class WeaponPlantBehaviour : WeaponBase {
 
 	public override bool DoFire(Vector3 relVelocity, Transform direction){
 		// Planted items spawn at the cowboy's feet, pointing up, whatever the aim direction.
-		ThrowableBase obj = (ReusableObjectManager.GetObject(GetComponent<ThrowableBase>(), 
+		ThrowableBase item = (ReusableObjectManager.GetObject(GetComponent<ThrowableBase>(), 
 		                                                      cowboy.transform.position, Vector3.up) as ThrowableBase);
 
-		obj.SetAttributes(fireDamage, fireRange);
-		obj.Fire(fireAlreadyArmed);
+		item.SetAttributes(fireDamage, fireRange);
+		item.Fire(fireAlreadyArmed);
 
 		// Kinematic is set after Fire so the item stays where it was planted.
-		if (obj.rigidbody) obj.rigidbody.isKinematic = true;
+		if (item.rigidbody) item.rigidbody.isKinematic = true;
 
 		return true;
 	}
