@@ -35,13 +35,13 @@ public class WeaponProjectileBehaviour : WeaponBase {
 			gunShell.loop = false;
 			gunShell.enableEmission = false;
 
-			Transform auxT = gunShell.transform.Find("Plane");
-			if (auxT){
+			Transform shellPlane = gunShell.transform.Find("Plane");
+			if (shellPlane){
 				// The "Plane" child is moved to the cowboy so that it stays with him instead of
 				// following the barrel.
-				auxT.parent = cowboy.transform;
-				auxT.localPosition = Vector3.zero;
-				auxT.localRotation = Quaternion.identity;
+				shellPlane.parent = cowboy.transform;
+				shellPlane.localPosition = Vector3.zero;
+				shellPlane.localRotation = Quaternion.identity;
 			}
 		}
 
@@ -87,22 +87,22 @@ public class WeaponProjectileBehaviour : WeaponBase {
 		float angleCurrent = (fireSpreadQtd == 1) ? 0 : -(Mathf.Floor(angleRotateStep * (fireSpreadQtd - 1) / 2));
 
 		for (int i=0; i < fireSpreadQtd; i++){
-			ProjectileBase obj = (ReusableObjectManager.GetObject(projectile, gunMuzzle.position) as ProjectileBase);
+			ProjectileBase shot = (ReusableObjectManager.GetObject(projectile, gunMuzzle.position) as ProjectileBase);
 			
-			obj.transform.rotation = direction.rotation;
+			shot.transform.rotation = direction.rotation;
 
 			// The projectile is pushed forward along its own axis before the spread yaw, so every
 			// shot starts the same distance out.
-			obj.transform.Translate(Vector3.forward * muzzleProjectileOffset, Space.Self);
+			shot.transform.Translate(Vector3.forward * muzzleProjectileOffset, Space.Self);
 
-			obj.transform.Rotate(Vector3.up, Random.Range(angleCurrent * 0.9f, angleCurrent * 1.1f));
+			shot.transform.Rotate(Vector3.up, Random.Range(angleCurrent * 0.9f, angleCurrent * 1.1f));
 			// Damage per projectile is scaled by the cowboy multiplier and divided by the spread
 			// count.
-			obj.SetAttributes(fireDamage * cowboy.damageMultiplier / fireSpreadQtd, fireRange, 
+			shot.SetAttributes(fireDamage * cowboy.damageMultiplier / fireSpreadQtd, fireRange, 
 			                  Random.Range(fireSpeed * 0.9f, fireSpeed * 1.1f), relVelocity);
 
-			if (useAgainstPlayer) obj.SetAgainstPlayer();
-			obj.Fire();
+			if (useAgainstPlayer) shot.SetAgainstPlayer();
+			shot.Fire();
 
 			angleCurrent += angleRotateStep;
 		}
