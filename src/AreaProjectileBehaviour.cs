@@ -20,11 +20,11 @@ public class AreaProjectileBehaviour : AreaDamageBehaviour {
 				pc.ApplyDamage(damage);
 			}
 		} else {
-			DestructibleBehaviour obj = other.GetComponent<DestructibleBehaviour>();
-			if(obj) {
+			DestructibleBehaviour destructible = other.GetComponent<DestructibleBehaviour>();
+			if(destructible) {
 				// The projectile works with the area's damage, handed on by the launcher.
 				projectile.SetAttributes(damage, 0, 0, Vector3.zero);
-				projectile.ApplyDamage(obj);
+				projectile.ApplyDamage(destructible);
 			}
 		}
 	}

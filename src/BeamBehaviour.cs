@@ -22,9 +22,9 @@ public class BeamBehaviour : MonoBehaviour {
 				pc.ApplyDamage(damage * Time.deltaTime);
 			}
 		} else {
-			DestructibleBehaviour obj = other.GetComponent<DestructibleBehaviour>();
-			if(obj) {
-				obj.ApplyDamage(damage * Time.deltaTime);
+			DestructibleBehaviour destructible = other.GetComponent<DestructibleBehaviour>();
+			if(destructible) {
+				destructible.ApplyDamage(damage * Time.deltaTime);
 			}
 		}
 	}

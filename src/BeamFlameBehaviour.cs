@@ -22,9 +22,9 @@ public class BeamFlameBehaviour : BeamBehaviour {
 				pc.ApplyDamage(damage);
 			}
 		} else {
-			DestructibleBehaviour obj = other.GetComponent<DestructibleBehaviour>();
-			if(obj) {
-				obj.ApplyDamageByFire(damage);
+			DestructibleBehaviour destructible = other.GetComponent<DestructibleBehaviour>();
+			if(destructible) {
+				destructible.ApplyDamageByFire(damage);
 			}
 		}
     }

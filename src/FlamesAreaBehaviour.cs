@@ -16,9 +16,9 @@ public class FlamesAreaBehaviour : AreaDamageBehaviour {
 				pc.ApplyDamage(damage);
 			}
 		} else {
-			DestructibleBehaviour obj = other.GetComponent<DestructibleBehaviour>();
-			if(obj) {
-				obj.ApplyDamageByFire(damage);
+			DestructibleBehaviour destructible = other.GetComponent<DestructibleBehaviour>();
+			if(destructible) {
+				destructible.ApplyDamageByFire(damage);
 			}
 		}
     }
