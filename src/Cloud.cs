@@ -14,7 +14,7 @@ public class Cloud : MonoBehaviour {
 		// Offset is reset past 100 so it does not grow without bound; both axes move by speed
 		// every frame, so scrolling rate depends on frame rate.
 		if (cloudMaterial.mainTextureOffset.x > 100)
-				cloudMaterial.mainTextureOffset = new Vector2 (0, 0);
+				cloudMaterial.mainTextureOffset = Vector2.zero;
 		else
 				cloudMaterial.mainTextureOffset = cloudMaterial.mainTextureOffset + new Vector2 (speed, speed);
 		}

@@ -81,9 +81,9 @@ public class PowerUpBehaviour : MonoBehaviour
 				originalScale =  weaponInstance.transform.localScale;
 				
 				if(prop.type == PropType.PROP_SPECIALWEAPON){
-					weaponInstance.transform.localPosition = new Vector3(0,1,0);
+					weaponInstance.transform.localPosition = Vector3.up;
 					}else{
-					weaponInstance.transform.localPosition = new Vector3(0,0,0);
+					weaponInstance.transform.localPosition = Vector3.zero;
 					}
 				
 				// Shown 1.5 times larger while lying on the ground. originalScale is restored when

@@ -22,7 +22,7 @@ public class TipDisplayOnTouch : MonoBehaviour {
 
 		if (Tip == null) {
 
-			Tip = Instantiate (TipPrefab, new Vector3 (0, 0, 0), TipPrefab.transform.rotation) as TipBehaviour;
+			Tip = Instantiate (TipPrefab, Vector3.zero, TipPrefab.transform.rotation) as TipBehaviour;
 			
 		} else {
 

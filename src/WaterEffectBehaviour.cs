@@ -19,6 +19,6 @@ public class WaterEffectBehaviour : MonoBehaviour
         this.GetComponent<Renderer>().material.SetTextureOffset("_MainTex", new Vector2(offset, 0));
         // Wraps the offset back to zero after 30 so the value does not keep growing.
         if (this.GetComponent<Renderer>().material.mainTextureOffset.x > 30)
-            this.GetComponent<Renderer>().material.SetTextureOffset("_MainTex", new Vector2(0, 0));
+            this.GetComponent<Renderer>().material.SetTextureOffset("_MainTex", Vector2.zero);
     }
 }
