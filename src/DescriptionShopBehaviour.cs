@@ -240,12 +240,12 @@ public class DescriptionShopBehaviour : MonoBehaviour
 						buttonUpgradeMoney.GetComponent<ButtonUpgradeBehaviour>().indexItemToUpgrade = ShopController.indexItemDisplay;
 						// Upgrade cost doubles per level above 1: priceUpgrade 100 at level 3
 						// shows 100*2*2 = 400.
-						float auxPrice = item.priceUpgrade;
+						float upgradePrice = item.priceUpgrade;
 						for(int i = 1; i < item.GetUpgradeLevel(); i++)
 						{
-							auxPrice *= 2;
+							upgradePrice *= 2;
 						}
-						priceUpgradeMoney.text = auxPrice.ToString();
+						priceUpgradeMoney.text = upgradePrice.ToString();
 						messageUpgrade.text = string.Empty;
 					}
 					else
@@ -379,12 +379,12 @@ public class DescriptionShopBehaviour : MonoBehaviour
 					{				
 						showItem(buttonUpgradeMoney.gameObject);
 						buttonUpgradeMoney.GetComponent<ButtonUpgradeBehaviour>().indexItemToUpgrade = ShopController.indexItemDisplay;
-						float auxPrice = item.priceUpgrade;
+						float upgradePrice = item.priceUpgrade;
 						for(int i = 1; i < item.GetUpgradeLevel(); i++)
 						{
-							auxPrice *= 2;
+							upgradePrice *= 2;
 						}
-						priceUpgradeMoney.text = auxPrice.ToString();
+						priceUpgradeMoney.text = upgradePrice.ToString();
 						messageUpgrade.text = string.Empty;
 					}
 					else
@@ -487,12 +487,12 @@ public class DescriptionShopBehaviour : MonoBehaviour
 					{				
 						showItem(buttonUpgradeMoney.gameObject);
 						buttonUpgradeMoney.GetComponent<ButtonUpgradeBehaviour>().indexItemToUpgrade = ShopController.indexItemDisplay;
-						float auxPrice = item.priceUpgrade;
+						float upgradePrice = item.priceUpgrade;
 						for(int i = 1; i < item.GetUpgradeLevel(); i++)
 						{
-							auxPrice *= 2;
+							upgradePrice *= 2;
 						}
-						priceUpgradeMoney.text = auxPrice.ToString();
+						priceUpgradeMoney.text = upgradePrice.ToString();
 						messageUpgrade.text = string.Empty;
 					}
 					else
